@@ -1,0 +1,4 @@
+// Token: 0x0200034C RID: 844
+public class AiAnimationBigBoyBoom : AiAnimationState
+{
+}

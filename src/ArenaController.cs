@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Token: 0x020003D6 RID: 982
+public class ArenaController : TriggerAction
+{
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class AutomapGeometry : MonoBehaviour
+{
+	public static AutomapGeometry main;
+
+	public MeshFilter automapGeo;
+
+	public int[] results;
+
+	private Vector3[] verts;
+
+	private Color[] colors;
+
+	private void Awake()
+	{
+		main = this;
+	}
+
+	public void LoadFromCheckpoint()
+	{
+		results = UserPersistentData.upd.upd_checkpoint.upd_checkpoint_automapFilled;
+		for (int i = 0; i < results.Length; i++)
+		{
+			if (results[i] == 1)
+			{
+				if (i < colors.Length)
+				{
+					colors[i] = Color.white;
+				}
+			}
+			else if (i < colors.Length)
+			{
+				colors[i] = Color.black;
+			}
+		}
+	}
+
+	private void Start()
+	{
+		if (automapGeo == null)
+		{
+			automapGeo = GetComponent<MeshFilter>();
+		}
+		Init();
+	}
+
+	private void FixedUpdate()
+	{
+	}
+
+	private void Init()
+	{
+		verts = automapGeo.mesh.vertices;
+		colors = new Color[automapGeo.mesh.vertices.Length];
+		results = new int[verts.Length];
+		for (int i = 0; i < colors.Length; i++)
+		{
+			colors[i] = Color.black;
+		}
+		UpdateColours();
+	}
+
+	private void UpdateColours()
+	{
+		automapGeo.mesh.colors = colors;
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class E1M1_CheckpointBypass : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HudWeaponDrone : HudWeaponTracer
+{
+    public Transform[] firePoints;
+    public ParticleSystem[] muzzleFlash;
+}

@@ -1,0 +1,236 @@
+using System.Collections;
+using UnityEngine;
+
+public class HudWeaponUzis : HudWeaponTracer
+{
+    private int currentFlash;
+
+    public Light[] fxMuzzleLights;
+
+    public AudioClip[] soundsSingleFire;
+
+    private bool hasPlayedFirstShot;
+
+    public AudioClip soundFirstShot;
+
+    public AudioClip[] soundTailShot;
+
+    public AudioClip soundGotoSingle;
+
+    public AudioClip soundGotoDouble;
+
+    private bool isAlting;
+
+    private bool singleUziMode;
+
+    public Transform[] uziRotatorJoints;
+
+    public AudioSource uziSpoolAudio;
+
+    private float rotateSpeed;
+
+    private float rotAmount;
+
+    public float altFirePulser_ChargeUpSpeed = 800f;
+
+    public float altFirePulser_ChargeDownOnFire = 50000f;
+
+    public AudioClip fireSoundPulser;
+
+    public override void AnimateFireWeapon()
+    {
+        anim.SetTrigger("Fire1");
+    }
+
+    public ParticleSystem GetCurrentFlash(bool increase)
+    {
+        int num = currentFlash;
+        if (increase)
+        {
+            currentFlash++;
+            if (isAlting && currentFlash > 1)
+            {
+                currentFlash = 0;
+            }
+            if (currentFlash > fxMuzzleFlash.Length - 1)
+            {
+                currentFlash = 0;
+            }
+            StartCoroutine(FlashLightSingle(fxMuzzleLights[num]));
+        }
+        return fxMuzzleFlash[num];
+    }
+
+    public override void PostOnEnable()
+    {
+        Light[] array = fxMuzzleLights;
+        foreach (Light light in array)
+        {
+            light.enabled = false;
+        }
+        singleUziMode = false;
+        isAlting = false;
+        base.PostOnEnable();
+    }
+
+    private IEnumerator FlashLightSingle(Light l)
+    {
+        l.enabled = true;
+        yield return null;
+        l.enabled = false;
+    }
+
+    public override void PlayFireSound()
+    {
+        if (!hasPlayedFirstShot)
+        {
+            audioSource.PlayOneShot(soundFirstShot);
+            hasPlayedFirstShot = true;
+        }
+        else if (singleUziMode)
+        {
+            audioSource.PlayOneShot(soundsSingleFire[Random.Range(0, soundsSingleFire.Length)]);
+        }
+        else
+        {
+            base.PlayFireSound();
+        }
+    }
+
+    public override void PrimaryFireStop()
+    {
+        base.PrimaryFireStop();
+        hasPlayedFirstShot = false;
+        audioSource.PlayOneShot(soundTailShot[Random.Range(0, soundTailShot.Length)]);
+    }
+
+    public override void AltFire()
+    {
+        SetWeaponLocked(isLocked: true);
+        singleUziMode = !singleUziMode;
+        isAlting = singleUziMode;
+        anim.SetBool("SingleMode", singleUziMode);
+        audioSource.PlayOneShot(isAlting ? soundGotoSingle : soundGotoDouble);
+        base.AltFire();
+    }
+
+    public override void MuzzleFlash()
+    {
+        GetCurrentFlash(increase: false).Play(withChildren: true);
+    }
+
+    public override float GetFireCooldown()
+    {
+        bool flag = PlayerController.main.playerPowerupComponent.powerupFury || PlayerController.main.overdriveActive;
+        float num = fireCooldown;
+        if (isAlting)
+        {
+            num *= 1.6f;
+        }
+        if (flag)
+        {
+            return num / 2f;
+        }
+        return num;
+    }
+
+    public override int GetTracerDamage()
+    {
+        if (isAlting)
+        {
+            return Mathf.RoundToInt((float)base.GetTracerDamage() * 2f);
+        }
+        return base.GetTracerDamage();
+    }
+
+    public override void FireTracer()
+    {
+        if (isAlting)
+        {
+            rotateSpeed -= altFirePulser_ChargeDownOnFire * Time.deltaTime;
+        }
+        Vector3 position = PlayerController.main.cameraTransform.position;
+        Vector3 position2 = GetCurrentFlash(increase: true).transform.position;
+        blasterPrimary = !blasterPrimary;
+        for (int i = 0; i < GetFireCount(); i++)
+        {
+            Vector3 spread = GetSpread();
+            RaycastHit hitInfo = default(RaycastHit);
+            bool flag = Physics.SphereCast(position, GetTracerSpherecastSize(), PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
+            Vector3 end = (flag ? hitInfo.point : (PlayerController.main.cameraTransform.forward * 1000f + spread));
+            PlayerController.main.weaponManager.FireTracer(0, position2, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
+            if (flag && hitInfo.transform.tag == "Shield")
+            {
+                PoolManager.main.Spawn(PoolManager.PoolObject.HitShield, hitInfo.point, Quaternion.identity).eulerAngles = Quaternion.LookRotation(hitInfo.normal).eulerAngles;
+                if ((bool)hitInfo.transform.GetComponent<ThugShotgunnerShield>())
+                {
+                    hitInfo.transform.GetComponent<ThugShotgunnerShield>().TakeDamage(tracerDamage);
+                }
+            }
+            else if (flag && hitInfo.transform.tag == "EnemyWeakPoint")
+            {
+                hitInfo.transform.GetComponent<AiWeakPoint>().TakeDamage(GetTracerDamage());
+            }
+            else if (flag && hitInfo.transform.tag == "Interactive")
+            {
+                hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
+            }
+            else if (flag && hitInfo.transform.tag == "Destructable")
+            {
+                hitInfo.transform.GetComponent<Destructable>().TakeDamage(GetTracerDamage(), PlayerController.main.transform);
+            }
+            else if (flag && hitInfo.transform.tag == "EnemyRagdoll")
+            {
+                AiCorpseResponse component = hitInfo.transform.GetComponent<AiCorpseResponse>();
+                component.HitResponse(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
+                SpawnBloodHit(hitInfo, component.cont);
+            }
+            else if (flag && hitInfo.transform.tag != "Enemy")
+            {
+                SpawnWallHit(hitInfo);
+            }
+            else if (flag && hitInfo.transform.tag == "Enemy")
+            {
+                AiController component2 = hitInfo.transform.GetComponent<AiController>();
+                component2.vitals.TakeDamage(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
+                SpawnBloodHit(hitInfo, component2);
+            }
+        }
+        StartCoroutine(ToggleTracerFx());
+    }
+
+    private void UpdateRotators()
+    {
+        if (isAlting)
+        {
+            rotateSpeed += altFirePulser_ChargeUpSpeed * Time.deltaTime;
+        }
+        else
+        {
+            rotateSpeed -= 1500f * Time.deltaTime;
+        }
+        rotateSpeed = Mathf.Clamp(rotateSpeed, 0f, 2000f);
+        float num = rotateSpeed / 2000f;
+        uziSpoolAudio.volume = num;
+        uziSpoolAudio.pitch = num;
+        rotAmount += rotateSpeed * Time.deltaTime;
+        Transform[] array = uziRotatorJoints;
+        for (int i = 0; i < array.Length; i++)
+        {
+            array[i].localEulerAngles = new Vector3(rotAmount, 0f, 0f);
+        }
+    }
+
+    public override Vector3 GetSpread()
+    {
+        float num = Random.Range(0f - tracerSpread, tracerSpread);
+        float num2 = Random.Range(0f - tracerSpread, tracerSpread);
+        float num3 = Random.Range(0f - tracerSpread, tracerSpread);
+        Vector3 vector = new Vector3(num, num2, num3);
+        if (isAlting)
+        {
+            vector *= 0.2f;
+        }
+        return vector * ((!PlayerController.main.playerPowerupComponent.powerupSpreadReduction) ? 1 : 0);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MonsterAnimationState : StateMachineBehaviour
+{
+	public Monster monster;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerSpawnSpecial : MonoBehaviour
+{
+	public virtual void UseSpecial()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerVehicleDamageReciever : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

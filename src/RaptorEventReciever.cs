@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RaptorEventReciever : MonoBehaviour
+{
+
+    public void EventRaptorPop()
+    {
+        GetComponent<HudWeaponRaptor>().HeadPop();
+    }
+}

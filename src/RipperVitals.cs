@@ -1,0 +1,8 @@
+/*
+ * Keeps standard AiVitals behaviour under its own type name.
+ */
+using UnityEngine;
+
+public class RipperVitals : AiVitals
+{
+}

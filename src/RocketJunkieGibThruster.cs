@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class RocketJunkieGibThruster : MonoBehaviour
+{
+	private Rigidbody rb;
+
+	private void Start()
+	{
+		rb = GetComponent<Rigidbody>();
+	}
+
+	private void FixedUpdate()
+	{
+		if (!rb)
+		{
+			return;
+		}
+		float num = 1500f;
+		rb.AddForce(base.transform.right * 900f * Time.deltaTime);
+		rb.AddTorque(new Vector3(Random.Range(0f - num, num), Random.Range(0f - num, num), Random.Range(0f - num, num)) * Time.deltaTime);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SetCursorActive : MonoBehaviour {
+
+    void Start () {
+		Cursor.lockState = CursorLockMode.None;
+		Cursor.visible = true;
+    }
+
+}

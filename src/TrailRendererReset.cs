@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TrailRendererReset : MonoBehaviour
+{
+    private TrailRenderer tr;
+
+    void Awake()
+    {
+        tr = GetComponent<TrailRenderer>();
+    }
+
+    void OnEnable()
+    {
+        tr.Clear();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TrainCarriage : MonoBehaviour
+{
+    public Renderer[] validRenderers;
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+
+    }
+}

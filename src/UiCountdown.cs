@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UiCountdown : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

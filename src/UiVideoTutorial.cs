@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+
+public class UiVideoTutorial : MonoBehaviour
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UtilityCleanup : MonoBehaviour
+{
+    public bool isReady = false;
+}

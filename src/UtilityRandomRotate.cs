@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class UtilityRandomRotate : MonoBehaviour
+{
+    public bool hasRotated;
+
+    // Use this for initialization
+    void Start ()
+    {
+        transform.Rotate(transform.up * Random.Range(0f, 360f));
+    }
+}

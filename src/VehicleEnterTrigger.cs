@@ -1,0 +1,17 @@
+using UnityEngine;
+using MoreMountains.Feedbacks;
+
+public class VehicleEnterTrigger : Interactive
+{
+
+    public PlayerVehicle vehicle;
+    public bool driverDoor;
+
+    public override void UseInteractive()
+    {
+        base.UseInteractive();
+        vehicle.ActivateVehicle(driverDoor);
+        UiController.main.SetShowVehiclePrompt(false);
+        StopUsing();
+    }
+}
