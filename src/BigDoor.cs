@@ -76,7 +76,7 @@ public class BigDoor : TriggerAction
 
         // Key checks apply only to the player; an enemy goes straight on to the opening step, so
         // enemies can open keyed doors.
-        if (needsKey != Inventory.KeyType.None)
+        if (needsKey != Inventory.KeyType.NotSet)
         {
             if (other.tag == "Player")
             {
@@ -126,7 +126,7 @@ public class BigDoor : TriggerAction
         if ((other.tag == "Player" || other.tag == "Enemy") && !isOpen && !isLocked)
         {
             // isLocked is always false here, so this reduces to whether the door needs a key.
-            if ((needsKey != Inventory.KeyType.None) || isLocked)
+            if ((needsKey != Inventory.KeyType.NotSet) || isLocked)
             {
                 if (!isOpen)
                 {
@@ -237,7 +237,7 @@ public class BigDoor : TriggerAction
     {
         base.PostStart();
 
-        // Shows the indicator matching the required key; None shows nothing, and opening hides all
+        // Shows the indicator matching the required key; NotSet shows nothing, and opening hides all
         // three.
         switch (needsKey)
         {

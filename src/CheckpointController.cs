@@ -140,7 +140,7 @@ public class CheckpointController : MonoBehaviour
 
         VerboseLog("Setting weapon");
         Inventory.WeaponType checkpointLoadWeapon = (Inventory.WeaponType)UserPersistentData.upd.upd_checkpoint.upd_checkpoint_currentWeapon;
-        if(checkpointLoadWeapon == Inventory.WeaponType.Nothing || checkpointLoadWeapon == Inventory.WeaponType.MicroMissileLauncher)
+        if(checkpointLoadWeapon == Inventory.WeaponType.None || checkpointLoadWeapon == Inventory.WeaponType.MicroMissileLauncher)
             checkpointLoadWeapon = Inventory.WeaponType.Magnums;
         PlayerController.main.weaponManager.EquipWeaponForced(checkpointLoadWeapon);
 

@@ -1,6 +1,6 @@
 /*
  * Counts destroyTime down in physics steps, then spawns the chosen pooled effect at this position,
- * unless it is set to None, and destroys the object.
+ * unless it is set to NONE, and destroys the object.
  */
 using UnityEngine;
 
@@ -17,7 +17,7 @@ public class DestroyTimed : MonoBehaviour
         }
         else
         {
-            if (spawnOnDestroy != PoolManager.PoolObject.None)
+            if (spawnOnDestroy != PoolManager.PoolObject.NONE)
                 PoolManager.main.Spawn(spawnOnDestroy, transform.position, Quaternion.identity);
 
             Destroy(gameObject);

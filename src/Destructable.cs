@@ -95,7 +95,7 @@ public class Destructable : Actor
 
     public virtual void TakeDamage(int amount, Transform sender)
     {
-        if(needsKeyToDamage != Inventory.KeyType.Grey)
+        if(needsKeyToDamage != Inventory.KeyType.NotSet)
         {
             if(!PlayerController.main.inventory.hasBlueKey && needsKeyToDamage == Inventory.KeyType.Blue)
             {

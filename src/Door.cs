@@ -69,7 +69,7 @@ public class Door : TriggerAction
                 keyIndicatorBlue.SetActive(true);
                 break;
         }
-        if(needsKey == Inventory.KeyType.Grey)
+        if(needsKey == Inventory.KeyType.NotSet)
         {
             automapDoor.enabled = false;
         }
@@ -77,7 +77,7 @@ public class Door : TriggerAction
 
     private void OnTriggerStay(Collider c)
     {
-        if(DetectPlayerOpen(c.tag) || (c.tag == "Enemy" && needsKey == Inventory.KeyType.Grey))
+        if(DetectPlayerOpen(c.tag) || (c.tag == "Enemy" && needsKey == Inventory.KeyType.NotSet))
         {
             users++;
         }
@@ -115,7 +115,7 @@ public class Door : TriggerAction
             t = 0f;
             return;
         }
-        if (DetectPlayerOpen(c.tag) && needsKey != Inventory.KeyType.Grey)
+        if (DetectPlayerOpen(c.tag) && needsKey != Inventory.KeyType.NotSet)
         {
             switch (needsKey)
             {
@@ -181,7 +181,7 @@ public class Door : TriggerAction
                 bottomSlider.localPosition = Vector3.Lerp(bottomSlider.localPosition, new Vector3(0f, 0f, 0f), t);
             }
         }
-        if (needsKey == Inventory.KeyType.Grey && !locked)
+        if (needsKey == Inventory.KeyType.NotSet && !locked)
         {
             if(users > 0 && !isOpen)
             {

@@ -525,7 +525,7 @@ public class HudWeapon : MonoBehaviour
         // it out.
         SetCooldown();
         // A true result from ConsumeAmmo counts as a shot.
-        if (useAmmo == Inventory.AmmoType.None || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
+        if (useAmmo == Inventory.AmmoType.NotSet || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
         {
             CheckFireWeaponSuccess();
         }

@@ -543,7 +543,7 @@ public class HudWeaponBlaster : HudWeaponTracer
     {
         if (!isPistolForm) return;
         SetCooldown();
-        if (!isPistolForm || useAmmo == WeaponAmmoTypes.NoAmmo || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
+        if (!isPistolForm || useAmmo == Inventory.AmmoType.NotSet || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
         {
             CheckFireWeaponSuccess();
         }

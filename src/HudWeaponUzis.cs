@@ -106,7 +106,7 @@ public class HudWeaponUzis : HudWeaponTracer
 
     public override void AltFire()
     {
-        SetWeaponLocked(isLocked: true);
+        SetWeaponLocked(true);
         singleUziMode = !singleUziMode;
         isAlting = singleUziMode;
         anim.SetBool("SingleMode", singleUziMode);

@@ -24,7 +24,7 @@ public class JackedBrute : Monster
 
 	public override void Attack()
 	{
-		if (CanTraceToTarget())
+		if (CanTraceToTarget(null))
 		{
 			base.Attack();
 			return;

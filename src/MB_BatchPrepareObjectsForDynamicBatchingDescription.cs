@@ -3,7 +3,6 @@
  * shared material and UV-adjusted meshes, so they can be batched.
  */
 using UnityEngine;
-using DigitalOpus.MB.Core;
 
 public class MB_BatchPrepareObjectsForDynamicBatchingDescription : MonoBehaviour
 {

@@ -3,7 +3,6 @@
  * transforms. Afterwards, prefabs must be duplicated and given the generated meshes and materials.
  */
 using UnityEngine;
-using DigitalOpus.MB.Core;
 
 public class MB_PrepareObjectsForDynamicBatchingDescription : MonoBehaviour
 {

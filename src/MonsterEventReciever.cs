@@ -7,7 +7,7 @@ public class MonsterEventReciever : MonoBehaviour
 
 	public void EventAttack()
 	{
-		monster.FinalizeAttack();
+		monster.FinalizeAttack(0);
 	}
 
 	public void EventAttackPointA()

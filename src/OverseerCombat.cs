@@ -151,9 +151,9 @@ public class OverseerCombat : AiCombat
         GameObject[] array = GameObject.FindGameObjectsWithTag("Projectile");
         foreach (GameObject gameObject in array)
         {
-            // Removes every Projectile-tagged object in the scene without returning ammo, not only
+            // Removes every Projectile-tagged object in the scene, not only
             // this boss's missiles.
-            gameObject.GetComponent<Projectile>().Kill(giveAmmo: false);
+            gameObject.GetComponent<Projectile>().Kill(false);
         }
         spawnedEnemies.Clear();
     }

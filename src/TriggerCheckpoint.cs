@@ -31,7 +31,7 @@ public class TriggerCheckpoint : TriggerMaster {
         //Make sure it was the player that triggered
         if (other.tag != "Player") { return; }
 
-        if (requiresKey == Inventory.KeyType.None || HasKey())
+        if (requiresKey == Inventory.KeyType.NotSet || HasKey())
         {
             //Set the checkpoint to active
             SaveTrigger();

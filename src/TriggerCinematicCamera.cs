@@ -263,12 +263,12 @@ public class TriggerCinematicCamera : TriggerAction
 		// update ui
 		UiController.main.ExitCinematic();
 
-		if (setWeaponPostCinematic == Inventory.WeaponType.Undefined)
+		if (setWeaponPostCinematic == Inventory.WeaponType.None)
 		{
 			PlayerController.main.weaponManager.EquipLastForced();
 		}
 
-		if (setWeaponPostCinematic != Inventory.WeaponType.Undefined)
+		if (setWeaponPostCinematic != Inventory.WeaponType.None)
 		{
 			PlayerController.main.weaponManager.EquipWeaponForced(setWeaponPostCinematic);
 		}

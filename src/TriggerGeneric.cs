@@ -174,7 +174,7 @@ public class TriggerGeneric : TriggerMaster {
 
         if (c.tag == "Player" && !PlayerController.main.ignoreTriggers)
         {
-            if (requiresKey == Inventory.KeyType.None || HasKey())
+            if (requiresKey == Inventory.KeyType.NotSet || HasKey())
             {
                 // With isMultiUse false, triggered becomes true and state 1 is recorded. With
                 // isMultiUse true, triggered stays false and nothing is recorded, so the zone

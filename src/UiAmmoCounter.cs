@@ -8,7 +8,7 @@ public class UiAmmoCounter : MonoBehaviour
 
     public void UpdateCounter()
     {
-        if (PlayerController.main.weaponManager.currentWeaponType == WeaponManager.WeaponType.None)
+        if (PlayerController.main.weaponManager.currentWeaponType == Inventory.WeaponType.None)
         {
             counter.text = "";
             return;

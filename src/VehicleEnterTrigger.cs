@@ -1,5 +1,4 @@
 using UnityEngine;
-using MoreMountains.Feedbacks;
 
 public class VehicleEnterTrigger : Interactive
 {

@@ -72,7 +72,7 @@ public class HudWeaponReaper : HudWeaponTracer
 		{
 			spoolAmount = Mathf.Clamp(spoolAmount + 3f * Time.deltaTime, 0f, 1f);
 			SetCooldown();
-			if (useAmmo == UserPersistentData.AmmoSelection.Reflex || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
+			if (useAmmo == Inventory.AmmoType.NotSet || PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
 			{
 				if (!fireHeld)
 				{
@@ -156,7 +156,7 @@ public class HudWeaponReaper : HudWeaponTracer
 		{
 			podSpoolSource.Stop();
 		}
-		SetWeaponLocked(locked: true);
+		SetWeaponLocked(true);
 		spoolAmount = 0f;
 		soundBarrel.volume = 0f;
 		soundEject.volume = 0f;
