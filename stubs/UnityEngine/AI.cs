@@ -82,7 +82,9 @@ namespace UnityEngine.AI
 
 
         // ---- the frame step (Engine.FrameHooks) ----
+#pragma warning disable CA2255 // a module initializer in a library is what registers the hook
         [ModuleInitializer]
+#pragma warning restore CA2255
         internal static void Register()
         {
             Engine.FrameHooks += StepAll;

@@ -31,6 +31,7 @@ namespace UnityEngine
         private Dictionary<string, string> _states;      // layer index -> state asked for
         private Dictionary<string, float> _layerWeights;
         private StateMachineBehaviour[] _behaviours = new StateMachineBehaviour[0];
+        private System.WeakReference<Animator> _behavioursOf; // the animator these instances belong to (not remapped by Instantiate)
         private bool _playback;
 
         public void SetBool(string name, bool value) { _parameters = PlainCopy.With(_parameters, name, (object)value); }
@@ -61,11 +62,12 @@ namespace UnityEngine
             return new AnimatorStateInfo(PlainCopy.Get(_states, layerIndex.ToString()));
         }
 
-        // The behaviours of the animator's states: empty unless the host adds some.
+        // The behaviours of the animator's states: empty unless the host adds some. As in Unity, each animator
+        // has its own instances: a copied Animator (Instantiate) makes copies of them when first asked.
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             List<T> found = new List<T>();
-            foreach (StateMachineBehaviour b in _behaviours)
+            foreach (StateMachineBehaviour b in OwnBehaviours())
             {
                 if (b is T t) found.Add(t);
             }
@@ -74,10 +76,28 @@ namespace UnityEngine
 
         public void AddBehaviour(StateMachineBehaviour behaviour)
         {
-            StateMachineBehaviour[] n = new StateMachineBehaviour[_behaviours.Length + 1];
-            _behaviours.CopyTo(n, 0);
-            n[_behaviours.Length] = behaviour;
+            StateMachineBehaviour[] own = OwnBehaviours();
+            StateMachineBehaviour[] n = new StateMachineBehaviour[own.Length + 1];
+            own.CopyTo(n, 0);
+            n[own.Length] = behaviour;
             _behaviours = n;
+        }
+
+        private StateMachineBehaviour[] OwnBehaviours()
+        {
+            Animator owner;
+            if (_behavioursOf != null && _behavioursOf.TryGetTarget(out owner) && ReferenceEquals(owner, this)) return _behaviours;
+            StateMachineBehaviour[] n = new StateMachineBehaviour[_behaviours.Length];
+            for (int i = 0; i < n.Length; i++)
+            {
+                StateMachineBehaviour b = _behaviours[i];
+                if (b == null || _behavioursOf == null) { n[i] = b; continue; }
+                n[i] = Object.Instantiate(b);
+                n[i].name = b.name;
+            }
+            _behaviours = n;
+            _behavioursOf = new System.WeakReference<Animator>(this);
+            return _behaviours;
         }
     }
 

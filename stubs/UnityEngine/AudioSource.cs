@@ -45,6 +45,17 @@ namespace UnityEngine
             _isPlaying = false;
             time = 0f;
         }
+
+        // As in Unity, a source set to play on awake starts its clip when it is enabled, and stops when disabled.
+        private void OnEnable()
+        {
+            if (playOnAwake) Play();
+        }
+
+        private void OnDisable()
+        {
+            Stop();
+        }
     }
 
     public enum AudioType

@@ -238,10 +238,12 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
     }
 
+    // Plain: keeps anchoredPosition and sizeDelta; rect is sizeDelta around a centred pivot.
     public class RectTransform : Transform
     {
         internal RectTransform() { }
         public Vector2 anchoredPosition { get; set; }
-        public Rect rect { get; internal set; }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Rect rect { get { return new Rect(-sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y); } }
     }
 }

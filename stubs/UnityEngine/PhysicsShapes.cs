@@ -361,6 +361,29 @@ namespace UnityEngine
 
         // Cast a sphere (radius r, 0 for a ray) against a shape. Returns the travelled distance or -1;
         // a shape that already overlaps the start is not hit (as Unity).
+        // Quick reject: does the ray (to maxDistance) pass within r of the shape's axis-aligned bounds?
+        public static bool RayNearBounds(Vector3 o, Vector3 d, float r, float maxDistance, PhysicsShape s)
+        {
+            Vector3 min, max;
+            s.MinMax(out min, out max);
+            float tmin = 0f, tmax = maxDistance;
+            for (int i = 0; i < 3; i++)
+            {
+                float oi = Comp(o, i), di = Comp(d, i), lo = Comp(min, i) - r, hi = Comp(max, i) + r;
+                if (Math.Abs(di) < 1e-9f)
+                {
+                    if (oi < lo || oi > hi) return false;
+                    continue;
+                }
+                float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                if (t1 > tmin) tmin = t1;
+                if (t2 < tmax) tmax = t2;
+                if (tmin > tmax) return false;
+            }
+            return true;
+        }
+
         public static float Cast(Vector3 o, Vector3 d, float r, PhysicsShape s, out Vector3 point, out Vector3 normal)
         {
             point = o; normal = new Vector3(0f, 1f, 0f);

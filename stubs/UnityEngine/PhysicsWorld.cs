@@ -11,7 +11,9 @@ namespace UnityEngine
         const float ContactOffset = 0.01f;   // shapes this close count as touching (Unity's default contact offset)
         const float Skin = 0.01f;            // gap a character controller keeps from what stops it
 
+#pragma warning disable CA2255 // a module initializer in a library is what registers the hook
         [ModuleInitializer]
+#pragma warning restore CA2255
         internal static void Register()
         {
             Engine.FixedStepHooks += FixedStep;
@@ -161,7 +163,9 @@ namespace UnityEngine
             {
                 if (!InMask(c, layerMask) || (c.isTrigger && !triggers)) continue;
                 Vector3 point, normal;
-                float t = PMath.Cast(origin, dir, Math.Max(radius, 0f), c.WorldShape(), out point, out normal);
+                PhysicsShape shape = c.WorldShape();
+                if (!PMath.RayNearBounds(origin, dir, Math.Max(radius, 0f) + 1e-4f, maxDistance, shape)) continue;
+                float t = PMath.Cast(origin, dir, Math.Max(radius, 0f), shape, out point, out normal);
                 if (t < 0f || t > maxDistance) continue;
                 hits.Add(new RaycastHit(c, point, normal, t));
             }

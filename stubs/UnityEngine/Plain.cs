@@ -74,6 +74,7 @@ namespace UnityEngine
         public string text { get; set; } = "";
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : UnityEngine.Behaviour
     {
     }

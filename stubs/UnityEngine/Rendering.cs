@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Copy-on-write helpers: components may be copied field by field by Instantiate, so kept
-    // collections are never changed in place; each change makes a new one.
+    // Kept collections are replaced, never changed in place, so copies made by Instantiate never share
+    // later changes.
     internal static class PlainCopy
     {
         internal static Dictionary<string, T> With<T>(Dictionary<string, T> d, string key, T value)
@@ -129,15 +129,12 @@ namespace UnityEngine
     public class Material : UnityEngine.Object
     {
         private Dictionary<string, float> _floats;
-        private Dictionary<string, int> _ints;
         private Dictionary<string, Color> _colors;
         private Dictionary<string, Vector4> _vectors;
         private Dictionary<string, Texture> _textures;
         private Dictionary<string, Matrix4x4> _matrices;
         internal Renderer instanceOwner; // the renderer whose .material made this copy
         internal int blitCount;          // how many times Graphics.Blit used it
-
-        internal Material() { name = ""; }
 
         public Material(UnityEngine.Shader shader)
         {
@@ -150,7 +147,6 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             _floats = source._floats;
-            _ints = source._ints;
             _colors = source._colors;
             _vectors = source._vectors;
             _textures = source._textures;
@@ -161,8 +157,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { _floats = PlainCopy.With(_floats, name, value); }
         public float GetFloat(string name) { return PlainCopy.Get(_floats, name); }
-        public void SetInt(string name, int value) { _ints = PlainCopy.With(_ints, name, value); }
-        public int GetInt(string name) { return PlainCopy.Get(_ints, name); }
         public void SetColor(string name, UnityEngine.Color value) { _colors = PlainCopy.With(_colors, name, value); }
         public Color GetColor(string name) { return PlainCopy.Get(_colors, name); }
         public void SetVector(string name, UnityEngine.Vector4 value) { _vectors = PlainCopy.With(_vectors, name, value); }
@@ -171,13 +165,6 @@ namespace UnityEngine
         public Texture GetTexture(string name) { return PlainCopy.Get(_textures, name); }
         public void SetMatrix(string name, UnityEngine.Matrix4x4 value) { _matrices = PlainCopy.With(_matrices, name, value); }
         public Matrix4x4 GetMatrix(string name) { return PlainCopy.Get(_matrices, name); }
-
-        public bool HasProperty(string name)
-        {
-            return (_floats != null && _floats.ContainsKey(name)) || (_ints != null && _ints.ContainsKey(name))
-                || (_colors != null && _colors.ContainsKey(name)) || (_vectors != null && _vectors.ContainsKey(name))
-                || (_textures != null && _textures.ContainsKey(name)) || (_matrices != null && _matrices.ContainsKey(name));
-        }
 
         public UnityEngine.Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public UnityEngine.Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -188,25 +175,14 @@ namespace UnityEngine
     {
         private Dictionary<string, float> _floats;
         private Dictionary<string, Color> _colors;
-        private Dictionary<string, Vector4> _vectors;
-        private Dictionary<string, Texture> _textures;
         private Dictionary<string, Matrix4x4> _matrices;
 
         public void SetFloat(string name, float value) { _floats = PlainCopy.With(_floats, name, value); }
         public float GetFloat(string name) { return PlainCopy.Get(_floats, name); }
         public void SetColor(string name, Color value) { _colors = PlainCopy.With(_colors, name, value); }
         public Color GetColor(string name) { return PlainCopy.Get(_colors, name); }
-        public void SetVector(string name, Vector4 value) { _vectors = PlainCopy.With(_vectors, name, value); }
-        public Vector4 GetVector(string name) { return PlainCopy.Get(_vectors, name); }
-        public void SetTexture(string name, Texture value) { _textures = PlainCopy.With(_textures, name, value); }
-        public Texture GetTexture(string name) { return PlainCopy.Get(_textures, name); }
         public void SetMatrix(string name, Matrix4x4 value) { _matrices = PlainCopy.With(_matrices, name, value); }
         public Matrix4x4 GetMatrix(string name) { return PlainCopy.Get(_matrices, name); }
-
-        public void Clear()
-        {
-            _floats = null; _colors = null; _vectors = null; _textures = null; _matrices = null;
-        }
     }
 
     public class Renderer : UnityEngine.Component
@@ -301,7 +277,6 @@ namespace UnityEngine
         // As in Unity, the arrays are copies in both directions.
         public UnityEngine.Vector3[] vertices { get { return PlainCopy.Copy(_vertices); } set { _vertices = value == null ? new Vector3[0] : PlainCopy.Copy(value); } }
         public UnityEngine.Color[] colors { get { return PlainCopy.Copy(_colors); } set { _colors = value == null ? new Color[0] : PlainCopy.Copy(value); } }
-        public int vertexCount { get { return _vertices.Length; } }
 
         internal Mesh CopyNamed(string newName)
         {
@@ -348,9 +323,6 @@ namespace UnityEngine
     {
         private Color[] _pixels;
 
-        // Blank placeholder texture (missing art).
-        internal Texture2D() : this(1, 1) { }
-
         public Texture2D(int width, int height)
         {
             name = "";
@@ -372,8 +344,6 @@ namespace UnityEngine
             y = Math.Clamp(y, 0, height - 1);
             return _pixels[y * width + x];
         }
-
-        public Color[] GetPixels() { return PlainCopy.Copy(_pixels); }
 
         public void Apply() { }
 

@@ -6,6 +6,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public class Graphic : UnityEngine.MonoBehaviour
     {
         public UnityEngine.Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
