@@ -27,6 +27,8 @@ namespace ChromaSDK
 
         public static bool IsChromaSDKAvailable() { return true; }
 
+        public static bool IsInitialized() { return initialized; }
+
         // 0 is success.
         public static int InitSDK(ref APPINFOTYPE appInfo)
         {

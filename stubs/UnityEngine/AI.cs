@@ -17,7 +17,6 @@ namespace UnityEngine.AI
             hit = new NavMeshHit { position = sourcePosition, normal = new Vector3(0f, 1f, 0f), distance = 0f, hit = true };
             return true;
         }
-
     }
 
     public class NavMeshAgent : UnityEngine.Behaviour
@@ -52,8 +51,10 @@ namespace UnityEngine.AI
             set { }
         }
 
+        // As Unity, an agent that is disabled (off the mesh) takes no destination.
         public bool SetDestination(UnityEngine.Vector3 target)
         {
+            if (!isOnNavMesh) return false;
             _destination = target;
             _hasPath = true;
             return true;

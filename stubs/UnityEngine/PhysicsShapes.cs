@@ -2,7 +2,6 @@
 // (boxes, spheres and capsules; no physics solver).
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -31,24 +30,8 @@ namespace UnityEngine
         public Bounds WorldBounds()
         {
             Vector3 min, max;
-            if (IsBox)
-            {
-                Vector3 ext = new Vector3(0f, 0f, 0f);
-                for (int i = 0; i < 3; i++)
-                    ext = ext + PMath.Abs(U[i]) * E[i];
-                min = C - ext;
-                max = C + ext;
-            }
-            else
-            {
-                Vector3 r = new Vector3(R, R, R);
-                min = PMath.Min(A, B) - r;
-                max = PMath.Max(A, B) + r;
-            }
-            Bounds b = new Bounds();
-            b.center = (min + max) * 0.5f;
-            b.size = max - min;
-            return b;
+            MinMax(out min, out max);
+            return new Bounds((min + max) * 0.5f, max - min);
         }
 
         public void MinMax(out Vector3 min, out Vector3 max)

@@ -24,6 +24,7 @@ namespace UnityEngine
         {
             ignored.Clear();
             contacts.Clear();
+            lastBodyPos.Clear();
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             Physics.queriesHitTriggers = true;
         }
@@ -235,6 +236,7 @@ namespace UnityEngine
             {
                 foreach (Vector3 s in samples)
                 {
+                    if (!PMath.RayNearBounds(s, dir, capsule.R + 1e-4f, distance, ob.Value)) continue;
                     Vector3 p, n;
                     float t = PMath.Cast(s, dir, capsule.R, ob.Value, out p, out n);
                     if (t >= 0f && t <= distance && (best < 0f || t < best))
@@ -272,13 +274,13 @@ namespace UnityEngine
                 foreach (var ob in obstacles)
                     foreach (Vector3 s in CapsuleSamples(cap))
                     {
+                        if (!PMath.RayNearBounds(s, new Vector3(0f, 1f, 0f), cap.R, 0f, ob.Value)) continue;
                         Vector3 p, n;
                         float d = ob.Value.DistanceToPoint(s, out p, out n);
                         if (d > 0f && d < cap.R - 1e-4f)
                         {
                             Vector3 want = n * (cap.R - d + Skin * 0.5f);
                             if (PMath.Dot(want, n) > PMath.Dot(push, n)) push = push + n * (PMath.Dot(want, n) - PMath.Dot(push, n));
-                            flags |= Classify(n, minGroundY);
                         }
                     }
                 if (PMath.Dot(push, push) < 1e-12f) break;
@@ -504,9 +506,12 @@ namespace UnityEngine
                     Vector3 point, normal;
                     float d = PMath.ShapeDistance(a.Shape, b.Shape, out point, out normal);
                     if (d > ContactOffset) continue;
-                    now[(a.Col, b.Col)] = new Contact { A = a.Col, B = b.Col, Trigger = trigger, Point = point, Normal = normal };
+                    // the point midway between the two surfaces along the normal
+                    now[(a.Col, b.Col)] = new Contact { A = a.Col, B = b.Col, Trigger = trigger, Point = point + normal * (d * 0.5f), Normal = normal };
                 }
             }
+
+            SweptContacts(entries, now);
 
             var ended = new List<Contact>();
             foreach (var kv in contacts)
@@ -529,6 +534,48 @@ namespace UnityEngine
             foreach (Contact c in ended) Dispatch(c, c.Trigger ? "OnTriggerExit" : "OnCollisionExit");
             foreach (Contact c in started) Dispatch(c, c.Trigger ? "OnTriggerEnter" : "OnCollisionEnter");
             foreach (Contact c in stayed) Dispatch(c, c.Trigger ? "OnTriggerStay" : "OnCollisionStay");
+        }
+
+        // Where each moving (non-kinematic) body was at the last fixed step.
+        static readonly Dictionary<Rigidbody, Vector3> lastBodyPos = new Dictionary<Rigidbody, Vector3>(ReferenceEqualityComparer.Instance);
+        const float MaxSweep = 5f;   // a longer jump is a teleport, not a flight
+
+        // A body that moved further than its own size since the last step also meets the first solid collider
+        // on its way (so a fast projectile can't pass through a thin wall between two steps).
+        static void SweptContacts(List<Entry> entries, Dictionary<(Collider, Collider), Contact> now)
+        {
+            var seen = new Dictionary<Rigidbody, Vector3>(ReferenceEqualityComparer.Instance);
+            foreach (Entry e in entries)
+            {
+                Rigidbody body = e.Body;
+                if (body == null || body.isKinematic || e.Col.isTrigger) continue;
+                Vector3 pos;
+                if (!seen.TryGetValue(body, out pos)) { pos = body.transform.position; seen[body] = pos; }
+                Vector3 prev;
+                if (!lastBodyPos.TryGetValue(body, out prev)) continue;
+                Vector3 delta = pos - prev;
+                float dist = PMath.Length(delta);
+                float radius = e.Shape.IsBox ? Math.Min(e.Shape.E[0], Math.Min(e.Shape.E[1], e.Shape.E[2])) : e.Shape.R;
+                if (dist <= radius || dist > MaxSweep) continue;
+                Vector3 dir = delta * (1f / dist);
+                Vector3 from = (e.Shape.IsBox ? e.Shape.C : (e.Shape.A + e.Shape.B) * 0.5f) - delta;
+                Entry best = null;
+                float bestT = -1f;
+                Vector3 bestPoint = from, bestNormal = dir;
+                foreach (Entry o in entries)
+                {
+                    if (o.Col.isTrigger || ReferenceEquals(o.Body, body) || ReferenceEquals(o.Col.gameObject, e.Col.gameObject)) continue;
+                    if (IsIgnored(e.Col, o.Col) || now.ContainsKey((e.Col, o.Col))) continue;
+                    if (!PMath.RayNearBounds(from, dir, radius + 1e-4f, dist, o.Shape)) continue;
+                    Vector3 p, n;
+                    float t = PMath.Cast(from, dir, radius, o.Shape, out p, out n);
+                    if (t >= 0f && t <= dist && (bestT < 0f || t < bestT)) { bestT = t; best = o; bestPoint = p; bestNormal = n; }
+                }
+                if (best != null)
+                    now[(e.Col, best.Col)] = new Contact { A = e.Col, B = best.Col, Trigger = false, Point = bestPoint, Normal = bestNormal };
+            }
+            lastBodyPos.Clear();
+            foreach (var kv in seen) lastBodyPos[kv.Key] = kv.Value;
         }
 
         static void Dispatch(Contact c, string message)

@@ -26,6 +26,21 @@ namespace UnityEngine.Events
         }
 
         public void RemoveAllListeners() { listeners = new List<System.Delegate>(); }
+
+        // Calls set up as scene data (UnityEditor.Events.UnityEventTools), with the argument the inspector gives
+        // them; they run before the runtime listeners and follow their targets into a clone, as in Unity.
+        internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+        internal void InvokePersistent()
+        {
+            foreach (PersistentCall p in persistentCalls.ToArray()) p.call.DynamicInvoke(p.arguments);
+        }
+    }
+
+    internal class PersistentCall
+    {
+        internal System.Delegate call;
+        internal object[] arguments;
     }
 
     public class UnityEvent : UnityEventBase
@@ -35,6 +50,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (System.Delegate d in listeners.ToArray()) ((UnityAction)d)();
         }
     }
@@ -46,6 +62,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent();
             foreach (System.Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0);
         }
     }
