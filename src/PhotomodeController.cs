@@ -141,6 +141,7 @@ public class PhotomodeController : MonoBehaviour
         PlayerController.main.ExitPhotomode();
         PlayerController.main.weaponCamera.gameObject.SetActive(true);
         Destroy(johnnySpawned.gameObject);
+        enabled = false;
         Destroy(gameObject);
     }
 

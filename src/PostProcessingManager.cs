@@ -63,11 +63,17 @@ public class PostProcessingManager : MonoBehaviour
 
 	public void SetDOF(float focalLength, bool postSetEnabled)
 	{
+		StartCoroutine(SetDofTimed(focalLength, postSetEnabled));
 	}
 
 	private IEnumerator SetDofTimed(float focalLength, bool postSetEnabled)
 	{
+		DepthOfField dof;
+		mainCamera_PP.profile.TryGetSettings(out dof);
+		dof.enabled.value = true;
+		dof.focalLength.value = focalLength;
 		yield return null;
+		dof.enabled.value = postSetEnabled;
 	}
 
 	public float GetPixelationBlockCount()
