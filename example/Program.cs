@@ -2,7 +2,7 @@
 // frames, reading the player's input from standard input, one command a line:
 //   press KEY | release KEY | tap KEY     a key (Unity KeyCode name; Mouse0 is the left button) down, up,
 //                                         or down for one frame and up again
-//   click NAME                            click the active UI button of that GameObject name
+//   click NAME                            click the active UI button of that GameObject name or label
 //   frames N | seconds S                  run N frames, or frames for S seconds
 //   texts                                 print the active UI texts
 //   quit                                  stop (as does the end of input or Application.Quit)
@@ -32,7 +32,7 @@ public static class Program
 
     static void Run(string[] words)
     {
-        string arg = words.Length > 1 ? words[1] : "";
+        string arg = words.Length > 1 ? string.Join(" ", words, 1, words.Length - 1) : "";
         switch (words[0])
         {
             case "press": Engine.SetKey(Key(arg), true); Engine.Step(); break;
@@ -46,7 +46,7 @@ public static class Program
             case "seconds": Engine.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "texts":
                 foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-                    Console.WriteLine("[" + text.name + "] " + text.text);
+                    if (!string.IsNullOrWhiteSpace(text.text)) Console.WriteLine("[" + text.name + "] " + text.text);
                 break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
         }
@@ -68,11 +68,17 @@ public static class Program
         return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
     }
 
+    // A button by its GameObject's name, or else by the label it shows (menus name generated buttons alike).
     static void Click(string name)
     {
-        GameObject target = GameObject.Find(name);
-        Button button = target == null ? null : target.GetComponent<Button>();
-        if (button == null) Console.WriteLine("no active button named " + name);
-        else button.onClick.Invoke();
+        Button found = null;
+        foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
+        {
+            Text label = button.GetComponentInChildren<Text>();
+            if (button.name == name) { found = button; break; }
+            if (found == null && label != null && string.Equals(label.text.Trim(), name, StringComparison.OrdinalIgnoreCase)) found = button;
+        }
+        if (found == null) Console.WriteLine("no active button named " + name);
+        else found.onClick.Invoke();
     }
 }
