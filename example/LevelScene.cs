@@ -1,11 +1,486 @@
-// The level scenes: one small level, built from the game's own classes, for the level that a new game starts;
-// the other build indexes are empty levels.
+// The level scenes: one small level, built from the game's own classes, for the level that a new game starts
+// (build index 5); the other build indexes are empty levels. Issues' own files add weapons, enemies and world
+// objects to the small level through the partial methods called at the end of its build.
 using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    // The test level's managers, for the partial builders (pool prefabs go on levelPools.pools).
+    public static PoolManager levelPools;
+    public static AiMaster levelAi;
+    public static UiController levelHud;
+
+    static partial void AddWeapons(GameObject player);
+    static partial void AddEnemies(GameObject player);
+    static partial void AddWorld(GameObject player);
+    static partial void AddSetPieces(GameObject player);
+    static partial void AddStory(GameObject player);
+
     public static void Level(int buildIndex)
     {
         new GameObject("LevelInstance").AddComponent<LevelInstance>();
+        if (buildIndex != LevelData.e1_sceneid[0]) return;
+
+        RegisterCoreResources();
+        levelPools = new GameObject("PoolManager").AddComponent<PoolManager>();
+        levelAi = new GameObject("AiMaster").AddComponent<AiMaster>();
+
+        Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
+        GameObject player = Player(new Vector3(0, 1.1f, 0));
+        AddPlayerWorld(player);
+
+        AddWeapons(player);
+        AddEnemies(player);
+        AddWorld(player);
+        AddSetPieces(player);
+        AddStory(player);
+    }
+
+    // What PlayerController spawns from Resources when the level is started without the main loader.
+    static void RegisterCoreResources()
+    {
+        if (Resources.Load("UserPersistentData") != null) return;
+        Engine.RegisterResource("UserPersistentData", Engine.MakePrefab(new GameObject("UserPersistentData").AddComponent<UserPersistentData>().gameObject));
+        Engine.RegisterResource("Core/UserGlobals", Engine.MakePrefab(new GameObject("UserGlobals").AddComponent<GameSettings>().gameObject));
+        GameObject music = new GameObject("MusicController");
+        MusicController mc = music.AddComponent<MusicController>();
+        mc.keepInstance = true;
+        mc.musicCore = Child<AudioSource>("MusicCore", music.transform);
+        mc.musicAmbient = Child<AudioSource>("MusicAmbient", music.transform);
+        Engine.RegisterResource("Core/MusicController", Engine.MakePrefab(music));
+    }
+
+    static GameObject Box(string name, Vector3 position, Vector3 size)
+    {
+        GameObject box = new GameObject(name);
+        box.transform.position = position;
+        box.AddComponent<BoxCollider>().size = size;
+        return box;
+    }
+
+    static T Child<T>(string name, Transform parent) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        T existing = go.GetComponent<T>();
+        return existing != null ? existing : go.AddComponent<T>();
+    }
+
+    static GameObject Child(string name, Transform parent)
+    {
+        return Child<Transform>(name, parent).gameObject;
+    }
+
+    static Text Label(string name, Transform parent)
+    {
+        return Child<Text>(name, parent);
+    }
+
+    static Image Picture(string name, Transform parent)
+    {
+        return Child<Image>(name, parent);
+    }
+
+    static GameObject Player(Vector3 position)
+    {
+        GameObject player = new GameObject("Player");
+        player.tag = "Player";
+        player.transform.position = position;
+        Transform p = player.transform;
+
+        CharacterController control = player.AddComponent<CharacterController>();
+        control.height = 2f;
+        control.radius = 0.5f;
+        player.AddComponent<CapsuleCollider>().height = 2f;
+        player.AddComponent<AudioSource>();
+        PlayerController pc = player.AddComponent<PlayerController>();
+        PlayerMove move = player.AddComponent<PlayerMove>();
+        PlayerLook look = player.AddComponent<PlayerLook>();
+        Vitals vitals = player.AddComponent<Vitals>();
+        Inventory inventory = player.AddComponent<Inventory>();
+        PlayerPowerup powerup = player.AddComponent<PlayerPowerup>();
+        PlayerHeroTime heroTime = player.AddComponent<PlayerHeroTime>();
+        player.AddComponent<InputController>();
+        Augments(player.AddComponent<PlayerAugmentController>());
+
+        // Look: the body turns on rotX, the head on rotY; the camera sits in the head.
+        Transform head = Child("Head", p).transform;
+        head.localPosition = new Vector3(0, 0.7f, 0);
+        Transform cameraParent = Child("CameraParent", head).transform;
+        GameObject cam = Child("Main Camera", cameraParent);
+        cam.tag = "MainCamera";
+        pc.mainCamera = cam.AddComponent<Camera>();
+        pc.cameraTransform = cam.transform;
+        pc.cameraParent = cameraParent;
+        pc.weaponCamera = Child<Camera>("WeaponCamera", cam.transform);
+        pc.chainsawLegsCamera = Child<Camera>("LegsCamera", cam.transform);
+        pc.grappleStartPoint = Child("GrappleStart", cam.transform).transform;
+        pc.automapCamera = Child("AutomapCamera", p);
+        pc.automapCamera.AddComponent<AutomapCamera>();
+        pc.automapCamera.SetActive(false);
+        pc.rainCamera = cam.AddComponent<RainCamera>();
+        pc.rainWorldPostProcess = cam.AddComponent<RainWorldPostProcess>();
+        pc.rainFxPrefabs = new GameObject[0];
+        pc.fxRainOnCamera = new ParticleSystem[0];
+        pc.postProcessVolume1 = Child<PostProcessVolume>("PostProcess1", cam.transform);
+        pc.postProcessVolume1.profile = new PostProcessProfile();
+        pc.postProcessVolume1.profile.AddSettings<Bloom>();
+        pc.postProcessVolume1.profile.AddSettings<ChromaticAberration>();
+        pc.postProcessVolume1.profile.AddSettings<ColorGrading>();
+        pc.postProcessVolume2 = Child<PostProcessVolume>("PostProcess2", cam.transform);
+        pc.postProcessVolume2.profile = new PostProcessProfile();
+        pc.postProcessVolume2.profile.AddSettings<AmbientOcclusion>();
+        pc.postProcessVolume2.profile.AddSettings<Vignette>();
+        pc.audioSourceKillConfirm = cam.AddComponent<AudioSource>();
+        pc.photomodeHelper = Child("PhotomodeHelper", p);
+        pc.photomodeHelper.SetActive(false);
+        pc.cassetteDeathButtons = new GameObject[0];
+
+        look.rotateTransX = p;
+        look.rotateTransY = head;
+        look.cameraAudioSource = cam.GetComponent<AudioSource>();
+        look.cameraWaterAudioSource = Child<AudioSource>("WaterAudio", cam.transform);
+        look.audioMixerSnapshotBase = new AudioMixerSnapshot();
+        look.audioMixerSnapshotUnderwater = new AudioMixerSnapshot();
+        pc.audioMixerSnapshotBase = look.audioMixerSnapshotBase;
+        pc.audioMixerSnapshotPaused = new AudioMixerSnapshot();
+
+        move.control = control;
+        move.moveWindSource = Child<AudioSource>("WindAudio", p);
+        move.audioSourceWallRun = Child<AudioSource>("WallRunAudio", p);
+        move.soundJump = new AudioClip[] { new AudioClip() };
+        move.soundFootsteps = new AudioClip[] { new AudioClip() };
+        WeaponFootSawEffects legs = Child<WeaponFootSawEffects>("SlideLegs", p);
+        legs.footSawMesh = Child("FootSawMesh", legs.transform);
+        legs.bodyGeo = Child("LegsGeo", legs.transform);
+        legs.anim = legs.gameObject.AddComponent<Animator>();
+        legs.fxSparks = new ParticleSystem[0];
+        legs.fxBlood = new ParticleSystem[0];
+        legs.sawStuckGoreSettings = new WeaponFootSawEffects.GoreStuckCategory[0];
+        legs.footSawSoundSource = legs.gameObject.AddComponent<AudioSource>();
+        legs.footSawSoundLoopSource = Child<AudioSource>("SawLoopAudio", legs.transform);
+        legs.footSawSoundCutSource = Child<AudioSource>("SawCutAudio", legs.transform);
+        move.slideLegs = legs.transform;
+        move.footSawEffects = legs;
+        move.grappleRenderer = Child<LineRenderer>("GrappleLine", p);
+        move.grappleRenderer.gameObject.AddComponent<AudioSource>();
+        move.dashFx = Child<ParticleSystem>("DashFx", cam.transform);
+        move.augmentDashDamage = Child("AugmentDashDamage", p);
+        move.augmentDashDamage.SetActive(false);
+        move.chainsawKick = Child("ChainsawKick", p);
+        move.chainsawKick.SetActive(false);
+
+        powerup.audioSource = Child<AudioSource>("PowerupAudio", p);
+        powerup.powerupPowerfist = false;   // as the editor's Reset leaves it: no powerup running
+        powerup.powerupDuration = 0;
+        heroTime.audioSourceHeroTime = Child<AudioSource>("HeroTimeAudio", p);
+        heroTime.heroTimePost = Child("HeroTimePost", cam.transform);
+        heroTime.heroTimePost.SetActive(false);
+        heroTime.heroTimeTracers = new GameObject[0];
+
+        pc.playerMoveComponent = move;
+        pc.playerLookComponent = look;
+        pc.vitalsComponent = vitals;
+        pc.playerPowerupComponent = powerup;
+        pc.playerHeroTimeComponent = heroTime;
+        pc.inventory = inventory;
+
+        Hud(pc, powerup);
+
+        // One weapon, as the game wires it: the magnums under the weapon camera.
+        HudWeaponManager weapons = Child<HudWeaponManager>("Weapons", pc.weaponCamera.transform);
+        pc.weaponManager = weapons;
+        weapons.magnums = Magnums(weapons.transform);
+        return player;
+    }
+
+    static GameObject Magnums(Transform parent)
+    {
+        HudWeaponBlaster magnums = Child<HudWeaponBlaster>("Magnums", parent);
+        magnums.assignedWeaponType = Inventory.WeaponType.Magnums;
+        magnums.useAmmo = Inventory.AmmoType.HeavyBullets;
+        magnums.fireCooldown = 0.25f;
+        magnums.anim = magnums.gameObject.AddComponent<Animator>();
+        magnums.audioSource = magnums.gameObject.AddComponent<AudioSource>();
+        magnums.fireSounds = new AudioClip[] { new AudioClip() };
+        magnums.trackerLineRenderer = new LineRenderer[0];
+        magnums.targetDisplayCount = Child<TextMesh>("TargetCount", magnums.transform);
+        magnums.jiggleHand = Child("JiggleHand", magnums.transform).transform;
+        magnums.chargeFx = Child("ChargeFx", magnums.transform).transform;
+        magnums.gunSpinning = Child<AudioSource>("GunSpinning", magnums.transform);
+        magnums.audioSourceCharge = Child<AudioSource>("ChargeAudio", magnums.transform);
+        magnums.chargeShotBarrelBurn = new Light[0];
+        magnums.uiTargetDisplays = new MagnumTarget[0];
+        magnums.upgradeRenderers_level1 = new SkinnedMeshRenderer[0];
+        magnums.upgradeRenderers_level2 = new SkinnedMeshRenderer[0];
+        magnums.upgradeRenderers_level3 = new SkinnedMeshRenderer[0];
+        magnums.upgradeRenderers_level1_meshRenderer = new MeshRenderer[0];
+        magnums.upgradeRenderers_level2_meshRenderer = new MeshRenderer[0];
+        magnums.upgradeRenderers_level3_meshRenderer = new MeshRenderer[0];
+        return magnums.gameObject;
+    }
+
+    // The HUD: UiController and the parts of it that the player's code reads.
+    static void Hud(PlayerController pc, PlayerPowerup powerup)
+    {
+        GameObject canvas = new GameObject("HUD");
+        pc.baseCanvas = canvas.AddComponent<Canvas>();
+        Transform c = canvas.transform;
+        UiController ui = canvas.AddComponent<UiController>();
+        levelHud = ui;
+        ui.audioSource = canvas.AddComponent<AudioSource>();
+        ui.audioSourceImportant = Child<AudioSource>("ImportantAudio", c);
+        ui.baseObject = Child("Base", c);
+        ui.baseUi = ui.baseObject;
+        Transform b = ui.baseObject.transform;
+        ui.automapObject = Child("Automap", c);
+        ui.automapObject.SetActive(false);
+        ui.uiAutomapStats = Label("AutomapStats", ui.automapObject.transform);
+        ui.fader = Child<FadeUi>("Fader", c);
+        ui.fader.gameObject.AddComponent<Image>();
+        ui.console = Child("Console", c);
+        ui.console.AddComponent<UiConsole>().consoleLog = Label("ConsoleLog", ui.console.transform);
+        ui.console.SetActive(false);
+        ui.uiDEBUG_levelNotValid = Label("LevelNotValid", c).gameObject;
+        ui.pauseMenu = Child("PauseMenu", c);
+        ui.pauseMenu.SetActive(false);
+        ui.uiGameOver = Child("GameOver", c);
+        ui.uiGameOver.SetActive(false);
+        ui.baseDeathText = new GameObject[] { Label("DeathText", ui.uiGameOver.transform).gameObject };
+        ui.sharkDeathText = new GameObject[] { Label("SharkDeathText", ui.uiGameOver.transform).gameObject };
+        ui.sharkDeathText[0].SetActive(false);
+        // The death screen's menu: reload the last checkpoint.
+        ui.uiGameOverMenu = Child("GameOverMenu", ui.uiGameOver.transform);
+        UIC_PauseMenu deathMenu = ui.uiGameOverMenu.AddComponent<UIC_PauseMenu>();
+        Child<Button>("ReloadCheckpoint", ui.uiGameOverMenu.transform).onClick.AddListener(deathMenu.LoadCheckpoint);
+
+        UiMugshot mug = Child<UiMugshot>("Mugshot", b);
+        mug.mugshotDisplay = Picture("MugshotImage", mug.transform);
+        mug.faceStates = new UiMugshot.FaceState[] { new UiMugshot.FaceState() };
+        mug.godModeFace = new UiMugshot.FaceState();
+        ui.uiMugshot = mug;
+
+        UiVitals vitals = Child<UiVitals>("Vitals", b);
+        vitals.healthCounter = Label("Health", vitals.transform);
+        vitals.armorCounter = Label("Armor", vitals.transform);
+        vitals.healthBar = Picture("HealthBar", vitals.transform);
+        vitals.armorBar = Picture("ArmorBar", vitals.transform);
+        vitals.flashDamageImage = Picture("FlashDamage", vitals.transform);
+        vitals.flashGainHealthImage = Picture("FlashHealth", vitals.transform);
+        vitals.flashPickupImage = Picture("FlashPickup", vitals.transform);
+        vitals.flashDashImage = Picture("FlashDash", vitals.transform);
+        vitals.lowHealthWarning = Child("LowHealthWarning", vitals.transform);
+        vitals.lowHealthWarning.SetActive(false);
+        vitals.uiKeyRed = Picture("KeyRed", vitals.transform).gameObject;
+        vitals.uiKeyGreen = Picture("KeyGreen", vitals.transform).gameObject;
+        vitals.uiKeyBlue = Picture("KeyBlue", vitals.transform).gameObject;
+        vitals.uiTeratekKey = Picture("KeyTeratek", vitals.transform).gameObject;
+        vitals.vitalsBackgroundImages = new Image[] { Picture("VitalsBackground", vitals.transform) };
+        ui.uiVitals = vitals;
+
+        UiAmmoCounter ammo = Child<UiAmmoCounter>("AmmoCounter", b);
+        ammo.counter = Label("AmmoIcon", ammo.transform);
+        ammo.counterAmount = Label("AmmoAmount", ammo.transform);
+        ui.uiAmmoCounter = ammo;
+
+        UiPrompt prompt = Child<UiPrompt>("Prompt", b);
+        prompt.upperDisplay = Label("UpperPrompt", prompt.transform);
+        prompt.centerPrompt = Label("CenterPrompt", prompt.transform);
+        prompt.uiInteractPrompt = Label("InteractPrompt", prompt.transform);
+        prompt.uiInteractPromptHand = Picture("InteractHand", prompt.transform);
+        prompt.promptLowAmmo = Child("PromptLowAmmo", prompt.transform);
+        prompt.promptNoMod = Child("PromptNoMod", prompt.transform);
+        prompt.promptNoAmmo = Child("PromptNoAmmo", prompt.transform);
+        prompt.noSecondaryFirePrompt = Child("NoSecondaryFire", prompt.transform);
+        ui.uiPrompt = prompt;
+
+        UiCrosshair crosshair = Child<UiCrosshair>("Crosshair", b);
+        crosshair.crosshairImage = Picture("CrosshairImage", crosshair.transform);
+        crosshair.crosshairWallJumpUsed = Picture("WallJumpUsed", crosshair.transform);
+        crosshair.crosshairHitIndicator = Picture("HitIndicator", crosshair.transform);
+        crosshair.crosshairDeathIndicator = Picture("DeathIndicator", crosshair.transform);
+        crosshair.dashIndicator1 = Picture("Dash1", crosshair.transform);
+        crosshair.dashIndicator2 = Picture("Dash2", crosshair.transform);
+        crosshair.dashIndicatorBg = Child("DashBg", crosshair.transform);
+        crosshair.crosshairBlaster = new Sprite[2];
+        ui.uiCrosshair = crosshair;
+
+        ui.uiWeaponWheel = WeaponWheel(c);
+        ui.uiPowerupTime = Label("PowerupTime", b);
+        ui.uiZhenCounter = Label("ZhenCounter", b);
+        ui.uiZhenIncrease = Label("ZhenIncrease", b);
+        ui.uiCountdownClock = Label("CountdownClock", b);
+        ui.uiCountdownClockAdd = Label("CountdownClockAdd", b);
+        ui.uiCountdownClockTitle = Label("CountdownClockTitle", b);
+        ui.uiVehiclePrompt = Label("VehiclePrompt", b);
+        ui.uiVehiclePrompt.gameObject.SetActive(false);
+        ui.uiPurgePrompt = Label("PurgePrompt", b);
+        ui.skipCineAmount = Picture("SkipCinematic", b);
+
+        ui.abilityMicroMissilesLoader = Child("MicroMissilesLoader", b);
+        ui.abilityMicroMissilesLoader.SetActive(false);
+        ui.abilityMicroMissilesStub = Child("MicroMissilesStub", b);
+        ui.uiMicroMissileLoad = Picture("MicroMissileLoad", ui.abilityMicroMissilesLoader.transform);
+        ui.uiMicroMissileLoadFlash = Picture("MicroMissileFlash", ui.abilityMicroMissilesLoader.transform);
+        ui.abilityHeroTimeLoader = Child("HeroTimeLoader", b);
+        ui.abilityHeroTimeLoader.SetActive(false);
+        ui.abilityHeroTimeStub = Child("HeroTimeStub", b);
+        ui.uiHeroTimeLoad = Picture("HeroTimeLoad", ui.abilityHeroTimeLoader.transform);
+        ui.uiHeroTimeLoadFlash = Picture("HeroTimeFlash", ui.abilityHeroTimeLoader.transform);
+        ui.uiHeroTimeCount = Label("HeroTimeCount", ui.abilityHeroTimeLoader.transform);
+        ui.abilityGrappleHookLoader = Child("GrappleHookLoader", b);
+        ui.abilityGrappleHookLoader.SetActive(false);
+        ui.abilityGrappleHookStub = Child("GrappleHookStub", b);
+        ui.uiGrappleHookLoad = Picture("GrappleHookLoad", ui.abilityGrappleHookLoader.transform);
+        ui.uiGrappleHookLoadFlash = Picture("GrappleHookFlash", ui.abilityGrappleHookLoader.transform);
+
+        ui.uiMagnumTarget1 = MagnumTarget("MagnumTarget1", b, out ui.uiMagnumTargetKillIndicator1);
+        ui.uiMagnumTarget2 = MagnumTarget("MagnumTarget2", b, out ui.uiMagnumTargetKillIndicator2);
+        ui.uiMagnumTarget3 = MagnumTarget("MagnumTarget3", b, out ui.uiMagnumTargetKillIndicator3);
+        ui.uiMagnumTarget4 = MagnumTarget("MagnumTarget4", b, out ui.uiMagnumTargetKillIndicator4);
+        ui.uiMagnumTarget5 = MagnumTarget("MagnumTarget5", b, out ui.uiMagnumTargetKillIndicator5);
+
+        ui.uiSpecialPickup = Child<UiSpecialPickup>("SpecialPickup", b);
+        ui.uiSpecialPickup.baseImage = Picture("SpecialPickupBase", ui.uiSpecialPickup.transform);
+        ui.uiSpecialPickup.iconImage = Picture("SpecialPickupIcon", ui.uiSpecialPickup.transform);
+        ui.uiSpecialPickup.baseText = Label("SpecialPickupText", ui.uiSpecialPickup.transform);
+        ui.uiSpecialPickup.gameObject.SetActive(false);
+
+        // The powerup icons and overlays.
+        Transform icons = Child("PowerupIcons", b).transform;
+        powerup.iconBase = icons.gameObject;
+        powerup.iconSpreadReduction = Child("IconSpreadReduction", icons);
+        powerup.iconTripleDamage = Child("IconTripleDamage", icons);
+        powerup.iconFury = Child("IconFury", icons);
+        powerup.iconGodMode = Child("IconGodMode", icons);
+        powerup.iconPowerFist = Child("IconPowerFist", icons);
+        powerup.overlaySpreadReduction = Child("OverlaySpreadReduction", c);
+        powerup.overlayTripleDamage = Child("OverlayTripleDamage", c);
+        powerup.overlayFury = Child("OverlayFury", c);
+        powerup.overlayGodMode = Child("OverlayGodMode", c);
+        powerup.overlayPowerFist = Child("OverlayPowerFist", c);
+        foreach (GameObject g in new[] { powerup.iconSpreadReduction, powerup.iconTripleDamage, powerup.iconFury, powerup.iconGodMode,
+            powerup.iconPowerFist, powerup.overlaySpreadReduction, powerup.overlayTripleDamage, powerup.overlayFury,
+            powerup.overlayGodMode, powerup.overlayPowerFist })
+            g.SetActive(false);
+
+        pc.endLevelDisplay = Child("EndLevelDisplay", c);
+        pc.endLevelDisplay.SetActive(false);
+        pc.aaaaaa_restartPrompt = Child<UIC_Window>("RestartPrompt", c);
+        pc.aaaaaa_restartLoading = Child<UIC_Window>("RestartLoading", c);
+        pc.pauseCanvas = PauseCanvas(ui.pauseMenu.transform);   // the slate pause panel (MenuScene.cs)
+    }
+
+    static UiWeaponWheel WeaponWheel(Transform parent)
+    {
+        UiWeaponWheel wheel = Child<UiWeaponWheel>("WeaponWheel", parent);
+        Transform w = wheel.transform;
+        wheel.wheelDisplay = Child("WheelDisplay", w);
+        wheel.wheelDisplay.SetActive(false);
+        wheel.wheelSelector = Child("WheelSelector", wheel.wheelDisplay.transform).transform;
+        wheel.textDisplay = Label("WheelText", wheel.wheelDisplay.transform);
+        wheel.fadeUi = Picture("WheelFade", w);
+        wheel.audioSnapshotBase = new AudioMixerSnapshot();
+        wheel.audioSnapshotWheel = new AudioMixerSnapshot();
+        Transform d = wheel.wheelDisplay.transform;
+        wheel.weaponMagnums = Child("WheelMagnums", d);
+        wheel.weaponUzi = Child("WheelUzi", d);
+        wheel.weaponWaster = Child("WheelWaster", d);
+        wheel.weaponBoomer = Child("WheelBoomer", d);
+        wheel.weaponReaper = Child("WheelReaper", d);
+        wheel.weaponLauncher = Child("WheelLauncher", d);
+        wheel.weaponNailer = Child("WheelNailer", d);
+        wheel.weaponTelefragger = Child("WheelTelefragger", d);
+        wheel.weaponDecimator = Child("WheelDecimator", d);
+        wheel.weaponIon = Child("WheelIon", d);
+        wheel.weaponAmmoCounterMagnums = Label("AmmoMagnums", wheel.weaponMagnums.transform);
+        wheel.weaponAmmoCounterUzi = Label("AmmoUzi", wheel.weaponUzi.transform);
+        wheel.weaponAmmoCounterWaster = Label("AmmoWaster", wheel.weaponWaster.transform);
+        wheel.weaponAmmoCounterBoomer = Label("AmmoBoomer", wheel.weaponBoomer.transform);
+        wheel.weaponAmmoCounterReaper = Label("AmmoReaper", wheel.weaponReaper.transform);
+        wheel.weaponAmmoCounterLauncher = Label("AmmoLauncher", wheel.weaponLauncher.transform);
+        wheel.weaponAmmoCounterNailer = Label("AmmoNailer", wheel.weaponNailer.transform);
+        wheel.weaponAmmoCounterTelefragger = Label("AmmoTelefragger", wheel.weaponTelefragger.transform);
+        wheel.weaponAmmoCounterDecimator = Label("AmmoDecimator", wheel.weaponDecimator.transform);
+        wheel.weaponAmmoCounterIon = Label("AmmoIon", wheel.weaponIon.transform);
+        return wheel;
+    }
+
+    // The augments the player's code asks for by name; index 0 of an arm or leg is its major augment
+    // (left arm: micro-missiles, right arm: grapple hook, left leg: wall-run, cortex: hero time).
+    static void Augments(PlayerAugmentController augments)
+    {
+        augments.augmentsCortex = new[] { Augment("herotime", 0, true) };
+        augments.augmentsLeftArm = new[] { Augment("micromissiles", 0, true), Augment("micromissiles_fasterloadtime", 1, false),
+            Augment("micromissiles_cluster", 2, false), Augment("micromissiles_targettedtrack", 3, false) };
+        augments.augmentsRightArm = new[] { Augment("grapplehook", 0, true), Augment("zhenmagnet", 1, false) };
+        augments.augmentsLeftLeg = new[] { Augment("wallrun", 0, true), Augment("walljump", 1, false), Augment("spider", 2, false),
+            Augment("kickoff", 3, false) };
+        augments.augmentsRightLeg = new[] { Augment("fastdash", 0, false), Augment("thumper", 1, false), Augment("steadyfooting", 2, false),
+            Augment("furthergrace", 3, false), Augment("chegg_boost", 4, false) };
+    }
+
+    static PlayerAugmentController.Augment Augment(string name, int index, bool major)
+    {
+        return new PlayerAugmentController.Augment { augmentName = name, augmentDisplayName = name, persistantDataIndex = index, isMajorAugment = major };
+    }
+
+    static Image MagnumTarget(string name, Transform parent, out Image killIndicator)
+    {
+        Transform holder = Child(name, parent).transform;
+        Image target = Picture(name + "Fill", Child(name + "Ring", holder).transform);
+        killIndicator = Picture(name + "Kill", holder);
+        holder.gameObject.SetActive(false);
+        return target;
+    }
+
+    // The level's objects for the player's jobs (issue 7), in their own part of the level (x 50 to 95, z -75 to
+    // -15 and x 70 to 95, z 0 to 60), each at its own station, in front (+z) of where the tests put the player, as
+    // a teleport does.
+    public static readonly Vector3 StationWallRun = new Vector3(50, 1, -40);
+    public static readonly Vector3 StationGrapple = new Vector3(60, 1, -40);
+    public static readonly Vector3 StationSwim = new Vector3(70, 1, -40);
+    public static readonly Vector3 StationLadder = new Vector3(80, 1, -40);
+    public static readonly Vector3 StationJumpPad = new Vector3(90, 1, -40);
+    public static readonly Vector3 StationPlatform = new Vector3(50, 1, -70);
+
+    static void AddPlayerWorld(GameObject player)
+    {
+        // Movement: a wall to run along (on the player's right), a grapple point ahead at eye height, a pool, a ladder,
+        // a jump pad and a moving platform.
+        Box("RunWall", StationWallRun + new Vector3(1.2f, 2, 10), new Vector3(1, 6, 20)).tag = "WallRunSurface";
+        Box("GrapplePoint", StationGrapple + new Vector3(0, 0.8f, 25), new Vector3(1, 1, 1)).tag = "GrapplePoint";
+
+        GameObject pool = Box("Pool", StationSwim + new Vector3(0, 2, 8), new Vector3(8, 6, 8));
+        pool.GetComponent<BoxCollider>().isTrigger = true;
+        pool.AddComponent<InteractiveSwimVolume>();
+
+        GameObject ladder = Box("Ladder", StationLadder + new Vector3(0, 3, 2), new Vector3(1, 8, 1));
+        ladder.GetComponent<BoxCollider>().isTrigger = true;
+        ladder.transform.rotation = Quaternion.Euler(0, 180, 0);   // its forward faces the player coming up to it
+        ladder.AddComponent<Climbable>().ladderClimbSounds = new AudioClip[] { new AudioClip() };
+
+        GameObject pad = Box("JumpPad", StationJumpPad + new Vector3(0, -0.5f, 3), new Vector3(2, 1, 2));
+        pad.GetComponent<BoxCollider>().isTrigger = true;
+        Jumppad jumppad = pad.AddComponent<Jumppad>();
+        jumppad.jumpSource = pad.AddComponent<AudioSource>();
+
+        // The platform sets off when the player steps on it: 20 m along z in 4 seconds, then back.
+        GameObject platform = Box("Platform", StationPlatform + new Vector3(0, -0.75f, 0), new Vector3(4, 0.5f, 4));
+        platform.AddComponent<AudioSource>();
+        Mover mover = platform.AddComponent<Mover>();
+        mover.phases = new[] {
+            new Mover.MoverPhase { positionSet = platform.transform.position + new Vector3(0, 0, 20), phaseTime = 4 },
+            new Mover.MoverPhase { positionSet = platform.transform.position, phaseTime = 4 } };
+        GameObject step = Box("PlatformStep", platform.transform.position + new Vector3(0, 1, 0), new Vector3(3, 1.5f, 3));
+        step.transform.SetParent(platform.transform, true);
+        step.GetComponent<BoxCollider>().isTrigger = true;
+        TriggerGeneric stepTrigger = step.AddComponent<TriggerGeneric>();
+        stepTrigger.triggerActions = new TriggerAction[] { mover };
+        stepTrigger.triggerTraps = new Trap[0];
+        platform.AddComponent<MoverAttachPlayer>().mover = mover;
     }
 }

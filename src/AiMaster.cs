@@ -32,7 +32,7 @@ public class AiMaster : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                if (enumerator.Current.specialTag == specialTag)
+                if (enumerator.Current.specialTag == specialTag && enumerator.Current.vitals.isAlive)
                 {
                     num++;
                 }
@@ -48,7 +48,10 @@ public class AiMaster : MonoBehaviour
         int num = 0;
         foreach (AiController aiController in this.allAi)
         {
-            num++;
+            if (aiController.vitals.isAlive)
+            {
+                num++;
+            }
         }
         return num;
     }

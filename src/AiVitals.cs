@@ -416,6 +416,13 @@ public class AiVitals : AiModule
 
         cont.PlaySoundGroup(AiController.AiSoundGroupType.Death);
 
+        // The current module stops while the agent is still on: AiMotion stops the agent.
+        if (cont.behavior != null && cont.behavior.currentModule != null)
+        {
+            cont.behavior.currentModule.Interrupt();
+            cont.behavior.currentModule = this;
+        }
+
         if (cont.agent)
             cont.agent.enabled = false;
 
@@ -427,12 +434,6 @@ public class AiVitals : AiModule
 
             if (cont.baseCollider)
                 cont.baseCollider.enabled = false;
-        }
-
-        if (cont.behavior != null && cont.behavior.currentModule != null)
-        {
-            cont.behavior.currentModule.Interrupt();
-            cont.behavior.currentModule = this;
         }
 
         if (gibManager)
@@ -475,6 +476,15 @@ public class AiVitals : AiModule
 
             if (LevelInstance.main)
                 LevelInstance.main.killedEnemies++;
+        }
+
+        // A tagged group's trigger fires once the last of its enemies dies.
+        if (LevelInstance.main)
+        {
+            foreach (AiSpecialTagTrigger t in LevelInstance.main.aiSpecialTagTriggers)
+            {
+                t.CheckTrigger(cont.specialTag);
+            }
         }
 
         foreach (GameObject go in setActiveOnDeath)

@@ -47,6 +47,18 @@ public class AutomapGeometry : MonoBehaviour
 
 	private void FixedUpdate()
 	{
+		for (int i = 0; i < verts.Length; i++)
+		{
+			if (PlayerController.main.automapRevealed || (base.transform.TransformPoint(verts[i]) - (PlayerController.main.transform.position + new Vector3(0f, 5000f, 0f))).magnitude < 20f)
+			{
+				colors[i] = Color.white;
+				if (i < results.Length)
+				{
+					results[i] = 1;
+				}
+			}
+		}
+		UpdateColours();
 	}
 
 	private void Init()

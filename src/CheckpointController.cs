@@ -55,6 +55,7 @@ public class CheckpointController : MonoBehaviour
 
     public void ClearCheckpoints()
     {
+        UserPersistentData.upd.ClearCheckpointSave();
     }
     void Update()
     {
@@ -123,6 +124,8 @@ public class CheckpointController : MonoBehaviour
         VerboseLog("Loading from UPD");
         UserPersistentData.upd.LoadAll_Checkpoint();
         UserPersistentData.upd.LoadAll_Core();
+        if(AutomapGeometry.main)
+            AutomapGeometry.main.LoadFromCheckpoint();
 
         VerboseLog("Loading actor states");
         LoadActorStates();

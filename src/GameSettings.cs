@@ -150,7 +150,8 @@ public class GameSettings : MonoBehaviour
         new KeyBinding("waster", KeyCode.Alpha3),
         new KeyBinding("boomer", KeyCode.Alpha4),
         new KeyBinding("reaper", KeyCode.Alpha5),
-        new KeyBinding("launcher", KeyCode.Alpha6)
+        new KeyBinding("launcher", KeyCode.Alpha6),
+        new KeyBinding("automap", KeyCode.M)
     };
 
     // Indexed by the hud_tint setting

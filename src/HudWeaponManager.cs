@@ -521,8 +521,10 @@ public class HudWeaponManager : MonoBehaviour
 				return 6;
 			case Inventory.WeaponType.Telefragger:
 				return 7;
-			case Inventory.WeaponType.Ion:
+			case Inventory.WeaponType.Decimator:
 				return 8;
+			case Inventory.WeaponType.Ion:
+				return 9;
 			default:
 				return -1;
 		}
@@ -549,6 +551,8 @@ public class HudWeaponManager : MonoBehaviour
 			case 7:
 				return Inventory.WeaponType.Telefragger;
 			case 8:
+				return Inventory.WeaponType.Decimator;
+			case 9:
 				return Inventory.WeaponType.Ion;
 			default:
 				return Inventory.WeaponType.None;

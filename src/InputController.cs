@@ -152,6 +152,11 @@ public class InputController : MonoBehaviour
         return (Input.GetKey(GameSettings.main.GetBinding("weaponwheel")));
     }
 
+    public bool GetAutomap()
+    {
+        return (Input.GetKeyDown(GameSettings.main.GetBinding("automap")));
+    }
+
     public bool GetGrapple()
     {
         return (Input.GetKey(KeyCode.E));

@@ -90,7 +90,8 @@ public class MainMenu : MonoBehaviour
 
     public void StartGameFromSkillPrompt(int skill)
     {
-
+        UserPersistentData.upd.SetSkill(skill);
+        ButtonStartLevel();
     }
 
 
@@ -178,7 +179,7 @@ public class MainMenu : MonoBehaviour
             //load level one
             currentLevel = LevelData.GetLevelNumber("syn"); //TUTORIAL LEVEL
             MusicController.main.EndSectionNoAmbience();
-            LoadingScreenManager.main.LoadScene(currentLevel, "Syn", "syn", true);
+            LoadingScreenManager.main.LoadScene(currentLevel, "syn", "Syn", true);
         }
         //not first profile, load episode select
         else
@@ -240,7 +241,7 @@ public class MainMenu : MonoBehaviour
 
     public void ResumeGame()
     {
-
+        ButtonResumeGame();
     }
 
     public void QuitGame()

@@ -36,6 +36,8 @@ public class OverseerCombat : AiCombat
         base.FixedUpdateCombat();
         CheckPhase();
         CheckAliveAi();
+        SpawnEnemy();
+        MissileFire(cont.awareness.currentTarget, transform);
     }
 
     private void CheckAliveAi()

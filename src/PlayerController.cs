@@ -486,6 +486,8 @@ public class PlayerController : MonoBehaviour {
 
         if (!vitalsComponent.IsAlive() || IsBusy()) return;
 
+        if (InputController.main.GetAutomap()) ToggleAutomap();
+
         playerMoveComponent.UpdatePlayerMove();
 
         if (!usingWeaponWheel) {

@@ -55,6 +55,10 @@ public class PlayerProgression : MonoBehaviour
 
 	private void Start()
 	{
+		if (PlayerPrefs.HasKey("progression_chips"))
+		{
+			LoadProgression();
+		}
 	}
 
 	public void UpgradeBlaster()

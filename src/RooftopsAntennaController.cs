@@ -90,7 +90,7 @@ public class RooftopsAntennaController : Actor
     IEnumerator VoiceLines(UiVoiceComms.Interaction[] inter, bool openFinalDoor)
     {
         yield return new WaitForSeconds(1);
-        UiController.main.uiVoiceComms.Activate(inter, null);
+        UiController.main.uiVoiceComms.Activate(inter, new TriggerAction[0]);
         yield return new WaitForSeconds(5);
         if (openFinalDoor)
         {

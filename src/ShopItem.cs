@@ -185,6 +185,8 @@ public class ShopItem : MonoBehaviour {
 		int rocketsToApply = Mathf.Clamp (PlayerController.main.inventory.ammoRockets + grantRockets, 0, Inventory.maxAmmoRockets);
 
 		UserPersistentData.upd.upd_core.upd_vitals_zhen = PlayerController.main.inventory.currentZhen;
+		PlayerController.main.playerHeroTimeComponent.heroTimeCount += grantHeroTime;
+		UserPersistentData.upd.upd_core.upd_ammo_herotime = PlayerController.main.playerHeroTimeComponent.heroTimeCount;
 
 		UserPersistentData.upd.Ammo_Set (bulletsToApply, heavyToApply, 0, nailsToApply, plasmaToApply, rocketsToApply, shellsToApply, ticketsToApply);
 

@@ -528,7 +528,7 @@ public class SlateUiButton : MonoBehaviour
 		if (buttonType == Type.RegularBeginSecretLevel)
 		{
 			UserPersistentData.upd.SetSkill(1);
-			LoadingScreenManager.main.LoadScene(LevelData.selectedLevelBuildIndex, "cassette", "secret level", false);
+			LoadingScreenManager.main.LoadScene(LevelData.selectedLevelBuildIndex, "null", "secret level", false);
 		}
 	}
 	public void Hover()

@@ -229,11 +229,11 @@ public class UserPersistentData : MonoBehaviour
 
     #region weapons and ammo
 
-    public void Ammo_Set(int bullets, int heavyBullets, int heroTime, int nails, int plasma, int rockets, int shells, int tickets)
+    // The third value is unused (both callers pass 0); hero time is kept apart.
+    public void Ammo_Set(int bullets, int heavyBullets, int unused, int nails, int plasma, int rockets, int shells, int tickets)
     {
         upd_core.upd_ammo_bullets = bullets;
         upd_core.upd_ammo_heavybullets = heavyBullets;
-        upd_core.upd_ammo_herotime = heroTime;
         upd_core.upd_ammo_nails = nails;
         upd_core.upd_ammo_plasma = plasma;
         upd_core.upd_ammo_rockets = rockets;

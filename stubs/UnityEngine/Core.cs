@@ -352,6 +352,7 @@ namespace UnityEngine
         internal bool awoken;      // Awake has run
         internal bool isLive;      // OnEnable has run and OnDisable not since (active and enabled)
         internal bool started;     // Start has run
+        internal int liveSince;    // the Update pass during which it went live: its Updates begin with the next pass
         internal bool wakeQueued;  // waiting in Engine.Build's deferred list
         internal Action dUpdate, dFixedUpdate, dLateUpdate;
 

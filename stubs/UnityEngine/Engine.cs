@@ -128,6 +128,7 @@ namespace UnityEngine
                 Time.s_UnscaledTime += FrameTime;
                 Time.s_Time += Time.s_DeltaTime;
                 Input.BeginFrame();
+                RunHooks(FrameStartHooks, "frame start");
 
                 // 2. Start
                 RunStarts();
@@ -155,10 +156,11 @@ namespace UnityEngine
                 // 4. Update, frame hooks, Invoke, coroutines
                 {
                     int n = s_Scripts.Count;
+                    s_UpdatePass++;   // as Unity, a behaviour enabled during Update gets its first Update next frame
                     for (int i = 0; i < n; i++)
                     {
                         Component c = s_Scripts[i];
-                        if (c.dUpdate != null && c.started && c.isLive && !c.destroyed) CallFrame(c, c.dUpdate, "Update");
+                        if (c.dUpdate != null && c.started && c.isLive && !c.destroyed && c.liveSince != s_UpdatePass) CallFrame(c, c.dUpdate, "Update");
                     }
                 }
                 RunHooks(FrameHooks, "frame hook");
@@ -192,6 +194,8 @@ namespace UnityEngine
         // Hooks for the other areas of the stand-in (register from a module initializer).
         internal static event Action FixedStepHooks; // after each FixedUpdate pass (physics)
         internal static event Action FrameHooks;     // once a frame, after Update and before coroutines
+        static int s_UpdatePass;
+        internal static event Action FrameStartHooks; // once a frame, before Start (what the host set is taken up)
         internal static event Action ResetHooks;     // at Engine.Reset, to forget per-area state
 
         // ================= engine state =================
@@ -456,6 +460,7 @@ namespace UnityEngine
             if (!c.isLive && (b == null || b.m_Enabled))
             {
                 c.isLive = true;
+                c.liveSince = s_UpdatePass;
                 if (m.OnEnable != null) Call(c, m.OnEnable);
             }
         }
@@ -480,6 +485,7 @@ namespace UnityEngine
                 if (!b.isLive && b.awoken && b.m_GameObject.activeInHierarchy)
                 {
                     b.isLive = true;
+                    b.liveSince = s_UpdatePass;
                     if (m.OnEnable != null) Call(b, m.OnEnable);
                 }
             }

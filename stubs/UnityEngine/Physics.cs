@@ -50,7 +50,13 @@ namespace UnityEngine
 
     public class Collider : UnityEngine.Component
     {
-        public bool enabled { get; set; } = true;
+        private bool m_Enabled = true;
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { if (value != m_Enabled) { m_Enabled = value; EnabledChanged(); } }
+        }
+        internal virtual void EnabledChanged() { }
         public bool isTrigger { get; set; }
 
         // World axis-aligned bounds of the collider's shape (read-only in Unity; the setter is ignored).
@@ -160,6 +166,14 @@ namespace UnityEngine
         public bool isGrounded { get; set; }
         public UnityEngine.CollisionFlags collisionFlags { get; set; }
         public UnityEngine.Vector3 velocity { get; set; }
+
+        // Unity's controller keeps its own position (transforms are not auto-synced into physics): a transform
+        // moved by a script while the controller is enabled is taken up at the next physics step or when it is
+        // enabled again; until then Move starts from the controller's own position. (What the host sets between
+        // frames is taken up at the frame's start.)
+        internal bool hasSimPosition;
+        internal UnityEngine.Vector3 simPosition;
+        internal override void EnabledChanged() { hasSimPosition = false; }
 
         // Moves by the vector, stopping (and sliding) against solid colliders in the way; sets isGrounded,
         // collisionFlags and velocity.

@@ -17,7 +17,17 @@ namespace UnityEngine
         internal static void Register()
         {
             Engine.FixedStepHooks += FixedStep;
+            Engine.FrameStartHooks += SyncControllers;
             Engine.ResetHooks += Reset;
+        }
+
+        static void SyncControllers()
+        {
+            foreach (CharacterController cc in Object.FindObjectsOfType<CharacterController>())
+            {
+                cc.simPosition = cc.transform.position;
+                cc.hasSimPosition = true;
+            }
         }
 
         static void Reset()
@@ -260,6 +270,7 @@ namespace UnityEngine
         {
             if (!IsLive(cc)) return CollisionFlags.None;
             Transform tr = cc.transform;
+            if (cc.hasSimPosition) tr.position = cc.simPosition;
             Vector3 start = tr.position;
             CollisionFlags flags = CollisionFlags.None;
             float minGroundY = (float)Math.Cos(PMath.Clamp(cc.slopeLimit, 0f, 89f) * Math.PI / 180.0) - 0.01f;
@@ -326,6 +337,8 @@ namespace UnityEngine
             cc.isGrounded = (flags & CollisionFlags.Below) != 0;
             float dt = Time.deltaTime;
             cc.velocity = dt > 0f ? (tr.position - start) * (1f / dt) : new Vector3(0f, 0f, 0f);
+            cc.simPosition = tr.position;
+            cc.hasSimPosition = true;
             return flags;
         }
 
@@ -349,6 +362,7 @@ namespace UnityEngine
         static void FixedStep()
         {
             float dt = FixedDelta();
+            SyncControllers();   // the step syncs moved transforms into physics
             Rigidbody[] bodies = Object.FindObjectsOfType<Rigidbody>();
             if (bodies != null && bodies.Length > 0)
             {

@@ -1,0 +1,134 @@
+// The test level's story and music (issue 10, jobs 7 and 8), as inspector data, each in its own lane beside the
+// player's start (the player stands at the origin looking along +z): the music triggers and jukebox chunks
+// (x = 40), a cinematic shot, a call and a tutorial prompt (x = -40), the main camera's post-processing manager and
+// the jukebox editor's panel.
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public static partial class Scenes
+{
+    public static readonly Vector3 MusicLane = new Vector3(40, 0, 0);
+    public static readonly Vector3 StoryLane = new Vector3(-40, 0, 0);
+
+    static partial void AddStory(GameObject player)
+    {
+        PlayerController pc = player.GetComponent<PlayerController>();
+        PostProcessingManager pp = pc.cameraTransform.gameObject.AddComponent<PostProcessingManager>();
+        pp.mainCamera_PP = pc.postProcessVolume1;
+        pp.mainCamera_BaseProfile = pc.postProcessVolume1.profile;
+        Music();
+        JukeboxEditorPanel();
+        Story();
+    }
+
+    static T StoryVolume<T>(string name, Vector3 position) where T : Component
+    {
+        GameObject volume = Box(name, position, new Vector3(4, 3, 1));
+        volume.GetComponent<BoxCollider>().isTrigger = true;
+        return volume.AddComponent<T>();
+    }
+
+    static AudioClip Clip(string name, float length)
+    {
+        return new AudioClip { name = name, length = length };
+    }
+
+    // Job 8, lane x = 40: a music section starts, then ends into its ambience; two jukebox chunks, the second
+    // crossfading the first out.
+    static void Music()
+    {
+        MusicByte section = StoryVolume<MusicByte>("MusicSection", MusicLane + new Vector3(0, 1, 5));
+        section.section = new MusicController.MusicSection { intro = Clip("section_intro", 2), loop = Clip("section_loop", 30),
+            end = Clip("section_end", 3), setAmbience = Clip("section_ambience", 30) };
+        StoryVolume<MusicEndSection>("MusicSectionEnd", MusicLane + new Vector3(0, 1, 10));
+        StoryVolume<PlayJukebox>("JukeboxA", MusicLane + new Vector3(0, 1, 15)).jukeboxChunk = Chunk("ChunkA");
+        StoryVolume<PlayJukebox>("JukeboxB", MusicLane + new Vector3(0, 1, 20)).jukeboxChunk = Chunk("ChunkB");
+    }
+
+    static Transform Chunk(string name)
+    {
+        JukeboxChunk chunk = new GameObject(name).AddComponent<JukeboxChunk>();
+        chunk.chunkName = name;
+        chunk.clipIntro = Clip(name + "_intro", 1);
+        chunk.clipLoop = Clip(name + "_loop", 20);
+        chunk.clipOutro = Clip(name + "_outro", 4);
+        chunk.fadeLoopTrackOnSpeed = 1;
+        return Engine.MakePrefab(chunk.gameObject).transform;
+    }
+
+    // The jukebox editor's panel: three track paths, four timings and its buttons.
+    static void JukeboxEditorPanel()
+    {
+        GameObject panel = new GameObject("JukeboxEditor");
+        panel.AddComponent<Canvas>();
+        JukeboxEditor editor = panel.AddComponent<JukeboxEditor>();
+        editor.inputTrackIntro = Child<InputField>("TrackIntro", panel.transform);
+        editor.inputTrackLoop = Child<InputField>("TrackLoop", panel.transform);
+        editor.inputTrackOutro = Child<InputField>("TrackOutro", panel.transform);
+        editor.inputProperties_OutroCutoff = Field("OutroCutoff", panel.transform, "0");
+        editor.inputProperties_LoopFadeOff = Field("LoopFadeOff", panel.transform, "1.25");
+        editor.inputProperties_OutroFadeOff = Field("OutroFadeOff", panel.transform, "2");
+        editor.inputProperties_FadeLoopTrack = Field("FadeLoopTrack", panel.transform, "0");
+        editor.sourceTest = editor.testSource = panel.AddComponent<AudioSource>();
+        UnityEventTools.AddPersistentListener(Child<Button>("JukeboxPlay", panel.transform).onClick, editor.PlayJukebox);
+        UnityEventTools.AddPersistentListener(Child<Button>("JukeboxEnd", panel.transform).onClick, editor.EndChunk);
+    }
+
+    static InputField Field(string name, Transform parent, string text)
+    {
+        InputField field = Child<InputField>(name, parent);
+        field.text = text;
+        return field;
+    }
+
+    // Job 7, lane x = -40: walking in plays a camera shot that moves past a statue (depth of field on it); further
+    // on a call comes in, and when it ends a tutorial prompt pauses the game until its button is clicked.
+    static void Story()
+    {
+        TriggerCinematicCamera shot = Piece<TriggerCinematicCamera>("StoryShot", StoryLane + new Vector3(0, 6, 20));
+        shot.cameraTrans = Child("StoryCamera", shot.transform).transform;
+        shot.endLoc = new Vector3(0, 0, 6);
+        shot.cinematicDuration = 3;
+        shot.lookAtTarget = shot.dofActor = Box("Statue", StoryLane + new Vector3(0, 1, 30), new Vector3(1, 2, 1)).transform;
+        PostProcessVolume dof = Child<PostProcessVolume>("StoryDof", shot.transform);
+        dof.profile = new PostProcessProfile();
+        dof.profile.AddSettings<DepthOfField>();
+        shot.dofPostProcess = dof.transform;
+        shot.overridePostProcessProfile = new PostProcessProfile();
+        shot.triggerDuringCutscene = new TriggerAction[0];
+        shot.triggerAfterCutscene = new TriggerAction[0];
+        TriggerGeneric cine = StoryVolume<TriggerGeneric>("StoryCineTrigger", StoryLane + new Vector3(0, 1, 5));
+        cine.triggerActions = new TriggerAction[] { shot };
+        cine.triggerTraps = new Trap[0];
+
+        TriggerTutorial tutorial = new GameObject("StoryTutorial").AddComponent<TriggerTutorial>();
+        tutorial.tutorialTitle = "DASH";
+        tutorial.tutorialText = "Press [input:dash] to dash.";
+        tutorial.tutorialPrefab = TutorialPrompt();
+        TriggerPlayVoiceInteractions call = new GameObject("StoryCall").AddComponent<TriggerPlayVoiceInteractions>();
+        call.interactions = Call("Keep moving, the gate is open.");
+        call.preTrigger = new TriggerAction[0];
+        call.postTrigger = new TriggerAction[] { tutorial };
+        TriggerGeneric callTrigger = StoryVolume<TriggerGeneric>("StoryCallTrigger", StoryLane + new Vector3(0, 1, 12));
+        callTrigger.triggerActions = new TriggerAction[] { call };
+        callTrigger.triggerTraps = new Trap[0];
+    }
+
+    static Transform TutorialPrompt()
+    {
+        GameObject canvas = new GameObject("TutorialPrompt");
+        canvas.AddComponent<Canvas>();
+        UiTutorialPrompt prompt = canvas.AddComponent<UiTutorialPrompt>();
+        prompt.videoImage = Child<RawImage>("TutorialVideoImage", canvas.transform);
+        prompt.fillImage = Picture("TutorialFill", canvas.transform);
+        prompt.title = Label("TutorialTitle", canvas.transform);
+        prompt.desc = Label("TutorialText", canvas.transform);
+        prompt.desc.gameObject.AddComponent<StringSanitiser>();
+        prompt.player = canvas.AddComponent<VideoPlayer>();
+        UnityEventTools.AddPersistentListener(Child<Button>("TutorialContinue", canvas.transform).onClick, prompt.RemovePrompt);
+        return Engine.MakePrefab(canvas).transform;
+    }
+}

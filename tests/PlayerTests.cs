@@ -1,0 +1,218 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The player in the test level (scene 5), started directly, as the level runs from its first frame.
+public abstract class PlayerTest : GameTest
+{
+    protected PlayerController player;
+    protected PlayerMove move;
+    protected Vitals vitals;
+    protected Inventory inventory;
+    protected StringWriter log = new StringWriter();
+
+    protected PlayerTest()
+    {
+        Console.SetOut(log);
+        SceneManager.LoadScene(5);
+        Engine.Step();
+        Engine.RunFrames(10);
+        player = PlayerController.main;
+        move = player.playerMoveComponent;
+        vitals = player.vitalsComponent;
+        inventory = player.inventory;
+    }
+
+    protected static void Hold(KeyCode key, float seconds)
+    {
+        Engine.SetKey(key, true);
+        Engine.RunSeconds(seconds);
+        Engine.SetKey(key, false);
+    }
+
+    protected Vector3 Position { get { return player.transform.position; } }
+
+    // Puts the player somewhere in the level, as a teleport does.
+    protected void Place(Vector3 position)
+    {
+        player.SetPosition(position, 0, true);
+        Engine.RunFrames(2);
+    }
+
+    protected string Errors()
+    {
+        string errors = "";
+        foreach (string line in log.ToString().Split('\n'))
+            if (line.StartsWith("Error")) errors += line + "\n";
+        return errors;
+    }
+}
+
+public class PlayerMoveTests : PlayerTest
+{
+    [Fact]
+    public void ThePlayerWalksJumpsAndDoubleJumpsFromTheLevelStartWithoutErrors()
+    {
+        Assert.True(move.control.isGrounded);
+        float startY = Position.y;
+
+        Hold(KeyCode.W, 0.3f);
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(Position.z, 3f, 7f);
+        Assert.Equal(startY, Position.y, 1);
+
+        Tap(KeyCode.Space);
+        Engine.RunSeconds(0.25f);
+        float firstJump = Position.y;
+        Assert.True(firstJump > startY + 0.5f);
+        Tap(KeyCode.Space);
+        Engine.RunSeconds(0.25f);
+        Assert.True(Position.y > firstJump + 0.5f);
+
+        Engine.RunSeconds(3f);
+        Assert.True(move.control.isGrounded);
+        Assert.Equal(startY, Position.y, 1);
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerVolumeTests : PlayerTest
+{
+    [Fact]
+    public void LadderJumpPadPoolAndPlatformCarryThePlayer()
+    {
+        // Ladder: walking into it hands the player to the climb; forward climbs to its top, jump lets go.
+        Place(Scenes.StationLadder);
+        Hold(KeyCode.W, 0.3f);
+        Assert.NotNull(move.currentClimbable);
+        Hold(KeyCode.W, 1f);
+        Assert.True(Position.y > 6f);
+        Tap(KeyCode.Space);
+        Assert.Null(move.currentClimbable);
+        Engine.RunSeconds(3f);
+        Assert.True(move.control.isGrounded);
+
+        // Jump pad: stepping on it throws the player up.
+        Place(Scenes.StationJumpPad);
+        Hold(KeyCode.W, 0.4f);
+        Engine.RunSeconds(0.5f);
+        Assert.True(Position.y > 6f);
+        Engine.RunSeconds(4f);
+
+        // Pool: inside, the player swims (slow sinking) and rises while holding jump.
+        Place(Scenes.StationSwim + new Vector3(0, 0, 8));
+        Engine.RunSeconds(0.2f);
+        Assert.True(move.isSwimming);
+        float bottom = Position.y;
+        Hold(KeyCode.Space, 0.3f);
+        Assert.True(Position.y > bottom + 1.5f);
+
+        // Moving platform: standing on it carries the player along (it sets off when stepped on).
+        Transform platform = GameObject.Find("Platform").transform;
+        Place(Scenes.StationPlatform + new Vector3(0, 0.6f, 0));
+        Engine.RunSeconds(0.2f);
+        float z = Position.z, platformZ = platform.position.z;
+        Engine.RunSeconds(1f);
+        Assert.True(Mathf.Abs(Position.z - z) > 3f);
+        Assert.Equal(platform.position.z - platformZ, Position.z - z, 0);
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerAbilityMoveTests : PlayerTest
+{
+    [Fact]
+    public void WallRunAndGrappleWorkOnlyWithTheirAugments()
+    {
+        // Without the left leg's augment, jumping along the wall just falls; with it, the player runs along it.
+        Place(Scenes.StationWallRun);
+        Engine.SetKey(KeyCode.W, true);
+        Tap(KeyCode.Space);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(0, move.wallRunState);
+        UserPersistentData.upd.upd_core.upd_augments_leftLeg[0] = 1;
+        Place(Scenes.StationWallRun);
+        Tap(KeyCode.Space);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(2, move.wallRunState);
+        Engine.SetKey(KeyCode.W, false);
+
+        // The grapple (E) pulls the player to the grapple point ahead once the right arm's augment is bought.
+        Place(Scenes.StationGrapple);
+        Hold(KeyCode.E, 0.5f);
+        Assert.Equal(Scenes.StationGrapple.z, Position.z, 0);
+        UserPersistentData.upd.upd_core.upd_augments_rightArm[0] = 1;
+        Engine.SetKey(KeyCode.E, true);
+        Engine.RunFrames(2);
+        Assert.True(move.IsGrappling());
+        Engine.RunSeconds(1f);
+        Assert.True(Position.z > Scenes.StationGrapple.z + 15f);
+        Engine.SetKey(KeyCode.E, false);
+        Engine.RunSeconds(0.5f);
+        Assert.False(move.IsGrappling());
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerVitalsTests : PlayerTest
+{
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void ArmourTakesItsShareGodModeBlocksAndAKillShowsTheDeathScreen()
+    {
+        Assert.Equal("100", Text("Health"));
+        vitals.GiveArmor(10, false);
+        vitals.TakeDamage(30, 0, null);        // armour takes half while it lasts
+        Assert.Equal(80, vitals.currentHealth);
+        Assert.Equal(0, vitals.currentArmor);
+        vitals.GiveArmor(150, false);
+        Assert.Equal(100, vitals.currentArmor);
+        vitals.TakeDamage(30, 0, player.transform);
+        Assert.Equal(65, vitals.currentHealth);
+        Assert.Equal(85, vitals.currentArmor);
+        Assert.Equal("65", Text("Health"));
+        Assert.Equal("85", Text("Armor"));
+
+        vitals.godMode = true;
+        vitals.TakeDamage(500, 0, null);
+        Assert.True(vitals.IsAlive());
+        vitals.godMode = false;
+
+        vitals.TakeDamage(500, 0, null);
+        Assert.False(vitals.IsAlive());
+        Engine.RunFrames(2);
+        Assert.True(UiController.main.uiGameOver.activeSelf);
+        Assert.False(UiController.main.uiVitals.healthCounter.enabled);
+        Vector3 at = Position;
+        Hold(KeyCode.W, 0.5f);
+        Assert.Equal(at.z, Position.z, 1);
+        Assert.Equal("", Errors());
+    }
+
+    [Fact]
+    public void AfterDeathTheDeathMenuRespawnsThePlayerAtTheLastCheckpoint()
+    {
+        Place(new Vector3(30, 1, 0));
+        Hold(KeyCode.W, 0.4f);                 // through the level's checkpoint
+        Engine.RunSeconds(0.5f);
+        Place(new Vector3(30, 1, 30));
+        vitals.KillWall();
+        Engine.RunFrames(2);
+
+        GameObject.Find("ReloadCheckpoint").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.RunSeconds(0.5f);
+        Assert.True(vitals.IsAlive());
+        Assert.Equal(100, vitals.currentHealth);
+        Assert.False(UiController.main.uiGameOver.activeSelf);
+        Assert.Equal(5f, Position.z, 0);
+        Hold(KeyCode.W, 0.3f);
+        Assert.True(Position.z > 7f);
+        Assert.Equal("", Errors());
+    }
+}
