@@ -1,8 +1,9 @@
-// The test level's enemies, as inspector data: the AiMaster, the enemy prefabs that the spawners bring through the
-// ResourceController, the pool prefabs the enemies spawn (projectiles, hit fx, gibs, blood), a spawner at the
-// level's start and one behind a trigger with a tagged group's AiSpecialTagTrigger, a wave arena that a trigger
-// opens, and a legacy Monster. The enemy area lies ahead of the player's start; the enemies face away from the
-// start, so they sleep until the player comes into their view or fires near them.
+// The test level's enemies, as inspector data: the AiMaster's masks, the enemy prefabs that the spawners bring through
+// the ResourceController, the pool prefabs the enemies spawn (projectiles, hit fx, gibs, blood, zhen coins), a spawner
+// at the level's start and one behind a trigger with a tagged group's AiSpecialTagTrigger, a wave arena that a trigger
+// opens, a legacy Monster, the final boss's arena behind its trigger, and one enemy of each family in its own walled
+// cell. The enemy area lies behind the player's start; the enemies face away from where the player comes from, so they
+// sleep until the player comes into their view or fires near them.
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -83,8 +84,13 @@ public static partial class Scenes
         openArena.setInactive = new GameObject[0];
         EnemyTrigger("Trigger_WaveArena", area + new Vector3(12, 1, 8), openArena);
 
-        // The legacy Monster AI.
-        AddMadman(area + new Vector3(0, 0, -30));
+        // The legacy Monster AI, which looks 160 degrees about: walls behind and beside it keep it from seeing the rest of
+        // the level.
+        Vector3 madman = area + new Vector3(0, 0, -30);
+        AddMadman(madman);
+        EnemyCover("MadmanBackWall", madman + new Vector3(0, 2, 2), new Vector3(40, 4, 0.5f));
+        EnemyCover("MadmanLeftWall", madman + new Vector3(-20, 2, -9), new Vector3(0.5f, 4, 22));
+        EnemyCover("MadmanRightWall", madman + new Vector3(20, 2, -9), new Vector3(0.5f, 4, 22));
 
         // The final boss's arena: off until its trigger turns it on.
         AddBossArena(area + new Vector3(30, 0, -30));
@@ -94,15 +100,16 @@ public static partial class Scenes
         AddFamilies(resources, new Vector3(-70, 0, -95));
     }
 
-    public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer" };
+    public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer", "SynMech" };
 
     static void AddFamilies(ResourceController resources, Vector3 row)
     {
         Transform grizzler = resources.GetAi(AiSpawner.Type.Grizzler);
+        grizzlerPrefab = grizzler;
         Engine.RegisterResource("GamePlacement/Enemies/Grizzler", grizzler);   // what the Overseer teleports in
         var spawned = new System.Collections.Generic.Dictionary<string, AiSpawner.Type>
         {
-            { "Mutton", AiSpawner.Type.Mutton }, { "Sloth", AiSpawner.Type.Sloth }, { "Turret", AiSpawner.Type.Turret }, { "Drone", AiSpawner.Type.SecurityDrone },
+            { "Mutton", AiSpawner.Type.Mutton }, { "Sloth", AiSpawner.Type.Sloth }, { "Turret", AiSpawner.Type.Turret }, { "Drone", AiSpawner.Type.SecurityDrone }, { "SynMech", AiSpawner.Type.SynMech },
         };
         for (int i = 0; i < EnemyFamilies.Length; i++)
         {
@@ -130,6 +137,8 @@ public static partial class Scenes
     {
         Box(name, position, size).layer = CoverLayer;
     }
+
+    static Transform grizzlerPrefab;
 
     static GameObject FamilyBody(string name)
     {
@@ -228,6 +237,41 @@ public static partial class Scenes
                 go = EnemyBody<AiBehavior, StreetCleanerMotion, AiCombat, AiVitals>(name, false, true);
                 go.GetComponent<StreetCleanerMotion>().tankTracksSound = EnemyPart(go, "Tracks", Vector3.zero).gameObject.AddComponent<AudioSource>();
                 break;
+            case "SynMech":   // the boss: shielded by a generator that two weak points feed, then half way, then dead
+            {
+                go = EnemyBody<AiBehavior, AiMotion, SynMechCombat, SynMechVitals>(name, false, true);
+                SynMechCombat combat = go.GetComponent<SynMechCombat>();
+                combat.fireTriggers = new[] { "Barrage", "Attack1", "Attack2", "Attack3", "Slam", "Attack5", "Lasers", "SpawnBots" };
+                combat.spiderbotPrefab = grizzlerPrefab;
+                combat.shieldObject = EnemyPart(go, "Shield", Vector3.zero).gameObject;
+                combat.shieldSlamGroundFx = combat.shieldObject.AddComponent<ParticleSystem>();
+                combat.laserRenderers = new LineRenderer[0];
+                combat.laserHit = new GameObject[0];
+                combat.headLaser = EnemyPart(go, "HeadLaser", new Vector3(0, 2, 0.5f)).gameObject.AddComponent<LineRenderer>();
+                combat.headLaser.gameObject.SetActive(false);
+                combat.headLaserEnd = EnemyPart(go, "HeadLaserEnd", Vector3.zero).gameObject;
+                combat.headLaserEnd.SetActive(false);
+                SynMechVitals vitals = go.GetComponent<SynMechVitals>();
+                vitals.health = 3000;
+                vitals.rendererBase = go.GetComponent<AiController>().mainRenderer;
+                vitals.rendererHalfWay = EnemyPart(go, "MeshHalfWay", Vector3.zero).gameObject.AddComponent<SkinnedMeshRenderer>();
+                vitals.rendererHalfWay.enabled = false;
+                vitals.activateOnHalfWay = new GameObject[0];
+                vitals.halfWayFire = EnemyPart(go, "HalfWayFire", Vector3.zero).gameObject;
+                vitals.halfWayFire.SetActive(false);
+                AiController cont = go.GetComponent<AiController>();
+                cont.baseCollider.enabled = false;
+                SynMechShieldGenerator generator = EnemyPart(go, "ShieldGenerator", new Vector3(0, 1, -1)).gameObject.AddComponent<SynMechShieldGenerator>();
+                generator.shieldGenHealth = 800;
+                generator.cont = cont;
+                for (int i = 0; i < 2; i++)
+                {
+                    SynMechWeakPointShield weak = EnemyPart(go, "WeakPoint" + (i + 1), new Vector3(i * 2 - 1, 2, 0.5f)).gameObject.AddComponent<SynMechWeakPointShield>();
+                    weak.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
+                    weak.generator = generator;
+                }
+                break;
+            }
             default:   // Overseer: its health is its tanks
             {
                 go = EnemyBody<AiBehavior, OverseerMotion, OverseerCombat, OverseerVitals>(name, false, false);
@@ -537,7 +581,8 @@ public static partial class Scenes
         missile.prefab.GetComponent<JackedBruteMiniMissile>().randomOffsetCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(10, 0));
         missile.prefab.GetComponent<JackedBruteMiniMissile>().homingTrackSpeed = 3;
         add.Add(missile);
-        foreach (PoolManager.PoolObject fx in new[] { PoolManager.PoolObject.HitGore, PoolManager.PoolObject.HitShield, PoolManager.PoolObject.FxDeathGoreFinisher, PoolManager.PoolObject.FxTeleport, PoolManager.PoolObject.DecalBlood, PoolManager.PoolObject.FxBigBoyDetonate, PoolManager.PoolObject.FxBigBoyMissileHit, PoolManager.PoolObject.FxDeathGoreExplode,
+        foreach (PoolManager.PoolObject fx in new[] { PoolManager.PoolObject.HitGore, PoolManager.PoolObject.HitShield, PoolManager.PoolObject.FxDeathGoreFinisher, PoolManager.PoolObject.FxTeleport, PoolManager.PoolObject.DecalBlood, PoolManager.PoolObject.FxBigBoyDetonate, PoolManager.PoolObject.FxBigBoyMissileHit, PoolManager.PoolObject.FxSynMechShieldSlam,
+            PoolManager.PoolObject.ProjectileSynMechRocketBarrage, PoolManager.PoolObject.ProjectileSynMechRocketBarrageFxSpawn, PoolManager.PoolObject.FxDeathGoreExplode,
             PoolManager.PoolObject.DecalBlood_SprayFloor, PoolManager.PoolObject.DecalBlood_SprayWall, PoolManager.PoolObject.DecalBlood_SprayCeiling })
             add.Add(new PoolManager.Pool { type = fx, prefab = EnemyFx(fx.ToString()) });
         foreach (PoolManager.PoolObject gib in new[] { PoolManager.PoolObject.Gib1, PoolManager.PoolObject.Gib8 })

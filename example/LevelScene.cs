@@ -243,6 +243,7 @@ public static partial class Scenes
         ui.fader.gameObject.AddComponent<Image>();
         ui.console = Child("Console", c);
         ui.console.AddComponent<UiConsole>().consoleLog = Label("ConsoleLog", ui.console.transform);
+        ui.console.GetComponent<UiConsole>().consoleInput = Child<InputField>("ConsoleInput", ui.console.transform);
         ui.console.SetActive(false);
         ui.uiDEBUG_levelNotValid = Label("LevelNotValid", c).gameObject;
         ui.pauseMenu = Child("PauseMenu", c);
@@ -371,6 +372,12 @@ public static partial class Scenes
         pc.endLevelDisplay.SetActive(false);
         pc.aaaaaa_restartPrompt = Child<UIC_Window>("RestartPrompt", c);
         pc.aaaaaa_restartLoading = Child<UIC_Window>("RestartLoading", c);
+        foreach (UIC_Window window in new[] { pc.aaaaaa_restartPrompt, pc.aaaaaa_restartLoading })
+        {
+            window.baseWindow = window.gameObject;
+            window.activateOnDeactivate = new GameObject[0];
+            window.gameObject.SetActive(false);
+        }
         pc.pauseCanvas = PauseCanvas(ui.pauseMenu.transform);   // the slate pause panel (MenuScene.cs)
     }
 
@@ -446,6 +453,13 @@ public static partial class Scenes
     public static readonly Vector3 StationLadder = new Vector3(80, 1, -40);
     public static readonly Vector3 StationJumpPad = new Vector3(90, 1, -40);
     public static readonly Vector3 StationPlatform = new Vector3(50, 1, -70);
+    public static readonly Vector3 StationPickups = new Vector3(75, 1, 0);     // a row of pickups ahead, 3 m apart
+    public static readonly Vector3 StationSpawner = new Vector3(85, 1, 0);     // an item spawner 3 m ahead
+    public static readonly Vector3 StationSwitch = new Vector3(90, 1, 10);     // a switch 3 m ahead, its gate at 6 m
+    public static readonly Vector3 StationPurchase = new Vector3(90, 1, 20);   // a $100 switch 3 m ahead, its gate at 6 m
+    public static readonly Vector3 StationLift = new Vector3(90, 1, 35);       // a lift 3 m ahead (up 5 m)
+    public static readonly Vector3 StationPowerups = new Vector3(80, 1, 30);   // god mode 3 m ahead, fury at 9 m
+    public static readonly Vector3 StationUnlock = new Vector3(70, 1, 40);     // a micro-missile unlock 3 m ahead
 
     static void AddPlayerWorld(GameObject player)
     {
@@ -482,5 +496,138 @@ public static partial class Scenes
         stepTrigger.triggerActions = new TriggerAction[] { mover };
         stepTrigger.triggerTraps = new Trap[0];
         platform.AddComponent<MoverAttachPlayer>().mover = mover;
+
+        AddPickups();
+        AddInteractables();
+        AddPowerups();
+
+        // An ability unlock: walking through the trigger unlocks the micro-missiles.
+        GameObject unlockVolume = Box("MicroMissileUnlock", StationUnlock + new Vector3(0, 0, 3), new Vector3(3, 3, 1));
+        unlockVolume.GetComponent<BoxCollider>().isTrigger = true;
+        TriggerUnlockInventory unlock = new GameObject("UnlockMicroMissiles").AddComponent<TriggerUnlockInventory>();
+        unlock.inventoryToUnlock = TriggerUnlockInventory.Inventory.MicroMissiles;
+        TriggerGeneric unlockTrigger = unlockVolume.AddComponent<TriggerGeneric>();
+        unlockTrigger.triggerActions = new TriggerAction[] { unlock };
+        unlockTrigger.triggerTraps = new Trap[0];
+    }
+
+    static void AddPowerups()
+    {
+        PickupPowerup god = PickupBox<PickupPowerup>("GodModePowerup", StationPowerups + new Vector3(0, 0, 3));
+        god.powerup = PlayerPowerup.PowerupType.Godmode;
+        god.messageOnPickup = "GOD MODE!";
+        PickupPowerup fury = PickupBox<PickupPowerup>("FuryPowerup", StationPowerups + new Vector3(0, 0, 9));
+        fury.powerup = PlayerPowerup.PowerupType.Fury;
+    }
+
+    // Interactables: a switch that opens a gate, a switch that opens one for zhen, a lift with its button.
+    static void AddInteractables()
+    {
+        InteractiveSwitch use = Usable<InteractiveSwitch>("Switch", StationSwitch + new Vector3(0, 0, 3));
+        use.interactPrompt = "open the gate";
+        use.anim = use.gameObject.AddComponent<Animation>();
+        use.lightObject = Child<Light>("SwitchLight", use.transform);
+        use.lightObject.gameObject.AddComponent<AudioSource>();
+        TriggerSetActive open = new GameObject("SwitchOpens").AddComponent<TriggerSetActive>();
+        open.setActive = new GameObject[0];
+        open.setInactive = new[] { Box("SwitchGate", StationSwitch + new Vector3(0, 1, 6), new Vector3(4, 3, 0.2f)) };
+        use.triggerOnUse = new TriggerAction[] { open };
+
+        InteractivePurchaseSwitch buy = Usable<InteractivePurchaseSwitch>("PurchaseSwitch", StationPurchase + new Vector3(0, 0, 3));
+        buy.price = 100;
+        buy.audioSource = buy.GetComponent<AudioSource>();
+        buy.success = new AudioClip { name = "purchase_success" };
+        buy.fail = new AudioClip { name = "purchase_fail" };
+        buy.setInactiveOnPurchase = new[] { Box("PaidGate", StationPurchase + new Vector3(0, 1, 6), new Vector3(4, 3, 0.2f)) };
+
+        GameObject liftFloor = Box("Lift", StationLift + new Vector3(0, -0.9f, 3), new Vector3(3, 0.2f, 3));
+        InteractiveLift lift = liftFloor.AddComponent<InteractiveLift>();
+        lift.targetPosition = new Vector3(0, liftFloor.transform.position.y + 5, 0);
+        lift.traverseTime = 2;
+        lift.holdTime = 2;
+        GameObject button = Box("LiftButton", liftFloor.transform.position + new Vector3(0, 1, 0), new Vector3(2, 1.5f, 2));
+        button.transform.SetParent(liftFloor.transform, true);
+        button.GetComponent<BoxCollider>().isTrigger = true;
+        button.AddComponent<AudioSource>();
+        button.AddComponent<TriggerLift>().lift = lift;
+    }
+
+    // Something the player uses (F) while standing in its trigger volume.
+    static T Usable<T>(string name, Vector3 position) where T : Interactive
+    {
+        GameObject go = Box(name, position, new Vector3(3, 3, 3));
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        go.AddComponent<AudioSource>();
+        return go.AddComponent<T>();
+    }
+
+    // Pickups: one of each kind in a row, and an item spawner whose item fires its linked trigger actions.
+    static void AddPickups()
+    {
+        Vector3 at = StationPickups;
+        PickupStimpack stim = PickupBox<PickupStimpack>("StimpackPickup", at + new Vector3(0, 0, 3));
+        stim.amount = 25;
+        PickupArmor armor = PickupBox<PickupArmor>("ArmorPickup", at + new Vector3(0, 0, 6));
+        armor.amount = 25;
+        PickupAmmo ammo = PickupBox<PickupAmmo>("ShellsPickup", at + new Vector3(0, 0, 9));
+        ammo.type = Inventory.AmmoType.Shells;
+        ammo.addAmmo = 8;
+        ammo.pickupMessagePre = "Picked up ";
+        ammo.pickupMessagePost = " shells";
+        PickupWeapon weapon = PickupBox<PickupWeapon>("UzisPickup", at + new Vector3(0, 0, 12));
+        weapon.unlockWeapon = Inventory.WeaponType.Uzis;
+        weapon.giveAmmo = 50;
+        PickupKey key = PickupBox<PickupKey>("BlueKeyPickup", at + new Vector3(0, 0, 15));
+        key.keyType = Inventory.KeyType.Blue;
+        key.pickupType = Pickup.Type.KeyBlue;
+        key.pickupMessage = "Picked up the blue key";
+        Special(key, "blue key");
+        PickupZhen zhen = PickupBox<PickupZhen>("ZhenPickup", at + new Vector3(0, 0, 18));
+        zhen.giveZhen = 25;
+        PickupCassette tape = PickupBox<PickupCassette>("TapePickup", at + new Vector3(0, 0, 21));
+        tape.doDestroyOnPickup = true;
+        Special(tape, "tape");
+        PickupTechChip chip = PickupBox<PickupTechChip>("TechChipPickup", at + new Vector3(0, 0, 24));
+        chip.index = 1;
+        chip.doDestroyOnPickup = true;
+        Special(chip, "tech chip");
+
+        // The spawner's item comes from Resources, rises into view (ItemAppear) and, when taken, fires the
+        // spawner's actions: here it shows a hidden reward.
+        if (Resources.Load("GamePlacement/Items/AmmoShells") == null)
+        {
+            PickupAmmo item = PickupBox<PickupAmmo>("AmmoShells", Vector3.zero);
+            item.type = Inventory.AmmoType.Shells;
+            item.addAmmo = 4;
+            item.gameObject.tag = "Item";
+            ItemAppear appear = item.gameObject.AddComponent<ItemAppear>();
+            appear.curve = new AnimationCurve(new Keyframe(0, -0.5f), new Keyframe(1, 0));
+            Engine.RegisterResource("GamePlacement/Items/AmmoShells", Engine.MakePrefab(item.gameObject));
+        }
+        ItemSpawner spawner = new GameObject("ItemSpawner").AddComponent<ItemSpawner>();
+        spawner.transform.position = StationSpawner + new Vector3(0, 0, 3);
+        spawner.spawnType = ItemSpawner.Type.AmmoShells;
+        TriggerSetActive reward = new GameObject("SpawnerReward").AddComponent<TriggerSetActive>();
+        reward.setActive = new[] { Box("SpawnerRewardDoor", StationSpawner + new Vector3(0, 1, 6), new Vector3(2, 2, 0.2f)) };
+        reward.setActive[0].SetActive(false);
+        reward.setInactive = new GameObject[0];
+        spawner.setTriggerActions = new TriggerAction[] { reward };
+    }
+
+    static T PickupBox<T>(string name, Vector3 position) where T : Pickup
+    {
+        GameObject go = Box(name, position, new Vector3(1, 1, 1));
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        T pickup = go.AddComponent<T>();
+        pickup.pickupSound = new AudioClip();
+        pickup.triggerOnPickup = new TriggerAction[0];
+        return pickup;
+    }
+
+    static void Special(Pickup pickup, string text)
+    {
+        pickup.specialPickupText = text;
+        pickup.specialPickupSprite = new Sprite();
+        pickup.specialPickupSound = new AudioClip();
     }
 }

@@ -2,18 +2,20 @@
 // a destructible, a checkpoint, a level exit, ... as inspector data, each job in its own lane beside the player's
 // start (the player stands at the origin looking along +z).
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
     static partial void AddWorld(GameObject player)
     {
-        levelHud.uiLoadingScreen = Child("LoadingScreen", levelHud.transform);
+        levelHud.uiLoadingScreen = Child("LevelLoadingScreen", levelHud.transform);
         levelHud.uiLoadingScreen.SetActive(false);
         WorldScripting();
         WorldDoors();
-        WorldHazards();
+        WorldHazards(player);
         WorldDestructible();
         WorldCheckpoints();
+        WorldLevelEnd(player.GetComponent<PlayerController>());
     }
 
     static T Volume<T>(string name, Vector3 position, Vector3 size) where T : Component
@@ -28,7 +30,7 @@ public static partial class Scenes
     static void WorldScripting()
     {
         TriggerGeneric trigger = Volume<TriggerGeneric>("ScriptTrigger", new Vector3(10, 1, 5), new Vector3(4, 3, 1));
-        TriggerMover lift = Box("Lift", new Vector3(10, 0, 12), new Vector3(3, 0.2f, 3)).AddComponent<TriggerMover>();
+        TriggerMover lift = Box("ScriptLift", new Vector3(10, 0, 12), new Vector3(3, 0.2f, 3)).AddComponent<TriggerMover>();
         lift.gameObject.AddComponent<AudioSource>();
         lift.deltaTranslate = new Vector3(0, 3, 0);
         lift.setActiveOnActivation = new GameObject[0];
@@ -90,11 +92,32 @@ public static partial class Scenes
         return door;
     }
 
-    // Job 3, lane x = 20: a pain zone, then a kill wall.
-    static void WorldHazards()
+    // Job 3, lane x = 20: a pain zone, then a kill wall with an enemy standing in it. Beside it (x = 26) a barrel that
+    // the player can shoot: its explosion reaches the player and an enemy near it, not one further off.
+    static void WorldHazards(GameObject player)
     {
         Volume<TriggerPlayerPain>("PainZone", new Vector3(20, 1, 5), new Vector3(4, 3, 3));
         Volume<TriggerKillWall>("KillWall", new Vector3(20, 1, 15), new Vector3(4, 3, 1));
+        Transform enemy = Object.Instantiate(EnemyPrefab("EnemyInKillWall", false, false), new Vector3(21.5f, 0, 15), Quaternion.identity);
+        enemy.name = "EnemyInKillWall";
+        enemy.gameObject.AddComponent<Rigidbody>().isKinematic = true; // trigger volumes meet only bodies
+
+        DestructableBarrel barrel = Box("HazardBarrel", new Vector3(26, 1.8f, 24), new Vector3(1, 1, 1)).AddComponent<DestructableBarrel>();
+        barrel.tag = "Destructable";
+        barrel.audioSource = barrel.gameObject.AddComponent<AudioSource>();
+        barrel.detonationFx = Child<ParticleSystem>("BarrelFx", barrel.transform);
+        barrel.setActiveOnSmash = new GameObject[0];
+        barrel.setInactiveOnSmash = new GameObject[0];
+        Object.Instantiate(EnemyPrefab("EnemyNearBarrel", false, false), new Vector3(28, 0, 25), Quaternion.identity).name = "EnemyNearBarrel";
+        Object.Instantiate(EnemyPrefab("EnemyFarFromBarrel", false, false), new Vector3(28, 0, 36), Quaternion.identity).name = "EnemyFarFromBarrel";
+
+        GameObject explosion = new GameObject("FxExplosiveBarrelExplosion");
+        ExplosiveDamage damage = explosion.AddComponent<ExplosiveDamage>();
+        damage.damageApplicationCurve = new AnimationCurve();
+        damage.disableAfterTime = 1f;
+        levelPools.pools = Append(levelPools.pools, new PoolManager.Pool { type = PoolManager.PoolObject.FxExplosiveBarrelExplosion, prefab = Engine.MakePrefab(explosion).transform });
+        // Explosions hurt the player as well as the enemies.
+        levelAi.maskExplosiveDamage = levelAi.maskExplosiveDamage | (1 << player.layer);
     }
 
     // Job 4, lane x = -20: a crate in the player's line of fire; broken, it shows its broken state and opens a
@@ -119,13 +142,20 @@ public static partial class Scenes
         sequencer.seq = new[] { new DestructableSequencer.Sequence { seqName = "crates", triggerActions = new TriggerAction[] { hatch } } };
     }
 
-    // Job 5, lane x = 30: the level's spawns (0 at the start, 1 at the checkpoint) and the checkpoint volume.
+    // Job 5, lane x = 30: the level's spawns (0 at the start, 1 at the checkpoint), the checkpoint volume and a crate
+    // beyond it (an actor whose state the checkpoint keeps).
     static void WorldCheckpoints()
     {
         new GameObject("CheckpointController").AddComponent<CheckpointController>();
         WorldSpawn(0, new Vector3(0, 0.1f, 0));
         WorldSpawn(1, new Vector3(30, 0.1f, 5));
         Volume<TriggerCheckpoint>("Checkpoint", new Vector3(30, 1, 5), new Vector3(4, 3, 1)).actorWorldIndex = 1;
+        Destructable crate = Box("CheckpointCrate", new Vector3(30, 0.5f, 25), new Vector3(1, 1, 1)).AddComponent<Destructable>();
+        crate.tag = "Destructable";
+        crate.actorWorldIndex = 2;
+        crate.audioSource = crate.gameObject.AddComponent<AudioSource>();
+        crate.setActiveOnSmash = new GameObject[0];
+        crate.setInactiveOnSmash = new[] { Child("CheckpointCrateWhole", crate.transform) };
     }
 
     static void WorldSpawn(int id, Vector3 position)
@@ -134,5 +164,46 @@ public static partial class Scenes
         spawn.tag = "PlayerSpawn";
         spawn.transform.position = position;
         spawn.AddComponent<PlayerSpawn>().spawnId = id;
+    }
+
+    // Job 6: the level's next level; the end tally, which is the HUD's end-level display; a level exit ahead in lane
+    // x = 35 and a purge switch (used with the use key) in lane x = -30.
+    static void WorldLevelEnd(PlayerController pc)
+    {
+        Object.FindObjectOfType<LevelInstance>().nextLevel = LevelData.e1_names[1];
+
+        UiEndLevelTally tally = pc.endLevelDisplay.AddComponent<UiEndLevelTally>();
+        Transform t = tally.transform;
+        tally.header = Child("TallyHeader", t);
+        tally.badgeTapes = Child("TallyTapes", t);
+        tally.badgeChips = Child("TallyChips", t);
+        tally.badgeKills = Child("TallyKills", t);
+        tally.textTapes = Label("TallyTapesText", tally.badgeTapes.transform);
+        tally.textChips = Label("TallyChipsText", tally.badgeChips.transform);
+        tally.textKills = Label("TallyKillsText", tally.badgeKills.transform);
+        tally.textTime = Label("TallyTime", t);
+        Button next = Child<Button>("TallyNextLevel", t);
+        next.onClick.AddListener(tally.ProceedToNextLevel);
+        Button menu = Child<Button>("TallyMainMenu", t);
+        menu.onClick.AddListener(tally.ProceedToMainMenu);
+        tally.endButtons = new[] { next.gameObject, menu.gameObject };
+        foreach (GameObject part in new[] { tally.header, tally.badgeTapes, tally.badgeChips, tally.badgeKills, tally.textTime.gameObject, next.gameObject, menu.gameObject })
+            part.SetActive(false);
+        tally.soundHeaderAppear = new AudioClip { name = "tally_header" };
+        tally.soundBadgeAppear = new AudioClip { name = "tally_badge" };
+        levelHud.uiEndLevelTally = tally;
+
+        Volume<TriggerExitLevel>("LevelExit", new Vector3(35, 1, 5), new Vector3(4, 3, 1));
+
+        PurgeSwitch purge = Volume<PurgeSwitch>("PurgeSwitch", new Vector3(-30, 1, 3), new Vector3(4, 3, 3));
+        purge.gameObject.AddComponent<AudioSource>();
+        purge.interactPrompt = "PURGE";
+        purge.lightToBlink = Child<Light>("PurgeLight", purge.transform);
+        purge.deathSound = new AudioClip { name = "purge" };
+        purge.activateOnDeath = new GameObject[0];
+        purge.destroyOnDeath = new Destructable[0];
+        purge.screenAnimator = Child<MeshRenderer>("PurgeScreen", purge.transform).gameObject.AddComponent<AnimateScreen>();
+        purge.screenAnimator.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "PurgeScreen" };
+        purge.playJukebox = false;
     }
 }

@@ -55,12 +55,12 @@ public class MenuOptions : MonoBehaviour
 
     void SetFromSettings()
     {
-
+        GameSettings.main.ReloadAllPrefs();
     }
 
     public void ApplySettings()
     {
-
+        GameSettings.main.SettingHasApplied();
     }
 
     public void CloseOptions()

@@ -317,6 +317,7 @@ public class PlayerController : MonoBehaviour {
 
     // v1.4.0.226 changed SaveToUserPersistentData to LoadFromPersistentData for logic cleanliness
     void Start() {
+        currentSkill = GameSkill.currentSkill;
         LoadFromPersistentData();
 
         CheckPoolManager();

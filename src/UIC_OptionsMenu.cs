@@ -26,7 +26,14 @@ public class UIC_OptionsMenu : UIC_Window
 
     public void LoadSettingsFromConfig()
     {
-        
+        foreach (GameOption option in options)
+        {
+            option.currentValue = option.newValue = PlayerPrefs.GetInt(option.prefix + option.option, option.defaultSetting);
+            if (option.useSlider != null)
+                option.useSlider.value = option.currentValue;
+            else if (option.useDropdown != null)
+                option.useDropdown.value = option.currentValue;
+        }
     }
 
     public bool CacheFromUserSelection()
@@ -50,6 +57,14 @@ public class UIC_OptionsMenu : UIC_Window
 
     public void ApplySettings()
     {
+        CacheFromUserSelection();
+        foreach (GameOption option in options)
+        {
+            PlayerPrefs.SetInt(option.prefix + option.option, option.newValue);
+            option.currentValue = option.newValue;
+        }
+        PlayerPrefs.Save();
+        GameSettings.main.SettingHasApplied();
     }
 
     public void Back()
@@ -82,6 +97,7 @@ public class UIC_OptionsMenu : UIC_Window
         {
             option.currentValue = option.defaultSetting;
             option.newValue = option.defaultSetting;
+            PlayerPrefs.DeleteKey(option.prefix + option.option);
         }
         LoadSettingsFromConfig();
         CacheFromUserSelection();

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -345,5 +346,192 @@ public class MenuTests : GameTest
         window.baseWindow = new GameObject("WindowBase");
         window.activateOnDeactivate = new GameObject[0];
         return window;
+    }
+    // Job 5: the older menus. A key leaves the splash; UiMenu switches windows and Escape goes back; the exit
+    // message quits on Y and any other key puts back what it replaced; a level start loads the level, where the
+    // skill screen (a UIC_Window) goes to settings and back and sets the player's skill.
+    [Fact]
+    public void TheOlderMenusSwitchWindowsAskBeforeQuittingStartALevelAndSetTheSkill()
+    {
+        UiMenu first = null, options = null;
+        UiExitMessage exit = null;
+        Engine.Build(() =>
+        {
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            new GameObject("InputController").AddComponent<InputController>();
+            GameObject go = new GameObject("UiMenuController");
+            go.AddComponent<AudioSource>();
+            UiMenuController menus = go.AddComponent<UiMenuController>();
+            menus.loadingUi = Inactive("Loading");
+            menus.pressAnyKeyOverlay = new GameObject("PressAnyKey");
+            menus.pauseOverlays = new GameObject[0];
+            first = OldMenu("FirstMenu", menus.firstMenu = Inactive("FirstMenu"));
+            options = OldMenu("Options", menus.menuOptions = Inactive("Options"));
+            first.isMainMenu = true;
+            first.navigationPoints = new[] { options.gameObject };
+            options.navigateBackwards = first.gameObject;
+            exit = Inactive("ExitMessage").AddComponent<UiExitMessage>();
+            exit.baseText = exit.gameObject.AddComponent<Text>();
+            exit.exitMessages = new[] { "leaving already?" };
+            exit.spawnOnReverse = Engine.MakePrefab(new GameObject("ExitButton")).transform;
+        });
+        Tap(KeyCode.Space);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(UiMenuController.main.pressAnyKeyOverlay.activeSelf);
+        first.Navigate(0);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.Equal(options.selectOnEnable.gameObject, EventSystem.current.currentSelectedGameObject);
+        Tap(KeyCode.Escape);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(options.gameObject.activeSelf);
+
+        UiExitMessage again = Object.Instantiate(exit);
+        exit.gameObject.SetActive(true);
+        Assert.StartsWith("leaving already?", exit.baseText.text);
+        Tap(KeyCode.N);
+        Assert.NotNull(GameObject.Find("ExitButton(Clone)"));
+        Assert.True(exit == null);
+        Assert.False(Engine.QuitRequested);
+        again.gameObject.SetActive(true);
+        Tap(KeyCode.Y);
+        Assert.True(Engine.QuitRequested);
+
+        first.ButtonLoadLevel(5);
+        Assert.True(UiMenuController.main.loadingUi.activeSelf);
+        Engine.RunFrames(3);
+        Assert.Equal(5, ActiveScene());
+
+        UIC_SkillScreen skills = new GameObject("SkillScreen").AddComponent<UIC_SkillScreen>();
+        skills.baseWindow = new GameObject("SkillWindow");
+        skills.activateOnDeactivate = new GameObject[0];
+        skills.postIntroTrigger = Inactive("PostIntro");
+        skills.settings = new GameObject("SettingsScreen").AddComponent<UIC_SettingsMenu>();
+        skills.settings.baseWindow = Inactive("SettingsWindow");
+        skills.settings.activateOnDeactivate = new GameObject[0];
+        skills.settings.useSkillScreen = skills;
+        skills.GotoSettings();
+        Assert.True(skills.settings.baseWindow.activeSelf);
+        Assert.False(skills.baseWindow.activeSelf);
+        skills.settings.ReturnToMain();
+        Assert.True(skills.baseWindow.activeSelf);
+        Assert.False(skills.settings.baseWindow.activeSelf);
+        skills.SetSkill(2);
+        Assert.Equal(2, PlayerController.main.currentSkill);
+        Assert.True(skills.postIntroTrigger.activeSelf);
+        Assert.False(skills.baseWindow.activeSelf);
+    }
+
+    static GameObject Inactive(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static UiMenu OldMenu(string name, GameObject go)
+    {
+        UiMenu menu = go.AddComponent<UiMenu>();
+        menu.selectOnEnable = MenuButton(name + "Button", go.transform);
+        return menu;
+    }
+
+    static Button MenuButton(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<Button>();
+    }
+    // Job 6: C + ` opens the developer console in the level; a typed command and Enter changes the game and closes
+    // it (noclip, god mode, weapons and keys, the skill); an unknown command says so and the console stays.
+    [Fact]
+    public void ConsoleCommandsChangeTheGameAndAnUnknownOneSaysSo()
+    {
+        SceneManager.LoadScene(5);
+        Engine.RunFrames(3);
+        PlayerController player = PlayerController.main;
+        Command("noclip");
+        Assert.Equal(1000000f, player.GetComponent<CharacterController>().center.y);
+        Assert.False(UiController.main.console.activeSelf);
+        Assert.False(player.uiLocked);
+        Command("tornado");
+        Assert.True(player.vitalsComponent.godMode);
+        Command("givekeys");
+        Assert.True(player.inventory.weaponUnlocked_Launcher && player.inventory.hasRedKey);
+        Command("setskill 2");
+        Assert.Equal(2, GameSkill.currentSkill);
+        Assert.EndsWith("Skill now is 2", UiConsole.main.consoleLog.text);
+
+        UiConsole.main.consoleInput.text = "fly";
+        Tap(KeyCode.Return);
+        Assert.EndsWith("fly\nInvalid command...", UiConsole.main.consoleLog.text);
+        UiConsole.main.consoleInput.text = "slomo fast";
+        Tap(KeyCode.Return);
+        Assert.EndsWith("Unable to parse command...", UiConsole.main.consoleLog.text);
+        Assert.True(UiController.main.console.activeSelf);
+    }
+
+    // Opens the console if it is closed, types the command and presses Enter.
+    static void Command(string text)
+    {
+        if (!UiController.main.console.activeSelf)
+        {
+            Engine.SetKey(KeyCode.C, true);
+            Tap(KeyCode.BackQuote);
+            Engine.SetKey(KeyCode.C, false);
+        }
+        Assert.True(PlayerController.main.uiLocked);
+        UiConsole.main.consoleInput.text = text;
+        Tap(KeyCode.Return);
+    }
+    // Job 3's older settings screens in the level: UIC_OptionsMenu shows the saved values, asks before leaving
+    // changed ones, applies them for GameSettings (and the player's camera) and restores the defaults; MenuOptions
+    // applies what is saved.
+    [Fact]
+    public void TheOlderOptionsScreensLoadApplyAndRestoreThroughGameSettings()
+    {
+        SceneManager.LoadScene(5);
+        Engine.RunFrames(3);
+        PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_GAMMA, 8);
+        UIC_OptionsMenu menu = null;
+        Slider fov = null;
+        Dropdown gamma = null;
+        Engine.Build(() =>
+        {
+            menu = new GameObject("OptionsMenu").AddComponent<UIC_OptionsMenu>();
+            menu.baseWindow = new GameObject("OptionsWindow");
+            menu.activateOnDeactivate = new GameObject[0];
+            menu.areYouSurePrompt = Window(menu.transform).gameObject;
+            menu.restoreAreYouSurePrompt = Window(menu.transform).gameObject;
+            menu.settingsMenu = new GameObject("SettingsMenu").AddComponent<UIC_SettingsMenu>();
+            menu.settingsMenu.baseWindow = Inactive("SettingsWindow");
+            fov = new GameObject("Fov").AddComponent<Slider>();
+            fov.maxValue = 120;
+            gamma = new GameObject("Gamma").AddComponent<Dropdown>();
+            for (int i = 0; i <= 10; i++) gamma.options.Add(new Dropdown.OptionData(i.ToString()));
+            menu.options = new[] {
+                new UIC_OptionsMenu.GameOption { prefix = "video_", option = "fov", defaultSetting = 90, useSlider = fov },
+                new UIC_OptionsMenu.GameOption { prefix = "video_", option = "gamma", defaultSetting = 5, useDropdown = gamma } };
+        });
+        Assert.Equal(90f, fov.value);
+        Assert.Equal(8, gamma.value);
+        fov.value = 100;
+        menu.Back();
+        Assert.True(menu.areYouSurePrompt.GetComponent<UIC_Window>().baseWindow.activeSelf);
+        menu.ApplySettings();
+        Assert.Equal(100, PlayerPrefs.GetInt(GameSettings.PREF_VIDEO_FOV));
+        Assert.Equal(100f, GameSettings.main.MainFov());
+        Assert.Equal(100f, PlayerController.main.mainCamera.fieldOfView);
+
+        menu.RestoreDefaultSettings();
+        Assert.Equal(90f, fov.value);
+        Assert.Equal(5, gamma.value);
+        Assert.False(PlayerPrefs.HasKey(GameSettings.PREF_VIDEO_FOV));
+        menu.Back();
+        Assert.True(menu.settingsMenu.baseWindow.activeSelf);
+        Assert.False(menu.baseWindow.activeSelf);
+
+        new GameObject("MenuOptions").AddComponent<MenuOptions>().ApplySettings();
+        Assert.Equal(90f, GameSettings.main.MainFov());
+        Assert.Equal(0f, GameSettings.main.GetGamma());
     }
 }

@@ -216,3 +216,156 @@ public class PlayerVitalsTests : PlayerTest
         Assert.Equal("", Errors());
     }
 }
+
+public class PlayerPickupTests : PlayerTest
+{
+    [Fact]
+    public void WalkingThroughThePickupsFillsTheInventoryAndTheSaveWithTheirPrompts()
+    {
+        vitals.TakeDamage(40, 0, null);
+        int shells = inventory.ammoShells;
+        Place(Scenes.StationPickups);
+        Hold(KeyCode.W, 2f);
+        Engine.Step();
+
+        Assert.Equal(85, vitals.currentHealth);
+        Assert.Equal(25, vitals.currentArmor);
+        Assert.Equal(shells + 8, inventory.ammoShells);
+        Assert.True(inventory.weaponUnlocked_Uzis);
+        Assert.Equal(Inventory.WeaponType.Uzis, player.weaponManager.currentWeaponType);
+        Assert.True(inventory.hasBlueKey);
+        Assert.True(UiController.main.uiVitals.uiKeyBlue.activeSelf);
+        Assert.Equal(25, inventory.currentZhen);
+        Assert.True(UserPersistentData.upd.Collectable_GetTapeCollected(0, 0, 0));
+        Assert.True(UserPersistentData.upd.Collectable_GetChipCollected(1, 0, 0));
+        Assert.Contains("tech chip", UiController.main.uiSpecialPickup.baseText.text);
+        Assert.Contains(UiController.main.uiPrompt.upperPrompts, u => u.text == "PICKED UP UZIS");
+        foreach (string name in new[] { "StimpackPickup", "ArmorPickup", "ShellsPickup", "UzisPickup", "BlueKeyPickup", "TapePickup", "TechChipPickup", "ZhenPickup" })
+            Assert.Null(GameObject.Find(name));
+        Assert.Equal("", Errors());
+    }
+
+    [Fact]
+    public void TheSpawnersItemFiresItsLinkedTriggersWhenTaken()
+    {
+        int shells = inventory.ammoShells;
+        Place(Scenes.StationSpawner);
+        Assert.NotNull(GameObject.Find("AmmoShells(Clone)"));
+        Assert.Null(GameObject.Find("SpawnerRewardDoor"));
+        Hold(KeyCode.W, 0.4f);
+        Engine.RunSeconds(0.3f);
+        Assert.Null(GameObject.Find("AmmoShells(Clone)"));
+        Assert.Equal(shells + 4, inventory.ammoShells);
+        Assert.NotNull(GameObject.Find("SpawnerRewardDoor"));
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerInteractTests : PlayerTest
+{
+    [Fact]
+    public void TheUseKeyInRangeShowsThePromptAndRunsTheSwitch()
+    {
+        Place(Scenes.StationSwitch);
+        Tap(KeyCode.F);                       // out of range: nothing
+        Assert.NotNull(GameObject.Find("SwitchGate"));
+        Hold(KeyCode.W, 0.15f);
+        Engine.RunSeconds(0.3f);
+        Assert.Contains("open the gate", UiController.main.uiPrompt.uiInteractPrompt.text);
+        Tap(KeyCode.F);
+        Assert.Null(GameObject.Find("SwitchGate"));
+        Assert.Equal("", UiController.main.uiPrompt.uiInteractPrompt.text);
+        Assert.Equal("", Errors());
+    }
+
+    [Fact]
+    public void PayingZhenOpensThePaidGateAndTooLittleFailsWithItsSound()
+    {
+        Place(Scenes.StationPurchase);
+        Hold(KeyCode.W, 0.15f);
+        Engine.RunSeconds(0.3f);
+        Assert.Equal("open for $100", UiController.main.uiPrompt.uiInteractPrompt.text);
+        inventory.GiveZhen(60);
+        Tap(KeyCode.F);
+        Assert.True(GameObject.Find("PurchaseSwitch").GetComponent<AudioSource>().isPlaying);   // its fail sound
+        Assert.NotNull(GameObject.Find("PaidGate"));
+        Assert.Equal(60, inventory.currentZhen);
+
+        inventory.GiveZhen(60);
+        Tap(KeyCode.F);
+        Assert.Null(GameObject.Find("PaidGate"));
+        Assert.Equal(20, inventory.currentZhen);
+        Assert.Equal("", Errors());
+    }
+
+    [Fact]
+    public void SteppingOnTheLiftsButtonTakesThePlayerUpAndBack()
+    {
+        Place(Scenes.StationLift);
+        Hold(KeyCode.W, 0.25f);
+        Engine.RunSeconds(2.5f);
+        Assert.True(Position.y > 5f);
+        Engine.RunSeconds(4f);
+        Assert.Equal(1f, Position.y, 0);
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerPowerupTests : PlayerTest
+{
+    [Fact]
+    public void APowerupSetsItsEffectForItsTimeWithTheHudTimerCountingDown()
+    {
+        Place(Scenes.StationPowerups);
+        Hold(KeyCode.W, 0.2f);
+        Engine.RunSeconds(0.3f);
+        PlayerPowerup powerup = player.playerPowerupComponent;
+        Assert.True(powerup.powerupGodmode);
+        Assert.True(powerup.iconGodMode.activeSelf);
+        vitals.TakeDamage(50, 0, null);
+        Assert.Equal(100, vitals.currentHealth);
+        Assert.Equal("30", UiController.main.uiPowerupTime.text);
+        Engine.RunSeconds(10f);
+        Assert.Equal("20", UiController.main.uiPowerupTime.text);
+
+        Hold(KeyCode.W, 0.5f);                 // a new powerup ends the running one
+        Engine.RunSeconds(0.5f);
+        Assert.False(powerup.powerupGodmode);
+        Assert.True(powerup.powerupFury);
+        Engine.RunSeconds(30f);
+        Assert.False(powerup.powerupFury);
+        Assert.Equal("", UiController.main.uiPowerupTime.text);
+        Assert.False(powerup.iconFury.activeSelf);
+        vitals.TakeDamage(50, 0, null);
+        Assert.Equal(50, vitals.currentHealth);
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerAugmentTests : PlayerTest
+{
+    [Fact]
+    public void AnUnlockedAugmentIsSavedAndItsMicroMissilesLoadAndFire()
+    {
+        Place(Scenes.StationUnlock);
+        Tap(KeyCode.R);
+        Assert.NotEqual(Inventory.WeaponType.MicroMissileLauncher, player.weaponManager.currentWeaponType);
+
+        Hold(KeyCode.W, 0.3f);
+        Engine.RunSeconds(0.3f);
+        Assert.True(PlayerAugmentController.main.GetAugmentActive("micromissiles"));
+        Assert.True(UiController.main.abilityMicroMissilesLoader.activeSelf);
+        UserPersistentData.upd.upd_core.upd_augments_leftArm[0] = 0;
+        UserPersistentData.upd.LoadAll_Core();
+        Assert.Equal(1, UserPersistentData.upd.upd_core.upd_augments_leftArm[0]);
+        Assert.Equal("", Errors());
+
+        Engine.SetKey(KeyCode.R, true);
+        Engine.RunFrames(3);
+        Assert.True(player.microMissileActive);
+        Assert.Equal(Inventory.WeaponType.MicroMissileLauncher, player.weaponManager.currentWeaponType);
+        Engine.SetKey(KeyCode.R, false);
+        Engine.RunSeconds(1f);
+        Assert.False(player.microMissileActive);
+    }
+}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -38,14 +39,14 @@ public class WorldTests : GameTest
     {
         WalkTo(new Vector3(10, 1.1f, 2), 1.5f);
         Engine.RunSeconds(1.5f);
-        Assert.Equal(3f, GameObject.Find("Lift").transform.position.y, 2);
+        Assert.Equal(3f, GameObject.Find("ScriptLift").transform.position.y, 2);
         Assert.NotNull(GameObject.Find("Gate"));
         Assert.Equal("THE LIFT RISES", CenterPrompt());
 
-        GameObject.Find("Lift").transform.position = new Vector3(10, 0, 12);
+        GameObject.Find("ScriptLift").transform.position = new Vector3(10, 0, 12);
         WalkTo(new Vector3(10, 1.1f, 2), 1.5f);
         Engine.RunSeconds(1.5f);
-        Assert.Equal(0f, GameObject.Find("Lift").transform.position.y, 2);
+        Assert.Equal(0f, GameObject.Find("ScriptLift").transform.position.y, 2);
 
         WalkTo(new Vector3(10, 1.1f, 17), 1.5f);
         Assert.True(player.transform.position.z >= 40f);
@@ -82,7 +83,7 @@ public class WorldTests : GameTest
         Assert.False(blue.keyIndicatorBlue.activeSelf);
     }
 
-    // Job 3: the pain zone hurts the player while inside; the kill wall kills.
+    // Job 3: the pain zone hurts the player while inside; the kill wall kills the player and the enemy standing in it.
     [Fact]
     public void APainZoneHurtsThePlayerAndAKillWallKills()
     {
@@ -90,11 +91,36 @@ public class WorldTests : GameTest
         int health = vitals.currentHealth;
         WalkTo(new Vector3(20, 1.1f, 3), 0.3f);
         Assert.True(vitals.currentHealth < health);
+        Assert.False(GameObject.Find("EnemyInKillWall").GetComponent<AiVitals>().isAlive);
         WalkTo(new Vector3(20, 1.1f, 12), 1.5f);
         Assert.False(vitals.IsAlive());
     }
 
-    // Job 4: shots lower the crate's health; at zero it shows its broken state and its sequence opens the hatch.
+    // Job 3: a shot barrel explodes; the explosion hurts the player and the enemy near it, not the enemy out of range.
+    [Fact]
+    public void AnExplosionDamagesWhatIsNearIt()
+    {
+        PlayerController.main.SetPosition(new Vector3(26, 1.1f, 20), 0f, false);
+        Engine.RunSeconds(0.5f);
+        AiVitals near = GameObject.Find("EnemyNearBarrel").GetComponent<AiVitals>();
+        AiVitals far = GameObject.Find("EnemyFarFromBarrel").GetComponent<AiVitals>();
+        GameObject barrel = GameObject.Find("HazardBarrel");
+        Vitals vitals = PlayerController.main.vitalsComponent;
+        int health = vitals.currentHealth;
+        PlayerController.main.weaponManager.currentWeapon.GetComponent<WeaponEventReciever>().WeaponReady(); // its equip clip's event
+        PlayerController.main.inventory.ammoHeavyBullets = 1;
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Engine.RunSeconds(0.5f);
+        Assert.False(barrel.activeSelf);
+        Assert.True(vitals.currentHealth < health);
+        Assert.True(near.health < 40);
+        Assert.Equal(40, far.health);
+    }
+
+    // Job 4: the fire key's shots lower the crate's health; at zero it shows its broken state, plays its effect and its
+    // sequence opens the hatch.
     [Fact]
     public void ShootingACrateBreaksItAndFiresItsSequence()
     {
@@ -114,30 +140,129 @@ public class WorldTests : GameTest
         Engine.SetMouseButton(0, false);
         Engine.Step();
         Assert.True(crate.destroyed);
+        Assert.True(crate.fxOnSmash.isPlaying);
         Assert.NotNull(GameObject.Find("CrateBroken"));
         Assert.Null(GameObject.Find("CrateWhole"));
         Assert.Null(GameObject.Find("Hatch"));
     }
 
-    // Job 5: reaching the checkpoint saves health, inventory and time; dying reloads them there.
+    // Job 5: reaching the checkpoint saves health, inventory, time and the actors' states; the death screen's reload
+    // button restores them there.
     [Fact]
     public void ACheckpointSavesThePlayerAndDyingReloadsThere()
     {
         Vitals vitals = PlayerController.main.vitalsComponent;
+        Destructable crate = GameObject.Find("CheckpointCrate").GetComponent<Destructable>();
         PlayerController.main.inventory.UnlockKey(Inventory.KeyType.Red);
-        WalkTo(new Vector3(30, 1.1f, 3), 1f);
+        Engine.RunSeconds(1.2f);
+        WalkTo(new Vector3(30, 1.1f, 3), 0.5f);
         Assert.Equal(1, UserPersistentData.upd.upd_checkpoint.upd_checkpoint_checkpointId);
         int health = vitals.currentHealth;
+        int seconds = LevelInstance.main.secondsPlayed;
+        Assert.True(seconds > 0);
 
+        crate.TakeDamage(999, player.transform);
         PlayerController.main.inventory.hasRedKey = false;
+        Engine.RunSeconds(1f);
         vitals.TakeDamage(500, 0, null);
         Engine.RunSeconds(1f);
         Assert.False(vitals.IsAlive());
-        CheckpointController.main.LoadLastCheckpoint(); // what the death screen's reload button calls
-        Engine.RunSeconds(1f);
+        Assert.True(crate.destroyed);
+        GameObject.Find("ReloadCheckpoint").GetComponent<Button>().onClick.Invoke();
+        Engine.RunSeconds(2f);
         Assert.True(vitals.IsAlive());
         Assert.Equal(health, vitals.currentHealth);
         Assert.True(PlayerController.main.inventory.hasRedKey);
         Assert.Equal(30f, player.transform.position.x, 1);
+        Assert.False(crate.destroyed);
+        Assert.InRange(LevelInstance.main.secondsPlayed, seconds, seconds + 2);
+    }
+}
+
+// Job 6: the level's end, in a new game started from the main menu (the level's next level and the menu load through
+// the main loader's loading screen).
+public class LevelEndTests : GameTest
+{
+    public LevelEndTests()
+    {
+        SceneManager.LoadScene(1);
+        Engine.Step();
+        Engine.RunSeconds(1.2f);
+        Tap(KeyCode.Space);
+        Click("NewGameButton");
+        Click("Skill3Button");
+        Engine.RunSeconds(3.5f);
+    }
+
+    static void Click(string name)
+    {
+        GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+        Engine.Step();
+    }
+
+    static void WalkFrom(Vector3 from, float seconds)
+    {
+        PlayerController.main.SetPosition(from, 0f, false);
+        Engine.Step();
+        Engine.SetKey(KeyCode.W, true);
+        Engine.RunSeconds(seconds);
+        Engine.SetKey(KeyCode.W, false);
+        Engine.Step();
+    }
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+
+    // Walking into the exit shows the tally (time, kills, secrets), saves par time, kill percentage and top skill,
+    // and its next-level button loads the next level.
+    [Fact]
+    public void TheLevelExitShowsTheTallySavesTheRecordsAndLoadsTheNextLevel()
+    {
+        Assert.Equal(LevelData.e1_sceneid[0], ActiveScene());
+        AiController enemy = AiMaster.main.allAi.First(c => c != null && c.parentSpawner != null);
+        enemy.vitals.TakeDamage(999, PlayerController.main.transform, enemy.transform.position);
+        int kills = LevelInstance.main.GetKillPercentage();
+        Assert.True(kills > 0);
+        Engine.RunSeconds(1f);
+
+        WalkFrom(new Vector3(35, 1.1f, 2), 0.5f);
+        Assert.False(UiController.main.baseObject.activeSelf);
+        Assert.True(PlayerController.main.endLevelDisplay.activeSelf);
+        Engine.RunSeconds(4.5f);
+        int seconds = LevelInstance.main.secondsPlayed;
+        Assert.True(seconds > 0);
+        Assert.Equal("TIME: " + LevelInstance.GetLevelTimeAsString(seconds), Text("TallyTime"));
+        Assert.Equal(kills + "%", Text("TallyKillsText"));
+        Assert.Equal("0/3", Text("TallyTapesText"));
+        Assert.Equal(seconds, UserPersistentData.upd.Collectable_GetPartime(0, 0));
+        Assert.Equal(kills, UserPersistentData.upd.Collectable_GetKills(0, 0));
+        Assert.Equal(3, UserPersistentData.upd.Collectable_GetTopSkill(0, 0));
+
+        Click("TallyNextLevel");
+        Engine.RunSeconds(4f);
+        Assert.Equal(LevelData.e1_sceneid[1], ActiveScene());
+    }
+
+    // The purge switch, used with the use key, marks the level collected, saves its time and the next level as the
+    // one to resume, then shows the tally, whose menu button goes back to the main menu.
+    [Fact]
+    public void ThePurgeSwitchMarksTheLevelCollectedAndTheTallyReturnsToTheMenu()
+    {
+        WalkFrom(new Vector3(-30, 1.1f, 0), 0.1f);
+        Engine.RunSeconds(0.5f);
+        Tap(KeyCode.F);
+        Assert.Equal(1, UserPersistentData.upd.Collectable_GetCollected(0, 0, 0));
+        Assert.Equal(LevelData.e1_names[1], UserPersistentData.upd.upd_core.upd_lastLevelName);
+        Assert.Equal(LevelInstance.main.secondsPlayed, UserPersistentData.upd.Collectable_GetPartime(0, 0));
+        Assert.True(LevelInstance.main.levelIsComplete);
+
+        Engine.RunSeconds(4.5f);
+        Assert.True(UiController.main.uiEndLevelTally.gameObject.activeSelf);
+        Engine.RunSeconds(4f);
+        Click("TallyMainMenu");
+        Engine.RunSeconds(4f);
+        Assert.Equal(1, ActiveScene());
     }
 }

@@ -77,7 +77,8 @@ namespace UnityEngine
         public static void SetMousePosition(Vector3 position) { Input.SetMousePosition(position); }
         public static void SetMouseScroll(Vector2 delta) { Input.SetMouseScroll(delta); }
 
-        // Destroys every object without messages and forgets scenes, resources, time, input and the quit flag.
+        // Destroys every object without messages and forgets scenes, resources, time, input and the quit flag;
+        // Random starts again from one seed, so a run is the same each time.
         public static void Reset()
         {
             foreach (GameObject go in s_GameObjects)
@@ -107,6 +108,7 @@ namespace UnityEngine
             QuitRequested = false;
             FrameTime = DefaultFrameTime;
             Time.Reset();
+            Random.InitState(0);
             Input.Reset();
             PlayerPrefs.Unload();
             SceneManager.ClearEvents();

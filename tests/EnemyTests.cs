@@ -1,0 +1,487 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The enemies' jobs in the test level (example/LevelEnemies.cs): the enemy area lies behind the player's start.
+public class EnemyTests : GameTest
+{
+    static void StartLevel()
+    {
+        SceneManager.LoadScene(5);
+        Engine.RunFrames(5);
+    }
+
+    static Transform Player { get { return PlayerController.main.transform; } }
+
+    // The player steps to a place (as walking there would end), and the frames run on.
+    static void StepTo(Vector3 position, float seconds = 0.2f)
+    {
+        Player.position = position;
+        Engine.RunSeconds(seconds);
+    }
+
+    static AiController Spawned(string spawner)
+    {
+        return AiMaster.main.allAi.FirstOrDefault(c => c != null && c.parentSpawner != null && c.parentSpawner.name == spawner);
+    }
+
+    [Fact]
+    public void Job1_LevelStartAndTriggerSpawnEnemies_ClearedTagGroupFiresItsTrigger()
+    {
+        StartLevel();
+        AiController thug = Spawned("Spawner_Thug");
+        Assert.NotNull(thug);
+        Assert.Equal(GameObject.Find("Spawner_Thug").transform.position, thug.transform.position);
+        Assert.Null(Spawned("Spawner_Grizzler"));
+
+        StepTo(GameObject.Find("Trigger_Grizzler").transform.position);
+        AiController grizzler = Spawned("Spawner_Grizzler");
+        Assert.NotNull(grizzler);
+        Assert.Equal(Scenes.EnemyGroupTag, grizzler.specialTag);
+        GameObject barrier = GameObject.Find("GroupBarrier");
+
+        grizzler.vitals.TakeDamage(100, Player, grizzler.transform.position);
+        Assert.False(grizzler.vitals.isAlive);
+        Assert.False(barrier.activeSelf);
+        Assert.Equal(1, LevelInstance.main.killedEnemies);
+        Assert.Equal(1, GameObject.Find("Spawner_Grizzler").GetComponent<AiSpawner>().GetActorState());
+    }
+
+    [Fact]
+    public void Job1_WaveEndsWhenItsEnemiesAreDead_ThenTheNextBegins()
+    {
+        StartLevel();
+        StepTo(GameObject.Find("Trigger_WaveArena").transform.position);
+        WaveController waves = WaveController.main;
+        Assert.NotNull(waves);
+        Engine.RunSeconds(9);
+        AiController first = Spawned("Spawner_Wave1");
+        Assert.NotNull(first);
+        Assert.Null(Spawned("Spawner_Wave2"));
+
+        Engine.RunSeconds(5);
+        Assert.Equal(0, waves.currentWave);
+        int zhen = PlayerController.main.inventory.currentZhen;
+        // The wave waits for every enemy in the level (a cassette level holds only the waves').
+        foreach (AiController c in AiMaster.main.allAi.ToArray())
+        {
+            Engine.RunSeconds(0.6f);
+            Assert.Equal(0, waves.currentWave);
+            c.vitals.Death();
+        }
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(1, waves.currentWave);
+        Assert.Equal(zhen + 1500, PlayerController.main.inventory.currentZhen);
+        Engine.RunSeconds(24);
+        Assert.NotNull(Spawned("Spawner_Wave2"));
+    }
+
+    [Fact]
+    public void Job2_EnemyWakesOnSight_ChasesWithItsAgent_MeleeHurtsThePlayer()
+    {
+        StartLevel();
+        StepTo(GameObject.Find("Trigger_Grizzler").transform.position);
+        AiController grizzler = Spawned("Spawner_Grizzler");
+        Engine.RunSeconds(1);
+        Assert.Null(grizzler.awareness.currentTarget);
+
+        Vector3 front = grizzler.transform.position + grizzler.transform.forward * 12 + new Vector3(0, 1.1f, 0);
+        StepTo(front, 0.5f);
+        Assert.Equal(Player, grizzler.awareness.currentTarget);
+        Assert.True(grizzler.agent.enabled);
+
+        float distance = Vector3.Distance(grizzler.transform.position, Player.position);
+        for (int i = 0; i < 20 && !grizzler.anim.GetBool("Melee"); i++)
+            Engine.RunSeconds(0.5f);
+        Assert.True(grizzler.anim.GetBool("Melee"));
+        Assert.True(Vector3.Distance(grizzler.transform.position, Player.position) < distance - 6);
+
+        // The melee clip's event.
+        int health = PlayerController.main.vitalsComponent.currentHealth;
+        grizzler.SendMessage("EventMelee");
+        Assert.Equal(health - grizzler.combat.meleeDamage, PlayerController.main.vitalsComponent.currentHealth);
+    }
+
+    [Fact]
+    public void Job2_EnemyWakesOnHearingAShot_RangedAttackSpawnsItsProjectileFromThePool()
+    {
+        StartLevel();
+        AiController thug = Spawned("Spawner_Thug");
+        StepTo(thug.transform.position - thug.transform.forward * 10 + new Vector3(0, 1.1f, 0), 1);
+        Assert.Null(thug.awareness.currentTarget);
+
+        PlayerController.main.inventory.ammoHeavyBullets = 5;
+        PlayerController.main.weaponManager.currentWeapon.GetComponent<WeaponEventReciever>().WeaponReady();
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(Player, thug.awareness.currentTarget);
+
+        for (int i = 0; i < 20 && !thug.anim.GetBool("Fire"); i++)
+            Engine.RunSeconds(0.5f);
+        Assert.True(thug.anim.GetBool("Fire"));
+
+        // The fire clip's event.
+        thug.SendMessage("EventAttack", 0);
+        Projectile shot = PoolManager.main.GetComponentsInChildren<Projectile>().Single(p => p.sender == thug.transform);
+        Assert.Equal("ProjectileGangsterShot(Clone)", shot.name);
+        float distance = Vector3.Distance(shot.transform.position, Player.position);
+        Engine.Step();
+        Assert.True(Vector3.Distance(shot.transform.position, Player.position) < distance);
+    }
+
+    [Fact]
+    public void Job3_DamageLowersHealthWithMultipliers_DeathRagdollsCountsTheKill_CorpseGibs()
+    {
+        StartLevel();
+        AiController thug = Spawned("Spawner_Thug");
+        int alive = AiMaster.main.GetAliveAi();
+        Vector3 hit = thug.transform.position + new Vector3(0, 1, 0);
+        thug.vitals.TakeDamage(10, Player, hit);
+        Assert.Equal(30, thug.vitals.health);
+        Assert.Equal(Player, thug.awareness.currentTarget);
+        thug.vitals.TakeExplosiveDamage(10, Player, hit, false);
+        Assert.Equal(10, thug.vitals.health);
+        Engine.RunSeconds(0.2f);
+
+        int coins = PoolManager.main.GetComponentsInChildren<PickupZhen>().Length;
+        thug.vitals.TakeDamage(15, Player, hit);
+        Assert.False(thug.vitals.isAlive);
+        Assert.Equal(1, LevelInstance.main.killedEnemies);
+        Assert.Equal(1, thug.parentSpawner.GetActorState());
+        Assert.False(thug.agent.enabled);
+        Assert.False(thug.anim.enabled);
+        Assert.True(thug.anim.GetBool("Death"));
+        Assert.Equal(alive - 1, AiMaster.main.GetAliveAi());
+        Assert.Equal(coins + 3, PoolManager.main.GetComponentsInChildren<PickupZhen>().Length);
+        Transform limb = thug.transform.Find("Hips");
+        Assert.NotNull(limb.GetComponent<Rigidbody>());
+        Assert.Equal(thug, limb.GetComponent<AiCorpseResponse>().cont);
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "DecalBlood_SprayFloor(Clone)");
+
+        // The corpse takes hits on its limbs until it bursts into gibs.
+        limb.GetComponent<AiCorpseResponse>().HitResponse(30, Player, limb.position);
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "Gib8(Clone)");
+        Assert.DoesNotContain(thug, AiMaster.main.allAi);
+        Engine.Step();
+        Assert.True(thug == null);
+        Assert.Equal(1, LevelInstance.main.killedEnemies);
+    }
+
+    [Fact]
+    public void Job3_FireBurnsTheEnemyUntilItDies()
+    {
+        StartLevel();
+        AiController thug = Spawned("Spawner_Thug");
+        thug.vitals.TakeDamageFire(4, Player, thug.transform.position);
+        Assert.True(thug.vitals.isOnFire);
+        Assert.True(thug.vitals.fireFx.activeSelf);
+        Engine.RunSeconds(1);
+        Assert.InRange(thug.vitals.health, 1, 30);
+        Engine.RunSeconds(4);
+        Assert.False(thug.vitals.isAlive);
+        Assert.Equal(1, LevelInstance.main.killedEnemies);
+    }
+
+    [Fact]
+    public void Job4_LegacyMonsterSeesChasesShootsAndHits_TakesDamageDiesAndGibs()
+    {
+        StartLevel();
+        Madman madman = Object.FindObjectOfType<Madman>();
+        Engine.RunSeconds(0.5f);
+        Assert.Null(madman.currentTarget);
+
+        StepTo(madman.transform.position + madman.transform.forward * 15 + new Vector3(0, 1.1f, 0));
+        Assert.Equal(Player, madman.currentTarget);
+        Assert.True(madman.anim.GetBool("WakeUp"));
+        Assert.True(madman.laughSource.isPlaying);
+
+        for (int i = 0; i < 20 && !madman.anim.GetBool("Fire"); i++)
+            Engine.RunSeconds(0.5f);
+        madman.SendMessage("EventAttack");   // the fire clip's event
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Projectile>(), p => p.sender == madman.transform);
+
+        float distance = Vector3.Distance(madman.transform.position, Player.position);
+        for (int i = 0; i < 30 && !madman.anim.GetBool("Melee"); i++)
+            Engine.RunSeconds(0.5f);
+        Assert.True(Vector3.Distance(madman.transform.position, Player.position) < distance - 10);
+        int health = PlayerController.main.vitalsComponent.currentHealth;
+        madman.SendMessage("EventMelee");    // the melee clip's event
+        Assert.Equal(health - madman.meleeDamage, PlayerController.main.vitalsComponent.currentHealth);
+
+        madman.TakeDamage(madman.startingHealth, Player);
+        Assert.True(madman.isDead);
+        Assert.True(madman.anim.GetBool("Death"));
+        Assert.False(madman.laughSource.isPlaying);
+        madman.TakeDamage(12, Player);
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "Gib1(Clone)");
+        Engine.Step();
+        Assert.True(madman == null);
+    }
+
+    [Fact]
+    public void Job5_ArtifactZeroSpawnsAndAttacks_EyesFillTheBossBar_PhaseTwo_EndSequence()
+    {
+        StartLevel();
+        StepTo(GameObject.Find("Trigger_Boss").transform.position, 1);
+        ArtifactZero boss = ArtifactZero.main;
+        Assert.NotNull(boss);
+        Assert.Equal(1, AiMaster.main.GetControllerCountByTag(88));   // the easy wave
+
+        // Within a few seconds it starts an attack: a rock barrier, a green wall or the eyes' beams.
+        ArtifactZeroBeam beam = Object.FindObjectOfType<ArtifactZeroBeam>();
+        bool attacked = false;
+        for (int i = 0; i < 40 && !attacked; i++)
+        {
+            Engine.RunSeconds(0.5f);
+            attacked = boss.abilityRockwall1.isPlaying || boss.abilityGreenWall.activeSelf || beam.chargeFx.isPlaying;
+        }
+        Assert.True(attacked);
+
+        UnityEngine.UI.Image bar = Object.FindObjectOfType<BossBar>().bar;
+        Assert.Equal(1f, bar.fillAmount);
+        boss.allPhase1Eyes[0].TakeDamage(5, Player);
+        Engine.RunSeconds(0.1f);
+        Assert.Equal(35f / 40f, bar.fillAmount, 3);
+
+        Assert.False(boss.mainEyeDestructable.canTakeDamage);
+        foreach (Destructable eye in boss.allPhase1Eyes)
+            eye.TakeDamage(10, Player);
+        Engine.RunSeconds(0.5f);
+        Assert.True(boss.isInPhase2);
+        Assert.False(boss.shieldPhase1.activeSelf);
+        Assert.True(boss.phaseFirePoint2.gameObject.activeSelf);
+        Assert.True(boss.mainEyeDestructable.canTakeDamage);
+        Assert.Equal(0, AiMaster.main.allAi.Count(c => c.gameObject.activeSelf && c.specialTag == 88));
+
+        boss.mainEyeDestructable.TakeDamage(10, Player);
+        GameObject arena = GameObject.Find("BossArena");
+        Engine.RunSeconds(4);
+        Assert.False(arena.activeSelf);
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(true), t => t.name == "FxLauncherRocketExplode(Clone)");
+    }
+
+    // ---------------------------------------------------------------- the enemy families (job 2's modules, job 3's deaths)
+
+    // The family's enemy, woken by the player stepping into its view at that distance; the log is kept from here on.
+    AiController WakeFamily(string family, float distance, float seconds = 1)
+    {
+        StartLevel();
+        AiController c = family == "Mutton" || family == "Sloth" || family == "Turret" || family == "Drone" || family == "SynMech"
+            ? Spawned("Spawner_" + family) : GameObject.Find(family).GetComponent<AiController>();
+        log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        StepTo(c.transform.position + c.transform.forward * distance + new Vector3(0, 1.1f, 0), seconds);
+        Assert.Equal(Player, c.awareness.currentTarget);
+        return c;
+    }
+
+    System.IO.StringWriter log;
+
+    void AssertNoErrors()
+    {
+        System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.Equal("", string.Join("\n", log.ToString().Split('\n').Where(l => l.StartsWith("Error:")).Distinct()));
+    }
+
+    static int PlayerHealth { get { return PlayerController.main.vitalsComponent.currentHealth; } }
+
+    static int Spawns(string pooled, Transform sender = null)
+    {
+        return PoolManager.main.GetComponentsInChildren<Transform>(true).Count(t => t.name == pooled + "(Clone)" && (sender == null || t.GetComponent<Projectile>().sender == sender));
+    }
+
+    [Fact]
+    public void Family_Mutton_BeamBurnsThePlayer_MissileVolleys_DeathLeavesItsPup()
+    {
+        AiController mutton = WakeFamily("Mutton", 12);
+        mutton.SendMessage("EventStartBeamCharge");
+        mutton.SendMessage("EventStartBeam");
+        int health = PlayerHealth;
+        Engine.RunSeconds(0.5f);
+        Assert.True(PlayerHealth < health);
+        mutton.SendMessage("EventStopBeam");
+        mutton.SendMessage("MuttonFireMissileLeft");
+        Assert.Equal(3, Spawns("ProjectileJackedBruteMiniMissile", mutton.transform));
+        mutton.vitals.TakeDamage(100, Player, mutton.transform.position);
+        Assert.NotNull(GameObject.Find("MuttonPup(Clone)"));
+        Engine.RunSeconds(0.5f);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Sloth_DetonatesAfterItsDelay_LeavingItsLegs()
+    {
+        AiController sloth = WakeFamily("Sloth", 12);
+        sloth.vitals.TakeDamage(45, Player, sloth.transform.position);
+        Engine.RunSeconds(0.5f);
+        Assert.True(sloth != null);
+        Engine.RunSeconds(1);
+        Assert.True(sloth == null);
+        Assert.NotNull(GameObject.Find("SlothLegs(Clone)"));
+        Assert.Equal(1, Spawns("FxDeathGoreExplode"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Turret_FiresVolleysAtItsTarget()
+    {
+        AiController turret = WakeFamily("Turret", 12);
+        Engine.RunSeconds(3);
+        Assert.True(Spawns("ProjectileGangsterShot", turret.transform) >= 6);
+        Assert.Equal(turret.transform.position, GameObject.Find("Spawner_Turret").transform.position);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Drone_TurnsToItsTargetAndShoots()
+    {
+        AiController drone = WakeFamily("Drone", 12);
+        for (int i = 0; i < 20 && !drone.anim.GetBool("Fire"); i++)
+            Engine.RunSeconds(0.5f);
+        drone.SendMessage("EventAttack", 0);
+        Assert.Equal(1, Spawns("ProjectileDroneShot", drone.transform));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Lassie_JumpsForward_DiesIntoASuicideRunThatDetonates()
+    {
+        AiController lassie = WakeFamily("Lassie", 12);
+        Vector3 before = lassie.transform.position;
+        lassie.SendMessage("EventLassieJump", 20f);
+        Engine.RunSeconds(0.5f);
+        Assert.True(Vector3.Distance(before, lassie.transform.position) > 3);
+        lassie.vitals.TakeDamage(45, Player, lassie.transform.position);
+        Assert.True(lassie.anim.GetBool("SelfDestruct"));
+        lassie.SendMessage("EventLassieSuicideRun");
+        Engine.RunSeconds(2.5f);
+        Assert.True(lassie == null);
+        Assert.Equal(1, Spawns("FxBigBoyDetonate"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_MadmanAi_RunsStraightAtItsTarget()
+    {
+        AiController madman = WakeFamily("MadmanAi", 20);
+        Engine.RunSeconds(2);
+        Assert.True(Vector3.Distance(madman.transform.position, Player.position) < 14);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Ripper_BeamBurnsThePlayer_ShotsTrackTheTarget()
+    {
+        AiController ripper = WakeFamily("Ripper", 12);
+        ripper.SendMessage("EventStartBeamCharge");
+        ripper.SendMessage("EventStartBeam");
+        int health = PlayerHealth;
+        Engine.RunSeconds(0.5f);
+        Assert.True(PlayerHealth < health);
+        ripper.SendMessage("EventStopBeam");
+        ripper.SendMessage("EventAttack", 0);
+        Assert.Equal(Player, PoolManager.main.GetComponentsInChildren<ProjectileTrackShot>().Single(p => p.sender == ripper.transform).target);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_RocketJunkie_ThrustsForward_DeadItSpinsAway()
+    {
+        AiController junkie = WakeFamily("RocketJunkie", 12);
+        Vector3 before = junkie.transform.position;
+        junkie.SendMessage("EventRocketJunkieThrust", 10f);
+        Engine.RunSeconds(0.5f);
+        Assert.True(Vector3.Distance(before, junkie.transform.position) > 2);
+        junkie.vitals.TakeDamage(45, Player, junkie.transform.position);
+        before = junkie.transform.position;
+        junkie.SendMessage("EventRocketJunkieThrust", 10f);
+        Engine.RunSeconds(0.5f);
+        Assert.True(Vector3.Distance(before, junkie.transform.position) > 5);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Shadow_SnipesFromAfar_ThrowsStarsUpClose()
+    {
+        AiController shadow = WakeFamily("Shadow", 35);
+        Engine.RunSeconds(5);
+        Assert.Equal(1, Spawns("ProjectileShadowSniperShot", shadow.transform));
+        shadow.SendMessage("EventStarAttack");
+        Assert.Equal(7, Spawns("ProjectileNinjaStar", shadow.transform));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_StreetCleaner_TracksSoundWithItsSpeed()
+    {
+        AiController cleaner = WakeFamily("StreetCleaner", 20, 0.4f);
+        AudioSource tracks = cleaner.GetComponent<StreetCleanerMotion>().tankTracksSound;
+        bool moved = false;
+        for (int i = 0; i < 40 && !moved; i++)
+        {
+            Engine.Step();
+            moved = tracks.volume > 0;
+        }
+        Assert.True(moved);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Family_Overseer_TeleportsInEnemies_FiresMissiles_DiesWithItsTanks()
+    {
+        AiController overseer = WakeFamily("Overseer", 15);
+        Engine.RunSeconds(5);
+        Assert.NotEmpty(overseer.GetComponent<OverseerCombat>().spawnedEnemies);
+        Assert.True(Spawns("ProjectileJackedBruteMiniMissile", overseer.transform) >= 3);
+        overseer.vitals.TakeDamage(100, Player, overseer.transform.position);
+        Assert.True(overseer.vitals.isAlive);
+        foreach (Destructable tank in overseer.GetComponent<OverseerCombat>().tanks)
+            tank.TakeDamage(10, Player);
+        Engine.RunSeconds(0.1f);
+        Assert.False(overseer.vitals.isAlive);
+        Assert.Empty(overseer.GetComponent<OverseerCombat>().spawnedEnemies);
+        Engine.RunSeconds(3.5f);
+        Assert.True(overseer == null);
+        Assert.Equal(1, Spawns("FxBigBoyDetonate"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Job5_SynMech_WeakPointsBreakItsShield_AttacksAndBots_HalfWayPhase_Dies()
+    {
+        AiController mech = WakeFamily("SynMech", 15);
+        for (int i = 0; i < 20 && !mech.combat.fireTriggers.Any(t => mech.anim.GetBool(t)); i++)
+            Engine.RunSeconds(0.5f);
+        Assert.Contains(mech.combat.fireTriggers, t => mech.anim.GetBool(t));
+        mech.SendMessage("EventSynMechSpawnBot");
+        AiController bot = mech.GetComponent<SynMechCombat>().aliveBots.Single();
+        Engine.RunSeconds(0.2f);
+        Assert.Equal(Player, bot.awareness.currentTarget);
+
+        // Its body can't be hit until both weak points have brought the shield generator down.
+        Assert.False(mech.baseCollider.enabled);
+        SynMechWeakPointShield[] weak = mech.GetComponentsInChildren<SynMechWeakPointShield>();
+        weak[0].TakeDamage(100);
+        Assert.False(mech.baseCollider.enabled);
+        weak[1].TakeDamage(100);
+        Assert.True(mech.baseCollider.enabled);
+
+        SynMechVitals vitals = (SynMechVitals)mech.vitals;
+        vitals.TakeDamage(1000, Player, mech.transform.position);
+        Assert.True(vitals.halfWayFire.activeSelf);
+        Assert.False(vitals.IsHalfWayDead());
+        vitals.TakeDamage(1500, Player, mech.transform.position);
+        Assert.True(vitals.IsHalfWayDead());
+        Assert.True(mech.anim.GetBool("HalfWay"));
+        Assert.False(bot.vitals.isAlive);
+        vitals.TakeDamage(800, Player, mech.transform.position);
+        Assert.Equal(100, vitals.health);   // half way it takes half damage
+        vitals.TakeDamage(200, Player, mech.transform.position);
+        Assert.False(vitals.isAlive);
+        Assert.Equal(1, LevelInstance.main.killedEnemies);
+        AssertNoErrors();
+    }
+}
