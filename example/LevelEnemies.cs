@@ -84,6 +84,22 @@ public static partial class Scenes
         openArena.setInactive = new GameObject[0];
         EnemyTrigger("Trigger_WaveArena", area + new Vector3(12, 1, 8), openArena);
 
+        // The endless arena: off until its trigger turns it on; its spawner repeats until, 5 seconds on, its timed event
+        // ends the spawning, and the level ends once every enemy is dead.
+        GameObject endless = new GameObject("EndlessArena");
+        endless.transform.position = area + new Vector3(24, 0, 0);
+        endless.SetActive(false);
+        endless.AddComponent<CassetteController>().introCinematic = false;
+        WaveEndlessController endlessWaves = endless.AddComponent<WaveEndlessController>();
+        AiSpawner endlessSpawner = EnemySpawner("Spawner_Endless", AiSpawner.Type.Grizzler, endless.transform.position, false, 0);
+        endlessSpawner.transform.parent = endless.transform;
+        endlessWaves.spawners = new[] { endlessSpawner };
+        endlessWaves.events = new[] { new WaveEndlessController.TimedEvent { timeToTrigger = 5, triggerActions = new TriggerAction[] { endlessWaves } } };
+        TriggerSetActive openEndless = new GameObject("EndlessArena_Open").AddComponent<TriggerSetActive>();
+        openEndless.setActive = new[] { endless };
+        openEndless.setInactive = new GameObject[0];
+        EnemyTrigger("Trigger_EndlessArena", area + new Vector3(24, 1, 8), openEndless);
+
         // The legacy Monster AI, which looks 160 degrees about: walls behind and beside it keep it from seeing the rest of
         // the level.
         Vector3 madman = area + new Vector3(0, 0, -30);
@@ -100,7 +116,7 @@ public static partial class Scenes
         AddFamilies(resources, new Vector3(-70, 0, -95));
     }
 
-    public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer", "SynMech" };
+    public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer", "SynMech", "BigBoy" };
 
     static void AddFamilies(ResourceController resources, Vector3 row)
     {
@@ -126,9 +142,11 @@ public static partial class Scenes
             {
                 Object.Instantiate(prefab, at, FamilyFacing).name = name;
             }
+            if (name == "BigBoy")   // an enemy for its support drone to shield
+                Object.Instantiate(grizzler, at + new Vector3(-4, 0, 0), FamilyFacing).name = "BigBoyEscort";
         }
         EnemyCover("Cell" + EnemyFamilies.Length, row + new Vector3(-21, 2, 10 * EnemyFamilies.Length - 5), new Vector3(44, 4, 0.5f));
-        Box("FamilyGround", row + new Vector3(-50, -0.5f, 50), new Vector3(40, 1, 120));
+        Box("FamilyGround", row + new Vector3(-50, -0.5f, 55), new Vector3(40, 1, 130));
     }
 
     static readonly Quaternion FamilyFacing = Quaternion.Euler(0, -90, 0);
@@ -270,6 +288,19 @@ public static partial class Scenes
                     weak.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
                     weak.generator = generator;
                 }
+                break;
+            }
+            case "BigBoy":   // its support drone shields the enemies about it; its death clip's TimedExplosion event blows the body up
+            {
+                go = EnemyBody<AiBehavior, AiMotion, BigBoyCombat, BigBoyVitals>(name, false, true, false);
+                BigBoyCombat combat = go.GetComponent<BigBoyCombat>();
+                combat.shieldBotPosition = EnemyPart(go, "ShieldBot", new Vector3(0, 2, 0));
+                combat.supportedAiTrails = new LineRenderer[combat.supportedAi.Length];
+                for (int i = 0; i < combat.supportedAiTrails.Length; i++)
+                    combat.supportedAiTrails[i] = EnemyPart(go, "SupportTrail" + i, Vector3.zero).gameObject.AddComponent<LineRenderer>();
+                combat.maskBlockedByEnemies = 1 << EnemyLayer;
+                go.GetComponent<BigBoyVitals>().health = 200;
+                go.GetComponent<BigBoyVitals>().spawnOnGib = PoolManager.PoolObject.FxBigBoyDetonate;
                 break;
             }
             default:   // Overseer: its health is its tanks

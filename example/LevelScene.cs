@@ -460,6 +460,8 @@ public static partial class Scenes
     public static readonly Vector3 StationLift = new Vector3(90, 1, 35);       // a lift 3 m ahead (up 5 m)
     public static readonly Vector3 StationPowerups = new Vector3(80, 1, 30);   // god mode 3 m ahead, fury at 9 m
     public static readonly Vector3 StationUnlock = new Vector3(70, 1, 40);     // a micro-missile unlock 3 m ahead
+    public static readonly Vector3 StationVehicle = new Vector3(90, 1, -62);   // the car 3 m ahead, facing -x (it drives along -x)
+    public static readonly Vector3 StationRecall = new Vector3(70, 1, -72);    // the car's recall switch 3 m ahead
 
     static void AddPlayerWorld(GameObject player)
     {
@@ -500,6 +502,7 @@ public static partial class Scenes
         AddPickups();
         AddInteractables();
         AddPowerups();
+        AddVehicle();
 
         // An ability unlock: walking through the trigger unlocks the micro-missiles.
         GameObject unlockVolume = Box("MicroMissileUnlock", StationUnlock + new Vector3(0, 0, 3), new Vector3(3, 3, 1));
@@ -629,5 +632,86 @@ public static partial class Scenes
         pickup.specialPickupText = text;
         pickup.specialPickupSprite = new Sprite();
         pickup.specialPickupSound = new AudioClip();
+    }
+
+    // The car: a prefab that the recall switch brings back, placed once in the level. The model (its animator,
+    // camera and guns) turns under the root; the doors are the use triggers; the car's chainguns fire the
+    // player's drone shots.
+    static void AddVehicle()
+    {
+        GameObject shot = new GameObject("ProjectileDroneShotPlayer");
+        shot.AddComponent<SphereCollider>().radius = 0.1f;
+        shot.AddComponent<Rigidbody>().useGravity = false;
+        shot.AddComponent<Projectile>().speed = 80;
+        levelPools.pools = new System.Collections.Generic.List<PoolManager.Pool>(levelPools.pools) {
+            new PoolManager.Pool { type = PoolManager.PoolObject.ProjectileDroneShotPlayer, prefab = Engine.MakePrefab(shot).transform } }.ToArray();
+
+        Transform car = Engine.MakePrefab(Car()).transform;
+        Object.Instantiate(car, StationVehicle + new Vector3(0, 1, 3), Quaternion.Euler(0, 90, 0));
+
+        InteractiveVehicleRecallSwitch recall = Usable<InteractiveVehicleRecallSwitch>("RecallSwitch", StationRecall + new Vector3(0, 0, 3));
+        recall.interactPrompt = "recall the car";
+        recall.anim = recall.gameObject.AddComponent<Animation>();
+        recall.lightObject = Child<Light>("RecallLight", recall.transform);
+        recall.lightObject.gameObject.AddComponent<AudioSource>();
+        recall.triggerOnUse = new TriggerAction[0];
+        recall.vehiclePrefab = car;
+        recall.vehicleSpawnLocation = Child("RecallSpawn", recall.transform).transform;
+        recall.vehicleSpawnLocation.position = StationRecall + new Vector3(0, 1, 10);
+    }
+
+    static GameObject Car()
+    {
+        GameObject root = new GameObject("PlayerCar");
+        root.tag = "PlayerCar";
+        Rigidbody rb = root.AddComponent<Rigidbody>();
+        rb.useGravity = false;
+        rb.isKinematic = true;
+        rb.mass = 5;
+        PlayerVehicle car = root.AddComponent<PlayerVehicle>();
+        car.carTransX = Child("CarTurn", root.transform).transform;
+        car.carTransY = Child("CarModel", car.carTransX).transform;
+        Transform model = car.carTransY;
+        car.anim = model.gameObject.AddComponent<Animator>();
+        model.gameObject.AddComponent<CarAnimationEvents>().vehicle = car;
+        car.cameraTransform = Child("CarCamera", model).transform;
+        car.cameraTransform.localPosition = new Vector3(0, 2.5f, 6);
+        car.carCollider = Box("CarBody", Vector3.zero, new Vector3(3, 1.5f, 5)).transform;
+        car.carCollider.SetParent(root.transform, false);
+
+        car.chaingunFirePoints = new Transform[2];
+        car.chaingunFireFx = new ParticleSystem[2];
+        for (int i = 0; i < 2; i++)
+        {
+            car.chaingunFireFx[i] = Child<ParticleSystem>("Chaingun" + i, model);
+            car.chaingunFirePoints[i] = car.chaingunFireFx[i].transform;
+            car.chaingunFirePoints[i].localPosition = new Vector3(i == 0 ? -1.5f : 1.5f, 0, -3);
+            car.chaingunFirePoints[i].localRotation = Quaternion.Euler(0, 180, 0);   // the car's front is its -z
+        }
+        car.chaingunBarrelSpin = car.chaingunFirePoints;
+        car.chaingunBarrelSpinAudio = Child<AudioSource>("BarrelSpinAudio", model);
+        car.audioSourceChainguns = Child<AudioSource>("ChaingunAudio", model);
+        car.audioSourceChaingunBarrels = Child<AudioSource>("ChaingunBarrelAudio", model);
+        car.clipsChaingunFire = new[] { new AudioClip() };
+        car.audioSourceEngine = Child<AudioSource>("EngineAudio", model);
+        car.damageAudioSource = Child<AudioSource>("DamageAudio", model);
+        car.damageAudioSounds = new[] { new AudioClip() };
+        car.recallAudioSource = car.damageAudioSource;
+        car.particlesBelow400 = Child<ParticleSystem>("ShieldSmoke", model);
+
+        GameObject hud = Child("CarHud", car.cameraTransform);
+        car.textMeshShield = Child<TextMesh>("CarShield", hud.transform);
+        car.uiDisplay_Speed = Child<TextMesh>("CarSpeed", hud.transform);
+        hud.SetActive(false);
+        car.uiObjects = new[] { hud };
+
+        VehicleEnterTrigger door = Box("CarDoor", Vector3.zero, new Vector3(6, 3, 8)).AddComponent<VehicleEnterTrigger>();
+        door.transform.SetParent(root.transform, false);
+        door.GetComponent<BoxCollider>().isTrigger = true;
+        door.interactPrompt = "drive";
+        door.vehicle = car;
+        door.driverDoor = true;
+        car.entryTriggers = new[] { door };
+        return root;
     }
 }

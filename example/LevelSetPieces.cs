@@ -102,11 +102,12 @@ public static partial class Scenes
         return new[] { new UiVoiceComms.Interaction { voiceSubtitle = subtitle, voiceClip = new AudioClip { name = subtitle, length = 2 }, character = UiVoiceComms.Character.Tias } };
     }
 
-    // The level's cinematics by name: each a camera shot (TriggerCinematicCamera) that CinematicsManager plays.
+    // The level's cinematics by name (the set pieces' and the boss's end): each a camera shot
+    // (TriggerCinematicCamera) that CinematicsManager plays.
     static void Cinematics()
     {
         CinematicsManager manager = new GameObject("CinematicsManager").AddComponent<CinematicsManager>();
-        manager.cinematics = new[] { Shot("tenticle1", LockdownLane + new Vector3(0, 8, 30)), Shot("tenticle2", LockdownLane + new Vector3(0, 8, 40)) };
+        manager.cinematics = new[] { Shot("tenticle1", LockdownLane + new Vector3(0, 8, 30)), Shot("tenticle2", LockdownLane + new Vector3(0, 8, 40)), Shot("end", new Vector3(0, 10, -60)) };
     }
 
     static CinematicsManager.Cinematic Shot(string name, Vector3 cameraAt)

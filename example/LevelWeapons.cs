@@ -1,9 +1,9 @@
 // The test level's weapons and HUD, as inspector data: the player's held weapons (HudWeapon subclasses as children
-// of the weapon manager, each with the WeaponEventReciever that its animation clips' events call), the pool prefabs
-// they spawn (projectiles and hit effects on the level's PoolManager), the HUD's parts on the UiController, the
-// weapon wheel, and a shooting range away from the other parts' objects: a target enemy (the enemies' own prefab,
-// asleep: it faces away), a destructable crate, a ladder, a red key and an objective for the compass. The held
-// weapons start hidden but the magnums, as the game's weapon manager expects.
+// of the weapon manager, each with the WeaponEventReciever that its animation clips' events call, and a draw clip
+// whose event readies it), the pool prefabs they spawn (projectiles and hit effects on the level's PoolManager), the
+// HUD's parts on the UiController, the weapon wheel, and a shooting range away from the other parts' objects: a
+// target enemy (the enemies' own prefab, asleep: it faces away), a destructable crate, a ladder, a red key and an
+// objective for the compass. The held weapons start hidden but the magnums, as the game's weapon manager expects.
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -214,6 +214,7 @@ public static partial class Scenes
         missiles.rocketVisualDisplays = new Transform[0];
         missiles.uiTargetDisplays = new MagnumTarget[0];
         missiles.trackerStartPos = missiles.rocketSpawnPoints[0];
+        missiles.trackerLineMaterial = new Material(Shader.Find("Unlit/Color"));
         missiles.soundComplete = missiles.targetingSound = Clip("micromissiles");
         missiles.offsetCurve = magnums.offsetCurve;
         wm.microMissileLauncher = missiles.gameObject;
@@ -255,6 +256,7 @@ public static partial class Scenes
     {
         GameObject go = w.gameObject;
         w.anim ??= go.AddComponent<Animator>();
+        w.anim.runtimeAnimatorController ??= DrawController();
         w.audioSource ??= go.AddComponent<AudioSource>();
         w.fireSounds ??= new[] { Clip(name + "_fire") };
         w.fireDrySounds ??= new[] { Clip(name + "_dry") };
@@ -271,6 +273,16 @@ public static partial class Scenes
         w.fxSmoke ??= Fx(go, "Smoke");
         if (go.GetComponent<WeaponEventReciever>() == null)
             go.AddComponent<WeaponEventReciever>().weapon = w;
+    }
+
+    // The held weapons' animator controller: its default state, entered whenever a weapon is drawn, is the draw clip
+    // whose event at its end readies the weapon (through the WeaponEventReciever beside the animator).
+    static RuntimeAnimatorController DrawController()
+    {
+        RuntimeAnimatorController c = new RuntimeAnimatorController { name = "WeaponDraw" };
+        c.states = new[] { new RuntimeAnimatorController.State { name = "Draw", length = 0.3f,
+            events = new[] { new AnimationEvent { time = 0.3f, functionName = "WeaponReady" } } } };
+        return c;
     }
 
     static void Tracer(HudWeaponTracer w, int damage, int count, float spread)

@@ -73,6 +73,17 @@ public static partial class Scenes
     {
         WorldDoor("Door", new Vector3(-10, 1, 5), Inventory.KeyType.NotSet);
         WorldDoor("BlueDoor", new Vector3(-10, 1, 12), Inventory.KeyType.Blue);
+
+        // Further on (z = 22) a big door that needs the green key; its collider box blocks the way while it is shut.
+        BigDoor big = Volume<BigDoor>("BigDoor", new Vector3(-10, 1, 22), new Vector3(4, 3, 3));
+        big.needsKey = Inventory.KeyType.Green;
+        big.audioSource = big.gameObject.AddComponent<AudioSource>();
+        big.anim = big.gameObject.AddComponent<Animator>();
+        big.colliderBox = Child("BigDoorBlock", big.transform);
+        big.colliderBox.AddComponent<BoxCollider>().size = new Vector3(4, 3, 0.5f);
+        big.keyIndicatorRed = Child("BigDoorKeyRed", big.transform);
+        big.keyIndicatorGreen = Child("BigDoorKeyGreen", big.transform);
+        big.keyIndicatorBlue = Child("BigDoorKeyBlue", big.transform);
     }
 
     static Door WorldDoor(string name, Vector3 position, Inventory.KeyType key)
@@ -102,6 +113,14 @@ public static partial class Scenes
         enemy.name = "EnemyInKillWall";
         enemy.gameObject.AddComponent<Rigidbody>().isKinematic = true; // trigger volumes meet only bodies
 
+        // Between them a fire: it burns the player over time and sets an enemy standing in it alight.
+        GameObject fire = Volume<DamageOverTime>("FireZone", new Vector3(20, 1, 9.5f), new Vector3(4, 3, 2)).gameObject;
+        fire.GetComponent<DamageOverTime>().damageSound = new AudioClip[0];
+        fire.AddComponent<FireDamage>();
+        Transform burning = Object.Instantiate(EnemyPrefab("EnemyInFire", false, false), new Vector3(21.5f, 0, 9.5f), Quaternion.identity);
+        burning.name = "EnemyInFire";
+        burning.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+
         DestructableBarrel barrel = Box("HazardBarrel", new Vector3(26, 1.8f, 24), new Vector3(1, 1, 1)).AddComponent<DestructableBarrel>();
         barrel.tag = "Destructable";
         barrel.audioSource = barrel.gameObject.AddComponent<AudioSource>();
@@ -118,6 +137,43 @@ public static partial class Scenes
         levelPools.pools = Append(levelPools.pools, new PoolManager.Pool { type = PoolManager.PoolObject.FxExplosiveBarrelExplosion, prefab = Engine.MakePrefab(explosion).transform });
         // Explosions hurt the player as well as the enemies.
         levelAi.maskExplosiveDamage = levelAi.maskExplosiveDamage | (1 << player.layer);
+
+        WorldScriptedHazards();
+    }
+
+    // Job 3's scripted hazards, in the free space at x = -15..-25, z = 20..40: a trigger at x = -25 sets off a
+    // sequence of explosions around an enemy further on; at x = -15 a highway trap whose red wall gives way to a
+    // passing car while the player stands in it, and the car's trigger kills the player.
+    static void WorldScriptedHazards()
+    {
+        TriggerGeneric blasts = Volume<TriggerGeneric>("BlastTrigger", new Vector3(-25, 1, 22), new Vector3(4, 3, 1));
+        TriggerSequenceExplode sequence = new GameObject("BlastSequence").AddComponent<TriggerSequenceExplode>();
+        sequence.explosionActor = PoolManager.PoolObject.FxExplosiveBarrelExplosion;
+        sequence.spawnPoints = new[] { new GameObject("BlastPoint").transform };
+        sequence.spawnPoints[0].position = new Vector3(-25, 1, 36);
+        sequence.explosionDuration = 1f;
+        sequence.timeBetweenBooms = 0.4f;
+        blasts.triggerActions = new TriggerAction[] { sequence };
+        blasts.triggerTraps = new Trap[0];
+        Object.Instantiate(EnemyPrefab("EnemyInBlasts", false, false), new Vector3(-25, 0, 37), Quaternion.identity).name = "EnemyInBlasts";
+
+        TrapHighwayCars highway = Volume<TrapHighwayCars>("HighwayTrap", new Vector3(-15, 1, 26), new Vector3(4, 3, 8));
+        highway.wallNoPass = new[] { Child("HighwayWallRed", highway.transform) };
+        highway.wallPass = new[] { Child("HighwayWallGreen", highway.transform) };
+        highway.wallPass[0].SetActive(false);
+        highway.startPos = new Vector3(-12, 0, 0);
+        highway.endPos = new Vector3(12, 0, 0);
+        highway.carObject = Child("HighwayCar", highway.transform).transform;
+        highway.carObject.localPosition = highway.startPos;
+        highway.carRenderers = Child("HighwayCarBody", highway.carObject);
+        highway.carRenderers.SetActive(false);
+        highway.flybySound = highway.carObject.gameObject.AddComponent<AudioSource>();
+        BoxCollider carBox = highway.carObject.gameObject.AddComponent<BoxCollider>();
+        carBox.size = new Vector3(2, 2, 8);
+        carBox.isTrigger = true;
+        TriggerGeneric car = highway.carObject.gameObject.AddComponent<TriggerGeneric>();
+        car.triggerActions = new TriggerAction[] { highway.carObject.gameObject.AddComponent<TriggerKillPlayer>() };
+        car.triggerTraps = new Trap[0];
     }
 
     // Job 4, lane x = -20: a crate in the player's line of fire; broken, it shows its broken state and opens a

@@ -4,7 +4,7 @@
  * health runs out. Dead bodies still take damage and gib below gibThreshold. Damage is summed into
  * damageFromStagger; ProcessDamage (called by AiController every fixed step) rolls painChance once
  * the sum reaches damageThresholdToStagger within staggerTime seconds. Fire burns until the enemy
- * dies. Death does the kill bookkeeping in ConfirmDeath, then PostDeath sets up the body.
+ * dies; electrocution deals electrocutionDamage until its animation ends. Death does the kill bookkeeping in ConfirmDeath, then PostDeath sets up the body.
  */
 using UnityEngine;
 
@@ -60,6 +60,8 @@ public class AiVitals : AiModule
     [HideInInspector]
     public bool beingElectrocuted;
 
+    public int electrocutionDamage = 5;
+
     [Header("--------------------- GORE ---------------------------------------------------------------")]
     public bool useGoreSpawners = true;
     public GibManager gibManager;
@@ -101,6 +103,7 @@ public class AiVitals : AiModule
 
     int burnDamage;
     float burnTic;
+    float electroTic;
 
     float currentStaggerTime;
 
@@ -340,6 +343,7 @@ public class AiVitals : AiModule
     void Electrocute()
     {
         beingElectrocuted = true;
+        electroTic = 0.3f;
 
         if (AiMaster.main && cont.mainRenderer)
             electroFx = AiMaster.main.ApplyElectrocution(cont.mainRenderer, transform);
@@ -371,6 +375,18 @@ public class AiVitals : AiModule
     // Called by AiController every fixed step, also after death.
     public virtual void FixedUpdateVitals()
     {
+        // While electrocuted, electrocutionDamage every 0.3 seconds until the EventStopElectro animation event.
+        if (beingElectrocuted && isAlive)
+        {
+            electroTic -= Time.deltaTime;
+
+            if (electroTic <= 0)
+            {
+                electroTic = 0.3f;
+                AiTakeDamage(electrocutionDamage, lastSender, transform.position, DamageType.Explosive);
+            }
+        }
+
         if (!isOnFire || !isAlive)
             return;
 

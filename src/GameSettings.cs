@@ -144,6 +144,7 @@ public class GameSettings : MonoBehaviour
         new KeyBinding("secondaryfire", KeyCode.Mouse1),
         new KeyBinding("swapweapon", KeyCode.Q),
         new KeyBinding("micromissiles", KeyCode.R),
+        new KeyBinding("herotime", KeyCode.V),
         new KeyBinding("weaponwheel", KeyCode.Tab),
         new KeyBinding("magnums", KeyCode.Alpha1),
         new KeyBinding("uzis", KeyCode.Alpha2),

@@ -129,7 +129,7 @@ public class InputController : MonoBehaviour
 
     public bool GetUseHeroTime()
     {
-        return false;
+        return (Input.GetKeyDown(GameSettings.main.GetBinding("herotime")));
     }
 
     public bool GetEnter()

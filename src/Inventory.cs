@@ -839,5 +839,6 @@ public class Inventory : MonoBehaviour
         ammoRockets = UserPersistentData.upd.Weapons_GetAmmo(AmmoType.Rockets);
         ammoShells = UserPersistentData.upd.Weapons_GetAmmo(AmmoType.Shells);
         ammoTickets = UserPersistentData.upd.Weapons_GetAmmo(AmmoType.Tickets);
+        PlayerController.main.playerHeroTimeComponent.heroTimeCount = UserPersistentData.upd.Weapons_GetAmmo(AmmoType.HeroTime);
     }
 }

@@ -33,7 +33,7 @@ public class UserPersistentData : MonoBehaviour
         public int upd_ammo_plasma = 0;
         public int upd_ammo_nails = 0;
         public int upd_ammo_tickets = 0;
-        public int upd_ammo_herotime = 0;
+        public int upd_ammo_herotime = 4;   // a new game starts with PlayerHeroTime's four
 
         // 0 = not owned, 1 and up = weapon level
         public int upd_weapons_levelState_magnums = 1;
@@ -117,51 +117,54 @@ public class UserPersistentData : MonoBehaviour
         LoadAll_Checkpoint();
     }
 
-    string GetCoreSaveName()
+    string GetCoreSavePath()
     {
-        return "/gamesave_core" + profileIndex + ".dat";
+        return Application.persistentDataPath + "/gamesave_core" + profileIndex + ".dat";
     }
 
-    string GetCheckpointSaveName()
+    string GetCheckpointSavePath()
     {
-        return "/gamesave_checkpoint.dat";
+        return Application.persistentDataPath + "/gamesave_checkpoint.dat";
     }
 
     #region saving
 
+    static T Load<T>(string path, T current)
+    {
+        if (!File.Exists(path))
+            return current;
+        return JsonUtility.FromJson<T>(File.ReadAllText(path));
+    }
+
     public void SaveAll_Core()
     {
-        File.WriteAllText(Application.persistentDataPath + GetCoreSaveName(), JsonUtility.ToJson(upd_core));
+        File.WriteAllText(GetCoreSavePath(), JsonUtility.ToJson(upd_core));
     }
 
     public void LoadAll_Core()
     {
-        if (!File.Exists(Application.persistentDataPath + GetCoreSaveName()))
-            return;
-        upd_core = JsonUtility.FromJson<UpdCore>(File.ReadAllText(Application.persistentDataPath + GetCoreSaveName()));
+        upd_core = Load(GetCoreSavePath(), upd_core);
     }
 
     public void SaveAll_Checkpoint()
     {
-        File.WriteAllText(Application.persistentDataPath + GetCheckpointSaveName(), JsonUtility.ToJson(upd_checkpoint));
+        File.WriteAllText(GetCheckpointSavePath(), JsonUtility.ToJson(upd_checkpoint));
     }
 
     public void LoadAll_Checkpoint()
     {
-        if (!File.Exists(Application.persistentDataPath + GetCheckpointSaveName()))
-            return;
-        upd_checkpoint = JsonUtility.FromJson<UpdCheckpoint>(File.ReadAllText(Application.persistentDataPath + GetCheckpointSaveName()));
+        upd_checkpoint = Load(GetCheckpointSavePath(), upd_checkpoint);
     }
 
     public void ClearCheckpointSave()
     {
-        File.Delete(Application.persistentDataPath + GetCheckpointSaveName());
+        File.Delete(GetCheckpointSavePath());
         upd_checkpoint = new UpdCheckpoint();
     }
 
     public void ClearAllSaves()
     {
-        File.Delete(Application.persistentDataPath + GetCoreSaveName());
+        File.Delete(GetCoreSavePath());
         upd_core = new UpdCore();
         ClearCheckpointSave();
     }

@@ -78,6 +78,27 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void Job1_EndlessArenaSpawnsUntilItsTimedEvent_ThenTheLevelEndsWhenAllAreDead()
+    {
+        StartLevel();
+        StepTo(GameObject.Find("Trigger_EndlessArena").transform.position);
+        Engine.RunSeconds(3);
+        int spawned = AiMaster.main.allAi.Count(c => c.parentSpawner != null && c.parentSpawner.name == "Spawner_Endless");
+        Assert.True(spawned >= 4);
+        Engine.RunSeconds(3);
+        int all = AiMaster.main.allAi.Count(c => c.parentSpawner != null && c.parentSpawner.name == "Spawner_Endless");
+        Engine.RunSeconds(2);
+        Assert.Equal(all, AiMaster.main.allAi.Count(c => c.parentSpawner != null && c.parentSpawner.name == "Spawner_Endless"));
+        foreach (AiController c in AiMaster.main.allAi.ToArray())
+            c.vitals.Death();
+        Engine.RunSeconds(1.5f);
+        Assert.Equal("you survived!", UiController.main.uiSpecialPickup.baseText.text);
+        Assert.True(CassetteController.main.levelIsActive);
+        Engine.RunSeconds(5);
+        Assert.False(CassetteController.main.levelIsActive);
+    }
+
+    [Fact]
     public void Job2_EnemyWakesOnSight_ChasesWithItsAgent_MeleeHurtsThePlayer()
     {
         StartLevel();
@@ -183,6 +204,25 @@ public class EnemyTests : GameTest
         Engine.RunSeconds(4);
         Assert.False(thug.vitals.isAlive);
         Assert.Equal(1, LevelInstance.main.killedEnemies);
+    }
+
+    [Fact]
+    public void Job3_ElectricBlastElectrocutesTheEnemy_DamageOverTimeUntilTheClipEnds()
+    {
+        StartLevel();
+        AiController thug = Spawned("Spawner_Thug");
+        thug.vitals.TakeExplosiveDamage(4, Player, thug.transform.position, true);
+        Assert.True(thug.vitals.beingElectrocuted);
+        Assert.True(thug.anim.GetBool("Electrocuted"));
+        Engine.RunSeconds(1);
+        int health = thug.vitals.health;
+        Assert.InRange(health, 1, 31);
+        thug.SendMessage("EventStopElectro");   // the electrocuted clip's event
+        Engine.RunSeconds(1);
+        Assert.Equal(health, thug.vitals.health);
+        thug.vitals.TakeExplosiveDamage(4, Player, thug.transform.position, true);
+        Engine.RunSeconds(5);
+        Assert.False(thug.vitals.isAlive);
     }
 
     [Fact]
@@ -445,6 +485,35 @@ public class EnemyTests : GameTest
         Assert.Empty(overseer.GetComponent<OverseerCombat>().spawnedEnemies);
         Engine.RunSeconds(3.5f);
         Assert.True(overseer == null);
+        Assert.Equal(1, Spawns("FxBigBoyDetonate"));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void Job5_BigBoy_ShootsShieldsItsEscort_DeadItsDeathClipBlowsItUp()
+    {
+        AiController bigBoy = WakeFamily("BigBoy", 12);
+        for (int i = 0; i < 20 && !bigBoy.anim.GetBool("Fire"); i++)
+            Engine.RunSeconds(0.5f);
+        bigBoy.SendMessage("EventAttack", 0);   // the fire clip's event
+        Assert.Equal(1, Spawns("ProjectileGangsterShot", bigBoy.transform));
+
+        AiController escort = GameObject.Find("BigBoyEscort").GetComponent<AiController>();
+        bigBoy.SendMessage("EventTitanSupportDrone");   // the support clip's event
+        escort.vitals.TakeDamage(10, Player, escort.transform.position);
+        Assert.Equal(40, escort.vitals.health);
+        Assert.Equal(PoolManager.PoolObject.HitShield, escort.vitals.GetHitFxObject());
+
+        bigBoy.vitals.TakeDamage(200, Player, bigBoy.transform.position);
+        Assert.False(bigBoy.vitals.isAlive);
+        Assert.True(bigBoy.anim.GetBool("Death"));
+        escort.vitals.TakeDamage(10, Player, escort.transform.position);
+        Assert.Equal(30, escort.vitals.health);
+        bigBoy.SendMessage("TimedExplosion");   // the death clip's event
+        Engine.RunSeconds(1.5f);
+        Assert.True(bigBoy != null);
+        Engine.RunSeconds(1);
+        Assert.True(bigBoy == null);
         Assert.Equal(1, Spawns("FxBigBoyDetonate"));
         AssertNoErrors();
     }

@@ -15,6 +15,11 @@ public abstract class GameTest
         dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Engine.Reset();
+        // The game's own statics that menus set and nothing resets, at the value a fresh start of the program has:
+        // a skill of 2 or more left by an earlier test hides the shop's ammunition and vitals items and changes
+        // damage; the level chosen in the slate menus is read when a later one starts a level.
+        GameSkill.currentSkill = 0;
+        LevelData.selectedLevelBuildIndex = -1;
         Scenes.RegisterAll();
     }
 

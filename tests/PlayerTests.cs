@@ -53,7 +53,7 @@ public abstract class PlayerTest : GameTest
 public class PlayerMoveTests : PlayerTest
 {
     [Fact]
-    public void ThePlayerWalksJumpsAndDoubleJumpsFromTheLevelStartWithoutErrors()
+    public void ThePlayerWalksJumpsDoubleJumpsDashesAndSlidesFromTheLevelStartWithoutErrors()
     {
         Assert.True(move.control.isGrounded);
         float startY = Position.y;
@@ -74,6 +74,23 @@ public class PlayerMoveTests : PlayerTest
         Engine.RunSeconds(3f);
         Assert.True(move.control.isGrounded);
         Assert.Equal(startY, Position.y, 1);
+
+        // Dash (shift) bursts ahead of a walk of the same time; crouching (C) on the run slides on after letting go.
+        float z = Position.z;
+        Engine.SetKey(KeyCode.W, true);
+        Tap(KeyCode.LeftShift);
+        Engine.RunSeconds(0.3f);
+        float dash = Position.z - z;
+        z = Position.z;
+        Engine.RunSeconds(0.3f);
+        Assert.True(dash > 1.5f * (Position.z - z));
+        Engine.SetKey(KeyCode.C, true);
+        Engine.Step();
+        Engine.SetKey(KeyCode.W, false);
+        z = Position.z;
+        Engine.RunSeconds(0.5f);
+        Engine.SetKey(KeyCode.C, false);
+        Assert.True(Position.z > z + 8f);
         Assert.Equal("", Errors());
     }
 }
@@ -340,6 +357,25 @@ public class PlayerPowerupTests : PlayerTest
         Assert.Equal(50, vitals.currentHealth);
         Assert.Equal("", Errors());
     }
+    [Fact]
+    public void WithHeroTimeAmmoInTheSaveItsKeySlowsTimeForItsDuration()
+    {
+        UserPersistentData.upd.upd_core.upd_ammo_herotime = 1;
+        SceneManager.LoadScene(5);
+        Engine.RunFrames(3);
+        PlayerHeroTime heroTime = PlayerController.main.playerHeroTimeComponent;
+        Assert.Equal(1, heroTime.heroTimeCount);
+
+        Tap(GameSettings.main.GetBinding("herotime"));
+        Assert.Equal(0.25f, Time.timeScale);
+        Assert.Equal(0, heroTime.heroTimeCount);
+        Engine.RunSeconds(7.5f);
+        Assert.Equal(0.25f, Time.timeScale);
+        Engine.RunSeconds(1f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(heroTime.heroTimePost.activeSelf);
+        Assert.Equal("", Errors());
+    }
 }
 
 public class PlayerAugmentTests : PlayerTest
@@ -367,5 +403,56 @@ public class PlayerAugmentTests : PlayerTest
         Engine.SetKey(KeyCode.R, false);
         Engine.RunSeconds(1f);
         Assert.False(player.microMissileActive);
+        Assert.Equal("", Errors());
+    }
+}
+
+public class PlayerVehicleTests : PlayerTest
+{
+    [Fact]
+    public void TheCarDocksTheCameraDrivesFiresRechargesKillsItsDriverWhenWreckedAndIsRecalled()
+    {
+        PlayerVehicle car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
+        Place(Scenes.StationVehicle);
+        Hold(KeyCode.W, 0.15f);
+        Engine.RunSeconds(0.2f);
+        Tap(KeyCode.F);
+        Assert.Same(car, player.currentVehicle);
+        car.carTransY.SendMessage("ActivateAnimComplete");   // the enter clip's event
+        Engine.RunSeconds(0.5f);
+        Assert.Same(car.cameraTransform, player.cameraTransform.parent);
+
+        float x = car.transform.position.x;
+        Hold(KeyCode.W, 1f);
+        Assert.True(car.transform.position.x < x - 3f);
+        Assert.True(Vector3.Distance(car.transform.position, Position) < 1f);   // the driver rides in it
+
+        Engine.SetMouseButton(0, true);
+        Engine.RunSeconds(1f);
+        Engine.SetMouseButton(0, false);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Projectile>(), p => p.sender == player.transform);
+
+        car.TakeDamage(300);
+        Engine.RunSeconds(2f);
+        Assert.Equal(700, car.currentShield);
+        Engine.RunSeconds(6f);
+        Assert.Equal("SHIELD INTEGRITY:\n1000/1000", car.textMeshShield.text);
+
+        car.TakeDamage(1001);
+        Engine.Step();
+        Assert.False(vitals.IsAlive());
+        Assert.Null(player.currentVehicle);
+        Assert.Null(GameObject.FindGameObjectWithTag("PlayerCar"));
+
+        GameObject.Find("ReloadCheckpoint").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.RunSeconds(0.5f);
+        Place(Scenes.StationRecall);
+        Hold(KeyCode.W, 0.15f);
+        Engine.RunSeconds(0.2f);
+        Tap(KeyCode.F);
+        car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
+        Assert.Equal(Scenes.StationRecall.z + 10f, car.transform.position.z, 1);
+        Assert.False(car.entryTriggers[0].gameObject.activeSelf);
+        Assert.Equal("", Errors());
     }
 }

@@ -81,9 +81,22 @@ public class WorldTests : GameTest
         Engine.RunSeconds(2f);
         Assert.Equal(1.5f, blueDoor.localPosition.x, 1);
         Assert.False(blue.keyIndicatorBlue.activeSelf);
+
+        // The big door that needs the green key blocks the way and names its key; held, it lets the player through and
+        // shuts behind.
+        BigDoor big = GameObject.Find("BigDoor").GetComponent<BigDoor>();
+        WalkTo(new Vector3(-10, 1.1f, 18), 0.5f);
+        Assert.Equal("Requires GREEN Key...", CenterPrompt());
+        Assert.True(player.transform.position.z < 22f);
+        PlayerController.main.inventory.UnlockKey(Inventory.KeyType.Green);
+        WalkTo(new Vector3(-10, 1.1f, 18), 0.5f);
+        Assert.True(player.transform.position.z > 23.5f);
+        Assert.True(big.colliderBox.activeSelf);
+        Assert.False(big.anim.GetBool("IsOpen"));
     }
 
-    // Job 3: the pain zone hurts the player while inside; the kill wall kills the player and the enemy standing in it.
+    // Job 3: the pain zone and the fire hurt the player while inside, the fire sets the enemy in it alight; the kill
+    // wall kills the player and the enemy standing in it.
     [Fact]
     public void APainZoneHurtsThePlayerAndAKillWallKills()
     {
@@ -92,7 +105,31 @@ public class WorldTests : GameTest
         WalkTo(new Vector3(20, 1.1f, 3), 0.3f);
         Assert.True(vitals.currentHealth < health);
         Assert.False(GameObject.Find("EnemyInKillWall").GetComponent<AiVitals>().isAlive);
+        Assert.True(GameObject.Find("EnemyInFire").GetComponent<AiVitals>().isOnFire);
+        health = vitals.currentHealth;
+        WalkTo(new Vector3(20, 1.1f, 7.5f), 0.3f);
+        Assert.True(vitals.currentHealth < health);
         WalkTo(new Vector3(20, 1.1f, 12), 1.5f);
+        Assert.False(vitals.IsAlive());
+    }
+
+    // Job 3: a trigger's sequence of explosions hurts the enemy near them; standing in the highway trap turns its red
+    // wall green and sends the car, whose trigger kills the player.
+    [Fact]
+    public void ABlastSequenceHurtsWhatIsNearAndTheHighwayCarKillsThePlayerInItsTrap()
+    {
+        AiVitals enemy = GameObject.Find("EnemyInBlasts").GetComponent<AiVitals>();
+        Vitals vitals = PlayerController.main.vitalsComponent;
+        WalkTo(new Vector3(-25, 1.1f, 20), 0.5f);
+        Engine.RunSeconds(1.5f);
+        Assert.True(enemy.health < 40);
+
+        WalkTo(new Vector3(-15, 1.1f, 22), 0.4f);
+        Engine.RunSeconds(4.5f);
+        Assert.NotNull(GameObject.Find("HighwayWallGreen"));
+        Assert.Null(GameObject.Find("HighwayWallRed"));
+        Assert.True(vitals.IsAlive());
+        Engine.RunSeconds(2.5f);
         Assert.False(vitals.IsAlive());
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animation and Animator (plain: the parameters and the state asked for are kept;
-// no clips play and no animation events fire).
+// no clips play; an Animator plays only the states the host gives its controller, sending their clips' events).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,6 +33,12 @@ namespace UnityEngine
         private StateMachineBehaviour[] _behaviours = new StateMachineBehaviour[0];
         private System.WeakReference<Animator> _behavioursOf; // the animator these instances belong to (not remapped by Instantiate)
         private bool _playback;
+        private RuntimeAnimatorController _controller;   // an asset: copies share it, as in Unity
+        private int _clipState = -1;                     // this animator's own: the state playing (-1: none), its time
+        private float _clipTime;
+        private int _entries;                            // counts state entries, so an event that enters a state stops the old one
+
+        public RuntimeAnimatorController runtimeAnimatorController { get { return _controller; } set { _controller = value; } }
 
         public void SetBool(string name, bool value) { _parameters = PlainCopy.With(_parameters, name, (object)value); }
         public bool GetBool(string name) { object v = PlainCopy.Get(_parameters, name); return v is bool b && b; }
@@ -42,7 +48,11 @@ namespace UnityEngine
         public int GetInteger(string name) { object v = PlainCopy.Get(_parameters, name); return v is int i ? i : 0; }
 
         // A trigger stays set until reset (no transition consumes it); GetBool reads it.
-        public void SetTrigger(string name) { _parameters = PlainCopy.With(_parameters, name, (object)true); }
+        public void SetTrigger(string name)
+        {
+            _parameters = PlainCopy.With(_parameters, name, (object)true);
+            if (_controller != null) Enter(System.Array.FindIndex(_controller.states, s => s.trigger != null && s.trigger == name));
+        }
         public void ResetTrigger(string name) { _parameters = PlainCopy.With(_parameters, name, (object)false); }
 
         public void SetLayerWeight(int layerIndex, float weight) { _layerWeights = PlainCopy.With(_layerWeights, layerIndex.ToString(), weight); }
@@ -53,9 +63,47 @@ namespace UnityEngine
 
         // The state asked for is kept per layer (layer -1 means layer 0); nothing plays.
         public void Play(string stateName) { Play(stateName, -1); }
-        public void Play(string stateName, int layer) { _states = PlainCopy.With(_states, (layer < 0 ? 0 : layer).ToString(), stateName); }
+        public void Play(string stateName, int layer)
+        {
+            _states = PlainCopy.With(_states, (layer < 0 ? 0 : layer).ToString(), stateName);
+            if (_controller != null && layer <= 0) Enter(System.Array.FindIndex(_controller.states, s => s.name == stateName));
+        }
         public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName, -1); }
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Play(stateName, layer); }
+
+        // The controller's first state is the default one, entered on every enable.
+        private void OnEnable() { Enter(0); }
+
+        private void Enter(int index)
+        {
+            if (_controller == null || index < 0 || index >= _controller.states.Length) return;
+            _clipState = index;
+            _clipTime = 0f;
+            _entries++;
+            _states = PlainCopy.With(_states, "0", _controller.states[index].name);
+        }
+
+        // The playing state's time advances; each event passed is sent to this GameObject; at its end the state goes
+        // to its next one, or stays on its last frame. An event's parameter: its string if set, else its float if
+        // not 0, else its int (Unity picks the one the receiver takes).
+        private void Update()
+        {
+            if (_controller == null || _clipState < 0 || _clipState >= _controller.states.Length) return;
+            RuntimeAnimatorController.State state = _controller.states[_clipState];
+            float from = _clipTime, to = _clipTime + Time.deltaTime;
+            int entries = _entries;
+            _clipTime = to;
+            foreach (AnimationEvent e in state.events ?? new AnimationEvent[0])
+            {
+                if (e.time < from || (e.time >= to && to < state.length)) continue;
+                object p = !string.IsNullOrEmpty(e.stringParameter) ? e.stringParameter : e.floatParameter != 0f ? e.floatParameter : (object)e.intParameter;
+                gameObject.SendMessage(e.functionName, p, SendMessageOptions.DontRequireReceiver);
+                if (_entries != entries || !enabled || !gameObject.activeInHierarchy) return;
+            }
+            if (to < state.length) return;
+            _clipState = -1;
+            if (state.next != null) Enter(System.Array.FindIndex(_controller.states, s => s.name == state.next));
+        }
 
         public UnityEngine.AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -99,6 +147,32 @@ namespace UnityEngine
             _behavioursOf = new System.WeakReference<Animator>(this);
             return _behaviours;
         }
+    }
+
+    // Stands in for the animator controller asset (built in Unity's editor, so here host data): its states in
+    // order, the first being the default one. A state is entered by Play/CrossFade of its name or SetTrigger of its
+    // trigger; its clip runs for length seconds, sending its events, then goes to next (none: it stays).
+    public class RuntimeAnimatorController : UnityEngine.Object
+    {
+        public State[] states = new State[0];
+
+        public class State
+        {
+            public string name;
+            public string trigger;
+            public float length;
+            public AnimationEvent[] events = new AnimationEvent[0];
+            public string next;
+        }
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public int intParameter;
+        public float floatParameter;
+        public string stringParameter;
     }
 
     public struct AnimatorStateInfo

@@ -328,8 +328,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in Engine.gameObjects)
@@ -401,7 +399,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
         public bool IsInvoking() { return Engine.IsInvoking(this, null); }
@@ -424,7 +421,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, co => co.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, co => co == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, co => co.methodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, co => true); }
     }
 
     public class ScriptableObject : Object

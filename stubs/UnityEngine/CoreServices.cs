@@ -86,7 +86,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Prefs[key] = value; }
         public static void SetFloat(string key, float value) { Prefs[key] = value; }
-        public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
     }
 
     public class Resources
@@ -166,7 +165,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
         public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

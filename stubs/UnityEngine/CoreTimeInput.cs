@@ -27,10 +27,8 @@ namespace UnityEngine
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
         public static float time { get { return (float)(s_InFixedStep ? s_FixedTime : s_Time); } }
         public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
         public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
-        public static int frameCount { get { return s_FrameCount; } }
 
         public static float timeScale
         {
@@ -106,7 +104,6 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         public static bool anyKey { get { return s_Down.Count > 0; } }
         public static bool anyKeyDown { get { return s_DownEdges.Count > 0; } }

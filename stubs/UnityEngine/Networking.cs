@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : System.IDisposable
+    public class UnityWebRequest
     {
         public enum Result
         {
@@ -81,7 +81,6 @@ namespace UnityEngine.Networking
             return "/" + rest;
         }
 
-        public void Dispose() { }
     }
 
     public class UnityWebRequestAsyncOperation : UnityEngine.AsyncOperation

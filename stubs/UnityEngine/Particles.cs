@@ -38,8 +38,6 @@ namespace UnityEngine
         // The particles set last with SetParticles (kept, not simulated).
         private Particle[] _particles = new Particle[0];
 
-        public int particleCount { get { return _particles.Length; } }
-
         public void SetParticles(Particle[] particles, int size)
         {
             int n = particles == null ? 0 : Math.Clamp(size, 0, particles.Length);

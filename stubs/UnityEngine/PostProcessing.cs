@@ -133,7 +133,6 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         private PostProcessProfile _profile;
 
-        public bool isGlobal = false;
         public float weight = 1f;
 
         // As in Unity, a volume without a profile gets an empty one when its profile is read.

@@ -160,7 +160,6 @@ namespace UnityEngine
         public void SetColor(string name, UnityEngine.Color value) { _colors = PlainCopy.With(_colors, name, value); }
         public Color GetColor(string name) { return PlainCopy.Get(_colors, name); }
         public void SetVector(string name, UnityEngine.Vector4 value) { _vectors = PlainCopy.With(_vectors, name, value); }
-        public Vector4 GetVector(string name) { return PlainCopy.Get(_vectors, name); }
         public void SetTexture(string name, UnityEngine.Texture value) { _textures = PlainCopy.With(_textures, name, value); }
         public Texture GetTexture(string name) { return PlainCopy.Get(_textures, name); }
         public void SetMatrix(string name, UnityEngine.Matrix4x4 value) { _matrices = PlainCopy.With(_matrices, name, value); }
@@ -335,14 +334,6 @@ namespace UnityEngine
         {
             if (x < 0 || y < 0 || x >= width || y >= height) return;
             _pixels[y * width + x] = color;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (width <= 0 || height <= 0) return default(Color);
-            x = Math.Clamp(x, 0, width - 1);
-            y = Math.Clamp(y, 0, height - 1);
-            return _pixels[y * width + x];
         }
 
         public void Apply() { }

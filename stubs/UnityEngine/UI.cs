@@ -56,25 +56,21 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        private float _min;
         private float _max = 1f;
         private bool _wholeNumbers;
         private float _value;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        public float minValue { get { return _min; } set { _min = value; Set(_value, true); } }
         public float maxValue { get { return _max; } set { _max = value; Set(_value, true); } }
         public bool wholeNumbers { get { return _wholeNumbers; } set { _wholeNumbers = value; Set(_value, true); } }
         public float value { get { return _value; } set { Set(value, true); } }
 
-        public void SetValueWithoutNotify(float input) { Set(input, false); }
-
-        // As in Unity: clamped to [minValue, maxValue], rounded when wholeNumbers, and onValueChanged only
+        // As in Unity: clamped to [0, maxValue], rounded when wholeNumbers, and onValueChanged only
         // when the value changes.
         private void Set(float input, bool sendCallback)
         {
-            float v = Mathf.Clamp(input, _min, _max);
+            float v = Mathf.Clamp(input, 0f, _max);
             if (_wholeNumbers) v = Mathf.Round(v);
             if (_value == v) return;
             _value = v;
@@ -122,7 +118,6 @@ namespace UnityEngine.UI
         private string _text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public bool isFocused { get; private set; }
 
         public string text

@@ -25,8 +25,6 @@ namespace UnityEngine.Events
             listeners = n;
         }
 
-        public void RemoveAllListeners() { listeners = new List<System.Delegate>(); }
-
         // Calls set up as scene data (UnityEditor.Events.UnityEventTools), with the argument the inspector gives
         // them; they run before the runtime listeners and follow their targets into a clone, as in Unity.
         internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
