@@ -66,6 +66,34 @@ public static partial class Scenes
         gotoLevel.loadScene = LevelData.e1_sceneid[1];
         exit.triggerActions = new TriggerAction[] { gotoLevel };
         exit.triggerTraps = new Trap[0];
+
+        WorldScriptingWalkIns();
+    }
+
+    // Job 1's walk-ins, lane x = 4, z = 20..40: a message trigger; a multi-use trigger that drops a trap door and
+    // raises a pillar (twice at most); a teleporter pad sending the player to z = 55.
+    static void WorldScriptingWalkIns()
+    {
+        Volume<TriggerMessage>("WalkInMessage", new Vector3(4, 1, 22), new Vector3(3, 3, 1)).message = "MIND THE GAP";
+
+        TriggerGeneric traps = Volume<TriggerGeneric>("TrapTrigger", new Vector3(4, 1, 27), new Vector3(3, 3, 1));
+        traps.isMultiUse = true;
+        TrapDoor trapDoor = Box("TrapDoorPanel", new Vector3(6.5f, 1, 30), new Vector3(1, 2, 0.2f)).AddComponent<TrapDoor>();
+        trapDoor.gameObject.AddComponent<AudioSource>();
+        trapDoor.offset = new Vector3(0, -3, 0);
+        traps.triggerTraps = new Trap[] { trapDoor };
+        TrapPillarMover pillar = Box("Pillar", new Vector3(7, 0, 27), new Vector3(1, 1, 1)).AddComponent<TrapPillarMover>();
+        pillar.gameObject.AddComponent<AudioSource>();
+        pillar.firstStateHeight = 2;
+        pillar.secondaryStateHeight = 4;
+        pillar.moverSoundStart = pillar.moverSoundLoop = pillar.moverSoundEnd = new AudioClip { name = "pillar" };
+        traps.triggerActions = new TriggerAction[] { pillar };
+
+        Teleporter pad = Volume<Teleporter>("TeleporterPad", new Vector3(4, 1, 34), new Vector3(3, 3, 1));
+        pad.destination = new GameObject("TeleporterDestination").transform;
+        pad.destination.position = new Vector3(4, 1.1f, 55);
+        pad.teleportSource = pad.gameObject.AddComponent<AudioSource>();
+        pad.teleportSound = new AudioClip { name = "teleport" };
     }
 
     // Job 2, lane x = -10: a plain door, then a door that needs the blue key.
@@ -212,6 +240,17 @@ public static partial class Scenes
         crate.audioSource = crate.gameObject.AddComponent<AudioSource>();
         crate.setActiveOnSmash = new GameObject[0];
         crate.setInactiveOnSmash = new[] { Child("CheckpointCrateWhole", crate.transform) };
+
+        // Further lane x = 30, z = -20..-40 (walked along +z): a developer respawn point, then a trigger whose action is
+        // a manual checkpoint at spawn 2.
+        Volume<TriggerSetRespawnPoint>("RespawnPoint", new Vector3(30, 1, -32), new Vector3(4, 3, 1));
+        WorldSpawn(2, new Vector3(30, 0.1f, -24));
+        TriggerGeneric manual = Volume<TriggerGeneric>("ManualCheckpointTrigger", new Vector3(30, 1, -25), new Vector3(4, 3, 1));
+        TriggerManualCheckpoint checkpoint = manual.gameObject.AddComponent<TriggerManualCheckpoint>();
+        checkpoint.attachedToSpawnId = 2;
+        checkpoint.actorWorldIndex = 3;
+        manual.triggerActions = new TriggerAction[] { checkpoint };
+        manual.triggerTraps = new Trap[0];
     }
 
     static void WorldSpawn(int id, Vector3 position)

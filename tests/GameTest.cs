@@ -5,8 +5,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty engine with its own data folder.
-public abstract class GameTest
+// Each test starts from an empty engine with its own data folder, removed afterwards.
+public abstract class GameTest : IDisposable
 {
     protected readonly string dataPath;
 
@@ -21,6 +21,11 @@ public abstract class GameTest
         GameSkill.currentSkill = 0;
         LevelData.selectedLevelBuildIndex = -1;
         Scenes.RegisterAll();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
     }
 
     protected static int ActiveScene()

@@ -155,4 +155,35 @@ public class ScreenTests : GameTest
         Assert.Equal(1.5f, sheet.GetFloat("_DepthThreshold"));
         Assert.Equal(cam.projectionMatrix.inverse, sheet.GetMatrix("_ClipToView"));
     }
+
+    [Fact]
+    public void CameraImageEffectsPassTheFrameAlongInComponentOrderThroughTheirMaterials()
+    {
+        PlayerController player = null;
+        VhsEffect vhs = null;
+        FxPP_Underwater water = null;
+        Engine.Build(() =>
+        {
+            Add<GameSettings>("UserGlobals").gameObject.AddComponent<UserPersistentData>();
+            (player = Add<PlayerController>("Player")).enabled = false;
+            Camera cam = Add<Camera>("Main Camera");
+            cam.tag = "MainCamera";
+            cam.gameObject.AddComponent<PixelBoy>().w = 320;
+            (vhs = cam.gameObject.AddComponent<VhsEffect>()).material = new Material(Shader.Find("Hidden/Vhs"));
+            water = cam.gameObject.AddComponent<FxPP_Underwater>();
+            water.baseMat = new Material(Shader.Find("Hidden/Base"));
+            water.swimmingMaterial = new Material(Shader.Find("Hidden/Swim"));
+        });
+        Engine.Step();
+        Texture pixelated = vhs.material.mainTexture, taped = water.baseMat.mainTexture;
+        Assert.Equal(Screen.width, pixelated.width);
+        Assert.NotNull(taped);
+        Assert.NotSame(pixelated, taped);
+        Assert.Null(water.swimmingMaterial.mainTexture);
+
+        player.cameraIsInSwimVolume = true;
+        Engine.Step();
+        Assert.NotNull(water.swimmingMaterial.mainTexture);
+        Assert.Same(taped, water.baseMat.mainTexture);
+    }
 }

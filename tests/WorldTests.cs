@@ -12,7 +12,9 @@ public class WorldTests : GameTest
     public WorldTests()
     {
         SceneManager.LoadScene(LevelData.e1_sceneid[0]);
-        Engine.RunFrames(3);
+        Engine.Step();
+        UserPersistentData.upd.upd_core.upd_weapons_levelState_uzis = 1; // a second weapon to hold at a checkpoint
+        Engine.RunFrames(2);
         player = PlayerController.main.gameObject;
     }
 
@@ -48,11 +50,47 @@ public class WorldTests : GameTest
         Engine.RunSeconds(1.5f);
         Assert.Equal(0f, GameObject.Find("ScriptLift").transform.position.y, 2);
 
+        // The player's shot presses the switch; reusable, it re-arms, and walking in presses it again.
+        PlayerController.main.SetPosition(new Vector3(10, 1.1f, 15), 0f, false);
+        PlayerController.main.inventory.ammoHeavyBullets = 1;
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Engine.Step();
+        Assert.True(player.transform.position.z >= 40f);
+        Engine.RunSeconds(1f);
         WalkTo(new Vector3(10, 1.1f, 17), 1.5f);
         Assert.True(player.transform.position.z >= 40f);
         WalkTo(player.transform.position, 2f);
         Engine.RunSeconds(3f);
         Assert.Equal(LevelData.e1_sceneid[1], ActiveScene());
+    }
+
+    // Job 1: a message trigger shows its message once; a multi-use trigger drops its trap door and raises its pillar
+    // on each entry, the pillar only to its two heights; a teleporter pad moves the player to its destination.
+    [Fact]
+    public void WalkInsShowAMessageOnceSpringTrapsAndTeleport()
+    {
+        WalkTo(new Vector3(4, 1.1f, 20.5f), 0.2f);
+        Assert.Equal("MIND THE GAP", CenterPrompt());
+        Engine.RunSeconds(4f);
+        WalkTo(new Vector3(4, 1.1f, 20.5f), 0.2f);
+        Assert.Null(GameObject.Find("CenterPrompt"));
+
+        Transform door = GameObject.Find("TrapDoorPanel").transform;
+        Transform pillar = GameObject.Find("Pillar").transform;
+        float[] doorHeights = { -2f, -5f, -8f };
+        float[] pillarHeights = { 2f, 4f, 4f };
+        for (int i = 0; i < 3; i++)
+        {
+            WalkTo(new Vector3(4, 1.1f, 25.8f), 0.4f);
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(doorHeights[i], door.position.y, 1);
+            Assert.Equal(pillarHeights[i], pillar.position.y, 1);
+        }
+
+        WalkTo(new Vector3(4, 1.1f, 32.5f), 0.4f);
+        Assert.True(player.transform.position.z >= 55f);
     }
 
     // Job 2: a plain door slides open while the player stands in it and shuts after; the blue door says which key
@@ -191,9 +229,13 @@ public class WorldTests : GameTest
         Vitals vitals = PlayerController.main.vitalsComponent;
         Destructable crate = GameObject.Find("CheckpointCrate").GetComponent<Destructable>();
         PlayerController.main.inventory.UnlockKey(Inventory.KeyType.Red);
+        Tap(KeyCode.Alpha2);
         Engine.RunSeconds(1.2f);
         WalkTo(new Vector3(30, 1.1f, 3), 0.5f);
         Assert.Equal(1, UserPersistentData.upd.upd_checkpoint.upd_checkpoint_checkpointId);
+        Tap(KeyCode.Alpha1);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(Inventory.WeaponType.Magnums, PlayerController.main.weaponManager.currentWeaponType);
         int health = vitals.currentHealth;
         int seconds = LevelInstance.main.secondsPlayed;
         Assert.True(seconds > 0);
@@ -213,6 +255,24 @@ public class WorldTests : GameTest
         Assert.Equal(30f, player.transform.position.x, 1);
         Assert.False(crate.destroyed);
         Assert.InRange(LevelInstance.main.secondsPlayed, seconds, seconds + 2);
+        Assert.Equal(Inventory.WeaponType.Uzis, PlayerController.main.weaponManager.currentWeaponType);
+    }
+
+    // Job 5: walking in, a developer respawn point sets the player's respawn point and says so; a trigger's manual
+    // checkpoint saves at its spawn, closes, and a reload puts the player there.
+    [Fact]
+    public void ARespawnPointAndAManualCheckpointAreSetByWalkingIn()
+    {
+        WalkTo(new Vector3(30, 1.1f, -33), 0.8f);
+        Assert.Equal(new Vector3(30, 1, -32), PlayerController.main.vitalsComponent.respawnPoint);
+        Assert.Equal("DEVELOPER CHECKPOINT...", CenterPrompt());
+        Assert.Equal(2, UserPersistentData.upd.upd_checkpoint.upd_checkpoint_checkpointId);
+        Assert.False(GameObject.Find("ManualCheckpointTrigger").GetComponent<Collider>().enabled);
+
+        PlayerController.main.SetPosition(new Vector3(0, 1.1f, 0), 0f, true);
+        CheckpointController.main.LoadLastCheckpoint();
+        Engine.RunSeconds(1f);
+        Assert.Equal(-24f, player.transform.position.z, 0);
     }
 }
 

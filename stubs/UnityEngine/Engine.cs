@@ -178,6 +178,7 @@ namespace UnityEngine
                         if (c.dLateUpdate != null && c.started && c.isLive && !c.destroyed) CallFrame(c, c.dLateUpdate, "LateUpdate");
                     }
                 }
+                RenderCameras();
                 RunCoroutines(Coroutine.Wait.EndOfFrame);
 
                 // 6. destroys, then a pending scene load
@@ -223,7 +224,6 @@ namespace UnityEngine
             public string name;
             public MethodInfo method;
             public double due;
-            public float rate;
             public bool done;
         }
 
@@ -658,6 +658,39 @@ namespace UnityEngine
             }
         }
 
+        // The cameras render after LateUpdate. Nothing is drawn: each enabled camera on an active GameObject
+        // sends OnRenderImage(source, destination) to the live (started) MonoBehaviours of its GameObject that
+        // have it, in component order; the first gets a texture standing for the camera's frame, each next one
+        // the previous one's destination, the last writes to the camera's targetTexture (null: the screen).
+        // Graphics.Blit records the material's use (Rendering.cs).
+        static void RenderCameras()
+        {
+            foreach (GameObject go in s_GameObjects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                foreach (Component cam in go.components.ToArray())
+                {
+                    if (!(cam is Camera camera) || !camera.isLive || camera.destroyed) continue;
+                    var effects = new List<(Component, MethodInfo)>();
+                    foreach (Component c in go.components.ToArray())
+                    {
+                        MethodInfo m = c is MonoBehaviour ? FindMethod(c.GetType(), "OnRenderImage", 2) : null;
+                        if (m != null && c.isLive && !c.destroyed && (c.started || MessagesOf(c.GetType()).Start == null)) effects.Add((c, m));
+                    }
+                    if (effects.Count == 0) continue;
+                    RenderTexture source = new RenderTexture(camera.pixelWidth, camera.pixelHeight, 24);
+                    Camera.current = camera;
+                    for (int i = 0; i < effects.Count; i++)
+                    {
+                        RenderTexture dest = i == effects.Count - 1 ? camera.targetTexture : RenderTexture.GetTemporary(source.width, source.height, 0);
+                        Call(effects[i].Item1, effects[i].Item2, new object[] { source, dest });
+                        source = dest;
+                    }
+                    Camera.current = null;
+                }
+            }
+        }
+
         // ================= coroutines =================
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -703,7 +736,7 @@ namespace UnityEngine
 
         // ================= Invoke =================
 
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
         {
             MethodInfo m = FindMethod(owner.GetType(), methodName, 0);
             if (m == null)
@@ -711,7 +744,7 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            s_Invokes.Add(new InvokeEntry { owner = owner, name = methodName, method = m, due = Time.s_Time + time, rate = repeatRate });
+            s_Invokes.Add(new InvokeEntry { owner = owner, name = methodName, method = m, due = Time.s_Time + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string methodName)
@@ -739,12 +772,10 @@ namespace UnityEngine
                     inv.done = true;
                     continue;
                 }
-                for (int k = 0; k < 1000 && !inv.done && Time.s_Time + 1e-5 >= inv.due; k++)
+                if (Time.s_Time + 1e-5 >= inv.due)
                 {
-                    if (inv.rate < 0f) inv.done = true;
-                    else inv.due += inv.rate > 0f ? inv.rate : Time.s_Time - inv.due + FrameTime * 0.5;
+                    inv.done = true;
                     Call(inv.owner, inv.method);
-                    if (inv.owner.destroyed) inv.done = true;
                 }
             }
         }

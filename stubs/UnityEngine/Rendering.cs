@@ -53,7 +53,7 @@ namespace UnityEngine
             }
         }
 
-        // The camera being rendered; nothing renders, so it is null.
+        // The camera being rendered: set while its OnRenderImage messages run (Engine.RenderCameras), else null.
         public static UnityEngine.Camera current { get; internal set; }
 
         public void Render() { }
@@ -385,12 +385,14 @@ namespace UnityEngine
 
     public class Graphics
     {
-        // No pixels move; the material's use is recorded.
+        // No pixels move; the material's use is recorded, and as in Unity the source becomes its _MainTex.
         public static void Blit(UnityEngine.Texture source, UnityEngine.RenderTexture dest) { }
 
         public static void Blit(UnityEngine.Texture source, UnityEngine.RenderTexture dest, UnityEngine.Material mat)
         {
-            if (mat != null) mat.blitCount++;
+            if (mat == null) return;
+            mat.blitCount++;
+            mat.mainTexture = source;
         }
     }
 
