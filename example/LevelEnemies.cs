@@ -524,6 +524,12 @@ public static partial class Scenes
 
         if (ragdoll)
         {
+            // The cap on the torn body shows (and plays its blood) on death.
+            GameObject cap = EnemyPart(hips.gameObject, "DismemberCap", Vector3.zero).gameObject;
+            cap.AddComponent<DismemberCap>().playOnWake = cap.AddComponent<ParticleSystem>();
+            cap.SetActive(false);
+            vitals.setActiveOnDeath = new[] { cap };
+
             AutoRagdoll limbs = go.AddComponent<AutoRagdoll>();
             limbs.skr = skin;
             limbs.limbs = new[]
@@ -614,13 +620,17 @@ public static partial class Scenes
         add.Add(missile);
         foreach (PoolManager.PoolObject fx in new[] { PoolManager.PoolObject.HitGore, PoolManager.PoolObject.HitShield, PoolManager.PoolObject.FxDeathGoreFinisher, PoolManager.PoolObject.FxTeleport, PoolManager.PoolObject.DecalBlood, PoolManager.PoolObject.FxBigBoyDetonate, PoolManager.PoolObject.FxBigBoyMissileHit, PoolManager.PoolObject.FxSynMechShieldSlam,
             PoolManager.PoolObject.ProjectileSynMechRocketBarrage, PoolManager.PoolObject.ProjectileSynMechRocketBarrageFxSpawn, PoolManager.PoolObject.FxDeathGoreExplode,
-            PoolManager.PoolObject.DecalBlood_SprayFloor, PoolManager.PoolObject.DecalBlood_SprayWall, PoolManager.PoolObject.DecalBlood_SprayCeiling })
+            PoolManager.PoolObject.DecalBlood_SprayFloor, PoolManager.PoolObject.DecalBlood_SprayWall, PoolManager.PoolObject.DecalBlood_SprayCeiling, PoolManager.PoolObject.DecalBloodSmall })
             add.Add(new PoolManager.Pool { type = fx, prefab = EnemyFx(fx.ToString()) });
         foreach (PoolManager.PoolObject gib in new[] { PoolManager.PoolObject.Gib1, PoolManager.PoolObject.Gib8 })
         {
             GameObject g = new GameObject(gib.ToString());
             g.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
             g.AddComponent<Rigidbody>();
+            GibBounce bounce = g.AddComponent<GibBounce>();
+            bounce.fx = g.AddComponent<ParticleSystem>();
+            g.AddComponent<AudioSource>();
+            bounce.bloodSounds = new[] { new AudioClip { name = "GibSplat" } };
             add.Add(new PoolManager.Pool { type = gib, prefab = Engine.MakePrefab(g).transform });
         }
 

@@ -462,6 +462,7 @@ public static partial class Scenes
     public static readonly Vector3 StationUnlock = new Vector3(70, 1, 40);     // a micro-missile unlock 3 m ahead
     public static readonly Vector3 StationVehicle = new Vector3(90, 1, -62);   // the car 3 m ahead, facing -x (it drives along -x)
     public static readonly Vector3 StationRecall = new Vector3(70, 1, -72);    // the car's recall switch 3 m ahead
+    public static readonly Vector3 StationHovercar = new Vector3(60, 1, -72);  // a hovering car 4 m ahead (top 1.25 m up) to stand on
 
     static void AddPlayerWorld(GameObject player)
     {
@@ -503,6 +504,12 @@ public static partial class Scenes
         AddInteractables();
         AddPowerups();
         AddVehicle();
+
+        // A hovercar that wanders 1 m about where it hovers and carries the player standing on it.
+        GameObject hovercar = Box("Hovercar", StationHovercar + new Vector3(0, 1, 4), new Vector3(4, 0.5f, 4));
+        MovingVehicle wander = hovercar.AddComponent<MovingVehicle>();
+        wander.lerpCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        hovercar.AddComponent<HovercarParentPlayer>();
 
         // An ability unlock: walking through the trigger unlocks the micro-missiles.
         GameObject unlockVolume = Box("MicroMissileUnlock", StationUnlock + new Vector3(0, 0, 3), new Vector3(3, 3, 1));
@@ -614,6 +621,12 @@ public static partial class Scenes
         reward.setActive = new[] { Box("SpawnerRewardDoor", StationSpawner + new Vector3(0, 1, 6), new Vector3(2, 2, 0.2f)) };
         reward.setActive[0].SetActive(false);
         reward.setInactive = new GameObject[0];
+        // The reward also flies a zhen pickup up out of the floor beside the door (PickupFly).
+        PickupZhen flyZhen = PickupBox<PickupZhen>("FlyingZhen", StationSpawner + new Vector3(1.5f, -2.5f, 4.5f));
+        flyZhen.giveZhen = 10;
+        flyZhen.gameObject.AddComponent<PickupFly>().flyCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        flyZhen.gameObject.SetActive(false);
+        reward.setActive = new[] { reward.setActive[0], flyZhen.gameObject };
         spawner.setTriggerActions = new TriggerAction[] { reward };
     }
 

@@ -115,6 +115,63 @@ public static partial class Scenes
         TriggerGeneric callTrigger = StoryVolume<TriggerGeneric>("StoryCallTrigger", StoryLane + new Vector3(0, 1, 12));
         callTrigger.triggerActions = new TriggerAction[] { call };
         callTrigger.triggerTraps = new Trap[0];
+        LevelCinematics(shot.lookAtTarget);
+    }
+
+    // Job 7's level cinematic scripts, lane x = -40, z = 40..70, each switched on by a walk-in's TriggerSetActive as
+    // the levels' scripting does: a locked-camera cinematic (z = 40); the first level's intro panel, whose texts
+    // come up in turn before it starts its lift shot (z = 55); the episode's end camera and the outro (z = 70).
+    static void LevelCinematics(Transform statue)
+    {
+        CinematicController controller = Off(new GameObject("CineController")).AddComponent<CinematicController>();
+        controller.checkAnimation = controller.gameObject.AddComponent<Animation>();
+        controller.lockCameraTransform = Child("CineControllerCamera", controller.transform).transform;
+        controller.disablePostCine = new[] { Box("CineControllerProp", StoryLane + new Vector3(2, 1, 42), Vector3.one) };
+        CinematicSwitch("CineControllerTrigger", 40, controller.gameObject);
+
+        Cinematic_E1M1_IntroUi intro = Off(new GameObject("IntroUi")).AddComponent<Cinematic_E1M1_IntroUi>();
+        intro.removePanel = Child("IntroPanel", intro.transform);
+        intro.textDisplay1 = Off(Child("IntroText1", intro.removePanel.transform));
+        intro.textDisplay2 = Off(Child("IntroText2", intro.removePanel.transform));
+        intro.textDisplay3 = Off(Child("IntroText3", intro.removePanel.transform));
+        intro.textDisplay4 = Off(Child("IntroText4", intro.removePanel.transform));
+        intro.disableOnPlay = new[] { Box("IntroBlocker", StoryLane + new Vector3(2, 1, 47), Vector3.one) };
+        TriggerCinematicCamera lift = Piece<TriggerCinematicCamera>("IntroLiftShot", StoryLane + new Vector3(0, 6, 48));
+        lift.cameraTrans = Child("IntroLiftCamera", lift.transform).transform;
+        lift.lookAtTarget = statue;
+        lift.triggerDuringCutscene = new TriggerAction[0];
+        lift.triggerAfterCutscene = new TriggerAction[0];
+        intro.liftCinematic = new GameObject("IntroLift").AddComponent<CinematicCamera>();
+        intro.liftCinematic.firstShot = lift;
+        CinematicSwitch("IntroTrigger", 55, intro.gameObject);
+
+        CinematicCamera_E1_End end = Off(new GameObject("EpisodeEnd")).AddComponent<CinematicCamera_E1_End>();
+        end.cameraPlacement = Child("EpisodeEndCamera", end.transform).transform;
+        end.endCanvas = Off(Child("EpisodeEndCanvas", end.transform));
+        Cinematic_E1M1_Outro outro = Off(new GameObject("Outro")).AddComponent<Cinematic_E1M1_Outro>();
+        RainController rain = Child<RainController>("OutroRain", outro.transform);
+        rain.rainSystems = new[] { Child<ParticleSystem>("OutroRainFx", rain.transform) };
+        rain.thunderClips = new AudioClip[0];
+        outro.fxGlassCrack = Off(Child("OutroGlassCrack", outro.transform));
+        outro.endingCard = Off(Child("OutroEndingCard", outro.transform));
+        outro.fadeOutCanvas = Off(Child("OutroFade", outro.transform));
+        outro.fadeOutImage = Picture("OutroFadeImage", outro.fadeOutCanvas.transform);
+        outro.fxHyperdrive = Off(Child("OutroHyperdrive", outro.transform));
+        outro.towerActor = Child("OutroTower", outro.transform).transform;
+        outro.towerFinalPosition = new Vector3(0, -50, 0);
+        outro.towerFinalRotation = new Vector3(0, 0, 30);
+        outro.explosionActors = new[] { Off(Child("OutroBlast1", outro.transform)), Off(Child("OutroBlast2", outro.transform)) };
+        CinematicSwitch("EpisodeEndTrigger", 70, end.gameObject, outro.gameObject);
+    }
+
+    static void CinematicSwitch(string name, float z, params GameObject[] objects)
+    {
+        TriggerSetActive on = new GameObject(name + "Action").AddComponent<TriggerSetActive>();
+        on.setActive = objects;
+        on.setInactive = new GameObject[0];
+        TriggerGeneric trigger = StoryVolume<TriggerGeneric>(name, StoryLane + new Vector3(0, 1, z));
+        trigger.triggerActions = new TriggerAction[] { on };
+        trigger.triggerTraps = new Trap[0];
     }
 
     static Transform TutorialPrompt()

@@ -167,6 +167,34 @@ public static partial class Scenes
         levelAi.maskExplosiveDamage = levelAi.maskExplosiveDamage | (1 << player.layer);
 
         WorldScriptedHazards();
+        WorldCrusher();
+    }
+
+    // Job 3's crusher, lane x = 20, z = 28..32: walking under it starts its music section and lowers it (a mover);
+    // its moving block is a Rigidbody (the engine sends collision messages only with one), so coming down on the
+    // grounded player ends it into its cinematic actor; a taller crate beside the player, met first, bursts.
+    static void WorldCrusher()
+    {
+        TriggerGeneric under = Volume<TriggerGeneric>("CrusherTrigger", new Vector3(20, 1, 29.5f), new Vector3(4, 3, 1));
+        MusicByte music = new GameObject("CrusherMusic").AddComponent<MusicByte>();
+        music.section = new MusicController.MusicSection { intro = new AudioClip { name = "crusher_intro" }, loop = new AudioClip { name = "crusher_loop" },
+            end = new AudioClip { name = "crusher_end" } };
+        CrusherE1M9 crusher = Box("Crusher", new Vector3(20, 4.5f, 31), new Vector3(4, 1, 4)).AddComponent<CrusherE1M9>();
+        Rigidbody body = crusher.gameObject.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.constraints = RigidbodyConstraints.FreezeAll;
+        TriggerMover press = crusher.gameObject.AddComponent<TriggerMover>();
+        press.gameObject.AddComponent<AudioSource>();
+        press.deltaTranslate = new Vector3(0, -2.8f, 0);
+        press.setActiveOnActivation = new GameObject[0];
+        press.postTrigger = new TriggerAction[0];
+        crusher.cinematicActor = new GameObject("CrusherCinematic");
+        crusher.cinematicActor.SetActive(false);
+        under.triggerActions = new TriggerAction[] { music, press };
+        under.triggerTraps = new Trap[0];
+
+        CrateExplodeE1M9 crate = Box("CrusherCrate", new Vector3(21.5f, 1.5f, 31), new Vector3(0.8f, 3, 0.8f)).AddComponent<CrateExplodeE1M9>();
+        crate.spawnFx = Engine.MakePrefab(new GameObject("CrateBurst")).transform;
     }
 
     // Job 3's scripted hazards, in the free space at x = -15..-25, z = 20..40: a trigger at x = -25 sets off a

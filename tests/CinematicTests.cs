@@ -65,4 +65,61 @@ public class CinematicTests : GameTest
         Assert.True(UiController.main.baseUi.activeSelf);
         Assert.Null(GameObject.Find("TutorialPrompt(Clone)"));
     }
+
+    // The level cinematic scripts run their sequences once a walk-in switches them on: the locked-camera cinematic
+    // hides the weapons and ends when its animation is done, switching off its props; the intro panel shows its
+    // texts in turn, then starts its lift shot and removes itself; the episode's end holds the camera on its
+    // placement and shows its end card, and the outro cracks the glass, collapses and hides the tower, stops the
+    // rain, shows its card, fades out and goes back to the boot scene.
+    [Fact]
+    public void LevelCinematicScriptsRunTheirSequencesWhenSwitchedOn()
+    {
+        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
+        Engine.RunFrames(3);
+        PlayerController pc = PlayerController.main;
+        void Enter(float z)
+        {
+            pc.SetPosition(Scenes.StoryLane + new Vector3(0, 1.1f, z - 1f), 0f, false);
+            Engine.Step();
+            Walk(0.3f);
+        }
+
+        Enter(40);
+        Assert.False(GameObject.Find("CineController") == null);
+        Assert.Null(GameObject.Find("CineControllerProp"));
+        Assert.Null(pc.usingCinematic);
+        Assert.False(UiController.main.inCinematic);
+
+        Enter(55);
+        Engine.RunSeconds(0.2f);
+        Assert.NotNull(GameObject.Find("IntroText1"));
+        Engine.RunSeconds(4.5f);
+        Assert.Null(GameObject.Find("IntroText1"));
+        Assert.NotNull(GameObject.Find("IntroText3"));
+        Engine.RunSeconds(2.5f);
+        Assert.NotNull(GameObject.Find("IntroText4"));
+        Assert.NotNull(GameObject.Find("IntroBlocker"));
+        Engine.RunSeconds(3f);
+        Assert.Null(GameObject.Find("IntroBlocker"));
+        Assert.Same(GameObject.Find("IntroLiftCamera").transform, pc.cameraTransform.parent);
+        Assert.Null(GameObject.Find("IntroPanel"));
+        Engine.RunSeconds(6f);
+        Assert.Same(pc.cameraParent, pc.cameraTransform.parent);
+
+        Enter(70);
+        Assert.Same(GameObject.Find("EpisodeEndCamera").transform, pc.cameraTransform.parent);
+        Engine.RunSeconds(10f);
+        Assert.NotNull(GameObject.Find("EpisodeEndCanvas"));
+        Assert.NotNull(GameObject.Find("OutroGlassCrack"));
+        Engine.RunSeconds(10f);
+        Assert.Null(GameObject.Find("OutroTower"));
+        Assert.NotNull(GameObject.Find("OutroBlast2"));
+        Engine.RunSeconds(7f);
+        Assert.NotNull(GameObject.Find("OutroEndingCard"));
+        Assert.False(RainController.main.isActive);
+        Engine.RunSeconds(13.5f);
+        Assert.Equal(1f, GameObject.Find("OutroFadeImage").GetComponent<UnityEngine.UI.Image>().color.a, 1);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(0, ActiveScene());
+    }
 }

@@ -181,6 +181,7 @@ public class EnemyTests : GameTest
         Assert.NotNull(limb.GetComponent<Rigidbody>());
         Assert.Equal(thug, limb.GetComponent<AiCorpseResponse>().cont);
         Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "DecalBlood_SprayFloor(Clone)");
+        Assert.True(limb.Find("DismemberCap").GetComponent<ParticleSystem>().isPlaying);
 
         // The corpse takes hits on its limbs until it bursts into gibs.
         limb.GetComponent<AiCorpseResponse>().HitResponse(30, Player, limb.position);
@@ -189,6 +190,8 @@ public class EnemyTests : GameTest
         Engine.Step();
         Assert.True(thug == null);
         Assert.Equal(1, LevelInstance.main.killedEnemies);
+        Engine.RunSeconds(2);   // the gibs land and splat
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "DecalBloodSmall(Clone)");
     }
 
     [Fact]

@@ -274,6 +274,9 @@ public class PlayerPickupTests : PlayerTest
         Assert.Null(GameObject.Find("AmmoShells(Clone)"));
         Assert.Equal(shells + 4, inventory.ammoShells);
         Assert.NotNull(GameObject.Find("SpawnerRewardDoor"));
+        // The reward's zhen (beside the lane) flies 3 m up out of the floor in a second and stays there.
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(1.5f, GameObject.Find("FlyingZhen").transform.position.y, 1);
         Assert.Equal("", Errors());
     }
 }
@@ -453,6 +456,27 @@ public class PlayerVehicleTests : PlayerTest
         car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
         Assert.Equal(Scenes.StationRecall.z + 10f, car.transform.position.z, 1);
         Assert.False(car.entryTriggers[0].gameObject.activeSelf);
+        Assert.Equal("", Errors());
+    }
+
+    [Fact]
+    public void TheHovercarWandersAboutItsPlaceAndCarriesThePlayerStandingOnIt()
+    {
+        Transform hovercar = GameObject.Find("Hovercar").transform;
+        Vector3 start = hovercar.position;
+        Place(Scenes.StationHovercar + new Vector3(0, 4, 4));
+        Engine.RunSeconds(1f);
+        Assert.True(move.attachedTo is HovercarParentPlayer);
+        Vector3 offset = Position - hovercar.position;
+        float furthest = 0;
+        for (int i = 0; i < 20; i++)
+        {
+            Engine.RunSeconds(0.2f);
+            furthest = Mathf.Max(furthest, Vector3.Distance(hovercar.position, start));
+            Assert.True(Vector3.Distance(hovercar.position, start) < 1.8f);
+            Assert.True(Vector3.Distance(Position - hovercar.position, offset) < 0.3f);
+        }
+        Assert.True(furthest > 0.5f);
         Assert.Equal("", Errors());
     }
 }

@@ -171,6 +171,22 @@ public class WorldTests : GameTest
         Assert.False(vitals.IsAlive());
     }
 
+    // Job 3: walking under the crusher lowers it; on the grounded player it ends the section, locks the player and puts
+    // its cinematic actor on the floor under them in its place, and the crate it lands on bursts.
+    [Fact]
+    public void TheCrusherCrushesTheGroundedPlayerAndBreaksACrate()
+    {
+        WalkTo(new Vector3(20, 1.1f, 28), 0.2f);
+        Engine.RunSeconds(1.5f);
+        GameObject actor = GameObject.Find("CrusherCinematic");
+        Assert.NotNull(actor);
+        Assert.Equal(0f, actor.transform.position.y, 1);
+        Assert.Null(GameObject.Find("Crusher"));
+        Assert.True(PlayerController.main.playerMoveComponent.movementLocked);
+        Assert.Null(GameObject.Find("CrusherCrate"));
+        Assert.NotNull(GameObject.Find("CrateBurst(Clone)"));
+    }
+
     // Job 3: a shot barrel explodes; the explosion hurts the player and the enemy near it, not the enemy out of range.
     [Fact]
     public void AnExplosionDamagesWhatIsNearIt()
