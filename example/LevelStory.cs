@@ -162,6 +162,56 @@ public static partial class Scenes
         outro.towerFinalRotation = new Vector3(0, 0, 30);
         outro.explosionActors = new[] { Off(Child("OutroBlast1", outro.transform)), Off(Child("OutroBlast2", outro.transform)) };
         CinematicSwitch("EpisodeEndTrigger", 70, end.gameObject, outro.gameObject);
+        ChainsawCinematic();
+    }
+
+    // The chainsaw cinematic (z = 85..100): pressing the chainsaw key in its volume parks the camera, fires the saw's
+    // timed effects and switches on the thug's cut sequence and a tracer burst at a crate.
+    static void ChainsawCinematic()
+    {
+        GameObject volume = Box("ChainsawTrigger", StoryLane + new Vector3(0, 1, 86), new Vector3(4, 3, 4));
+        volume.GetComponent<BoxCollider>().isTrigger = true;
+        CinematicEvent cine = volume.AddComponent<ChainsawCinematicTrigger>().useCinematic = new GameObject("ChainsawCinematic").AddComponent<CinematicEvent>();
+        cine.anims = new[] { cine.gameObject.AddComponent<Animation>() };
+        cine.cameraPlacement = Child("ChainsawCamera", cine.transform).transform;
+        cine.cinematicDuration = 3;
+        cine.destroyPost = true;
+
+        CinematicChainsawFx fx = new GameObject("ChainsawFx").AddComponent<CinematicChainsawFx>();
+        fx.gameObject.AddComponent<AudioSource>();
+        fx.sawRenderer = Child<SkinnedMeshRenderer>("ChainsawSaw", fx.transform);
+        fx.sawRenderer.sharedMaterials = new[] { SawMaterial("SawBody"), SawMaterial("SawHandle"), SawMaterial("SawChain") };
+        fx.startup = new[] { Child<ParticleSystem>("ChainsawStartupFx", fx.transform) };
+        fx.sawGoreSound = Clip("saw_gore", 2);
+        fx.sawPenisGore = new[] { Child<ParticleSystem>("ChainsawGoreFx", fx.transform) };
+        fx.thugMeshRenderers = new[] { Child<SkinnedMeshRenderer>("ChainsawThugMesh", fx.transform) };
+        fx.thugMeshRenderers[0].sharedMaterials = new[] { SawMaterial("ThugSkin") };
+        fx.thugChangeTex = new Texture2D(1, 1) { name = "ThugCut" };
+        fx.thugChangeTexIndex = new[] { 0 };
+        cine.triggerOnUse = new TriggerAction[] { fx };
+
+        CinematicThugJump thug = Off(new GameObject("ChainsawThug")).AddComponent<CinematicThugJump>();
+        thug.thugBodyBase = Child("ThugBodyBase", thug.transform);
+        thug.thugBodyChestCut = Off(Child("ThugBodyChestCut", thug.transform));
+        thug.thugBodyCompleteCut = Off(Child("ThugBodyCompleteCut", thug.transform));
+        thug.activateChestCut = new[] { Off(Child("ThugChestGore", thug.transform)) };
+        thug.activateFullGore = new[] { Off(Child("ThugFullGore", thug.transform)) };
+        GameObject tracer = Off(Piece<Transform>("ChainsawTracer", StoryLane + new Vector3(-3, 1, 95)).gameObject);
+        tracer.transform.eulerAngles = new Vector3(0, -90, 0);
+        tracer.AddComponent<CinematicTracerFire>();
+        fx.activateOnUse = new[] { thug.gameObject, tracer };
+
+        GameObject crate = Box("ChainsawCrate", StoryLane + new Vector3(-8, 1, 95), new Vector3(1, 2, 2));
+        crate.tag = "Destructable";
+        crate.AddComponent<AudioSource>();
+        Destructable d = crate.AddComponent<Destructable>();
+        d.currentHealth = 100000;
+        d.setActiveOnSmash = d.setInactiveOnSmash = new GameObject[0];
+    }
+
+    static Material SawMaterial(string name)
+    {
+        return new Material(Shader.Find("Standard")) { name = name };
     }
 
     static void CinematicSwitch(string name, float z, params GameObject[] objects)

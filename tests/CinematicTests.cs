@@ -70,7 +70,9 @@ public class CinematicTests : GameTest
     // hides the weapons and ends when its animation is done, switching off its props; the intro panel shows its
     // texts in turn, then starts its lift shot and removes itself; the episode's end holds the camera on its
     // placement and shows its end card, and the outro cracks the glass, collapses and hides the tower, stops the
-    // rain, shows its card, fades out and goes back to the boot scene.
+    // rain, shows its card, fades out and goes back to the boot scene; the chainsaw key in its volume parks the
+    // camera for the saw cinematic, whose saw stops and restarts, the thug's mesh takes its cut texture and is
+    // swapped to its cut bodies, while a tracer burst chips at a crate.
     [Fact]
     public void LevelCinematicScriptsRunTheirSequencesWhenSwitchedOn()
     {
@@ -105,6 +107,36 @@ public class CinematicTests : GameTest
         Assert.Null(GameObject.Find("IntroPanel"));
         Engine.RunSeconds(6f);
         Assert.Same(pc.cameraParent, pc.cameraTransform.parent);
+
+        pc.SetPosition(Scenes.StoryLane + new Vector3(0, 1.1f, 86), 0f, false);
+        Engine.Step();
+        Transform sawCamera = GameObject.Find("ChainsawCamera").transform;
+        for (int i = 0; i < 4 && pc.cameraTransform.parent != sawCamera; i++)   // the key is read in the volume's physics step
+        {
+            Engine.SetKey(KeyCode.C, true);
+            Engine.Step();
+            Engine.SetKey(KeyCode.C, false);
+            Engine.Step();
+        }
+        Assert.Same(sawCamera, pc.cameraTransform.parent);
+        Assert.NotNull(GameObject.Find("ThugBodyBase"));
+        Engine.RunSeconds(0.5f);
+        Assert.True(GameObject.Find("ChainsawCrate").GetComponent<Destructable>().currentHealth < 100000);
+        Engine.RunSeconds(3f);
+        Assert.Same(pc.cameraParent, pc.cameraTransform.parent);
+        Assert.Null(GameObject.Find("ChainsawCinematic"));
+        SkinnedMeshRenderer saw = GameObject.Find("ChainsawSaw").GetComponent<SkinnedMeshRenderer>();
+        Assert.Equal(0f, saw.materials[2].GetFloat("_SawSpeed"));
+        Engine.RunSeconds(7.5f);
+        Assert.Equal(3f, saw.materials[2].GetFloat("_SawSpeed"));
+        Engine.RunSeconds(9f);
+        Assert.Equal("ThugCut", GameObject.Find("ChainsawThugMesh").GetComponent<SkinnedMeshRenderer>().materials[0].GetTexture("_MainTex").name);
+        Assert.Null(GameObject.Find("ThugChestGore"));
+        Engine.RunSeconds(6.5f);
+        Assert.Null(GameObject.Find("ThugBodyChestCut"));
+        Assert.NotNull(GameObject.Find("ThugBodyCompleteCut"));
+        Assert.NotNull(GameObject.Find("ThugChestGore"));
+        Assert.NotNull(GameObject.Find("ThugFullGore"));
 
         Enter(70);
         Assert.Same(GameObject.Find("EpisodeEndCamera").transform, pc.cameraTransform.parent);
