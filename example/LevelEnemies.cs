@@ -454,9 +454,41 @@ public static partial class Scenes
     }
 
     // An AiController enemy: body capsule, nav agent, animator, the AI modules, a head, a fire point, a ragdoll and gibs.
+    // Its animator controller: the chase state, and the melee, fire and pain clips (their triggers), whose events
+    // strike and whose AiAnimationChangeState, when the clip ends back in chase, picks the AI's next state.
     public static Transform EnemyPrefab(string name, bool melee, bool ranged)
     {
-        return Engine.MakePrefab(EnemyBody<AiBehavior, AiMotion, AiCombat, AiVitals>(name, melee, ranged)).transform;
+        GameObject go = EnemyBody<AiBehavior, AiMotion, AiCombat, AiVitals>(name, melee, ranged);
+        Animator anim = go.GetComponent<Animator>();
+        anim.runtimeAnimatorController = EnemyController();
+        anim.AddBehaviour(ChangeState("MeleeEnd", AiBehavior.AiState.Melee, false));
+        anim.AddBehaviour(ChangeState("FireEnd", AiBehavior.AiState.Shooting, false));
+        anim.AddBehaviour(ChangeState("PainEnd", AiBehavior.AiState.Pain, true));
+        return Engine.MakePrefab(go).transform;
+    }
+
+    static RuntimeAnimatorController EnemyController()
+    {
+        RuntimeAnimatorController c = new RuntimeAnimatorController { name = "Enemy" };
+        c.states = new[]
+        {
+            new RuntimeAnimatorController.State { name = "chase" },
+            new RuntimeAnimatorController.State { name = "Melee", trigger = "Melee", length = 0.5f, next = "chase", behaviours = new[] { "MeleeEnd" },
+                events = new[] { new AnimationEvent { time = 0.3f, functionName = "EventMelee" } } },
+            new RuntimeAnimatorController.State { name = "Fire", trigger = "Fire", length = 0.4f, next = "chase", behaviours = new[] { "FireEnd" },
+                events = new[] { new AnimationEvent { time = 0.2f, functionName = "EventAttack" } } },
+            new RuntimeAnimatorController.State { name = "Pain", trigger = "Pain", length = 0.3f, next = "chase", behaviours = new[] { "PainEnd" } },
+        };
+        return c;
+    }
+
+    static AiAnimationChangeState ChangeState(string name, AiBehavior.AiState state, bool resetVitals)
+    {
+        AiAnimationChangeState s = new AiAnimationChangeState();
+        s.name = name;
+        s.currentStateType = state;
+        s.resetAllVitalsStates = resetVitals;
+        return s;
     }
 
     // The body of an enemy with the family's own module classes; the family sets its own fields before MakePrefab.

@@ -102,6 +102,7 @@ public class EnemyTests : GameTest
     public void Job2_EnemyWakesOnSight_ChasesWithItsAgent_MeleeHurtsThePlayer()
     {
         StartLevel();
+        Spawned("Spawner_Thug").gameObject.SetActive(false);   // its shots would hurt the player too
         StepTo(GameObject.Find("Trigger_Grizzler").transform.position);
         AiController grizzler = Spawned("Spawner_Grizzler");
         Engine.RunSeconds(1);
@@ -113,15 +114,17 @@ public class EnemyTests : GameTest
         Assert.True(grizzler.agent.enabled);
 
         float distance = Vector3.Distance(grizzler.transform.position, Player.position);
-        for (int i = 0; i < 20 && !grizzler.anim.GetBool("Melee"); i++)
-            Engine.RunSeconds(0.5f);
+        for (int i = 0; i < 400 && !grizzler.anim.GetBool("Melee"); i++)
+            Engine.Step();
         Assert.True(grizzler.anim.GetBool("Melee"));
         Assert.True(Vector3.Distance(grizzler.transform.position, Player.position) < distance - 6);
 
-        // The melee clip's event.
+        // The melee clip's event strikes; the clip's end picks the next state, so the enemy strikes again.
         int health = PlayerController.main.vitalsComponent.currentHealth;
-        grizzler.SendMessage("EventMelee");
+        Engine.RunSeconds(0.4f);
         Assert.Equal(health - grizzler.combat.meleeDamage, PlayerController.main.vitalsComponent.currentHealth);
+        Engine.RunSeconds(1);
+        Assert.True(PlayerController.main.vitalsComponent.currentHealth < health - grizzler.combat.meleeDamage);
     }
 
     [Fact]
@@ -140,12 +143,12 @@ public class EnemyTests : GameTest
         Engine.RunSeconds(0.5f);
         Assert.Equal(Player, thug.awareness.currentTarget);
 
-        for (int i = 0; i < 20 && !thug.anim.GetBool("Fire"); i++)
-            Engine.RunSeconds(0.5f);
+        for (int i = 0; i < 400 && !thug.anim.GetBool("Fire"); i++)
+            Engine.Step();
         Assert.True(thug.anim.GetBool("Fire"));
 
         // The fire clip's event.
-        thug.SendMessage("EventAttack", 0);
+        Engine.RunSeconds(0.25f);
         Projectile shot = PoolManager.main.GetComponentsInChildren<Projectile>().Single(p => p.sender == thug.transform);
         Assert.Equal("ProjectileGangsterShot(Clone)", shot.name);
         float distance = Vector3.Distance(shot.transform.position, Player.position);

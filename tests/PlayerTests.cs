@@ -416,6 +416,8 @@ public class PlayerVehicleTests : PlayerTest
     public void TheCarDocksTheCameraDrivesFiresRechargesKillsItsDriverWhenWreckedAndIsRecalled()
     {
         PlayerVehicle car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
+        foreach (AiController ai in UnityEngine.Object.FindObjectsOfType<AiController>())
+            ai.gameObject.SetActive(false);   // the car's shots would wake them, and their shots would hit the shield
         Place(Scenes.StationVehicle);
         Hold(KeyCode.W, 0.15f);
         Engine.RunSeconds(0.2f);

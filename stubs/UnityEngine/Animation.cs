@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Animation and Animator (plain: the parameters and the state asked for are kept;
-// no clips play; an Animator plays only the states the host gives its controller, sending their clips' events).
+// no clips play; an Animator plays only the states the host gives its controller, sending their clips' events and
+// calling the StateMachineBehaviours on them).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,6 +38,7 @@ namespace UnityEngine
         private int _clipState = -1;                     // this animator's own: the state playing (-1: none), its time
         private float _clipTime;
         private int _entries;                            // counts state entries, so an event that enters a state stops the old one
+        private int _entered = -1;                       // the state entered last (its behaviours run until it is left)
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return _controller; } set { _controller = value; } }
 
@@ -72,23 +74,59 @@ namespace UnityEngine
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Play(stateName, layer); }
 
         // The controller's first state is the default one, entered on every enable.
-        private void OnEnable() { Enter(0); }
+        private void OnEnable() { _entered = -1; Enter(0); }
 
+        // The state left gets OnStateExit (the new state already current, as at a transition's end), then the new
+        // one OnStateEnter.
         private void Enter(int index)
         {
             if (_controller == null || index < 0 || index >= _controller.states.Length) return;
-            _clipState = index;
+            int left = _entered;
+            _clipState = _entered = index;
             _clipTime = 0f;
-            _entries++;
+            int entries = ++_entries;
             _states = PlainCopy.With(_states, "0", _controller.states[index].name);
+            if (left >= 0 && left < _controller.states.Length)
+            {
+                foreach (StateMachineBehaviour b in StateBehaviours(left))
+                {
+                    b.OnStateExit(this, GetCurrentAnimatorStateInfo(0), 0);
+                    if (_entries != entries) return;
+                }
+            }
+            foreach (StateMachineBehaviour b in StateBehaviours(index))
+            {
+                b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+                if (_entries != entries) return;
+            }
+        }
+
+        // This animator's own behaviours that the state names.
+        private List<StateMachineBehaviour> StateBehaviours(int index)
+        {
+            List<StateMachineBehaviour> found = new List<StateMachineBehaviour>();
+            string[] names = _controller.states[index].behaviours ?? new string[0];
+            foreach (StateMachineBehaviour b in OwnBehaviours())
+            {
+                if (b != null && System.Array.IndexOf(names, b.name) >= 0) found.Add(b);
+            }
+            return found;
         }
 
         // The playing state's time advances; each event passed is sent to this GameObject; at its end the state goes
-        // to its next one, or stays on its last frame. An event's parameter: its string if set, else its float if
+        // to its next one, or stays on its last frame. The entered state's behaviours get OnStateUpdate each frame
+        // (before its events). An event's parameter: its string if set, else its float if
         // not 0, else its int (Unity picks the one the receiver takes).
         private void Update()
         {
-            if (_controller == null || _clipState < 0 || _clipState >= _controller.states.Length) return;
+            if (_controller == null || _entered < 0 || _entered >= _controller.states.Length) return;
+            int entered = _entries;
+            foreach (StateMachineBehaviour b in StateBehaviours(_entered))
+            {
+                b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0);
+                if (_entries != entered || !enabled || !gameObject.activeInHierarchy) return;
+            }
+            if (_clipState < 0 || _clipState >= _controller.states.Length) return;
             RuntimeAnimatorController.State state = _controller.states[_clipState];
             float from = _clipTime, to = _clipTime + Time.deltaTime;
             int entries = _entries;
@@ -151,7 +189,8 @@ namespace UnityEngine
 
     // Stands in for the animator controller asset (built in Unity's editor, so here host data): its states in
     // order, the first being the default one. A state is entered by Play/CrossFade of its name or SetTrigger of its
-    // trigger; its clip runs for length seconds, sending its events, then goes to next (none: it stays).
+    // trigger; its clip runs for length seconds, sending its events, then goes to next (none: it stays). behaviours:
+    // the names of the animator's StateMachineBehaviours (AddBehaviour) that sit on the state.
     public class RuntimeAnimatorController : UnityEngine.Object
     {
         public State[] states = new State[0];
@@ -163,6 +202,7 @@ namespace UnityEngine
             public float length;
             public AnimationEvent[] events = new AnimationEvent[0];
             public string next;
+            public string[] behaviours = new string[0];
         }
     }
 
