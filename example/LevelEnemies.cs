@@ -612,18 +612,6 @@ public static partial class Scenes
         go.AddComponent<MonsterEventReciever>().monster = madman;
     }
 
-    static PoolManager.Pool EnemyProjectile<T>(PoolManager.PoolObject type, int speed, int damage) where T : Projectile
-    {
-        GameObject go = new GameObject(type.ToString());
-        go.AddComponent<SphereCollider>().radius = 0.1f;
-        go.AddComponent<Rigidbody>().useGravity = false;
-        T p = go.AddComponent<T>();
-        p.speed = speed;
-        p.projectileDamage = damage;
-        p.lifespan = 5;
-        return new PoolManager.Pool { type = type, prefab = Engine.MakePrefab(go).transform };
-    }
-
     static Transform EnemyFx(string name)
     {
         GameObject go = new GameObject(name);
@@ -643,10 +631,10 @@ public static partial class Scenes
 
         var add = new System.Collections.Generic.List<PoolManager.Pool>();
         add.Add(new PoolManager.Pool { type = PoolManager.PoolObject.ProjectileGangsterShot, prefab = Engine.MakePrefab(shot).transform });
-        add.Add(EnemyProjectile<ProjectileTrackShot>(PoolManager.PoolObject.ProjectileDroneShot, 30, 6));
-        add.Add(EnemyProjectile<Projectile>(PoolManager.PoolObject.ProjectileShadowSniperShot, 120, 30));
-        add.Add(EnemyProjectile<Projectile>(PoolManager.PoolObject.ProjectileNinjaStar, 25, 8));
-        PoolManager.Pool missile = EnemyProjectile<JackedBruteMiniMissile>(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, 20, 10);
+        add.Add(ProjectilePool<ProjectileTrackShot>(PoolManager.PoolObject.ProjectileDroneShot, 30, 6));
+        add.Add(ProjectilePool<Projectile>(PoolManager.PoolObject.ProjectileShadowSniperShot, 120, 30));
+        add.Add(ProjectilePool<Projectile>(PoolManager.PoolObject.ProjectileNinjaStar, 25, 8));
+        PoolManager.Pool missile = ProjectilePool<JackedBruteMiniMissile>(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, 20, 10);
         missile.prefab.GetComponent<JackedBruteMiniMissile>().randomOffsetCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(10, 0));
         missile.prefab.GetComponent<JackedBruteMiniMissile>().homingTrackSpeed = 3;
         add.Add(missile);
