@@ -176,6 +176,9 @@ public static partial class Scenes
                 combat.beamStopFx = EnemyPart(go, "BeamStop", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
                 combat.beamFireSound = new AudioClip { name = "MuttonBeam" };
                 go.GetComponent<MuttonVitals>().spawnMuttonPupPrefab = Engine.MakePrefab(new GameObject("MuttonPup")).transform;
+                combat.fireTriggers = new[] { "Beam", "Missiles" };
+                Animate(go, AnimClip("Beam", 1.6f, AiBehavior.AiState.Shooting, At(0.1f, "EventStartBeamCharge"), At(0.6f, "EventStartBeam"), At(1.1f, "EventStopBeam")),
+                    AnimClip("Missiles", 1, AiBehavior.AiState.Shooting, At(0.3f, "MuttonFireMissileLeft"), At(0.6f, "MuttonFireMissileRight")));
                 break;
             }
             case "Sloth":
@@ -185,6 +188,7 @@ public static partial class Scenes
                 vitals.delayBeforeDetonate = 1;
                 vitals.spawnObjectsOnDetonate = new[] { PoolManager.PoolObject.FxDeathGoreExplode };
                 vitals.legsToSpawn = Engine.MakePrefab(new GameObject("SlothLegs")).transform;
+                Animate(go, AnimClip("Melee", 0.6f, AiBehavior.AiState.Melee, At(0.3f, "EventSlothStomp"), At(0.3f, "EventMelee")));
                 break;
             }
             case "Turret":
@@ -194,27 +198,32 @@ public static partial class Scenes
                 AiTurret turret = EnemyPart(go, "Gun", new Vector3(0, 1.4f, 0.6f)).gameObject.AddComponent<AiTurret>();
                 turret.cont = go.GetComponent<AiController>();
                 turret.audioOnFireRandom = new AudioClip[0];
+                Animate(go);
                 break;
             }
             case "Drone":
                 go = EnemyBody<AiBehavior, DroneMotion, AiCombat, AiVitals>(name, false, true);
                 go.GetComponent<AiController>().special = AiController.AiSpecial.Drone;
                 go.GetComponent<AiCombat>().projectilePrefab = PoolManager.PoolObject.ProjectileDroneShot;
+                Animate(go);
                 break;
             case "Lassie":
             {
-                go = EnemyBody<AiBehavior, AiMotion, LassieCombat, LassieVitals>(name, false, true);
+                go = EnemyBody<AiBehavior, AiMotion, LassieCombat, LassieVitals>(name, false, true, false);   // dead, it runs at its target
                 LassieVitals vitals = go.GetComponent<LassieVitals>();
                 vitals.lassieFaceDisplay = EnemyPart(go, "Face", new Vector3(0, 1.5f, 0.3f)).gameObject.AddComponent<TextMesh>();
                 vitals.suicideRunStartFx = EnemyPart(go, "SuicideStart", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
                 vitals.suicideRunLoopFx = EnemyPart(go, "SuicideLoop", Vector3.zero).gameObject;
                 vitals.suicideRunLoopFx.SetActive(false);
                 vitals.suicideMaterial = new Material(Shader.Find("Standard")) { name = "LassieSuicide" };
+                go.GetComponent<LassieCombat>().fireTriggers = new[] { "Jump" };
+                Animate(go, AnimClip("Jump", 0.8f, AiBehavior.AiState.Shooting, At(0.2f, "EventLassieJump", 20)), AnimClip("SelfDestruct", 0.6f, AiBehavior.AiState.None, At(0.5f, "EventLassieSuicideRun")));
                 break;
             }
             case "MadmanAi":
                 go = EnemyBody<AiBehavior, MadmanMotion, AiCombat, MadmanVitals>(name, true, false);
                 go.GetComponent<MadmanMotion>().doGroan = true;
+                Animate(go);
                 break;
             case "Ripper":
             {
@@ -228,6 +237,9 @@ public static partial class Scenes
                 combat.beamEndFx = EnemyPart(go, "BeamEnd", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
                 combat.beamStopFx = EnemyPart(go, "BeamStop", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
                 combat.chargeShotFx = EnemyPart(go, "ChargeShot", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
+                combat.fireTriggers = new[] { "Beam", "ChargeShot" };
+                Animate(go, AnimClip("Beam", 1.6f, AiBehavior.AiState.Shooting, At(0.1f, "EventStartBeamCharge"), At(0.6f, "EventStartBeam"), At(1.1f, "EventStopBeam")),
+                    AnimClip("ChargeShot", 0.8f, AiBehavior.AiState.Shooting, At(0.1f, "EventRipperCharge"), At(0.5f, "EventAttack")));
                 break;
             }
             case "RocketJunkie":
@@ -237,6 +249,8 @@ public static partial class Scenes
                 go.GetComponent<RocketJunkieCombat>().thrustDelayDecell = 0.5f;
                 go.GetComponent<RocketJunkieVitals>().deadSpinFx = EnemyPart(go, "DeadSpin", Vector3.zero).gameObject;
                 go.GetComponent<RocketJunkieVitals>().deadSpinFx.SetActive(false);
+                go.GetComponent<RocketJunkieCombat>().fireTriggers = new[] { "Thrust" };
+                Animate(go, AnimClip("Thrust", 1, AiBehavior.AiState.Shooting, At(0.3f, "EventRocketJunkieThrust", 10)), AnimClip("Death", 1, AiBehavior.AiState.None, At(0.3f, "EventRocketJunkieThrust", 10)));
                 break;
             }
             case "Shadow":
@@ -249,11 +263,14 @@ public static partial class Scenes
                 sniper.lineLaserAim.enabled = false;
                 go.GetComponent<ShadowBehavior>().sniperModule = sniper;
                 go.AddComponent<ShadowStarAttack>();
+                go.GetComponent<AiCombat>().fireTriggers = new[] { "Stars" };
+                Animate(go, AnimClip("Stars", 0.8f, AiBehavior.AiState.Shooting, At(0.4f, "EventStarAttack")), AnimClip("Fire", 0.5f, AiBehavior.AiState.Shooting));   // Fire: the sniper's shot
                 break;
             }
             case "StreetCleaner":
                 go = EnemyBody<AiBehavior, StreetCleanerMotion, AiCombat, AiVitals>(name, false, true);
                 go.GetComponent<StreetCleanerMotion>().tankTracksSound = EnemyPart(go, "Tracks", Vector3.zero).gameObject.AddComponent<AudioSource>();
+                Animate(go);
                 break;
             case "SynMech":   // the boss: shielded by a generator that two weak points feed, then half way, then dead
             {
@@ -288,6 +305,12 @@ public static partial class Scenes
                     weak.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
                     weak.generator = generator;
                 }
+                // The clips of the attacks its GetTrigger picks, and of its half way.
+                Animate(go, AnimClip("Barrage", 1, AiBehavior.AiState.Shooting, At(0.3f, "EventAttack"), At(0.5f, "EventAttack"), At(0.7f, "EventAttack")),
+                    AnimClip("Slam", 1.2f, AiBehavior.AiState.Shooting, At(0.2f, "EventActivateShield"), At(0.8f, "EventDeactivateShield")),
+                    AnimClip("Lasers", 2.5f, AiBehavior.AiState.Shooting, At(0.4f, "EventSynMechFireLaser")),
+                    AnimClip("SpawnBots", 1.2f, AiBehavior.AiState.Shooting, At(0.5f, "EventSynMechSpawnBot")),
+                    AnimClip("HalfWay", 1.5f, AiBehavior.AiState.Pain));
                 break;
             }
             case "BigBoy":   // its support drone shields the enemies about it; its death clip's TimedExplosion event blows the body up
@@ -301,6 +324,7 @@ public static partial class Scenes
                 combat.maskBlockedByEnemies = 1 << EnemyLayer;
                 go.GetComponent<BigBoyVitals>().health = 200;
                 go.GetComponent<BigBoyVitals>().spawnOnGib = PoolManager.PoolObject.FxBigBoyDetonate;
+                Animate(go, AnimClip("SupportDrone", 1, AiBehavior.AiState.Shooting, At(0.4f, "EventTitanSupportDrone")), AnimClip("Death", 1, AiBehavior.AiState.None, At(0.1f, "TimedExplosion")));
                 break;
             }
             default:   // Overseer: its health is its tanks
@@ -453,33 +477,52 @@ public static partial class Scenes
         return t;
     }
 
-    // An AiController enemy: body capsule, nav agent, animator, the AI modules, a head, a fire point, a ragdoll and gibs.
-    // Its animator controller: the chase state, and the melee, fire and pain clips (their triggers), whose events
-    // strike and whose AiAnimationChangeState, when the clip ends back in chase, picks the AI's next state.
+    // An AiController enemy: body capsule, nav agent, animator, the AI modules, a head, a fire point, a ragdoll and gibs,
+    // and the common enemy's animator controller.
     public static Transform EnemyPrefab(string name, bool melee, bool ranged)
     {
         GameObject go = EnemyBody<AiBehavior, AiMotion, AiCombat, AiVitals>(name, melee, ranged);
-        Animator anim = go.GetComponent<Animator>();
-        anim.runtimeAnimatorController = EnemyController();
-        anim.AddBehaviour(ChangeState("MeleeEnd", AiBehavior.AiState.Melee, false));
-        anim.AddBehaviour(ChangeState("FireEnd", AiBehavior.AiState.Shooting, false));
-        anim.AddBehaviour(ChangeState("PainEnd", AiBehavior.AiState.Pain, true));
+        Animate(go);
         return Engine.MakePrefab(go).transform;
     }
 
-    static RuntimeAnimatorController EnemyController()
+    // The common enemy's clips: melee, fire and pain (their triggers), whose events strike.
+    static readonly (RuntimeAnimatorController.State, AiBehavior.AiState)[] EnemyClips =
     {
-        RuntimeAnimatorController c = new RuntimeAnimatorController { name = "Enemy" };
-        c.states = new[]
+        AnimClip("Melee", 0.5f, AiBehavior.AiState.Melee, At(0.3f, "EventMelee")),
+        AnimClip("Fire", 0.4f, AiBehavior.AiState.Shooting, At(0.2f, "EventAttack")),
+        AnimClip("Pain", 0.3f, AiBehavior.AiState.Pain),
+    };
+
+    // The enemy's animator controller: the chase state, then its own clips and the common ones it has none of in their
+    // place. A clip that belongs to an AI state goes back to chase at its end, where its AiAnimationChangeState (named
+    // after it) picks the AI's next state, so the enemy attacks again and again; a death clip stays.
+    static void Animate(GameObject go, params (RuntimeAnimatorController.State, AiBehavior.AiState)[] own)
+    {
+        Animator anim = go.GetComponent<Animator>();
+        var states = new System.Collections.Generic.List<RuntimeAnimatorController.State> { new RuntimeAnimatorController.State { name = "chase" } };
+        foreach (var (state, ends) in System.Linq.Enumerable.Concat(own, EnemyClips))
         {
-            new RuntimeAnimatorController.State { name = "chase" },
-            new RuntimeAnimatorController.State { name = "Melee", trigger = "Melee", length = 0.5f, next = "chase", behaviours = new[] { "MeleeEnd" },
-                events = new[] { new AnimationEvent { time = 0.3f, functionName = "EventMelee" } } },
-            new RuntimeAnimatorController.State { name = "Fire", trigger = "Fire", length = 0.4f, next = "chase", behaviours = new[] { "FireEnd" },
-                events = new[] { new AnimationEvent { time = 0.2f, functionName = "EventAttack" } } },
-            new RuntimeAnimatorController.State { name = "Pain", trigger = "Pain", length = 0.3f, next = "chase", behaviours = new[] { "PainEnd" } },
-        };
-        return c;
+            if (states.Exists(s => s.trigger == state.trigger))
+                continue;
+            states.Add(state);
+            if (ends != AiBehavior.AiState.None)
+                anim.AddBehaviour(ChangeState(state.name + "End", ends, ends == AiBehavior.AiState.Pain));
+        }
+        anim.runtimeAnimatorController = new RuntimeAnimatorController { name = go.name, states = states.ToArray() };
+    }
+
+    // A clip of that length, entered by its trigger; ends: the AI state it belongs to (None for a death clip).
+    static (RuntimeAnimatorController.State, AiBehavior.AiState) AnimClip(string trigger, float length, AiBehavior.AiState ends, params AnimationEvent[] events)
+    {
+        bool back = ends != AiBehavior.AiState.None;
+        return (new RuntimeAnimatorController.State { name = trigger, trigger = trigger, length = length, events = events,
+            next = back ? "chase" : null, behaviours = back ? new[] { trigger + "End" } : new string[0] }, ends);
+    }
+
+    static AnimationEvent At(float time, string functionName, float parameter = 0)
+    {
+        return new AnimationEvent { time = time, functionName = functionName, floatParameter = parameter };
     }
 
     static AiAnimationChangeState ChangeState(string name, AiBehavior.AiState state, bool resetVitals)

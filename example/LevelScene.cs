@@ -27,6 +27,10 @@ public static partial class Scenes
         RegisterCoreResources();
         levelPools = new GameObject("PoolManager").AddComponent<PoolManager>();
         levelAi = new GameObject("AiMaster").AddComponent<AiMaster>();
+        GameObject damageNumber = new GameObject("FxDamageNumber");
+        damageNumber.AddComponent<TextMesh>();
+        damageNumber.AddComponent<FxDamageNumber>().scaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.3f, 1), new Keyframe(1.2f, 0));
+        levelAi.damageNumberPrefab = Engine.MakePrefab(damageNumber).transform;
 
         Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
         GameObject player = Player(new Vector3(0, 1.1f, 0));

@@ -163,6 +163,7 @@ public static partial class Scenes
         outro.explosionActors = new[] { Off(Child("OutroBlast1", outro.transform)), Off(Child("OutroBlast2", outro.transform)) };
         CinematicSwitch("EpisodeEndTrigger", 70, end.gameObject, outro.gameObject);
         ChainsawCinematic();
+        OpenSeasonIntro();
     }
 
     // The chainsaw cinematic (z = 85..100): pressing the chainsaw key in its volume parks the camera, fires the saw's
@@ -207,6 +208,32 @@ public static partial class Scenes
         Destructable d = crate.AddComponent<Destructable>();
         d.currentHealth = 100000;
         d.setActiveOnSmash = d.setInactiveOnSmash = new GameObject[0];
+    }
+
+    // The Open Season intro (z = 76..80), switched on by a walk-in: its animator's clip brings in two thugs, trips
+    // its explosions, gibs the first thug and shows its blood splatters in turn.
+    static void OpenSeasonIntro()
+    {
+        Cinematic_OpenSeason_Intro intro = Off(new GameObject("OpenSeasonIntro")).AddComponent<Cinematic_OpenSeason_Intro>();
+        Animator anim = intro.gameObject.AddComponent<Animator>();
+        anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "OpenSeasonIntro", states = new[] {
+            new RuntimeAnimatorController.State { name = "Intro", length = 2f, events = new[] {
+                new AnimationEvent { time = 0.2f, functionName = "EventActivateThugs" },
+                new AnimationEvent { time = 0.5f, functionName = "EventTripExplosions" },
+                new AnimationEvent { time = 0.6f, functionName = "EventSplatterThugs" },
+                new AnimationEvent { time = 0.7f, functionName = "EventBloodSplatter" },
+                new AnimationEvent { time = 0.9f, functionName = "EventBloodSplatter" } } } } };
+        Transform thug = EnemyPrefab("OpenSeasonThug", false, false);
+        intro.activateThugs = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            intro.activateThugs[i] = Off(Object.Instantiate(thug, StoryLane + new Vector3(-3 + 6 * i, 0, 80), Quaternion.identity).gameObject);
+            intro.activateThugs[i].name = "OpenSeasonThug" + (i + 1);
+        }
+        intro.thugsToSplatter = new[] { intro.activateThugs[0].GetComponent<AiController>() };
+        intro.particleExplosions = new[] { Child<ParticleSystem>("OpenSeasonBlast1", intro.transform), Child<ParticleSystem>("OpenSeasonBlast2", intro.transform) };
+        intro.bloodSplatters = new[] { Off(Child("OpenSeasonSplat1", intro.transform)), Off(Child("OpenSeasonSplat2", intro.transform)) };
+        CinematicSwitch("OpenSeasonTrigger", 76, intro.gameObject);
     }
 
     static Material SawMaterial(string name)

@@ -131,8 +131,9 @@ public static partial class Scenes
         return door;
     }
 
-    // Job 3, lane x = 20: a pain zone, then a kill wall with an enemy standing in it. Beside it (x = 26) a barrel that
-    // the player can shoot: its explosion reaches the player and an enemy near it, not one further off.
+    // Job 3, lane x = 20: a pain zone, a fire and an electric zone, then a kill wall with an enemy standing in it.
+    // Beside it (x = 26) a barrel that the player can shoot: its explosion reaches the player and an enemy near it,
+    // not one further off.
     static void WorldHazards(GameObject player)
     {
         Volume<TriggerPlayerPain>("PainZone", new Vector3(20, 1, 5), new Vector3(4, 3, 3));
@@ -148,6 +149,11 @@ public static partial class Scenes
         Transform burning = Object.Instantiate(EnemyPrefab("EnemyInFire", false, false), new Vector3(21.5f, 0, 9.5f), Quaternion.identity);
         burning.name = "EnemyInFire";
         burning.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        // Past the fire an electric zone, shocking an enemy standing in it.
+        Volume<ElectricDamage>("ElectricZone", new Vector3(20, 1, 12), new Vector3(4, 3, 2));
+        Transform shocked = Object.Instantiate(EnemyPrefab("EnemyInShock", false, false), new Vector3(21.5f, 0, 12), Quaternion.identity);
+        shocked.name = "EnemyInShock";
+        shocked.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 
         DestructableBarrel barrel = Box("HazardBarrel", new Vector3(26, 1.8f, 24), new Vector3(1, 1, 1)).AddComponent<DestructableBarrel>();
         barrel.tag = "Destructable";

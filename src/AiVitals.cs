@@ -185,6 +185,10 @@ public class AiVitals : AiModule
 
         health -= amount;
 
+        // The level's AiMaster shows each hit's damage where it landed when it has a damage number prefab.
+        if (AiMaster.main && AiMaster.main.damageNumberPrefab)
+            Instantiate(AiMaster.main.damageNumberPrefab, hitPoint, Quaternion.identity).GetComponent<FxDamageNumber>().Init(amount);
+
         if (!isAlive)
         {
             if (canGoreOnDeath && health <= gibThreshold)

@@ -35,6 +35,7 @@ public class Cinematic_OpenSeason_Intro : MonoBehaviour
 
     public void EventTripExplosions()
     {
+        StartCoroutine(TimedExplosives());
     }
 
     IEnumerator TimedExplosives()

@@ -25,6 +25,7 @@ public class ElectricDamage : MonoBehaviour
             else
             {
                 damageTicTime = 0.3f;
+                other.GetComponent<AiVitals>().TakeExplosiveDamage(electricDamage, PlayerController.main.transform, transform.position, true);
             }
         }
     }

@@ -154,4 +154,32 @@ public class CinematicTests : GameTest
         Engine.RunSeconds(2.5f);
         Assert.Equal(0, ActiveScene());
     }
+
+    // Walking in switches on the Open Season intro, whose clip's events bring in the thugs, trip the explosions in
+    // turn, gib the listed thug (the other stays) and show the blood splatters one by one.
+    [Fact]
+    public void TheOpenSeasonIntroBringsInThugsTripsExplosionsGibsTheListedThugAndSplatters()
+    {
+        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
+        Engine.RunFrames(3);
+        PlayerController.main.SetPosition(Scenes.StoryLane + new Vector3(0, 1.1f, 76), 0f, false);
+        Engine.Step();
+        Assert.NotNull(GameObject.Find("OpenSeasonIntro"));
+        Assert.Null(GameObject.Find("OpenSeasonThug1"));
+        Engine.RunSeconds(0.3f);
+        Assert.NotNull(GameObject.Find("OpenSeasonThug1"));
+        Assert.NotNull(GameObject.Find("OpenSeasonThug2"));
+        Engine.RunSeconds(0.3f);
+        Assert.True(GameObject.Find("OpenSeasonBlast1").GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(GameObject.Find("OpenSeasonBlast2").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Null(GameObject.Find("OpenSeasonThug1"));
+        Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Gib"));
+        Assert.True(GameObject.Find("OpenSeasonThug2").GetComponent<AiVitals>().isAlive);
+        Assert.Null(GameObject.Find("OpenSeasonSplat1"));
+        Engine.RunSeconds(0.2f);
+        Assert.NotNull(GameObject.Find("OpenSeasonSplat1"));
+        Assert.Null(GameObject.Find("OpenSeasonSplat2"));
+        Engine.RunSeconds(0.2f);
+        Assert.NotNull(GameObject.Find("OpenSeasonSplat2"));
+    }
 }

@@ -165,6 +165,8 @@ public class EnemyTests : GameTest
         Vector3 hit = thug.transform.position + new Vector3(0, 1, 0);
         thug.vitals.TakeDamage(10, Player, hit);
         Assert.Equal(30, thug.vitals.health);
+        FxDamageNumber number = Object.FindObjectsOfType<FxDamageNumber>().Single(n => n.transform.position == hit);
+        Assert.Equal("10", number.GetComponent<TextMesh>().text);
         Assert.Equal(Player, thug.awareness.currentTarget);
         thug.vitals.TakeExplosiveDamage(10, Player, hit, false);
         Assert.Equal(10, thug.vitals.health);
@@ -195,6 +197,7 @@ public class EnemyTests : GameTest
         Assert.Equal(1, LevelInstance.main.killedEnemies);
         Engine.RunSeconds(2);   // the gibs land and splat
         Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(), t => t.name == "DecalBloodSmall(Clone)");
+        Assert.True(number == null);   // the number shrinks away in its second
     }
 
     [Fact]
@@ -312,13 +315,16 @@ public class EnemyTests : GameTest
     // ---------------------------------------------------------------- the enemy families (job 2's modules, job 3's deaths)
 
     // The family's enemy, woken by the player stepping into its view at that distance; the log is kept from here on.
-    AiController WakeFamily(string family, float distance, float seconds = 1)
+    // stands: it does not walk (as a static one), so it keeps that distance.
+    AiController WakeFamily(string family, float distance, float seconds = 1, bool stands = false)
     {
         StartLevel();
         AiController c = family == "Mutton" || family == "Sloth" || family == "Turret" || family == "Drone" || family == "SynMech"
             ? Spawned("Spawner_" + family) : GameObject.Find(family).GetComponent<AiController>();
         log = new System.IO.StringWriter();
         System.Console.SetOut(log);
+        PlayerController.main.vitalsComponent.currentHealth = 1000;   // the player stands the attacks while the test watches
+        c.motion.isStatic |= stands;
         StepTo(c.transform.position + c.transform.forward * distance + new Vector3(0, 1.1f, 0), seconds);
         Assert.Equal(Player, c.awareness.currentTarget);
         return c;
@@ -334,6 +340,14 @@ public class EnemyTests : GameTest
 
     static int PlayerHealth { get { return PlayerController.main.vitalsComponent.currentHealth; } }
 
+    // Runs frames until the outcome shows, for at most that many seconds; whether it showed.
+    static bool Until(System.Func<bool> outcome, float seconds)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime && !outcome(); i++)
+            Engine.Step();
+        return outcome();
+    }
+
     static int Spawns(string pooled, Transform sender = null)
     {
         return PoolManager.main.GetComponentsInChildren<Transform>(true).Count(t => t.name == pooled + "(Clone)" && (sender == null || t.GetComponent<Projectile>().sender == sender));
@@ -342,15 +356,13 @@ public class EnemyTests : GameTest
     [Fact]
     public void Family_Mutton_BeamBurnsThePlayer_MissileVolleys_DeathLeavesItsPup()
     {
-        AiController mutton = WakeFamily("Mutton", 12);
-        mutton.SendMessage("EventStartBeamCharge");
-        mutton.SendMessage("EventStartBeam");
+        AiController mutton = WakeFamily("Mutton", 12, stands: true);   // up close it would strike
+        Assert.True(Until(() => Spawns("ProjectileJackedBruteMiniMissile", mutton.transform) >= 3, 30));   // its missile clip's volley
+        MuttonCombat combat = mutton.GetComponent<MuttonCombat>();
+        Assert.True(Until(() => combat.beamRenderer.enabled, 30));   // its beam clip's events
         int health = PlayerHealth;
-        Engine.RunSeconds(0.5f);
+        Engine.RunSeconds(0.4f);
         Assert.True(PlayerHealth < health);
-        mutton.SendMessage("EventStopBeam");
-        mutton.SendMessage("MuttonFireMissileLeft");
-        Assert.Equal(3, Spawns("ProjectileJackedBruteMiniMissile", mutton.transform));
         mutton.vitals.TakeDamage(100, Player, mutton.transform.position);
         Assert.NotNull(GameObject.Find("MuttonPup(Clone)"));
         Engine.RunSeconds(0.5f);
@@ -385,10 +397,9 @@ public class EnemyTests : GameTest
     public void Family_Drone_TurnsToItsTargetAndShoots()
     {
         AiController drone = WakeFamily("Drone", 12);
-        for (int i = 0; i < 20 && !drone.anim.GetBool("Fire"); i++)
-            Engine.RunSeconds(0.5f);
-        drone.SendMessage("EventAttack", 0);
-        Assert.Equal(1, Spawns("ProjectileDroneShot", drone.transform));
+        int health = PlayerHealth;
+        Assert.True(Until(() => Spawns("ProjectileDroneShot", drone.transform) == 1, 10));   // its fire clip's event
+        Assert.True(Until(() => PlayerHealth <= health - 12, 10));   // the clip's end starts the next attack: shot again and again
         AssertNoErrors();
     }
 
@@ -396,14 +407,15 @@ public class EnemyTests : GameTest
     public void Family_Lassie_JumpsForward_DiesIntoASuicideRunThatDetonates()
     {
         AiController lassie = WakeFamily("Lassie", 12);
+        LassieCombat combat = lassie.GetComponent<LassieCombat>();
+        Until(() => !combat.isThrusting, 1);   // a jump from the wake ends; the next one starts
+        Assert.True(Until(() => combat.isThrusting, 10));   // its jump clip's event
         Vector3 before = lassie.transform.position;
-        lassie.SendMessage("EventLassieJump", 20f);
         Engine.RunSeconds(0.5f);
         Assert.True(Vector3.Distance(before, lassie.transform.position) > 3);
         lassie.vitals.TakeDamage(45, Player, lassie.transform.position);
         Assert.True(lassie.anim.GetBool("SelfDestruct"));
-        lassie.SendMessage("EventLassieSuicideRun");
-        Engine.RunSeconds(2.5f);
+        Engine.RunSeconds(3);   // its self-destruct clip's event starts the run
         Assert.True(lassie == null);
         Assert.Equal(1, Spawns("FxBigBoyDetonate"));
         AssertNoErrors();
@@ -421,15 +433,14 @@ public class EnemyTests : GameTest
     [Fact]
     public void Family_Ripper_BeamBurnsThePlayer_ShotsTrackTheTarget()
     {
-        AiController ripper = WakeFamily("Ripper", 12);
-        ripper.SendMessage("EventStartBeamCharge");
-        ripper.SendMessage("EventStartBeam");
-        int health = PlayerHealth;
-        Engine.RunSeconds(0.5f);
-        Assert.True(PlayerHealth < health);
-        ripper.SendMessage("EventStopBeam");
-        ripper.SendMessage("EventAttack", 0);
+        AiController ripper = WakeFamily("Ripper", 12, stands: true);   // up close its beam would start inside the player
+        Assert.True(Until(() => Spawns("ProjectileDroneShot", ripper.transform) == 1, 30));   // its charged shot clip's event
         Assert.Equal(Player, PoolManager.main.GetComponentsInChildren<ProjectileTrackShot>().Single(p => p.sender == ripper.transform).target);
+        RipperCombat combat = ripper.GetComponent<RipperCombat>();
+        Assert.True(Until(() => combat.beamRenderer.enabled, 30));   // its beam clip's events
+        int health = PlayerHealth;
+        Engine.RunSeconds(0.4f);
+        Assert.True(PlayerHealth < health);
         AssertNoErrors();
     }
 
@@ -437,14 +448,15 @@ public class EnemyTests : GameTest
     public void Family_RocketJunkie_ThrustsForward_DeadItSpinsAway()
     {
         AiController junkie = WakeFamily("RocketJunkie", 12);
+        RocketJunkieCombat combat = junkie.GetComponent<RocketJunkieCombat>();
+        Until(() => !combat.isThrusting, 1);   // a thrust from the wake ends; the next one starts
+        Assert.True(Until(() => combat.isThrusting, 10));   // its thrust clip's event
         Vector3 before = junkie.transform.position;
-        junkie.SendMessage("EventRocketJunkieThrust", 10f);
         Engine.RunSeconds(0.5f);
         Assert.True(Vector3.Distance(before, junkie.transform.position) > 2);
         junkie.vitals.TakeDamage(45, Player, junkie.transform.position);
         before = junkie.transform.position;
-        junkie.SendMessage("EventRocketJunkieThrust", 10f);
-        Engine.RunSeconds(0.5f);
+        Engine.RunSeconds(0.6f);   // its death clip's thrust
         Assert.True(Vector3.Distance(before, junkie.transform.position) > 5);
         AssertNoErrors();
     }
@@ -453,10 +465,9 @@ public class EnemyTests : GameTest
     public void Family_Shadow_SnipesFromAfar_ThrowsStarsUpClose()
     {
         AiController shadow = WakeFamily("Shadow", 35);
-        Engine.RunSeconds(5);
-        Assert.Equal(1, Spawns("ProjectileShadowSniperShot", shadow.transform));
-        shadow.SendMessage("EventStarAttack");
-        Assert.Equal(7, Spawns("ProjectileNinjaStar", shadow.transform));
+        Assert.True(Until(() => Spawns("ProjectileShadowSniperShot", shadow.transform) == 1, 6));
+        StepTo(shadow.transform.position + shadow.transform.forward * 12 + new Vector3(0, 1.1f, 0));
+        Assert.True(Until(() => Spawns("ProjectileNinjaStar", shadow.transform) == 7, 10));   // its star clip's event
         AssertNoErrors();
     }
 
@@ -499,24 +510,23 @@ public class EnemyTests : GameTest
     public void Job5_BigBoy_ShootsShieldsItsEscort_DeadItsDeathClipBlowsItUp()
     {
         AiController bigBoy = WakeFamily("BigBoy", 12);
-        for (int i = 0; i < 20 && !bigBoy.anim.GetBool("Fire"); i++)
-            Engine.RunSeconds(0.5f);
-        bigBoy.SendMessage("EventAttack", 0);   // the fire clip's event
-        Assert.Equal(1, Spawns("ProjectileGangsterShot", bigBoy.transform));
+        Assert.True(Until(() => Spawns("ProjectileGangsterShot", bigBoy.transform) == 1, 10));   // its fire clip's event
 
+        // Its support clip, which it picks with three enemies about it (the level has one), sends its event.
         AiController escort = GameObject.Find("BigBoyEscort").GetComponent<AiController>();
-        bigBoy.SendMessage("EventTitanSupportDrone");   // the support clip's event
+        bigBoy.anim.SetTrigger("SupportDrone");
+        Engine.RunSeconds(0.5f);
+        int health = escort.vitals.health;
         escort.vitals.TakeDamage(10, Player, escort.transform.position);
-        Assert.Equal(40, escort.vitals.health);
+        Assert.Equal(health, escort.vitals.health);
         Assert.Equal(PoolManager.PoolObject.HitShield, escort.vitals.GetHitFxObject());
 
         bigBoy.vitals.TakeDamage(200, Player, bigBoy.transform.position);
         Assert.False(bigBoy.vitals.isAlive);
         Assert.True(bigBoy.anim.GetBool("Death"));
         escort.vitals.TakeDamage(10, Player, escort.transform.position);
-        Assert.Equal(30, escort.vitals.health);
-        bigBoy.SendMessage("TimedExplosion");   // the death clip's event
-        Engine.RunSeconds(1.5f);
+        Assert.Equal(health - 10, escort.vitals.health);
+        Engine.RunSeconds(1.5f);   // its death clip's event starts the timed explosion
         Assert.True(bigBoy != null);
         Engine.RunSeconds(1);
         Assert.True(bigBoy == null);
@@ -527,11 +537,8 @@ public class EnemyTests : GameTest
     [Fact]
     public void Job5_SynMech_WeakPointsBreakItsShield_AttacksAndBots_HalfWayPhase_Dies()
     {
-        AiController mech = WakeFamily("SynMech", 15);
-        for (int i = 0; i < 20 && !mech.combat.fireTriggers.Any(t => mech.anim.GetBool(t)); i++)
-            Engine.RunSeconds(0.5f);
-        Assert.Contains(mech.combat.fireTriggers, t => mech.anim.GetBool(t));
-        mech.SendMessage("EventSynMechSpawnBot");
+        AiController mech = WakeFamily("SynMech", 35, stands: true);   // far off it calls its bots most
+        Assert.True(Until(() => mech.GetComponent<SynMechCombat>().aliveBots.Count > 0, 30));   // its spawn clip's event
         AiController bot = mech.GetComponent<SynMechCombat>().aliveBots.Single();
         Engine.RunSeconds(0.2f);
         Assert.Equal(Player, bot.awareness.currentTarget);

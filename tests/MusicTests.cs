@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using OggVorbisEncoder;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -58,25 +61,56 @@ public class MusicTests : GameTest
         Assert.Equal(JukeboxChunk.State.Loop, JukeboxChunk.lastChunk.currentState);
     }
 
-    // The jukebox editor loads its three tracks from disk; a path with no file gives the chunk no clips, and the
-    // chunk still runs on to its loop and ends when asked.
+    // The jukebox editor loads its three tracks from disk as Ogg Vorbis: the chunk's clips have each file's length,
+    // channels and frequency; it plays intro then loop, and on End its outro, going when the outro is over.
     [Fact]
-    public void TheJukeboxEditorBuildsAChunkFromMissingFilesWithNoClips()
+    public void TheJukeboxEditorLoadsOggFilesIntoTheChunk()
     {
-        string missing = Path.Combine(dataPath, "missing.ogg");
-        foreach (string field in new[] { "TrackIntro", "TrackLoop", "TrackOutro" })
-            GameObject.Find(field).GetComponent<InputField>().text = missing;
+        var tracks = new[] { ("TrackIntro", 2, 44100, 0.5f), ("TrackLoop", 1, 22050, 0.25f), ("TrackOutro", 2, 44100, 1f) };
+        Directory.CreateDirectory(dataPath);
+        foreach (var (field, channels, rate, seconds) in tracks)
+            GameObject.Find(field).GetComponent<InputField>().text = WriteOgg(field + ".ogg", channels, rate, seconds);
         GameObject.Find("JukeboxPlay").GetComponent<Button>().onClick.Invoke();
         Engine.RunFrames(10);
         JukeboxChunk chunk = JukeboxChunk.lastChunk;
-        Assert.NotNull(chunk);
-        Assert.True(chunk.clipIntro == null && chunk.clipLoop == null && chunk.clipOutro == null);
-        Assert.Equal(JukeboxChunk.State.Loop, chunk.currentState);
+        AudioClip[] clips = { chunk.clipIntro, chunk.clipLoop, chunk.clipOutro };
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal((tracks[i].Item2, tracks[i].Item3), (clips[i].channels, clips[i].frequency));
+            Assert.Equal(tracks[i].Item4, clips[i].length, 0.03f);   // the encoder drops the last half block
+        }
         Assert.Equal(2f, chunk.outroFadeInSpeed);
+        AudioSource[] sources = chunk.GetComponents<AudioSource>();   // intro, loop, outro
+        Assert.True(chunk.currentState == JukeboxChunk.State.Intro && sources[0].isPlaying && sources[0].clip == clips[0]);
+        Engine.RunSeconds(0.6f);
+        Assert.True(chunk.currentState == JukeboxChunk.State.Loop && sources[1].isPlaying && sources[1].clip == clips[1]);
 
         GameObject.Find("JukeboxEnd").GetComponent<Button>().onClick.Invoke();
-        Assert.Null(JukeboxChunk.lastChunk);
-        Engine.RunSeconds(5.5f);
+        Assert.True(sources[2].isPlaying && sources[2].clip == clips[2]);
+        Engine.RunSeconds(0.8f);
+        Assert.True(chunk != null);
+        Engine.RunSeconds(0.4f);
         Assert.True(chunk == null);
+    }
+
+    // A sine wave of the given length, encoded with OggVorbisEncoder; returns the file's full path.
+    string WriteOgg(string name, int channels, int rate, float seconds)
+    {
+        VorbisInfo info = VorbisInfo.InitVariableBitRate(channels, rate, 0.5f);
+        OggStream ogg = new OggStream(1);
+        ogg.PacketIn(HeaderPacketBuilder.BuildInfoPacket(info));
+        ogg.PacketIn(HeaderPacketBuilder.BuildCommentsPacket(new Comments()));
+        ogg.PacketIn(HeaderPacketBuilder.BuildBooksPacket(info));
+        float[][] pcm = new float[channels][];
+        for (int c = 0; c < channels; c++)
+            pcm[c] = Enumerable.Range(0, (int)(rate * seconds)).Select(i => 0.5f * MathF.Sin(i * 0.06f)).ToArray();
+        ProcessingState state = ProcessingState.Create(info);
+        state.WriteData(pcm, pcm[0].Length, 0);
+        state.WriteEndOfStream();
+        for (OggPacket packet; state.PacketOut(out packet);) ogg.PacketIn(packet);
+        string path = Path.Combine(dataPath, name);
+        using (FileStream file = File.Create(path))
+            for (OggPage page; ogg.PageOut(out page, true);) { file.Write(page.Header); file.Write(page.Body); }
+        return path;
     }
 }

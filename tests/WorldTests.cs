@@ -133,8 +133,9 @@ public class WorldTests : GameTest
         Assert.False(big.anim.GetBool("IsOpen"));
     }
 
-    // Job 3: the pain zone and the fire hurt the player while inside, the fire sets the enemy in it alight; the kill
-    // wall kills the player and the enemy standing in it.
+    // Job 3: the pain zone and the fire hurt the player while inside, the fire sets the enemy in it alight, the
+    // electric zone electrocutes the enemy in it and wears its health down; the kill wall kills the player and the
+    // enemy standing in it.
     [Fact]
     public void APainZoneHurtsThePlayerAndAKillWallKills()
     {
@@ -144,9 +145,13 @@ public class WorldTests : GameTest
         Assert.True(vitals.currentHealth < health);
         Assert.False(GameObject.Find("EnemyInKillWall").GetComponent<AiVitals>().isAlive);
         Assert.True(GameObject.Find("EnemyInFire").GetComponent<AiVitals>().isOnFire);
+        AiVitals shocked = GameObject.Find("EnemyInShock").GetComponent<AiVitals>();
+        Assert.True(shocked.beingElectrocuted);
+        int shockedHealth = shocked.health;
         health = vitals.currentHealth;
         WalkTo(new Vector3(20, 1.1f, 7.5f), 0.3f);
         Assert.True(vitals.currentHealth < health);
+        Assert.True(shocked.health < shockedHealth);
         WalkTo(new Vector3(20, 1.1f, 12), 1.5f);
         Assert.False(vitals.IsAlive());
     }
