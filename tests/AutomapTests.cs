@@ -42,10 +42,7 @@ public class AutomapTests : GameTest
         Assert.True(UiController.main.baseObject.activeSelf);
 
         pc.SetPosition(new Vector3(30, 1.1f, 3), 0f, false);   // the level's checkpoint, just ahead
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(0.3f);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
+        Walk(0.3f);
         Assert.Equal(1, UserPersistentData.upd.upd_checkpoint.upd_checkpoint_checkpointId);
         SceneManager.LoadScene(LevelData.e1_sceneid[0]);
         Engine.RunFrames(5);

@@ -7,14 +7,6 @@ using Xunit;
 // Issue 10, job 7: the story lane of the test level (example/LevelStory.cs, lane x = -40).
 public class CinematicTests : GameTest
 {
-    static void Walk(float seconds)
-    {
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(seconds);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
-    }
-
     // Walking in plays the shot: the camera moves along it with the player locked and the depth of field on the
     // statue, then camera and player are restored; further on a call shows its subtitle, and when it ends the
     // tutorial prompt pauses the game until its button is clicked.

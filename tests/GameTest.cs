@@ -33,6 +33,23 @@ public abstract class GameTest : IDisposable
         return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
     }
 
+    // Puts the player at a spot of the level, then walks forward (+z) with the W key for the given time.
+    protected static void WalkTo(Vector3 from, float seconds)
+    {
+        PlayerController.main.SetPosition(from, 0f, false);
+        Engine.Step();
+        Walk(seconds);
+    }
+
+    // Walks forward (+z) with the W key for the given time.
+    protected static void Walk(float seconds)
+    {
+        Engine.SetKey(KeyCode.W, true);
+        Engine.RunSeconds(seconds);
+        Engine.SetKey(KeyCode.W, false);
+        Engine.Step();
+    }
+
     protected static void Tap(KeyCode key)
     {
         Engine.SetKey(key, true);

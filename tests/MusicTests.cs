@@ -16,16 +16,6 @@ public class MusicTests : GameTest
         Engine.RunFrames(3);
     }
 
-    static void WalkTo(Vector3 from, float seconds)
-    {
-        PlayerController.main.SetPosition(from, 0f, false);
-        Engine.Step();
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(seconds);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
-    }
-
     // Walking in starts the section (intro, then its loop), the end trigger fades it into its ambience; a jukebox
     // chunk plays intro then loop, and the next chunk crossfades it out (its outro up, its loop down) and removes it.
     [Fact]

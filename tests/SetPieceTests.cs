@@ -13,16 +13,6 @@ public class SetPieceTests : GameTest
         Engine.RunFrames(3);
     }
 
-    static void Walk(Vector3 lane, float fromZ, float seconds)
-    {
-        PlayerController.main.SetPosition(lane + new Vector3(0, 1.1f, fromZ), 0f, false);
-        Engine.Step();
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(seconds);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
-    }
-
     // Holds the fire button; the held weapon's equip clip has ended (its animation event readies the weapon).
     static void Fire(float seconds)
     {
@@ -42,7 +32,7 @@ public class SetPieceTests : GameTest
     {
         TrainController train = TrainController.main;
         Assert.True(Find("TunnelGeoMesh").activeSelf);
-        Walk(Scenes.TrainLane, 2, 1.5f);
+        WalkTo(Scenes.TrainLane + new Vector3(0, 1.1f, 2), 1.5f);
         Assert.Equal(TrainController.Phase.HighwayPre, train.currentPhase);
         Assert.Equal((int)TrainController.Phase.HighwayPre, train.GetActorState());
         Assert.False(Find("TunnelGeo").GetComponent<TrainGeoRebound>().isActive);
@@ -84,7 +74,7 @@ public class SetPieceTests : GameTest
     [Fact]
     public void TheLockdownBringsOutTheSpiresAndAShotSpireMarksTheNext()
     {
-        Walk(Scenes.LockdownLane, 2, 0.8f);
+        WalkTo(Scenes.LockdownLane + new Vector3(0, 1.1f, 2), 0.8f);
         Assert.NotNull(Find("LaserGridCollider"));
         Assert.Null(Find("Spires"));
         Engine.RunSeconds(30f);

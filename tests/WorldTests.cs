@@ -18,17 +18,6 @@ public class WorldTests : GameTest
         player = PlayerController.main.gameObject;
     }
 
-    // Puts the player at a spot of the level, then walks forward (+z) with the W key for the given time.
-    void WalkTo(Vector3 from, float seconds)
-    {
-        PlayerController.main.SetPosition(from, 0f, false);
-        Engine.Step();
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(seconds);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
-    }
-
     static string CenterPrompt()
     {
         return GameObject.Find("CenterPrompt").GetComponent<Text>().text;
@@ -318,16 +307,6 @@ public class LevelEndTests : GameTest
         Engine.Step();
     }
 
-    static void WalkFrom(Vector3 from, float seconds)
-    {
-        PlayerController.main.SetPosition(from, 0f, false);
-        Engine.Step();
-        Engine.SetKey(KeyCode.W, true);
-        Engine.RunSeconds(seconds);
-        Engine.SetKey(KeyCode.W, false);
-        Engine.Step();
-    }
-
     static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<Text>().text;
@@ -345,7 +324,7 @@ public class LevelEndTests : GameTest
         Assert.True(kills > 0);
         Engine.RunSeconds(1f);
 
-        WalkFrom(new Vector3(35, 1.1f, 2), 0.5f);
+        WalkTo(new Vector3(35, 1.1f, 2), 0.5f);
         Assert.False(UiController.main.baseObject.activeSelf);
         Assert.True(PlayerController.main.endLevelDisplay.activeSelf);
         Engine.RunSeconds(4.5f);
@@ -368,7 +347,7 @@ public class LevelEndTests : GameTest
     [Fact]
     public void ThePurgeSwitchMarksTheLevelCollectedAndTheTallyReturnsToTheMenu()
     {
-        WalkFrom(new Vector3(-30, 1.1f, 0), 0.1f);
+        WalkTo(new Vector3(-30, 1.1f, 0), 0.1f);
         Engine.RunSeconds(0.5f);
         Tap(KeyCode.F);
         Assert.Equal(1, UserPersistentData.upd.Collectable_GetCollected(0, 0, 0));
