@@ -151,6 +151,21 @@ public static partial class Scenes
 
     static readonly Quaternion FamilyFacing = Quaternion.Euler(0, -90, 0);
 
+    // The sweeping beam of the Mutton and the Ripper: its line (off until fired) and its charge, start, end and stop fx.
+    static (LineRenderer, ParticleSystem, ParticleSystem, ParticleSystem, ParticleSystem) BeamParts(GameObject go)
+    {
+        LineRenderer line = EnemyPart(go, "Beam", Vector3.zero).gameObject.AddComponent<LineRenderer>();
+        line.enabled = false;
+        return (line, EnemyPart(go, "BeamCharge", Vector3.zero).gameObject.AddComponent<ParticleSystem>(), EnemyPart(go, "BeamStart", Vector3.zero).gameObject.AddComponent<ParticleSystem>(),
+            EnemyPart(go, "BeamEnd", Vector3.zero).gameObject.AddComponent<ParticleSystem>(), EnemyPart(go, "BeamStop", Vector3.zero).gameObject.AddComponent<ParticleSystem>());
+    }
+
+    // Their beam clip: its events charge, fire and stop the beam.
+    static (RuntimeAnimatorController.State, AiBehavior.AiState) BeamClip()
+    {
+        return AnimClip("Beam", 1.6f, AiBehavior.AiState.Shooting, At(0.1f, "EventStartBeamCharge"), At(0.6f, "EventStartBeam"), At(1.1f, "EventStopBeam"));
+    }
+
     static void EnemyCover(string name, Vector3 position, Vector3 size)
     {
         Box(name, position, size).layer = CoverLayer;
@@ -168,16 +183,11 @@ public static partial class Scenes
                 go = EnemyBody<AiBehavior, AiMotion, MuttonCombat, MuttonVitals>(name, true, true);
                 MuttonCombat combat = go.GetComponent<MuttonCombat>();
                 combat.projectileFirePoints = new[] { combat.projectileFirePoints[0], EnemyPart(go, "MissilesLeft", new Vector3(-1, 2, 0)), EnemyPart(go, "MissilesRight", new Vector3(1, 2, 0)) };
-                combat.beamRenderer = EnemyPart(go, "Beam", Vector3.zero).gameObject.AddComponent<LineRenderer>();
-                combat.beamRenderer.enabled = false;
-                combat.beamStartChargeFx = EnemyPart(go, "BeamCharge", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamStartFx = EnemyPart(go, "BeamStart", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamEndFx = EnemyPart(go, "BeamEnd", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamStopFx = EnemyPart(go, "BeamStop", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
+                (combat.beamRenderer, combat.beamStartChargeFx, combat.beamStartFx, combat.beamEndFx, combat.beamStopFx) = BeamParts(go);
                 combat.beamFireSound = new AudioClip { name = "MuttonBeam" };
                 go.GetComponent<MuttonVitals>().spawnMuttonPupPrefab = Engine.MakePrefab(new GameObject("MuttonPup")).transform;
                 combat.fireTriggers = new[] { "Beam", "Missiles" };
-                Animate(go, AnimClip("Beam", 1.6f, AiBehavior.AiState.Shooting, At(0.1f, "EventStartBeamCharge"), At(0.6f, "EventStartBeam"), At(1.1f, "EventStopBeam")),
+                Animate(go, BeamClip(),
                     AnimClip("Missiles", 1, AiBehavior.AiState.Shooting, At(0.3f, "MuttonFireMissileLeft"), At(0.6f, "MuttonFireMissileRight")));
                 break;
             }
@@ -230,15 +240,10 @@ public static partial class Scenes
                 go = EnemyBody<AiBehavior, AiMotion, RipperCombat, RipperVitals>(name, false, true);
                 RipperCombat combat = go.GetComponent<RipperCombat>();
                 combat.projectilePrefab = PoolManager.PoolObject.ProjectileDroneShot;
-                combat.beamRenderer = EnemyPart(go, "Beam", Vector3.zero).gameObject.AddComponent<LineRenderer>();
-                combat.beamRenderer.enabled = false;
-                combat.beamStartChargeFx = EnemyPart(go, "BeamCharge", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamStartFx = EnemyPart(go, "BeamStart", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamEndFx = EnemyPart(go, "BeamEnd", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
-                combat.beamStopFx = EnemyPart(go, "BeamStop", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
+                (combat.beamRenderer, combat.beamStartChargeFx, combat.beamStartFx, combat.beamEndFx, combat.beamStopFx) = BeamParts(go);
                 combat.chargeShotFx = EnemyPart(go, "ChargeShot", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
                 combat.fireTriggers = new[] { "Beam", "ChargeShot" };
-                Animate(go, AnimClip("Beam", 1.6f, AiBehavior.AiState.Shooting, At(0.1f, "EventStartBeamCharge"), At(0.6f, "EventStartBeam"), At(1.1f, "EventStopBeam")),
+                Animate(go, BeamClip(),
                     AnimClip("ChargeShot", 0.8f, AiBehavior.AiState.Shooting, At(0.1f, "EventRipperCharge"), At(0.5f, "EventAttack")));
                 break;
             }
