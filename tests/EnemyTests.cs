@@ -114,9 +114,7 @@ public class EnemyTests : GameTest
         Assert.True(grizzler.agent.enabled);
 
         float distance = Vector3.Distance(grizzler.transform.position, Player.position);
-        for (int i = 0; i < 400 && !grizzler.anim.GetBool("Melee"); i++)
-            Engine.Step();
-        Assert.True(grizzler.anim.GetBool("Melee"));
+        Assert.True(Until(() => grizzler.anim.GetBool("Melee"), 400 * Engine.FrameTime));
         Assert.True(Vector3.Distance(grizzler.transform.position, Player.position) < distance - 6);
 
         // The melee clip's event strikes; the clip's end picks the next state, so the enemy strikes again.
@@ -143,9 +141,7 @@ public class EnemyTests : GameTest
         Engine.RunSeconds(0.5f);
         Assert.Equal(Player, thug.awareness.currentTarget);
 
-        for (int i = 0; i < 400 && !thug.anim.GetBool("Fire"); i++)
-            Engine.Step();
-        Assert.True(thug.anim.GetBool("Fire"));
+        Assert.True(Until(() => thug.anim.GetBool("Fire"), 400 * Engine.FrameTime));
 
         // The fire clip's event.
         Engine.RunSeconds(0.25f);
@@ -476,13 +472,7 @@ public class EnemyTests : GameTest
     {
         AiController cleaner = WakeFamily("StreetCleaner", 20, 0.4f);
         AudioSource tracks = cleaner.GetComponent<StreetCleanerMotion>().tankTracksSound;
-        bool moved = false;
-        for (int i = 0; i < 40 && !moved; i++)
-        {
-            Engine.Step();
-            moved = tracks.volume > 0;
-        }
-        Assert.True(moved);
+        Assert.True(Until(() => tracks.volume > 0, 40 * Engine.FrameTime));
         AssertNoErrors();
     }
 
