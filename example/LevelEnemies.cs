@@ -464,12 +464,7 @@ public static partial class Scenes
 
     static void EnemyTrigger(string name, Vector3 position, TriggerAction action)
     {
-        GameObject go = new GameObject(name);
-        go.transform.position = position;
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(4, 2, 4);
-        TriggerGeneric trigger = go.AddComponent<TriggerGeneric>();
+        TriggerGeneric trigger = Volume<TriggerGeneric>(name, position, new Vector3(4, 2, 4));
         trigger.triggerActions = new[] { action };
         trigger.triggerTraps = new Trap[0];
     }

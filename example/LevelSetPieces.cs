@@ -62,9 +62,7 @@ public static partial class Scenes
 
     static TriggerGeneric PieceTrigger(string name, Vector3 position, params TriggerAction[] actions)
     {
-        GameObject volume = Box(name, position, new Vector3(4, 3, 1));
-        volume.GetComponent<BoxCollider>().isTrigger = true;
-        TriggerGeneric trigger = volume.AddComponent<TriggerGeneric>();
+        TriggerGeneric trigger = Volume<TriggerGeneric>(name, position, new Vector3(4, 3, 1));
         trigger.triggerActions = actions;
         trigger.triggerTraps = new Trap[0];
         return trigger;

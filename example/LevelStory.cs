@@ -26,9 +26,7 @@ public static partial class Scenes
 
     static T StoryVolume<T>(string name, Vector3 position) where T : Component
     {
-        GameObject volume = Box(name, position, new Vector3(4, 3, 1));
-        volume.GetComponent<BoxCollider>().isTrigger = true;
-        return volume.AddComponent<T>();
+        return Volume<T>(name, position, new Vector3(4, 3, 1));
     }
 
     static AudioClip Clip(string name, float length)
