@@ -65,6 +65,14 @@ public static partial class Scenes
         return box;
     }
 
+    // A trigger volume with the component that answers it.
+    static T Volume<T>(string name, Vector3 position, Vector3 size) where T : Component
+    {
+        GameObject volume = Box(name, position, size);
+        volume.GetComponent<BoxCollider>().isTrigger = true;
+        return volume.AddComponent<T>();
+    }
+
     static T Child<T>(string name, Transform parent) where T : Component
     {
         GameObject go = new GameObject(name);
@@ -475,14 +483,11 @@ public static partial class Scenes
         Box("RunWall", StationWallRun + new Vector3(1.2f, 2, 10), new Vector3(1, 6, 20)).tag = "WallRunSurface";
         Box("GrapplePoint", StationGrapple + new Vector3(0, 0.8f, 25), new Vector3(1, 1, 1)).tag = "GrapplePoint";
 
-        GameObject pool = Box("Pool", StationSwim + new Vector3(0, 2, 8), new Vector3(8, 6, 8));
-        pool.GetComponent<BoxCollider>().isTrigger = true;
-        pool.AddComponent<InteractiveSwimVolume>();
+        Volume<InteractiveSwimVolume>("Pool", StationSwim + new Vector3(0, 2, 8), new Vector3(8, 6, 8));
 
-        GameObject ladder = Box("Ladder", StationLadder + new Vector3(0, 3, 2), new Vector3(1, 8, 1));
-        ladder.GetComponent<BoxCollider>().isTrigger = true;
+        Climbable ladder = Volume<Climbable>("Ladder", StationLadder + new Vector3(0, 3, 2), new Vector3(1, 8, 1));
         ladder.transform.rotation = Quaternion.Euler(0, 180, 0);   // its forward faces the player coming up to it
-        ladder.AddComponent<Climbable>().ladderClimbSounds = new AudioClip[] { new AudioClip() };
+        ladder.ladderClimbSounds = new AudioClip[] { new AudioClip() };
 
         GameObject pad = Box("JumpPad", StationJumpPad + new Vector3(0, -0.5f, 3), new Vector3(2, 1, 2));
         pad.GetComponent<BoxCollider>().isTrigger = true;
@@ -636,9 +641,7 @@ public static partial class Scenes
 
     static T PickupBox<T>(string name, Vector3 position) where T : Pickup
     {
-        GameObject go = Box(name, position, new Vector3(1, 1, 1));
-        go.GetComponent<BoxCollider>().isTrigger = true;
-        T pickup = go.AddComponent<T>();
+        T pickup = Volume<T>(name, position, new Vector3(1, 1, 1));
         pickup.pickupSound = new AudioClip();
         pickup.triggerOnPickup = new TriggerAction[0];
         return pickup;
@@ -722,9 +725,8 @@ public static partial class Scenes
         hud.SetActive(false);
         car.uiObjects = new[] { hud };
 
-        VehicleEnterTrigger door = Box("CarDoor", Vector3.zero, new Vector3(6, 3, 8)).AddComponent<VehicleEnterTrigger>();
+        VehicleEnterTrigger door = Volume<VehicleEnterTrigger>("CarDoor", Vector3.zero, new Vector3(6, 3, 8));
         door.transform.SetParent(root.transform, false);
-        door.GetComponent<BoxCollider>().isTrigger = true;
         door.interactPrompt = "drive";
         door.vehicle = car;
         door.driverDoor = true;

@@ -138,8 +138,7 @@ public static partial class Scenes
 
         PieceTrigger("TrainAdvanceTrigger", at + new Vector3(0, 1, 5), Piece<TriggerAdvanceTrainPhase>("TrainAdvancePhase", at));
 
-        TriggerTrainLoadSection load = Box("TrainLoadSection", at + new Vector3(0, 1, 8), new Vector3(4, 3, 1)).AddComponent<TriggerTrainLoadSection>();
-        load.GetComponent<BoxCollider>().isTrigger = true;
+        TriggerTrainLoadSection load = Volume<TriggerTrainLoadSection>("TrainLoadSection", at + new Vector3(0, 1, 8), new Vector3(4, 3, 1));
         load.activateTunnel = Off(new GameObject("TrainTunnelSection"));
         load.activateAfterTime = new[] { Off(new GameObject("TrainLaterSection")) };
     }
@@ -169,8 +168,7 @@ public static partial class Scenes
         rooftops.voiceTwoDestroyed = Call("The force field is down.");
         rooftops.voiceAllDestroyed = Call("All antennas down.");
 
-        BigDoor door = Box("RooftopsFinalDoor", at + new Vector3(0, 1, 25), new Vector3(4, 3, 1)).AddComponent<BigDoor>();
-        door.GetComponent<BoxCollider>().isTrigger = true;
+        BigDoor door = Volume<BigDoor>("RooftopsFinalDoor", at + new Vector3(0, 1, 25), new Vector3(4, 3, 1));
         door.anim = door.gameObject.AddComponent<Animator>();
         door.audioSource = door.gameObject.AddComponent<AudioSource>();
         door.colliderBox = Child("DoorCollider", door.transform);
@@ -195,8 +193,7 @@ public static partial class Scenes
     static void LockdownSetPiece()
     {
         Vector3 at = LockdownLane;
-        TriggerLockdownSequence lockdown = Box("LockdownTrigger", at + new Vector3(0, 1, 5), new Vector3(4, 3, 1)).AddComponent<TriggerLockdownSequence>();
-        lockdown.GetComponent<BoxCollider>().isTrigger = true;
+        TriggerLockdownSequence lockdown = Volume<TriggerLockdownSequence>("LockdownTrigger", at + new Vector3(0, 1, 5), new Vector3(4, 3, 1));
         lockdown.teleportSpawner = lockdown.teleportSpawnerSecondary = new MonsterTeleportSpawn[0];
         lockdown.trapDoors = new TrapDoor[0];
         InteractiveLaserGrid grid = Piece<InteractiveLaserGrid>("LockdownLaserGrid", at + new Vector3(-2, 1, 3));
@@ -306,8 +303,7 @@ public static partial class Scenes
 
         // The car (PlayerVehicle), parked, and the first of the car rings.
         new GameObject("Car").AddComponent<PlayerVehicle>().gameObject.SetActive(false);
-        SecretLevelCarRing ring = Box("CarRing", new Vector3(0, 1, 5), new Vector3(6, 4, 1)).AddComponent<SecretLevelCarRing>();
-        ring.GetComponent<BoxCollider>().isTrigger = true;
+        SecretLevelCarRing ring = Volume<SecretLevelCarRing>("CarRing", new Vector3(0, 1, 5), new Vector3(6, 4, 1));
         ring.timeToAdd = 8;
         ring.timeToAddText = Child<TextMesh>("RingText", ring.transform);
         ring.setInactiveOnHit = new[] { Child("RingLights", ring.transform) };

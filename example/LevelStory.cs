@@ -168,9 +168,7 @@ public static partial class Scenes
     // timed effects and switches on the thug's cut sequence and a tracer burst at a crate.
     static void ChainsawCinematic()
     {
-        GameObject volume = Box("ChainsawTrigger", StoryLane + new Vector3(0, 1, 86), new Vector3(4, 3, 4));
-        volume.GetComponent<BoxCollider>().isTrigger = true;
-        CinematicEvent cine = volume.AddComponent<ChainsawCinematicTrigger>().useCinematic = new GameObject("ChainsawCinematic").AddComponent<CinematicEvent>();
+        CinematicEvent cine = Volume<ChainsawCinematicTrigger>("ChainsawTrigger", StoryLane + new Vector3(0, 1, 86), new Vector3(4, 3, 4)).useCinematic = new GameObject("ChainsawCinematic").AddComponent<CinematicEvent>();
         cine.anims = new[] { cine.gameObject.AddComponent<Animation>() };
         cine.cameraPlacement = Child("ChainsawCamera", cine.transform).transform;
         cine.cinematicDuration = 3;

@@ -18,13 +18,6 @@ public static partial class Scenes
         WorldLevelEnd(player.GetComponent<PlayerController>());
     }
 
-    static T Volume<T>(string name, Vector3 position, Vector3 size) where T : Component
-    {
-        GameObject volume = Box(name, position, size);
-        volume.GetComponent<BoxCollider>().isTrigger = true;
-        return volume.AddComponent<T>();
-    }
-
     // Job 1, lane x = 10: walking into a one-shot trigger raises a lift, closes a gate and shows a message; a switch
     // further on teleports the player ahead, where a last trigger loads the next level.
     static void WorldScripting()
