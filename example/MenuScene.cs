@@ -128,6 +128,7 @@ public static partial class Scenes
         UIC_SettingsMenu settings = menu.settingsMenu.AddComponent<UIC_SettingsMenu>();
         settings.baseWindow = MenuObject("SettingsWindow", menu.settingsMenu.transform);
         settings.revertMenu = menu.mainMenu;
+        settings.activateOnDeactivate = new GameObject[0];
         MenuButton("SettingsBackButton", settings.baseWindow.transform, "back", settings.ReturnToMain);
         settings.baseWindow.SetActive(false);
 
