@@ -353,8 +353,9 @@ namespace UnityEngine
             }
         }
 
-        // An exception thrown by a script is logged on one line and the frame goes on.
-        internal static void LogException(Exception e, Object context, string where)
+        // An exception thrown by a script is logged on one line and the frame goes on (the host logs the game's code
+        // that it calls, a click's, alike).
+        public static void LogException(Exception e, Object context, string where)
         {
             string place = where;
             if (context is Component c && (object)c.m_GameObject != null)

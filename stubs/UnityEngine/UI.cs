@@ -115,10 +115,11 @@ namespace UnityEngine.UI
         public class OnChangeEvent : UnityEvent<string> { }
         public class SubmitEvent : UnityEvent<string> { }
 
+        private static InputField focused; // the keyboard's focus: one field at a time, lost when it is disabled
         private string _text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public bool isFocused { get; private set; }
+        public bool isFocused { get { return focused == this; } }
 
         public string text
         {
@@ -132,6 +133,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() { isFocused = true; }
+        public void ActivateInputField() { focused = this; }
+
+        private void OnDisable()
+        {
+            if (focused == this) focused = null;
+        }
     }
 }
