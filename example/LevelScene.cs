@@ -41,6 +41,7 @@ public static partial class Scenes
         AddWorld(player);
         AddSetPieces(player);
         AddStory(player);
+        LevelShops();
     }
 
     // What PlayerController spawns from Resources when the level is started without the main loader.
@@ -142,11 +143,22 @@ public static partial class Scenes
         pc.postProcessVolume1.profile.AddSettings<Bloom>();
         pc.postProcessVolume1.profile.AddSettings<ChromaticAberration>();
         pc.postProcessVolume1.profile.AddSettings<ColorGrading>();
+        pc.postProcessVolume1.profile.AddSettings<DepthOfField>().enabled.value = false;   // on while a weapon locks the player
+        pc.postProcessVolume1.profile.AddSettings<PostProcessOutline>();
         pc.postProcessVolume2 = Child<PostProcessVolume>("PostProcess2", cam.transform);
         pc.postProcessVolume2.profile = new PostProcessProfile();
         pc.postProcessVolume2.profile.AddSettings<AmbientOcclusion>();
         pc.postProcessVolume2.profile.AddSettings<Vignette>();
         pc.audioSourceKillConfirm = cam.AddComponent<AudioSource>();
+        // The main camera's image effects, in the order they pass the frame on, and the screenshot key's texture.
+        cam.AddComponent<PP_Blit>();
+        cam.AddComponent<PixelBoy>();
+        cam.AddComponent<VhsEffect>().material = new Material(Shader.Find("Hidden/Vhs"));
+        cam.AddComponent<Brightness>().shaderDerp = Shader.Find("Hidden/Brightness");
+        FxPP_Underwater water = cam.AddComponent<FxPP_Underwater>();
+        water.baseMat = new Material(Shader.Find("Hidden/Base"));
+        water.swimmingMaterial = new Material(Shader.Find("Hidden/Underwater"));
+        cam.AddComponent<Screenshotter>().renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
         pc.photomodeHelper = Child("PhotomodeHelper", p);
         pc.photomodeHelper.SetActive(false);
         pc.cassetteDeathButtons = new GameObject[0];
@@ -320,6 +332,9 @@ public static partial class Scenes
         crosshair.dashIndicatorBg = Child("DashBg", crosshair.transform);
         crosshair.crosshairBlaster = new Sprite[2];
         ui.uiCrosshair = crosshair;
+        // The counters and the crosshair take the HUD tint of the settings.
+        foreach (Graphic tinted in new Graphic[] { vitals.healthCounter, vitals.armorCounter, ammo.counterAmount, crosshair.crosshairImage })
+            tinted.gameObject.AddComponent<HudTintFromSettings>();
 
         ui.uiWeaponWheel = WeaponWheel(c);
         ui.uiPowerupTime = Label("PowerupTime", b);

@@ -19,6 +19,7 @@ public static partial class Scenes
         GameObject globals = new GameObject("UserGlobals");
         globals.AddComponent<UserPersistentData>();
         globals.AddComponent<GameSettings>();
+        globals.AddComponent<ChromaController>();   // the lighting SDK: initialised at the start, closed at quit
         new GameObject("InputController").AddComponent<InputController>();
 
         GameObject music = new GameObject("MusicController");
@@ -213,23 +214,98 @@ public static partial class Scenes
     }
 
     // The level's pause canvas (the HUD's pause menu holds it): the slate pause panel with resume, restart from
-    // the checkpoint, restart the level and return to the main menu.
+    // the checkpoint, restart the level, photo mode and return to the main menu.
     public static Canvas PauseCanvas(Transform pauseMenu)
     {
         GameObject canvas = MenuObject("PauseCanvas", pauseMenu);
+        Transform buttonPrefab = SlateButtonPrefab();
         SlateUiPanel.NewButton[] entries =
         {
-            SlateEntry("resume", SlateUiButton.Type.RegularSpecialUtility),
-            SlateEntry("restart from checkpoint", SlateUiButton.Type.RegularSpecialUtility),
-            SlateEntry("restart level", SlateUiButton.Type.RegularSpecialUtility),
-            SlateEntry("main menu", SlateUiButton.Type.RegularSpecialUtility)
+            SlateUtility("resume", SlateUiButton.SpecialUtility.UnpauseGame),
+            SlateUtility("restart from checkpoint", SlateUiButton.SpecialUtility.ResumeLastCheckpoint),
+            SlateUtility("restart level", SlateUiButton.SpecialUtility.RestartLevel),
+            SlateEntry("photo mode", SlateUiButton.Type.RegularEnterSubmenu),
+            SlateUtility("main menu", SlateUiButton.SpecialUtility.ReturnToMainMenu)
         };
-        entries[0].buttonSpecialUtility = SlateUiButton.SpecialUtility.UnpauseGame;
-        entries[1].buttonSpecialUtility = SlateUiButton.SpecialUtility.ResumeLastCheckpoint;
-        entries[2].buttonSpecialUtility = SlateUiButton.SpecialUtility.RestartLevel;
-        entries[3].buttonSpecialUtility = SlateUiButton.SpecialUtility.ReturnToMainMenu;
-        SlatePanel("PausePanel", SlateUiPanel.MenuType.DefaultPause, SlateButtonPrefab(), canvas, entries).canvasReference = canvas.AddComponent<Canvas>();
+        entries[3].newMenuPrefab = PhotomodePanel(buttonPrefab);
+        SlatePanel("PausePanel", SlateUiPanel.MenuType.DefaultPause, buttonPrefab, canvas, entries).canvasReference = canvas.AddComponent<Canvas>();
         return canvas.GetComponent<Canvas>();
+    }
+
+    // The photo mode panel (a prefab the pause panel enters): sliders for each photomode_ setting that
+    // PhotomodeController reads, and its pose, frame, logo, light and muzzle flash buttons. Entering it spawns the
+    // photo mode actor.
+    static Transform PhotomodePanel(Transform buttonPrefab)
+    {
+        var entries = new System.Collections.Generic.List<SlateUiPanel.NewButton>
+        {
+            SlateSetting("field of view", SlateUiButton.Type.Slider, "photomode_fov", 150),
+            SlateSetting("depth of field", SlateUiButton.Type.Slider, "photomode_dof_aperture", 30),
+            SlateSetting("focal length", SlateUiButton.Type.Slider, "photomode_dof_focallength", 300),
+            SlateSetting("focus distance", SlateUiButton.Type.Slider, "photomode_dof_focusdistance", 100),
+            SlateSetting("brightness", SlateUiButton.Type.Slider, "photomode_grade_brightness", 100),
+            SlateSetting("contrast", SlateUiButton.Type.Slider, "photomode_grade_contrast", 100),
+            SlateSetting("hue shift", SlateUiButton.Type.Slider, "photomode_grade_hueshift", 300),
+            SlateSetting("temperature", SlateUiButton.Type.Slider, "photomode_grade_tempreture", 200),
+            SlateSetting("tint", SlateUiButton.Type.Slider, "photomode_grade_tint", 200),
+            SlateSetting("character left-right", SlateUiButton.Type.Slider, "photomode_johnnyx", 100),
+            SlateSetting("character height", SlateUiButton.Type.Slider, "photomode_johnnyy", 100),
+            SlateSetting("character forward-back", SlateUiButton.Type.Slider, "photomode_johnnyz", 100),
+            SlateSetting("character pitch", SlateUiButton.Type.Slider, "photomode_johnnypitch", 100),
+            SlateSetting("character turn", SlateUiButton.Type.Slider, "photomode_johnnyrot", 360),
+            SlateSetting("light intensity", SlateUiButton.Type.Slider, "photomode_lightrig_intensity", 10),
+            SlateSetting("light angle", SlateUiButton.Type.Slider, "photomode_lightrig_yaw", 360),
+            SlateUtility("next frame", SlateUiButton.SpecialUtility.PhotomodeFrameSkip),
+            SlateUtility("logo", SlateUiButton.SpecialUtility.PhotomodeToggleBug),
+            SlateUtility("lights", SlateUiButton.SpecialUtility.PhotomodeCycleLightrig),
+            SlateUtility("muzzle flash", SlateUiButton.SpecialUtility.PhotomodeToggleMuzzleFlash)
+        };
+        for (int i = 0; i < 7; i++)
+            entries.Add(SlateUtility("pose " + (i + 1), SlateUiButton.SpecialUtility.PhotomodeCyclePose1 + i));
+        SlateUiPanel panel = SlatePanel("PhotomodePanel", SlateUiPanel.MenuType.Photomode, buttonPrefab, null, entries.ToArray());
+        panel.photomodeActor = PhotomodeActor();
+        return panel.transform;
+    }
+
+    // What photo mode spawns: the free camera (PhotomodeController) with its depth of field and grading volume, the
+    // posed character (three pose sets of two poses, muzzle flashes), two light rigs and the logo.
+    static Transform PhotomodeActor()
+    {
+        GameObject actor = new GameObject("PhotomodeActor");
+        PhotomodeController photo = actor.AddComponent<PhotomodeController>();
+        photo.vol = actor.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
+        photo.vol.profile.AddSettings<UnityEngine.Rendering.PostProcessing.DepthOfField>();
+        photo.vol.profile.AddSettings<UnityEngine.Rendering.PostProcessing.ColorGrading>();
+        photo.logoBug = MenuObject("PhotomodeLogo", actor.transform).AddComponent<Image>();
+        photo.johnnySpawned = MenuObject("PhotomodeCharacter", actor.transform).transform;
+        GameObject[][] poses = new GameObject[7][];
+        for (int set = 0; set < poses.Length; set++)
+        {
+            poses[set] = new GameObject[set < 3 ? 2 : 0];
+            for (int i = 0; i < poses[set].Length; i++)
+            {
+                poses[set][i] = MenuObject("Pose" + (set + 1) + "_" + (i + 1), photo.johnnySpawned);
+                poses[set][i].SetActive(set == 0 && i == 0);
+            }
+        }
+        photo.johnnyPoses0 = poses[0];
+        photo.johnnyPoses1 = poses[1];
+        photo.johnnyPoses2 = poses[2];
+        photo.johnnyPoses3 = poses[3];
+        photo.johnnyPoses4 = poses[4];
+        photo.johnnyPoses5 = poses[5];
+        photo.johnnyPoses6 = poses[6];
+        photo.muzzleFlashes = new[] { MenuObject("MuzzleFlash", photo.johnnySpawned) };
+        photo.muzzleFlashes[0].SetActive(false);
+        photo.lightRigs = new GameObject[2];
+        photo.lightRigsAllLights = new Light[2];
+        for (int i = 0; i < 2; i++)
+        {
+            photo.lightRigsAllLights[i] = MenuObject("LightRig" + i, actor.transform).AddComponent<Light>();
+            photo.lightRigs[i] = photo.lightRigsAllLights[i].gameObject;
+            photo.lightRigs[i].SetActive(i == 0);
+        }
+        return Engine.MakePrefab(actor).transform;
     }
 
     // A slate panel with its own hint bar, level hint, confirmation box and return button. Made as a prefab
@@ -285,6 +361,13 @@ public static partial class Scenes
     static SlateUiPanel.NewButton SlateEntry(string text, SlateUiButton.Type type)
     {
         return new SlateUiPanel.NewButton { displayText = text, buttonType = type, playerPrefRefInt = "", settingDescription = "", attachedLevelName = "", toggleSelections = new string[0], toggleMultiPlayerPrefRefInt = new string[0] };
+    }
+
+    static SlateUiPanel.NewButton SlateUtility(string text, SlateUiButton.SpecialUtility utility)
+    {
+        SlateUiPanel.NewButton entry = SlateEntry(text, SlateUiButton.Type.RegularSpecialUtility);
+        entry.buttonSpecialUtility = utility;
+        return entry;
     }
 
     static SlateUiPanel.NewButton SlateSetting(string text, SlateUiButton.Type type, string pref, int sliderHigh, params string[] selections)

@@ -1,5 +1,6 @@
-// The shop's objects: the car menu with its radio and weapon station, and the PAX kiosk's level selector and
-// session timer; built from the game's own classes with only the objects and inspector values their jobs need.
+// The shop's objects: the level's vendor and tech doc, the car menu with its radio and weapon station, and the PAX
+// kiosk's level selector and session timer; built from the game's own classes with only the objects and inspector
+// values their jobs need.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -127,9 +128,42 @@ public static partial class Scenes
         ShopChild("DeadPlaza", selectorObject).AddComponent<Button>().onClick.AddListener(selector.GotoDeadPlaza);
     }
 
+    // The level's shops (build index 5), by the player's start: walking left (A) picks up a stash of zhen, then
+    // reaches the district vendor, who sells what ShopItem grants: ammunition, hero time, a weapon upgrade and the
+    // augments (wall-run, grapple hook and the minor wall jump); 6 m behind the vendor (S) the tech doc puts bought
+    // minor augments in their slots.
+    public static readonly Vector3 ShopVendor = new Vector3(-8, 1, 0);
+    public static readonly Vector3 ShopTechDoc = new Vector3(-8, 1, -6);
+
+    static void LevelShops()
+    {
+        for (int i = 0; i < 4; i++)
+            PickupBox<PickupZhen>("ZhenStash" + i, new Vector3(-2 - i, 1, 0)).giveZhen = 250;
+        ShopItem shells = ShopItemAsset("Shells", ShopItem.Category.Ammunition, 100);
+        shells.grantShells = 20;
+        ShopItem rockets = ShopItemAsset("Rockets", ShopItem.Category.Ammunition, 5000);
+        rockets.grantRockets = 5;
+        ShopItem heroTime = ShopItemAsset("Hero time", ShopItem.Category.Special, 50);
+        heroTime.grantHeroTime = 1;
+        ShopItem upgrade = ShopItemAsset("Magnums upgrade", ShopItem.Category.Misc, 400);
+        upgrade.grantWeaponLevelUp = Inventory.WeaponType.Magnums;
+        upgrade.grantWeaponLevelUpLevel = 2;
+        VendorShop(ShopVendor, shells, rockets, heroTime, upgrade, AugmentItem("wallrun", global::Augment.Category.LeftLeg, 0),
+            AugmentItem("grapplehook", global::Augment.Category.RightArm, 0), AugmentItem("walljump", global::Augment.Category.LeftLeg, 1));
+        AugmentStation(ShopTechDoc);
+    }
+
+    static ShopItem AugmentItem(string name, global::Augment.Category category, int index)
+    {
+        ShopItem item = ShopItemAsset(name, ShopItem.Category.Augment, 300);
+        item.grantAugmentCategory = category;
+        item.grantAugmentIndex = index;
+        return item;
+    }
+
     // A district vendor at a position, selling the given items (ShopItem assets); its shop screen is a prefab that
     // using the vendor instantiates.
-    public static VendorDistrictShop VendorShop(Vector3 position, params ShopItem[] items)
+    static VendorDistrictShop VendorShop(Vector3 position, params ShopItem[] items)
     {
         GameObject vendorObject = new GameObject("Vendor");
         vendorObject.transform.position = position;
@@ -152,7 +186,7 @@ public static partial class Scenes
     }
 
     // A shop item asset.
-    public static ShopItem ShopItemAsset(string title, ShopItem.Category category, int zhenCost)
+    static ShopItem ShopItemAsset(string title, ShopItem.Category category, int zhenCost)
     {
         GameObject itemObject = new GameObject(title);
         ShopItem item = itemObject.AddComponent<ShopItem>();
@@ -225,7 +259,7 @@ public static partial class Scenes
     }
 
     // The tech doc: an augment vendor whose screen (a prefab) puts bought augments in the body's slots.
-    public static VendorTechDoc AugmentStation(Vector3 position)
+    static VendorTechDoc AugmentStation(Vector3 position)
     {
         GameObject docObject = new GameObject("TechDoc");
         docObject.transform.position = position;
@@ -341,28 +375,6 @@ public static partial class Scenes
             select.buttons[i] = chip;
         }
         return select;
-    }
-
-    // The player's augments (PlayerAugmentController's lists): in each body part the major augment (index 0)
-    // and two minor ones that the shop sells and the tech doc puts in slots.
-    public static void ShopAugments(PlayerAugmentController augments)
-    {
-        augments.augmentsCortex = ShopAugmentList("herotime", "headshot", "thumper");
-        augments.augmentsLeftArm = ShopAugmentList("micromissiles", "micromissiles_fasterloadtime", "kickoff");
-        augments.augmentsRightArm = ShopAugmentList("grapple", "furthergrace", "chegg_boost");
-        augments.augmentsLeftLeg = ShopAugmentList("wallrun", "fastdash", "spider");
-        augments.augmentsRightLeg = ShopAugmentList("dash", "steadyfooting", "walljump");
-    }
-
-    static PlayerAugmentController.Augment[] ShopAugmentList(params string[] names)
-    {
-        PlayerAugmentController.Augment[] list = new PlayerAugmentController.Augment[names.Length];
-        for (int i = 0; i < names.Length; i++)
-        {
-            list[i] = new PlayerAugmentController.Augment { augmentName = names[i], augmentDisplayName = names[i],
-                augmentDescription = names[i], persistantDataIndex = i, isMajorAugment = i == 0, icon = ShopSprite("Ui/Augments/" + names[i]) };
-        }
-        return list;
     }
 
     static GameObject ShopChild(string name, GameObject parent)

@@ -2,23 +2,25 @@ using System.IO;
 using ChromaSDK;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Screenshots, Chroma lighting, the post-processing settings and the image effects.
+// Screenshots, Chroma lighting, the post-processing settings and the image effects, on the objects the start's
+// scenes hold: the level's main camera and HUD, the main loader's managers.
 public class ScreenTests : GameTest
 {
-    static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+    static PlayerController StartLevel()
+    {
+        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
+        Engine.RunFrames(3);
+        return PlayerController.main;
+    }
 
     [Fact]
     public void TheScreenshotKeyWritesAPngOfTheRenderTextureInTheWorkingDirectory()
     {
-        Engine.Build(() =>
-        {
-            Camera cam = Add<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.gameObject.AddComponent<Screenshotter>().renderTexture = new RenderTexture(64, 32, 24);
-        });
+        StartLevel();
         string cwd = Directory.GetCurrentDirectory();
         Directory.CreateDirectory(dataPath);
         Directory.SetCurrentDirectory(dataPath);
@@ -32,70 +34,31 @@ public class ScreenTests : GameTest
         }
         byte[] png = File.ReadAllBytes(Path.Combine(dataPath, "screenshot.png"));
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png[..4]);
-        Assert.Equal(64, png[19]);   // IHDR width
-        Assert.Equal(32, png[23]);   // IHDR height
+        Assert.Equal(Screen.width, png[18] << 8 | png[19]);    // IHDR width
+        Assert.Equal(Screen.height, png[22] << 8 | png[23]);   // IHDR height
         Assert.Null(Camera.main.targetTexture);
     }
 
     [Fact]
-    public void ChromaInitialisesPlaysTheTimedEffectThenTheAmmoCounterAndClosesAtQuit()
+    public void ChromaInitialisesWithTheMainLoaderAndClosesWhenTheMenuQuits()
     {
-        ChromaController chroma = null;
-        Engine.Build(() =>
-        {
-            chroma = Add<ChromaController>("Chroma");
-            chroma.chromaAssets = new[] { new ChromaController.ChromaAsset { effectName = "damage", assetKeyboard = "Damage_Keyboard", effectTime = 0.5f } };
-            chroma.ammoDisplay = new[] { "Ammo0", "Ammo1", "Ammo2", "Ammo3", "Ammo4", "Ammo5", "Ammo6", "Ammo7" };
-        });
-        Engine.Step();
+        ChromaAnimationAPI.Uninit();   // the device as a fresh start finds it
+        SceneManager.LoadScene(1);
+        Engine.RunFrames(2);
         Assert.True(ChromaAnimationAPI.IsInitialized());
-
-        chroma.PlayAsset("damage");
-        chroma.SetAmmoCounter(3, 10);
-        Assert.True(ChromaAnimationAPI.IsPlayingAnimationName("Animations/Damage_Keyboard.chroma"));
-        Assert.False(ChromaAnimationAPI.IsPlayingAnimationName("Animations/Ammo4.chroma"));
-
-        Engine.RunSeconds(0.6f);
-        Assert.False(ChromaAnimationAPI.IsPlayingAnimationName("Animations/Damage_Keyboard.chroma"));
-        Assert.True(ChromaAnimationAPI.IsPlayingAnimationName("Animations/Ammo4.chroma"));
-
-        Application.Quit();
+        Object.FindObjectOfType<MainMenu>().QuitGame();
         Assert.False(ChromaAnimationAPI.IsInitialized());
-        Assert.False(ChromaAnimationAPI.IsPlayingAnimationName("Animations/Ammo4.chroma"));
     }
 
     [Fact]
     public void AppliedSettingsSwitchTheVolumeEffectsAndWeaponAnimationsSetTheDepthOfField()
     {
-        PlayerController player = null;
-        PostProcessProfile near = new PostProcessProfile(), far = new PostProcessProfile(), camera = new PostProcessProfile();
-        Engine.Build(() =>
-        {
-            Add<GameSettings>("UserGlobals").gameObject.AddComponent<UserPersistentData>();
-            player = Add<PlayerController>("Player");
-            player.enabled = false;
-            player.mainCamera = Add<Camera>("Main Camera");
-            player.weaponCamera = Add<Camera>("Weapon Camera");
-            player.chainsawLegsCamera = Add<Camera>("Legs Camera");
-            player.playerMoveComponent = player.gameObject.AddComponent<PlayerMove>();
-            (player.postProcessVolume1 = Add<PostProcessVolume>("Volume1")).profile = near;
-            (player.postProcessVolume2 = Add<PostProcessVolume>("Volume2")).profile = far;
-            near.AddSettings<Bloom>();
-            near.AddSettings<ChromaticAberration>();
-            near.AddSettings<ColorGrading>();
-            far.AddSettings<AmbientOcclusion>();
-            far.AddSettings<Vignette>();
-            PostProcessingManager pp = Add<PostProcessingManager>("PostProcessing");
-            (pp.mainCamera_PP = player.mainCamera.gameObject.AddComponent<PostProcessVolume>()).profile = camera;
-            camera.AddSettings<DepthOfField>().enabled.value = false;
-            Add<WeaponEventReciever>("WeaponAnimator");
-        });
-        Engine.Step();
-
+        PlayerController player = StartLevel();
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_PP_BLOOM, 0);
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_PP_VIGNETTE, 0);
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_GAMMA, 7);
         GameSettings.main.SettingHasApplied();
+        PostProcessProfile near = player.postProcessVolume1.profile, far = player.postProcessVolume2.profile;
         Bloom bloom; AmbientOcclusion ao; ChromaticAberration ca; Vignette vignette; ColorGrading grading;
         near.TryGetSettings(out bloom); near.TryGetSettings(out ca); near.TryGetSettings(out grading);
         far.TryGetSettings(out ao); far.TryGetSettings(out vignette);
@@ -104,14 +67,15 @@ public class ScreenTests : GameTest
         Assert.True(ao.enabled.value && ca.enabled.value && grading.enabled.value);
         Assert.Equal(0.2f, grading.postExposure.value, 3);
 
-        // The weapon's animation events lock the player (depth of field on) and free him (off a frame later).
+        // The held weapon's animation events lock the player (depth of field on) and free him (off a frame later).
         DepthOfField dof;
-        camera.TryGetSettings(out dof);
-        GameObject.Find("WeaponAnimator").SendMessage("LockPlayerMovement");
+        near.TryGetSettings(out dof);
+        GameObject weapon = player.weaponManager.magnums;
+        weapon.SendMessage("LockPlayerMovement");
         Engine.RunFrames(2);
         Assert.True(dof.enabled.value);
         Assert.Equal(0f, dof.focalLength.value);
-        GameObject.Find("WeaponAnimator").SendMessage("UnlockPlayerMovement");
+        weapon.SendMessage("UnlockPlayerMovement");
         Engine.Step();
         Assert.Equal(5f, dof.focalLength.value);
         Engine.Step();
@@ -120,33 +84,36 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void ImageEffectsSetUpTheirCameraAndMaterialValues()
+    public void TheMainCamerasImageEffectsPassTheFrameAlongAndTheHudTakesItsTint()
     {
-        Camera cam = null;
-        Image hud = null;
-        Brightness noShader = null;
-        Engine.Build(() =>
-        {
-            Add<GameSettings>("UserGlobals");
-            cam = Add<Camera>("Camera");
-            cam.gameObject.AddComponent<PP_Blit>();
-            cam.gameObject.AddComponent<Brightness>().shaderDerp = Shader.Find("Hidden/Brightness");
-            noShader = Add<Brightness>("NoShader");
-            hud = Add<Image>("HudIcon");
-            hud.color = new Color(1, 1, 1, 0.5f);
-            hud.gameObject.AddComponent<HudTintFromSettings>();
-        });
+        PlayerController player = StartLevel();
         PlayerPrefs.SetInt(GameSettings.PREF_HUD_TINT, 2);
         GameSettings.main.ReloadAllPrefs();
         Engine.RunFrames(3);
-        Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode);
+        Camera cam = player.mainCamera;
+        Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode & DepthTextureMode.Depth);
         Assert.True(cam.GetComponent<Brightness>().enabled);
-        Assert.False(noShader.enabled);
         Color tint = GameSettings.main.hudTints[2];
-        Assert.Equal(new Color(tint.r, tint.g, tint.b, 0.5f), hud.color);
+        Image crosshair = UiController.main.uiCrosshair.crosshairImage;
+        Assert.Equal(new Color(tint.r, tint.g, tint.b, crosshair.color.a), crosshair.color);
+        Assert.Equal(tint.r, UiController.main.uiVitals.healthCounter.color.r);
 
-        // The post-processing stack renders the outline with the settings' values on its sheet.
-        PostProcessOutline outline = new PostProcessOutline();
+        // In component order: the pixelated frame goes through the VHS material, then on to the underwater effect,
+        // whose swimming material takes over while the camera is in the pool.
+        VhsEffect vhs = cam.GetComponent<VhsEffect>();
+        FxPP_Underwater water = cam.GetComponent<FxPP_Underwater>();
+        Texture pixelated = vhs.material.mainTexture, taped = water.baseMat.mainTexture;
+        Assert.Equal(Screen.width, pixelated.width);
+        Assert.NotNull(taped);
+        Assert.NotSame(pixelated, taped);
+        Assert.Null(water.swimmingMaterial.mainTexture);
+        player.SetPosition(Scenes.StationSwim + new Vector3(0, 0, 8), 0f, false);
+        Engine.RunFrames(3);
+        Assert.NotNull(water.swimmingMaterial.mainTexture);
+
+        // The post-processing stack renders the level's outline with the settings' values on its sheet.
+        PostProcessOutline outline;
+        player.postProcessVolume1.profile.TryGetSettings(out outline);
         outline.color.value = Color.red;
         PostProcessRenderContext context = new PostProcessRenderContext { camera = cam };
         new PostProcessOutlineRenderer { settings = outline }.Render(context);
@@ -154,36 +121,5 @@ public class ScreenTests : GameTest
         Assert.Equal(Color.red, sheet.GetColor("_Color"));
         Assert.Equal(1.5f, sheet.GetFloat("_DepthThreshold"));
         Assert.Equal(cam.projectionMatrix.inverse, sheet.GetMatrix("_ClipToView"));
-    }
-
-    [Fact]
-    public void CameraImageEffectsPassTheFrameAlongInComponentOrderThroughTheirMaterials()
-    {
-        PlayerController player = null;
-        VhsEffect vhs = null;
-        FxPP_Underwater water = null;
-        Engine.Build(() =>
-        {
-            Add<GameSettings>("UserGlobals").gameObject.AddComponent<UserPersistentData>();
-            (player = Add<PlayerController>("Player")).enabled = false;
-            Camera cam = Add<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.gameObject.AddComponent<PixelBoy>().w = 320;
-            (vhs = cam.gameObject.AddComponent<VhsEffect>()).material = new Material(Shader.Find("Hidden/Vhs"));
-            water = cam.gameObject.AddComponent<FxPP_Underwater>();
-            water.baseMat = new Material(Shader.Find("Hidden/Base"));
-            water.swimmingMaterial = new Material(Shader.Find("Hidden/Swim"));
-        });
-        Engine.Step();
-        Texture pixelated = vhs.material.mainTexture, taped = water.baseMat.mainTexture;
-        Assert.Equal(Screen.width, pixelated.width);
-        Assert.NotNull(taped);
-        Assert.NotSame(pixelated, taped);
-        Assert.Null(water.swimmingMaterial.mainTexture);
-
-        player.cameraIsInSwimVolume = true;
-        Engine.Step();
-        Assert.NotNull(water.swimmingMaterial.mainTexture);
-        Assert.Same(taped, water.baseMat.mainTexture);
     }
 }

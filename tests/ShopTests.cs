@@ -26,57 +26,50 @@ public class ShopTests : GameTest
     static PlayerController StartLevel()
     {
         SceneManager.LoadScene(LevelData.e1_sceneid[0]);
-        Engine.Step();
-        Scenes.ShopAugments(PlayerAugmentController.main);
-        Engine.RunFrames(2);
+        Engine.RunFrames(3);
         return PlayerController.main;
     }
 
-    static Button BuyButton(ShopItem item)
+    static void Hold(KeyCode key, float seconds)
     {
-        return UiShopMain.main.buttons.Find(b => b.GetComponent<UiShopMenuButtonAnimation>().attachedItem == item).GetComponent<Button>();
+        Engine.SetKey(key, true);
+        Engine.RunSeconds(seconds);
+        Engine.SetKey(key, false);
+        Engine.RunFrames(10);
     }
 
-    // Job 1: the use key at a vendor opens the shop; affordable items take their zhen and go into the inventory
-    // and the save (a held key is kept); one that costs more than
-    // the player has shows so on hover and is refused; escape leaves.
+    static Button BuyButton(string title)
+    {
+        return UiShopMain.main.buttons.Find(b => b.GetComponent<UiShopMenuButtonAnimation>().attachedItem.title == title).GetComponent<Button>();
+    }
+
+    // Job 1: left of the start, the player picks up the zhen stash and reaches the vendor; the use key opens the
+    // shop; affordable items take their zhen and go into the inventory and the save (a held key is kept); one that
+    // costs more than the player has shows so on hover and is refused; escape leaves.
     [Fact]
     public void VendorSellsAffordableItemsRefusesDearOnesAndEscapeLeaves()
     {
         PlayerController player = StartLevel();
-        player.inventory.GiveZhen(1000);
         player.inventory.UnlockKey(Inventory.KeyType.Red);
-        ShopItem shells = Scenes.ShopItemAsset("Shells", ShopItem.Category.Ammunition, 100);
-        shells.grantShells = 20;
-        ShopItem rockets = Scenes.ShopItemAsset("Rockets", ShopItem.Category.Ammunition, 5000);
-        rockets.grantRockets = 5;
-        ShopItem augment = Scenes.ShopItemAsset("Augment", ShopItem.Category.Augment, 300);
-        augment.grantAugmentCategory = Augment.Category.LeftLeg;
-        augment.grantAugmentIndex = 1;
-        ShopItem heroTime = Scenes.ShopItemAsset("Hero time", ShopItem.Category.Special, 50);
-        heroTime.grantHeroTime = 1;
-        ShopItem upgrade = Scenes.ShopItemAsset("Magnums upgrade", ShopItem.Category.Misc, 400);
-        upgrade.grantWeaponLevelUp = Inventory.WeaponType.Magnums;
-        upgrade.grantWeaponLevelUpLevel = 2;
-        Engine.Build(() => Scenes.VendorShop(player.transform.position + new Vector3(0f, 0f, 1.5f), shells, rockets, augment, heroTime, upgrade));
-        Engine.RunFrames(2);
+        Hold(KeyCode.A, 0.45f);
+        Assert.Equal(1000, player.inventory.currentZhen);
 
         Tap(GameSettings.main.GetBinding("use"));
         Assert.NotNull(UiShopMain.main);
         Assert.True(player.isInShop);
-        Assert.Equal(5, UiShopMain.main.buttons.Count);
+        Assert.Equal(7, UiShopMain.main.buttons.Count);
 
-        BuyButton(rockets).GetComponent<UiShopMenuButtonAnimation>().Hover();
+        BuyButton("Rockets").GetComponent<UiShopMenuButtonAnimation>().Hover();
         Assert.Same(UiShopMain.main.mouseHoverDisplayInvalidPurchase, UiShopMain.main.mouseHoverDisplay.GetComponent<Image>().sprite);
         Assert.Equal("$5000", GameObject.Find("HoverCost").GetComponent<Text>().text);
-        BuyButton(rockets).onClick.Invoke();
+        BuyButton("Rockets").onClick.Invoke();
         Assert.Equal(1000, player.inventory.currentZhen);
         Assert.Equal(0, player.inventory.ammoRockets);
 
         int heroTimeCount = player.playerHeroTimeComponent.heroTimeCount;
-        BuyButton(heroTime).onClick.Invoke();
-        BuyButton(shells).onClick.Invoke();
-        BuyButton(augment).onClick.Invoke();
+        BuyButton("Hero time").onClick.Invoke();
+        BuyButton("Shells").onClick.Invoke();
+        BuyButton("walljump").onClick.Invoke();
         Assert.Equal(550, player.inventory.currentZhen);
         Assert.Equal(20, player.inventory.ammoShells);
         Assert.True(player.inventory.hasRedKey);
@@ -87,11 +80,11 @@ public class ShopTests : GameTest
         Assert.Equal(heroTimeCount + 1, player.playerHeroTimeComponent.heroTimeCount);
         Assert.Equal(heroTimeCount + 1, save.upd_ammo_herotime);
 
-        BuyButton(upgrade).onClick.Invoke();
+        BuyButton("Magnums upgrade").onClick.Invoke();
         Click("ConfirmUpgrade");
         Assert.Equal(150, player.inventory.currentZhen);
         Assert.Equal(2, save.upd_weapons_levelState_magnums);
-        Assert.False(upgrade.IsPurchasable());
+        Assert.Null(UiShopMain.main.buttons.Find(b => b.GetComponent<UiShopMenuButtonAnimation>().attachedItem.title == "Magnums upgrade"));
 
         Tap(KeyCode.Escape);
         Assert.Null(GameObject.Find("VendorUi(Clone)"));
@@ -104,15 +97,15 @@ public class ShopTests : GameTest
         return JsonUtility.FromJson<UserPersistentData.UpdCore>(System.IO.File.ReadAllText(Application.persistentDataPath + "/gamesave_core0.dat"));
     }
 
-    // Job 2: at the tech doc, a bought augment is put in a slot and the slot emptied again; each is saved and
-    // PlayerAugmentController switches the augment on and off.
+    // Job 2: behind the vendor, at the tech doc, a bought augment is put in a slot and the slot emptied again; each
+    // is saved and PlayerAugmentController switches the augment on and off.
     [Fact]
     public void TechDocPutsABoughtAugmentInASlotAndEmptiesIt()
     {
         PlayerController player = StartLevel();
         UserPersistentData.upd.Augments_BuyAugment(Augment.Category.LeftLeg, 1);
-        Engine.Build(() => Scenes.AugmentStation(player.transform.position + new Vector3(0f, 0f, 1.5f)));
-        Engine.RunFrames(2);
+        Hold(KeyCode.A, 0.45f);
+        Hold(KeyCode.S, 0.4f);
         Tap(GameSettings.main.GetBinding("use"));
         Assert.True(player.isInShop);
 
@@ -121,12 +114,12 @@ public class ShopTests : GameTest
         Assert.Null(GameObject.Find("AugmentChoice1"));
         Click("AugmentChoice0");
         Assert.Equal(2, SavedCore().upd_augments_leftLeg[1]);
-        Assert.True(PlayerAugmentController.main.GetAugmentActive("fastdash"));
+        Assert.True(PlayerAugmentController.main.GetAugmentActive("walljump"));
 
         Click("SlotLeftLeg0");
         Click("EmptySlot");
         Assert.Equal(1, SavedCore().upd_augments_leftLeg[1]);
-        Assert.False(PlayerAugmentController.main.GetAugmentActive("fastdash"));
+        Assert.False(PlayerAugmentController.main.GetAugmentActive("walljump"));
 
         Tap(KeyCode.Escape);
         Assert.True(UiAugmentMain.main == null);

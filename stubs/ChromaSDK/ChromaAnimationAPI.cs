@@ -1,5 +1,6 @@
 // Stand-in for the Razer Chroma SDK's Unity plugin: the members ChromaController calls. The SDK says it is
 // available, InitSDK succeeds, and it keeps which animations are loaded and which are playing; no device lights up.
+// InitSDK and Uninit say so in the log.
 using System.Collections.Generic;
 
 namespace ChromaSDK
@@ -33,12 +34,14 @@ namespace ChromaSDK
         public static int InitSDK(ref APPINFOTYPE appInfo)
         {
             initialized = true;
+            UnityEngine.Debug.Log("Chroma SDK: initialised");
             return 0;
         }
 
         public static int Uninit()
         {
             initialized = false;
+            UnityEngine.Debug.Log("Chroma SDK: closed");
             playing.Clear();
             loaded.Clear();
             return 0;

@@ -38,16 +38,20 @@ namespace UnityEngine
         private bool _customWorldToCamera;
         private Matrix4x4 _worldToCamera;
 
+        // Every camera made, in the order made (Camera.main looks through these rather than through every object).
+        private static readonly List<Camera> s_Cameras = new List<Camera>();
+
+        public Camera() { s_Cameras.Add(this); }
+
         // The first enabled camera on an active GameObject tagged "MainCamera".
         public static UnityEngine.Camera main
         {
             get
             {
-                Camera[] all = Object.FindObjectsOfType<Camera>();
-                if (all == null) return null;
-                foreach (Camera c in all)
+                s_Cameras.RemoveAll(c => c.destroyed);
+                foreach (Camera c in s_Cameras)
                 {
-                    if (c != null && c.enabled && c.gameObject.tag == "MainCamera") return c;
+                    if (c.enabled && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera") return c;
                 }
                 return null;
             }
