@@ -1,7 +1,7 @@
 // The test level's enemies, as inspector data: the AiMaster's masks, the enemy prefabs that the spawners bring through
 // the ResourceController, the pool prefabs the enemies spawn (projectiles, hit fx, gibs, blood, zhen coins), a spawner
-// at the level's start and one behind a trigger with a tagged group's AiSpecialTagTrigger, a wave arena that a trigger
-// opens, a legacy Monster, the final boss's arena behind its trigger, and one enemy of each family in its own walled
+// at the level's start and one behind a trigger with a tagged group's AiSpecialTagTrigger, a trigger that leads to the
+// wave arenas' level (Battle Alley), a legacy Monster, the final boss's arena behind its trigger, and one enemy of each family in its own walled
 // cell. The enemy area lies behind the player's start; the enemies face away from where the player comes from, so they
 // sleep until the player comes into their view or fires near them.
 using UnityEngine;
@@ -22,6 +22,49 @@ public static partial class Scenes
         Vector3 area = player.transform.position + EnemyAreaOffset;
         area.y = 0;
 
+        ResourceController resources = EnemySetup();
+
+        // At the level's start: a thug that shoots and hits.
+        EnemySpawner("Spawner_Thug", AiSpawner.Type.ThugUzi, area, true, 0);
+
+        // Behind a trigger: a tagged grizzler; clearing its group drops a barrier.
+        AiSpawner grizzler = EnemySpawner("Spawner_Grizzler", AiSpawner.Type.Grizzler, area + new Vector3(-12, 0, 0), false, EnemyGroupTag);
+        EnemyTrigger("Trigger_Grizzler", area + new Vector3(-12, 1, 8), grizzler);
+        GameObject barrier = new GameObject("GroupBarrier");
+        barrier.transform.position = area + new Vector3(-12, 1, -8);
+        barrier.AddComponent<BoxCollider>().size = new Vector3(4, 2, 0.5f);
+        TriggerSetActive dropBarrier = new GameObject("GroupBarrier_Drop").AddComponent<TriggerSetActive>();
+        dropBarrier.setActive = new GameObject[0];
+        dropBarrier.setInactive = new[] { barrier };
+        AiSpecialTagTrigger tagTrigger = new GameObject("AiSpecialTagTrigger").AddComponent<AiSpecialTagTrigger>();
+        tagTrigger.tagNum = EnemyGroupTag;
+        tagTrigger.additiveTagNums = new int[0];
+        tagTrigger.trigger = new AiSpecialTagTrigger.AiTagTrigger { triggers = new TriggerAction[] { dropBarrier } };
+
+        // The arenas lie in a level of their own (Battle Alley), where no other enemy keeps their waves from ending.
+        TriggerGotoLevel gotoArenas = new GameObject("GotoArenaLevel").AddComponent<TriggerGotoLevel>();
+        gotoArenas.loadScene = ArenaLevel;
+        EnemyTrigger("Trigger_ArenaLevel", area + new Vector3(12, 1, 8), gotoArenas);
+
+        // The legacy Monster AI, which looks 160 degrees about: walls behind and beside it keep it from seeing the rest of
+        // the level.
+        Vector3 madman = area + new Vector3(0, 0, -30);
+        AddMadman(madman);
+        EnemyCover("MadmanBackWall", madman + new Vector3(0, 2, 2), new Vector3(40, 4, 0.5f));
+        EnemyCover("MadmanLeftWall", madman + new Vector3(-20, 2, -9), new Vector3(0.5f, 4, 22));
+        EnemyCover("MadmanRightWall", madman + new Vector3(20, 2, -9), new Vector3(0.5f, 4, 22));
+
+        // The final boss's arena: off until its trigger turns it on.
+        AddBossArena(area + new Vector3(30, 0, -30));
+
+        // The enemy families, asleep, each in its own cell on the far left looking away (-x): those the game spawns by
+        // type come from spawners at the level's start, the others stand in the level.
+        AddFamilies(resources, new Vector3(-70, 0, -95));
+    }
+
+    // The AiMaster's masks, the enemies' pools and the ResourceController with the enemies that spawners bring.
+    static ResourceController EnemySetup()
+    {
         // The player stands on the Default layer with the ground, so the enemies' cover walls have a layer of their own
         // that blocks sight and shots.
         AiMaster master = levelAi;
@@ -48,26 +91,19 @@ public static partial class Scenes
             new ResourceController.AiResource { type = AiSpawner.Type.ThugUzi, transform = EnemyPrefab("Thug", false, true) },
             new ResourceController.AiResource { type = AiSpawner.Type.Grizzler, transform = EnemyPrefab("Grizzler", true, false) });
 
-        // At the level's start: a thug that shoots and hits.
-        EnemySpawner("Spawner_Thug", AiSpawner.Type.ThugUzi, area, true, 0);
+        return resources;
+    }
 
-        // Behind a trigger: a tagged grizzler; clearing its group drops a barrier.
-        AiSpawner grizzler = EnemySpawner("Spawner_Grizzler", AiSpawner.Type.Grizzler, area + new Vector3(-12, 0, 0), false, EnemyGroupTag);
-        EnemyTrigger("Trigger_Grizzler", area + new Vector3(-12, 1, 8), grizzler);
-        GameObject barrier = new GameObject("GroupBarrier");
-        barrier.transform.position = area + new Vector3(-12, 1, -8);
-        barrier.AddComponent<BoxCollider>().size = new Vector3(4, 2, 0.5f);
-        TriggerSetActive dropBarrier = new GameObject("GroupBarrier_Drop").AddComponent<TriggerSetActive>();
-        dropBarrier.setActive = new GameObject[0];
-        dropBarrier.setInactive = new[] { barrier };
-        AiSpecialTagTrigger tagTrigger = new GameObject("AiSpecialTagTrigger").AddComponent<AiSpecialTagTrigger>();
-        tagTrigger.tagNum = EnemyGroupTag;
-        tagTrigger.additiveTagNums = new int[0];
-        tagTrigger.trigger = new AiSpecialTagTrigger.AiTagTrigger { triggers = new TriggerAction[] { dropBarrier } };
+    public static readonly int ArenaLevel = LevelData.e1_sceneid[2];
 
+    // Battle Alley's arenas, 12 m on from their triggers (the player comes from -z, the enemies face -z): the wave arena
+    // ahead of the level's start and the endless arena 24 m to its right.
+    static void WaveArenas(Vector3 area)
+    {
+        EnemySetup();
         // The wave arena: off until its trigger turns it on, then its waves run.
         GameObject arena = new GameObject("WaveArena");
-        arena.transform.position = area + new Vector3(12, 0, 0);
+        arena.transform.position = area;
         arena.SetActive(false);
         CassetteController cassette = arena.AddComponent<CassetteController>();
         cassette.introCinematic = false;
@@ -75,14 +111,14 @@ public static partial class Scenes
         waves.waves = new WaveController.Wave[2];
         for (int i = 0; i < waves.waves.Length; i++)
         {
-            AiSpawner s = EnemySpawner("Spawner_Wave" + (i + 1), AiSpawner.Type.Grizzler, arena.transform.position + new Vector3(0, 0, -4 * i), false, 0);
+            AiSpawner s = EnemySpawner("Spawner_Wave" + (i + 1), AiSpawner.Type.Grizzler, arena.transform.position + new Vector3(0, 0, 4 * i), false, 0);
             s.transform.parent = arena.transform;
             waves.waves[i] = new WaveController.Wave { delayToPhase2 = 0, delayToPhase3 = 0, phase1 = new[] { s }, phase2 = new AiSpawner[0], phase3 = new AiSpawner[0], setActiveOnStart = new GameObject[0] };
         }
         TriggerSetActive openArena = new GameObject("WaveArena_Open").AddComponent<TriggerSetActive>();
         openArena.setActive = new[] { arena };
         openArena.setInactive = new GameObject[0];
-        EnemyTrigger("Trigger_WaveArena", area + new Vector3(12, 1, 8), openArena);
+        EnemyTrigger("Trigger_WaveArena", area + new Vector3(0, 1, -12), openArena);
 
         // The endless arena: off until its trigger turns it on; its spawner repeats until, 5 seconds on, its timed event
         // ends the spawning, and the level ends once every enemy is dead.
@@ -98,22 +134,9 @@ public static partial class Scenes
         TriggerSetActive openEndless = new GameObject("EndlessArena_Open").AddComponent<TriggerSetActive>();
         openEndless.setActive = new[] { endless };
         openEndless.setInactive = new GameObject[0];
-        EnemyTrigger("Trigger_EndlessArena", area + new Vector3(24, 1, 8), openEndless);
+        EnemyTrigger("Trigger_EndlessArena", area + new Vector3(24, 1, -12), openEndless);
 
-        // The legacy Monster AI, which looks 160 degrees about: walls behind and beside it keep it from seeing the rest of
-        // the level.
-        Vector3 madman = area + new Vector3(0, 0, -30);
-        AddMadman(madman);
-        EnemyCover("MadmanBackWall", madman + new Vector3(0, 2, 2), new Vector3(40, 4, 0.5f));
-        EnemyCover("MadmanLeftWall", madman + new Vector3(-20, 2, -9), new Vector3(0.5f, 4, 22));
-        EnemyCover("MadmanRightWall", madman + new Vector3(20, 2, -9), new Vector3(0.5f, 4, 22));
-
-        // The final boss's arena: off until its trigger turns it on.
-        AddBossArena(area + new Vector3(30, 0, -30));
-
-        // The enemy families, asleep, each in its own cell on the far left looking away (-x): those the game spawns by
-        // type come from spawners at the level's start, the others stand in the level.
-        AddFamilies(resources, new Vector3(-70, 0, -95));
+        LevelExitAndTally();
     }
 
     public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer", "SynMech", "BigBoy" };

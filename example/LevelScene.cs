@@ -21,8 +21,12 @@ public static partial class Scenes
 
     public static void Level(int buildIndex)
     {
+        if (buildIndex != LevelData.e1_sceneid[0])
+        {
+            OtherLevel(buildIndex);
+            return;
+        }
         new GameObject("LevelInstance").AddComponent<LevelInstance>();
-        if (buildIndex != LevelData.e1_sceneid[0]) return;
 
         RegisterCoreResources();
         levelPools = new GameObject("PoolManager").AddComponent<PoolManager>();
@@ -41,6 +45,33 @@ public static partial class Scenes
         AddWorld(player);
         AddSetPieces(player);
         AddStory(player);
+    }
+
+    // The other levels that the game loads (the small level's next level, the PAX kiosk's choices): the player at
+    // the level's spawn, which starts the kiosk's session timer; Battle Alley holds the wave arenas.
+    static void OtherLevel(int buildIndex)
+    {
+        PlayerLevel();
+        new GameObject("CheckpointController").AddComponent<CheckpointController>();
+        WorldSpawn(0, new Vector3(0, 0.1f, 0));
+        if (buildIndex == ArenaLevel) WaveArenas(new Vector3(0, 0, 20));
+    }
+
+    // What the levels other than the small one start with: their LevelInstance, managers and ground, the player with
+    // the weapons (without the weapons' target enemy: these levels hold only their own) and the HUD's call panel.
+    static GameObject PlayerLevel()
+    {
+        new GameObject("LevelInstance").AddComponent<LevelInstance>();
+        RegisterCoreResources();
+        levelPools = new GameObject("PoolManager").AddComponent<PoolManager>();
+        levelAi = new GameObject("AiMaster").AddComponent<AiMaster>();
+        Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
+        GameObject player = Player(new Vector3(0, 1.1f, 0));
+        AddWeapons(player);
+        foreach (AiController target in Object.FindObjectsOfType<AiController>())
+            target.gameObject.SetActive(false);
+        VoiceComms(levelHud);
+        return player;
     }
 
     // What PlayerController spawns from Resources when the level is started without the main loader.
@@ -610,6 +641,19 @@ public static partial class Scenes
         chip.index = 1;
         chip.doDestroyOnPickup = true;
         Special(chip, "tech chip");
+        // The level's other tapes (1 and 2; all three open its secret level) and chips (0 and 2; all three unlock its
+        // tech chip), further on along the row.
+        for (int i = 0; i < 2; i++)
+        {
+            PickupCassette otherTape = PickupBox<PickupCassette>("TapePickup" + (i + 1), at + new Vector3(0, 0, 42 + 6 * i));
+            otherTape.index = i + 1;
+            otherTape.doDestroyOnPickup = true;
+            Special(otherTape, "tape");
+            PickupTechChip otherChip = PickupBox<PickupTechChip>("TechChipPickup" + 2 * i, at + new Vector3(0, 0, 45 + 6 * i));
+            otherChip.index = 2 * i;
+            otherChip.doDestroyOnPickup = true;
+            Special(otherChip, "tech chip");
+        }
 
         // The spawner's item comes from Resources, rises into view (ItemAppear) and, when taken, fires the
         // spawner's actions: here it shows a hidden reward.

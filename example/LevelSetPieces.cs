@@ -274,22 +274,12 @@ public static partial class Scenes
 
 // Job 10: a cassette (secret) level, as the game's cassette scenes have it: the player and HUD, the level's
 // CassetteController with its countdown and waves, a car ring ahead of the player, the intro card, the exit
-// cinematic and the end tally. Scenes.Level builds the cassette indexes empty; tests register this builder instead.
+// cinematic and the end tally. The level select's secret toggle leads here once a level's three tapes are found.
 public static partial class Scenes
 {
     public static void CassetteLevel(int buildIndex)
     {
-        Level(buildIndex);
-        RegisterCoreResources();
-        levelPools = new GameObject("PoolManager").AddComponent<PoolManager>();
-        levelAi = new GameObject("AiMaster").AddComponent<AiMaster>();
-        Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
-        GameObject player = Player(new Vector3(0, 1.1f, 0));
-        AddWeapons(player);
-        foreach (AiController target in Object.FindObjectsOfType<AiController>())
-            target.gameObject.SetActive(false);   // the weapons' target enemy: none but the waves' in this level
-        VoiceComms(levelHud);
-
+        PlayerLevel();
         GameObject level = new GameObject("CassetteLevel");
         CassetteController cassette = level.AddComponent<CassetteController>();
         cassette.introCinematic = false;
@@ -317,6 +307,12 @@ public static partial class Scenes
         intro.title.gameObject.SetActive(false);
         intro.description.gameObject.SetActive(false);
 
+        LevelExitAndTally();
+    }
+
+    // The end of a level that CassetteController ends: the exit cinematic, then the end tally.
+    static void LevelExitAndTally()
+    {
         CinematicsManager manager = new GameObject("CinematicsManager").AddComponent<CinematicsManager>();
         manager.cinematics = new[] { Shot("exit", new Vector3(0, 10, -10)) };
         manager.cinematics[0].cineObject.GetComponent<TriggerCinematicCamera>().endLevelPostCinematic = true;

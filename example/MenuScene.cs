@@ -81,6 +81,7 @@ public static partial class Scenes
         MenuButton("NewGameButton", menu.mainMenu.transform, "new game", () => menu.skillPrompt.SetActive(true));
         MenuButton("ProfilesButton", menu.mainMenu.transform, "profiles", menu.ButtonGotoProfileSelect);
         MenuButton("LevelSelectButton", menu.mainMenu.transform, "level select", () => menu.ButtonGotoEpisodeSelect(false));
+        MenuButton("TechChipsButton", menu.mainMenu.transform, "tech chips", menu.GotoTechChipMenu);
         MenuButton("SettingsButton", menu.mainMenu.transform, "settings", menu.ButtonGotoSettings);
         MenuButton("ExitButton", menu.mainMenu.transform, "exit", menu.ButtonExit);
         menu.mainMenu.SetActive(false);
@@ -120,7 +121,12 @@ public static partial class Scenes
         MenuButton("LevelBackButton", menu.levelSelectMenu.transform, "back", () => menu.ButtonGotoEpisodeSelect(true));
         menu.levelSelectMenu.SetActive(false);
 
+        // The tech-chip screen: a button for each of the episode's chips (one a level).
         menu.techChipMenu = MenuObject("TechChips", canvas.transform);
+        int[] chips = new int[LevelData.e1_names.Length];
+        for (int i = 0; i < chips.Length; i++) chips[i] = i;
+        Scenes.TechChipMenu(chips).transform.SetParent(menu.techChipMenu.transform, false);
+        MenuButton("TechChipsBackButton", menu.techChipMenu.transform, "back", menu.ButtonGotoMain);
         menu.techChipMenu.SetActive(false);
 
         // Settings: the window holds the slate settings panel (SlateMenus)
@@ -142,7 +148,7 @@ public static partial class Scenes
         return settings.baseWindow;
     }
 
-    // The slate menus: the play panel (profiles, then new game / resume / levels, skills, secret levels) and
+    // The slate menus: the play panel (profiles and the PAX demo, then new game / resume / levels, skills, secret levels) and
     // the settings panel inside the settings window.
     static void SlateMenus(GameObject settingsWindow)
     {
@@ -186,8 +192,11 @@ public static partial class Scenes
             profiles[i].setProfileIndex = i;
             profiles[i].newMenuPrefab = profilePanel.transform;
         }
+        // Beside the profiles, the PAX demo's kiosk (its level selector).
+        SlateUiPanel.NewButton pax = SlateEntry("pax demo", SlateUiButton.Type.RegularSpecialUtility);
+        pax.buttonSpecialUtility = SlateUiButton.SpecialUtility.PaxLevelSelect;
         GameObject playCanvas = new GameObject("PlayCanvas");
-        SlatePanel("PlayPanel", SlateUiPanel.MenuType.Default, buttonPrefab, playCanvas, profiles).canvasReference = playCanvas.AddComponent<Canvas>();
+        SlatePanel("PlayPanel", SlateUiPanel.MenuType.Default, buttonPrefab, playCanvas, profiles[0], profiles[1], profiles[2], pax).canvasReference = playCanvas.AddComponent<Canvas>();
 
         SlateUiPanel.NewButton[] video =
         {

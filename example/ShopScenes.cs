@@ -1,5 +1,5 @@
-// The shop's objects: the car menu with its radio and weapon station, and the PAX kiosk's level selector and
-// session timer; built from the game's own classes with only the objects and inspector values their jobs need.
+// The shop's objects: the car menu with its radio and weapon station, the PAX kiosk's level selector and
+// session timer and the end message; built from the game's own classes with only the objects and inspector values their jobs need.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -125,6 +125,16 @@ public static partial class Scenes
         ShopChild("BattleAlley", selectorObject).AddComponent<Button>().onClick.AddListener(selector.GotoBattleAlley);
         ShopChild("OpenSeason", selectorObject).AddComponent<Button>().onClick.AddListener(selector.GotoOpenSeason);
         ShopChild("DeadPlaza", selectorObject).AddComponent<Button>().onClick.AddListener(selector.GotoDeadPlaza);
+    }
+
+    // Scene 19, the end message that the end of a PAX session loads: the message and the way back to the kiosk.
+    public static void EndMessage()
+    {
+        GameObject canvas = new GameObject("EndMessageCanvas");
+        MenuText("EndMessageText", canvas.transform, "thanks for playing!");
+        SlateUiPanel.NewButton again = SlateEntry("play again", SlateUiButton.Type.RegularSpecialUtility);
+        again.buttonSpecialUtility = SlateUiButton.SpecialUtility.PaxLevelSelect;
+        SlatePanel("EndMessagePanel", SlateUiPanel.MenuType.Default, SlateButtonPrefab(), canvas, again).canvasReference = canvas.AddComponent<Canvas>();
     }
 
     // A district vendor at a position, selling the given items (ShopItem assets); its shop screen is a prefab that

@@ -3,14 +3,12 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10, job 10: a cassette (secret) level (Scenes.CassetteLevel) run from its scene load.
+// Issue 10, job 10: a cassette (secret) level, the first level's, run from its scene load.
 public class CassetteTests : GameTest
 {
     public CassetteTests()
     {
-        int index = LevelData.e1_cassette_sceneid[0];
-        Engine.RegisterScene(index, LevelData.GetLevelNameFromIndex(index), () => Scenes.CassetteLevel(index));
-        SceneManager.LoadScene(index);
+        SceneManager.LoadScene(LevelData.e1_cassette_sceneid[0]);
         Engine.RunFrames(3);
     }
 

@@ -48,10 +48,19 @@ public class EnemyTests : GameTest
         Assert.Equal(1, GameObject.Find("Spawner_Grizzler").GetComponent<AiSpawner>().GetActorState());
     }
 
-    [Fact]
-    public void Job1_WaveEndsWhenItsEnemiesAreDead_ThenTheNextBegins()
+    // The small level's arena trigger leads to the arenas' level (Battle Alley), which holds no other enemies.
+    static void StartArenaLevel()
     {
         StartLevel();
+        StepTo(GameObject.Find("Trigger_ArenaLevel").transform.position, 3);
+        Assert.Equal(Scenes.ArenaLevel, SceneManager.GetActiveScene().buildIndex);
+        Engine.RunFrames(5);
+    }
+
+    [Fact]
+    public void Job1_WaveEndsWhenItsEnemiesAreDead_ThenTheNextBegins_ThenTheLevelEnds()
+    {
+        StartArenaLevel();
         StepTo(GameObject.Find("Trigger_WaveArena").transform.position);
         WaveController waves = WaveController.main;
         Assert.NotNull(waves);
@@ -63,24 +72,25 @@ public class EnemyTests : GameTest
         Engine.RunSeconds(5);
         Assert.Equal(0, waves.currentWave);
         int zhen = PlayerController.main.inventory.currentZhen;
-        // The wave waits for every enemy in the level (a cassette level holds only the waves').
-        foreach (AiController c in AiMaster.main.allAi.ToArray())
-        {
-            Engine.RunSeconds(0.6f);
-            Assert.Equal(0, waves.currentWave);
-            c.vitals.Death();
-        }
+        first.vitals.Death();
         Engine.RunSeconds(0.6f);
         Assert.Equal(1, waves.currentWave);
-        Assert.Equal(zhen + 1500, PlayerController.main.inventory.currentZhen);
+        Assert.InRange(PlayerController.main.inventory.currentZhen, zhen + 1500, zhen + 1600);   // the bonus, and the coins dropped near the player
         Engine.RunSeconds(24);
-        Assert.NotNull(Spawned("Spawner_Wave2"));
+        AiController second = Spawned("Spawner_Wave2");
+        Assert.NotNull(second);
+        Engine.RunSeconds(3);
+        second.vitals.Death();
+        Engine.RunSeconds(4);
+        Assert.Equal("all waves complete!", UiController.main.uiSpecialPickup.baseText.text);
+        Engine.RunSeconds(3);
+        Assert.False(CassetteController.main.levelIsActive);
     }
 
     [Fact]
     public void Job1_EndlessArenaSpawnsUntilItsTimedEvent_ThenTheLevelEndsWhenAllAreDead()
     {
-        StartLevel();
+        StartArenaLevel();
         StepTo(GameObject.Find("Trigger_EndlessArena").transform.position);
         Engine.RunSeconds(3);
         int spawned = AiMaster.main.allAi.Count(c => c.parentSpawner != null && c.parentSpawner.name == "Spawner_Endless");

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -5,8 +6,6 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-    const int CarMenuScene = 30;
-    const int PaxKioskScene = 20;
 
     static void Click(string name)
     {
@@ -134,18 +133,18 @@ public class ShopTests : GameTest
         Assert.Null(player.usingInteractive);
     }
 
-    // Job 3: in the main menu's chip screen an unlocked chip toggles on and off in the save (a locked one does
+    // Job 3: in the main menu's chip screen (its tech chips button) an unlocked chip toggles on and off in the save (a locked one does
     // not), and the game reads it: with unlimited ammo the level starts with full ammo, the HUD shows no count and
     // a shot spends none.
     [Fact]
     public void UnlockedTechChipTogglesInTheSaveAndUnlimitedAmmoSpendsNone()
     {
         SceneManager.LoadScene(1);
-        Engine.Step();
+        Engine.RunSeconds(1.2f);
+        Tap(KeyCode.Space);
         for (int i = 0; i < 3; i++)
             UserPersistentData.upd.Collectable_SetChipCollected(i, 0, LevelData.GetLevelNumberFromName(TechChipData.tchip_level[6]));
-        Engine.Build(() => Scenes.TechChipMenu(1, 6));
-        Engine.Step();
+        Click("TechChipsButton");
         Click("TechChip1");
         Assert.False(UserPersistentData.upd.TechChip_IsActive(1));
         Click("TechChip6");
@@ -167,8 +166,7 @@ public class ShopTests : GameTest
     [Fact]
     public void CarMenuRadioAndWeaponStationUpgradeSavedAndLoadedBack()
     {
-        Engine.RegisterScene(CarMenuScene, "carmenu", Scenes.CarMenu);
-        SceneManager.LoadScene(CarMenuScene);
+        SceneManager.LoadScene("carmenu");
         Engine.RunFrames(2);
         CarMenuRadio radio = Object.FindObjectOfType<CarMenuRadio>();
         Assert.Equal(0.6f, radio.stations[0].volume);
@@ -192,22 +190,24 @@ public class ShopTests : GameTest
         Assert.False(GameObject.Find("WasterV02").GetComponent<Button>().interactable);
         Assert.Equal(2, PlayerPrefs.GetInt("progression_weaponlevel_waster"));
 
-        SceneManager.LoadScene(CarMenuScene);
+        SceneManager.LoadScene("carmenu");
         Engine.RunFrames(2);
         Assert.Equal(2, PlayerProgression.main.chips);
         Assert.Equal(2, PlayerProgression.main.weaponLevel_Waster);
     }
 
-    // Job 5: at the PAX kiosk a level choice writes its loadout to the save and starts that level through the
-    // loading screen; the session timer, started by the level's spawn, shows its warnings (the test skips ahead);
-    // once it has run out, the checkpoint reload resets it and clears the saves.
+    // Job 5: the play panel's PAX demo entry leads to the kiosk, where a level choice writes its loadout to the save
+    // and starts that level through the loading screen; the session timer, started by the level's spawn, shows its
+    // warnings (the test skips ahead); once it has run out, the checkpoint reload resets it, clears the saves and
+    // loads the end message.
     [Fact]
     public void PaxKioskLevelChoiceLoadoutTimerWarningsAndResetClearsSaves()
     {
         SceneManager.LoadScene(1);
-        Engine.Step();
-        SceneManager.LoadScene(PaxKioskScene);
-        Engine.Step();
+        Engine.RunFrames(3);
+        Object.FindObjectsOfType<SlateUiButton>().Single(b => b.buttonText.text == "pax demo").GetComponent<Button>().onClick.Invoke();
+        Engine.RunSeconds(3.5f);
+        Assert.Equal(20, ActiveScene());
         Click("OpenSeason");
         UserPersistentData.UpdCore saved = SavedCore();
         Assert.Equal(5000, saved.upd_vitals_zhen);
@@ -221,7 +221,6 @@ public class ShopTests : GameTest
         Assert.Equal("pax2", UserPersistentData.upd.upd_core.upd_lastLevelName);
 
         PaxController pax = PaxController.main;
-        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
         Engine.RunSeconds(3f);
         Assert.True(pax.countdown < 600);
         pax.countdown = 302;
@@ -234,6 +233,8 @@ public class ShopTests : GameTest
         Assert.True(pax.CountdownExpired());
 
         CheckpointController.main.LoadLastCheckpoint();
+        Engine.Step();
+        Assert.Equal(19, ActiveScene());
         Assert.Equal(600, pax.countdown);
         Assert.False(pax.warning5min.activeSelf || pax.overtime.activeSelf);
         Assert.False(System.IO.File.Exists(Application.persistentDataPath + "/gamesave_core0.dat"));
