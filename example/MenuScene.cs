@@ -312,6 +312,7 @@ public static partial class Scenes
         GameObject root = new GameObject("SlateButton");
         Image image = root.AddComponent<Image>();
         SlateUiButton button = root.AddComponent<SlateUiButton>();
+        button.playerPrefRefInt = "";   // as Unity keeps an unset string field: the buttons that panels make themselves read it
         UnityEventTools.AddPersistentListener(root.AddComponent<Button>().onClick, button.Click);
         button.buttonText = MenuText("ButtonText", root.transform, "");
         button.settingText = MenuText("SettingText", root.transform, "");
