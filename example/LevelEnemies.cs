@@ -1,9 +1,9 @@
 // The test level's enemies, as inspector data: the AiMaster's masks, the enemy prefabs that the spawners bring through
 // the ResourceController, the pool prefabs the enemies spawn (projectiles, hit fx, gibs, blood, zhen coins), a spawner
 // at the level's start and one behind a trigger with a tagged group's AiSpecialTagTrigger, a trigger that leads to the
-// wave arenas' level (Battle Alley), a legacy Monster, the final boss's arena behind its trigger, and one enemy of each family in its own walled
-// cell. The enemy area lies behind the player's start; the enemies face away from where the player comes from, so they
-// sleep until the player comes into their view or fires near them.
+// wave arenas' level (Battle Alley), a legacy Monster, the final boss's arena behind its trigger, and one enemy of each
+// family in its own walled cell. The enemy area lies behind the player's start; the enemies face away from where the
+// player comes from, so they sleep until the player comes into their view or fires near them.
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -41,7 +41,8 @@ public static partial class Scenes
         tagTrigger.additiveTagNums = new int[0];
         tagTrigger.trigger = new AiSpecialTagTrigger.AiTagTrigger { triggers = new TriggerAction[] { dropBarrier } };
 
-        // The arenas lie in a level of their own (Battle Alley), where no other enemy keeps their waves from ending.
+        // The arenas lie in a level of their own (Battle Alley), where no other enemy keeps their waves from
+        // ending.
         TriggerGotoLevel gotoArenas = new GameObject("GotoArenaLevel").AddComponent<TriggerGotoLevel>();
         gotoArenas.loadScene = ArenaLevel;
         EnemyTrigger("Trigger_ArenaLevel", area + new Vector3(12, 1, 8), gotoArenas);
@@ -96,8 +97,8 @@ public static partial class Scenes
 
     public static readonly int ArenaLevel = LevelData.e1_sceneid[2];
 
-    // Battle Alley's arenas, 12 m on from their triggers (the player comes from -z, the enemies face -z): the wave arena
-    // ahead of the level's start and the endless arena 24 m to its right.
+    // Battle Alley's arenas, each 12 m on from its trigger (the player comes from -z; the enemies face -z): the wave
+    // arena ahead of the level's start, the endless arena 24 m to its right; the level's end follows their last wave.
     static void WaveArenas(Vector3 area)
     {
         EnemySetup();

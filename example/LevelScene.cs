@@ -1,6 +1,7 @@
 // The level scenes: one small level, built from the game's own classes, for the level that a new game starts
-// (build index 5); the other build indexes are empty levels. Issues' own files add weapons, enemies and world
-// objects to the small level through the partial methods called at the end of its build.
+// (build index 5); the other levels hold the player at their spawn (Battle Alley holds the wave arenas too). Issues'
+// own files add weapons, enemies and world objects to the small level through the partial methods called at the end
+// of its build.
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Rendering.PostProcessing;

@@ -148,8 +148,8 @@ public static partial class Scenes
         return settings.baseWindow;
     }
 
-    // The slate menus: the play panel (profiles and the PAX demo, then new game / resume / levels, skills, secret levels) and
-    // the settings panel inside the settings window.
+    // The slate menus: the play panel (profiles and the PAX demo, then new game / resume / levels, skills, secret
+    // levels) and the settings panel inside the settings window.
     static void SlateMenus(GameObject settingsWindow)
     {
         Transform buttonPrefab = SlateButtonPrefab();

@@ -1,5 +1,6 @@
-// The shop's objects: the car menu with its radio and weapon station, the PAX kiosk's level selector and
-// session timer and the end message; built from the game's own classes with only the objects and inspector values their jobs need.
+// The shop's objects: the car menu with its radio and weapon station, the PAX kiosk's level selector and session
+// timer and the end message; built from the game's own classes with only the objects and inspector values their jobs
+// need.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
