@@ -125,7 +125,7 @@ public static partial class Scenes
         menu.techChipMenu = MenuObject("TechChips", canvas.transform);
         int[] chips = new int[LevelData.e1_names.Length];
         for (int i = 0; i < chips.Length; i++) chips[i] = i;
-        Scenes.TechChipMenu(chips).transform.SetParent(menu.techChipMenu.transform, false);
+        TechChipMenu(chips).transform.SetParent(menu.techChipMenu.transform, false);
         MenuButton("TechChipsBackButton", menu.techChipMenu.transform, "back", menu.ButtonGotoMain);
         menu.techChipMenu.SetActive(false);
 
