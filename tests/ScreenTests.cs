@@ -1,13 +1,12 @@
 using System.IO;
-using ChromaSDK;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Screenshots, Chroma lighting, the post-processing settings and the image effects, on the objects the start's
-// scenes hold: the level's main camera and HUD, the main loader's managers.
+// Screenshots, the post-processing settings and the image effects, on the objects the start's level holds: its
+// main camera and HUD.
 public class ScreenTests : GameTest
 {
     static PlayerController StartLevel()
@@ -37,17 +36,6 @@ public class ScreenTests : GameTest
         Assert.Equal(Screen.width, png[18] << 8 | png[19]);    // IHDR width
         Assert.Equal(Screen.height, png[22] << 8 | png[23]);   // IHDR height
         Assert.Null(Camera.main.targetTexture);
-    }
-
-    [Fact]
-    public void ChromaInitialisesWithTheMainLoaderAndClosesWhenTheMenuQuits()
-    {
-        ChromaAnimationAPI.Uninit();   // the device as a fresh start finds it
-        SceneManager.LoadScene(1);
-        Engine.RunFrames(2);
-        Assert.True(ChromaAnimationAPI.IsInitialized());
-        Object.FindObjectOfType<MainMenu>().QuitGame();
-        Assert.False(ChromaAnimationAPI.IsInitialized());
     }
 
     [Fact]

@@ -85,10 +85,11 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void QuitSendsOnApplicationQuit()
+    public void ChromaStartsWithTheMainLoaderAndQuitClosesIt()
     {
-        Engine.Build(() => new GameObject("Chroma").AddComponent<ChromaController>());
-        Play("frames 1");
+        ChromaAnimationAPI.Uninit();   // the device as a fresh start finds it
+        SceneManager.LoadScene(1);
+        Play("frames 2");
         Assert.True(ChromaAnimationAPI.IsInitialized());
         Play("quit");
         Assert.True(Engine.QuitRequested);
