@@ -308,6 +308,7 @@ public static partial class Scenes
                 {
                     SynMechWeakPointShield weak = EnemyPart(go, "WeakPoint" + (i + 1), new Vector3(i * 2 - 1, 2, 0.5f)).gameObject.AddComponent<SynMechWeakPointShield>();
                     weak.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
+                    weak.gameObject.tag = "EnemyWeakPoint";   // the tag the player's shots look for
                     weak.generator = generator;
                 }
                 // The clips of the attacks its GetTrigger picks, and of its half way.

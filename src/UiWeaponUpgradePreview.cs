@@ -66,6 +66,7 @@ public class UiWeaponUpgradePreview : MonoBehaviour
         if(PlayerController.main.inventory.currentZhen >= assignedItem.zhenCost)
         {
             PlayerController.main.inventory.currentZhen -= assignedItem.zhenCost;
+            UserPersistentData.upd.upd_core.upd_vitals_zhen = PlayerController.main.inventory.currentZhen;
             UserPersistentData.upd.Weapons_Upgrade(assignedItem.grantWeaponLevelUp, assignedItem.grantWeaponLevelUpLevel);
             UiShopMain.main.UpdateAllDisplays();
             PlayerController.main.weaponManager.currentWeapon.GetComponent<HudWeapon>().SetWeaponLevel();

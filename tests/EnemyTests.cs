@@ -535,10 +535,16 @@ public class EnemyTests : GameTest
 
         // Its body can't be hit until both weak points have brought the shield generator down.
         Assert.False(mech.baseCollider.enabled);
+        // The player's magnums shoot each weak point from in front of it.
         SynMechWeakPointShield[] weak = mech.GetComponentsInChildren<SynMechWeakPointShield>();
-        weak[0].TakeDamage(100);
-        Assert.False(mech.baseCollider.enabled);
-        weak[1].TakeDamage(100);
+        foreach (SynMechWeakPointShield w in weak)
+        {
+            Assert.False(mech.baseCollider.enabled);
+            PlayerController.main.SetPosition(w.transform.position + mech.transform.forward * 10 - new Vector3(0, 0.7f, 0), mech.transform.eulerAngles.y + 180, false);
+            Engine.SetMouseButton(0, true);
+            Until(() => w == null, 4);
+            Engine.SetMouseButton(0, false);
+        }
         Assert.True(mech.baseCollider.enabled);
 
         SynMechVitals vitals = (SynMechVitals)mech.vitals;

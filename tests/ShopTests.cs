@@ -90,6 +90,7 @@ public class ShopTests : GameTest
         BuyButton(upgrade).onClick.Invoke();
         Click("ConfirmUpgrade");
         Assert.Equal(150, player.inventory.currentZhen);
+        Assert.Equal(150, save.upd_vitals_zhen);
         Assert.Equal(2, save.upd_weapons_levelState_magnums);
         Assert.False(upgrade.IsPurchasable());
 
