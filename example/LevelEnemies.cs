@@ -632,6 +632,13 @@ public static partial class Scenes
         go.AddComponent<AudioSource>();
         Madman madman = go.AddComponent<Madman>();
         madman.anim = go.AddComponent<Animator>();
+        // Its clips: the common enemy's melee, fire and pain clips, whose events strike through MonsterEventReciever,
+        // and a death clip that stays.
+        var clips = new System.Collections.Generic.List<RuntimeAnimatorController.State> { new RuntimeAnimatorController.State { name = "chase" },
+            AnimClip("Death", 1, AiBehavior.AiState.None).Item1 };
+        foreach (var (state, _) in EnemyClips)
+            clips.Add(state);
+        madman.anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "Madman", states = clips.ToArray() };
         madman.laughSource = go.AddComponent<AudioSource>();
         madman.laughSource.playOnAwake = false;
         madman.laughSource.clip = new AudioClip { name = "MadmanLaugh" };

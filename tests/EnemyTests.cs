@@ -243,18 +243,14 @@ public class EnemyTests : GameTest
         Assert.True(madman.anim.GetBool("WakeUp"));
         Assert.True(madman.laughSource.isPlaying);
 
-        for (int i = 0; i < 20 && !madman.anim.GetBool("Fire"); i++)
-            Engine.RunSeconds(0.5f);
-        madman.SendMessage("EventAttack");   // the fire clip's event
-        Assert.Contains(PoolManager.main.GetComponentsInChildren<Projectile>(), p => p.sender == madman.transform);
+        Assert.True(Until(() => PoolManager.main.GetComponentsInChildren<Projectile>().Any(p => p.sender == madman.transform), 10));   // the fire clip's event
 
         float distance = Vector3.Distance(madman.transform.position, Player.position);
-        for (int i = 0; i < 30 && !madman.anim.GetBool("Melee"); i++)
-            Engine.RunSeconds(0.5f);
+        Assert.True(Until(() => madman.anim.GetBool("Melee"), 15));
         Assert.True(Vector3.Distance(madman.transform.position, Player.position) < distance - 10);
-        int health = PlayerController.main.vitalsComponent.currentHealth;
-        madman.SendMessage("EventMelee");    // the melee clip's event
-        Assert.Equal(health - madman.meleeDamage, PlayerController.main.vitalsComponent.currentHealth);
+        int health = PlayerHealth;
+        Engine.RunSeconds(0.4f);   // the melee clip's event
+        Assert.Equal(health - madman.meleeDamage, PlayerHealth);
 
         madman.TakeDamage(madman.startingHealth, Player);
         Assert.True(madman.isDead);
