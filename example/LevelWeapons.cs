@@ -174,6 +174,7 @@ public static partial class Scenes
         // Launcher: rockets (projectiles) from the pool; a short alt-fire tap detonates the last one.
         HudWeaponLauncher launcher = Weapon<HudWeaponLauncher>(wm, "Launcher", Inventory.WeaponType.Launcher, Inventory.AmmoType.Rockets, 0.8f);
         launcher.fxMuzzleFlash = Fx(launcher.gameObject, "Muzzle");
+        launcher.fxMuzzleFlash.transform.localPosition = new Vector3(0, -0.2f, 0.9f);   // the barrel's end, clear of the player's body
         launcher.trackDisplay = Part<TextMesh>(launcher.gameObject, "TrackDisplay");
         launcher.audioScanTargetSource = Part<AudioSource>(launcher.gameObject, "Scan");
         launcher.soundFireMulti = launcher.soundTargetAquired = launcher.soundTargetMaxReached = launcher.audioScanTargetError = Clip("launcher_alt");
@@ -333,6 +334,15 @@ public static partial class Scenes
         {
             GameObject go = new GameObject(fx.ToString());
             go.AddComponent<ParticleSystem>();
+            if (fx == PoolManager.PoolObject.FxLauncherRocketExplode)
+            {
+                // The rocket's blast hurts what stands within 4 m of it, the more the nearer.
+                ExplosiveDamage blast = go.AddComponent<ExplosiveDamage>();
+                blast.range = 4;
+                blast.maxDamage = 60;
+                blast.damageApplicationCurve = new AnimationCurve();
+                blast.disableAfterTime = 1;
+            }
             add.Add(new PoolManager.Pool { type = fx, prefab = Engine.MakePrefab(go).transform });
         }
 

@@ -160,6 +160,21 @@ public class WeaponTests : LevelWeaponTest
     }
 
     [Fact]
+    public void ARocketFliesPastThePlayerAndItsBlastBreaksTheCrate()
+    {
+        LoadLevel();
+        inventory.ammoRockets = 1;
+        Equip(KeyCode.Alpha6);
+        Look(90, 0);
+        Engine.RunSeconds(0.5f);   // a blast in the level's first half second hurts nothing
+        Click(0);
+        Assert.Equal(0, inventory.ammoRockets);
+        Engine.RunSeconds(0.5f);
+        Assert.True(crate.destroyed);
+        Assert.Equal(100, player.vitalsComponent.currentHealth);
+    }
+
+    [Fact]
     public void AltFireNeedsAnUpgradedWeaponAndThenDoesItsSecondMode()
     {
         LoadLevel();
