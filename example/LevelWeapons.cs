@@ -213,7 +213,16 @@ public static partial class Scenes
         HudWeaponHandMissile missiles = Weapon<HudWeaponHandMissile>(wm, "MicroMissiles", Inventory.WeaponType.MicroMissileLauncher, Inventory.AmmoType.NotSet, 0.1f);
         missiles.rocketSpawnPoints = new[] { Part<Transform>(missiles.gameObject, "RocketPoint") };
         missiles.rocketVisualDisplays = new Transform[0];
-        missiles.uiTargetDisplays = new MagnumTarget[0];
+        missiles.uiTargetDisplays = new MagnumTarget[missiles.altTargeting.Length];
+        for (int i = 0; i < missiles.uiTargetDisplays.Length; i++)
+        {
+            missiles.uiTargetDisplays[i] = Part<MagnumTarget>(missiles.gameObject, "Target" + i);
+            missiles.uiTargetDisplays[i].gameObject.SetActive(false);
+        }
+        missiles.projectilePrefab = Engine.MakePrefab(new GameObject("MicroMissile")).transform;
+        // After the draw clip, the hand's lowering clip, once its IsActive goes off: its end selects the last weapon again.
+        missiles.anim.runtimeAnimatorController.states = Append(missiles.anim.runtimeAnimatorController.states, new RuntimeAnimatorController.State {
+            name = "Lower", trigger = "IsActive=false", length = 0.8f, events = new[] { At(0.8f, "SelectLastWeapon") } });
         missiles.trackerStartPos = missiles.rocketSpawnPoints[0];
         missiles.trackerLineMaterial = new Material(Shader.Find("Unlit/Color"));
         missiles.soundComplete = missiles.targetingSound = Clip("micromissiles");
@@ -330,7 +339,7 @@ public static partial class Scenes
         foreach (PoolManager.PoolObject fx in new[] { PoolManager.PoolObject.HitWall, PoolManager.PoolObject.HitGore, PoolManager.PoolObject.HitShield,
             PoolManager.PoolObject.FxHit_Concrete, PoolManager.PoolObject.FxHit_Subway, PoolManager.PoolObject.FxHit_Wood, PoolManager.PoolObject.DecalBurn,
             PoolManager.PoolObject.WeaponWasterChargedShot1, PoolManager.PoolObject.WeaponWasterChargedShot2, PoolManager.PoolObject.WeaponWasterChargedShot3,
-            PoolManager.PoolObject.FxLauncherRocketExplode, PoolManager.PoolObject.FxTeleportInstant })
+            PoolManager.PoolObject.FxLauncherRocketExplode, PoolManager.PoolObject.FxTeleportInstant, PoolManager.PoolObject.FxMicroMissileExplosion })
         {
             GameObject go = new GameObject(fx.ToString());
             go.AddComponent<ParticleSystem>();

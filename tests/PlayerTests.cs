@@ -399,13 +399,19 @@ public class PlayerAugmentTests : PlayerTest
         Assert.Equal(1, UserPersistentData.upd.upd_core.upd_augments_leftArm[0]);
         Assert.Equal("", Errors());
 
+        // At the shooting range, held, they target the enemy ahead; let go, they kill it and the hand gives way to the magnums.
+        player.SetPosition(Scenes.WeaponRange + new Vector3(0, 1.1f, 0), Scenes.WeaponRangeYaw, true);
+        AiVitals target = GameObject.Find("RangeTarget").GetComponent<AiVitals>();
         Engine.SetKey(KeyCode.R, true);
-        Engine.RunFrames(3);
+        Engine.RunSeconds(0.5f);
         Assert.True(player.microMissileActive);
         Assert.Equal(Inventory.WeaponType.MicroMissileLauncher, player.weaponManager.currentWeaponType);
         Engine.SetKey(KeyCode.R, false);
-        Engine.RunSeconds(1f);
+        Engine.RunSeconds(2f);
         Assert.False(player.microMissileActive);
+        Assert.False(target.isAlive);
+        Assert.Equal(Inventory.WeaponType.Magnums, player.weaponManager.currentWeaponType);
+        Assert.True(player.weaponManager.magnums.activeSelf);
         Assert.Equal("", Errors());
     }
 }

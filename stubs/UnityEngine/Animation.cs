@@ -42,7 +42,11 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return _controller; } set { _controller = value; } }
 
-        public void SetBool(string name, bool value) { _parameters = PlainCopy.With(_parameters, name, (object)value); }
+        public void SetBool(string name, bool value)
+        {
+            _parameters = PlainCopy.With(_parameters, name, (object)value);
+            if (_controller != null) Enter(System.Array.FindIndex(_controller.states, s => s.trigger != null && s.trigger == name + "=" + (value ? "true" : "false")));
+        }
         public bool GetBool(string name) { object v = PlainCopy.Get(_parameters, name); return v is bool b && b; }
         public void SetFloat(string name, float value) { _parameters = PlainCopy.With(_parameters, name, (object)value); }
         public float GetFloat(string name) { object v = PlainCopy.Get(_parameters, name); return v is float f ? f : 0f; }
@@ -188,8 +192,8 @@ namespace UnityEngine
     }
 
     // Stands in for the animator controller asset (built in Unity's editor, so here host data): its states in
-    // order, the first being the default one. A state is entered by Play/CrossFade of its name or SetTrigger of its
-    // trigger; its clip runs for length seconds, sending its events, then goes to next (none: it stays). behaviours:
+    // order, the first being the default one. A state is entered by Play/CrossFade of its name, SetTrigger of its
+    // trigger, or SetBool of the bool and value its trigger names as "Name=false" or "Name=true"; its clip runs for length seconds, sending its events, then goes to next (none: it stays). behaviours:
     // the names of the animator's StateMachineBehaviours (AddBehaviour) that sit on the state.
     public class RuntimeAnimatorController : UnityEngine.Object
     {
