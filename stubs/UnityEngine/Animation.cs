@@ -193,8 +193,9 @@ namespace UnityEngine
 
     // Stands in for the animator controller asset (built in Unity's editor, so here host data): its states in
     // order, the first being the default one. A state is entered by Play/CrossFade of its name, SetTrigger of its
-    // trigger, or SetBool of the bool and value its trigger names as "Name=false" or "Name=true"; its clip runs for length seconds, sending its events, then goes to next (none: it stays). behaviours:
-    // the names of the animator's StateMachineBehaviours (AddBehaviour) that sit on the state.
+    // trigger, or SetBool of the bool and value its trigger names ("Name=false" or "Name=true"); its clip runs for
+    // length seconds, sending its events, then goes to next (none: it stays). behaviours: the names of the animator's
+    // StateMachineBehaviours (AddBehaviour) that sit on the state.
     public class RuntimeAnimatorController : UnityEngine.Object
     {
         public State[] states = new State[0];
