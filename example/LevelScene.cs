@@ -694,6 +694,14 @@ public static partial class Scenes
         Transform model = car.carTransY;
         car.anim = model.gameObject.AddComponent<Animator>();
         model.gameObject.AddComponent<CarAnimationEvents>().vehicle = car;
+        // Its clips, whose events CarAnimationEvents hands on: getting in lets the player drive at its end, getting out
+        // over the roof puts the player on top, and the recall's arrival opens the doors again.
+        car.anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "PlayerCar", states = new[] {
+            new RuntimeAnimatorController.State { name = "Parked" },
+            new RuntimeAnimatorController.State { name = "EnterDriverSide", trigger = "EnterDriverSide", length = 1, events = new[] { At(1, "ActivateAnimComplete") } },
+            new RuntimeAnimatorController.State { name = "EnterPassengerSide", trigger = "EnterPassengerSide", length = 1, events = new[] { At(1, "ActivateAnimComplete") } },
+            new RuntimeAnimatorController.State { name = "ExitRoof", trigger = "ExitRoof", length = 1, events = new[] { At(1, "ExitRoofFinalized") }, next = "Parked" },
+            new RuntimeAnimatorController.State { name = "Recall", trigger = "Recall", length = 2, events = new[] { At(2, "EnableInteractive") }, next = "Parked" } } };
         car.cameraTransform = Child("CarCamera", model).transform;
         car.cameraTransform.localPosition = new Vector3(0, 2.5f, 6);
         car.carCollider = Box("CarBody", Vector3.zero, new Vector3(3, 1.5f, 5)).transform;

@@ -429,8 +429,7 @@ public class PlayerVehicleTests : PlayerTest
         Engine.RunSeconds(0.2f);
         Tap(KeyCode.F);
         Assert.Same(car, player.currentVehicle);
-        car.carTransY.SendMessage("ActivateAnimComplete");   // the enter clip's event
-        Engine.RunSeconds(0.5f);
+        Engine.RunSeconds(1.2f);   // the enter clip
         Assert.Same(car.cameraTransform, player.cameraTransform.parent);
 
         float x = car.transform.position.x;
@@ -442,6 +441,16 @@ public class PlayerVehicleTests : PlayerTest
         Engine.RunSeconds(1f);
         Engine.SetMouseButton(0, false);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<Projectile>(), p => p.sender == player.transform);
+
+        // The use key gets out over the roof (its clip puts the player on top, the camera back in the head), and in again.
+        Tap(KeyCode.F);
+        Engine.RunSeconds(2f);
+        Assert.Null(player.currentVehicle);
+        Assert.Same(player.cameraParent, player.cameraTransform.parent);
+        Assert.True(Position.y > car.transform.position.y + 1f);
+        Tap(KeyCode.F);
+        Engine.RunSeconds(1.2f);
+        Assert.Same(car.cameraTransform, player.cameraTransform.parent);
 
         car.TakeDamage(300);
         Engine.RunSeconds(2f);
@@ -464,6 +473,8 @@ public class PlayerVehicleTests : PlayerTest
         car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
         Assert.Equal(Scenes.StationRecall.z + 10f, car.transform.position.z, 1);
         Assert.False(car.entryTriggers[0].gameObject.activeSelf);
+        Engine.RunSeconds(2.1f);   // the recall clip
+        Assert.True(car.entryTriggers[0].gameObject.activeSelf);
         Assert.Equal("", Errors());
     }
 
