@@ -153,15 +153,16 @@ public static partial class Scenes
         return rebound;
     }
 
-    // Job 11, rooftops (lane x = -50): three antennas in the player's line of fire, one behind the other; the
-    // first two down drop the end area's force field and bring the ladder (with a call), the last opens the door.
+    // Job 11, rooftops (lane x = -50): three antennas in the player's line of fire, one behind the other, 5 m apart
+    // (out of reach of the rocket blast that each one's fall spawns); the first two down drop the end area's force
+    // field and bring the ladder (with a call), the last opens the door.
     static void AntennaSetPiece()
     {
         Vector3 at = AntennaLane;
         RooftopsAntennaController rooftops = Piece<RooftopsAntennaController>("RooftopsAntennaController", at);
         rooftops.antennaParty = Antenna("AntennaParty", RooftopsAntennaController.Antenna.Party, at + new Vector3(0, 1.8f, 8));
-        rooftops.antennaIndustrial = Antenna("AntennaIndustrial", RooftopsAntennaController.Antenna.Industrial, at + new Vector3(0, 1.8f, 10));
-        rooftops.antennaFinal = Antenna("AntennaFinal", RooftopsAntennaController.Antenna.Final, at + new Vector3(0, 1.8f, 12));
+        rooftops.antennaIndustrial = Antenna("AntennaIndustrial", RooftopsAntennaController.Antenna.Industrial, at + new Vector3(0, 1.8f, 13));
+        rooftops.antennaFinal = Antenna("AntennaFinal", RooftopsAntennaController.Antenna.Final, at + new Vector3(0, 1.8f, 18));
         rooftops.endAreaForceField = Box("EndAreaForceField", at + new Vector3(0, 1, 20), new Vector3(4, 3, 0.2f));
         rooftops.activateFinalLadder = Off(new GameObject("FinalLadder"));
         rooftops.voiceOneDestroyed = Call("One down.");

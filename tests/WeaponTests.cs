@@ -98,6 +98,7 @@ public class WeaponTests : LevelWeaponTest
     public void EachWeaponSpendsItsOwnAmmoWhenItsFireKeyIsHeld()
     {
         LoadLevel();
+        player.vitalsComponent.currentHealth = 1000;   // the enemies its shots wake shoot back while it tries each weapon
         KeyCode[] keys = { KeyCode.Alpha2, KeyCode.Alpha3, KeyCode.Alpha4, KeyCode.Alpha5, KeyCode.Alpha6, KeyCode.Alpha7, KeyCode.Alpha8, KeyCode.Alpha9, KeyCode.Alpha0, KeyCode.Alpha1 };
         foreach (KeyCode key in keys)
         {
