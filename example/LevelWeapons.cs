@@ -345,9 +345,9 @@ public static partial class Scenes
             go.AddComponent<ParticleSystem>();
             if (fx == PoolManager.PoolObject.FxLauncherRocketExplode)
             {
-                // The rocket's blast hurts what stands within 4 m of it, the more the nearer.
+                // The rocket's blast hurts what stands within 3 m of it, the more the nearer.
                 ExplosiveDamage blast = go.AddComponent<ExplosiveDamage>();
-                blast.range = 4;
+                blast.range = 3;
                 blast.maxDamage = 60;
                 blast.damageApplicationCurve = new AnimationCurve();
                 blast.disableAfterTime = 1;
