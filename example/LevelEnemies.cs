@@ -332,6 +332,7 @@ public static partial class Scenes
                 {
                     SynMechWeakPointShield weak = EnemyPart(go, "WeakPoint" + (i + 1), new Vector3(i * 2 - 1, 2, 0.5f)).gameObject.AddComponent<SynMechWeakPointShield>();
                     weak.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
+                    weak.gameObject.tag = "EnemyWeakPoint";   // the tag the player's shots look for
                     weak.generator = generator;
                 }
                 // The clips of the attacks its GetTrigger picks, and of its half way.
@@ -655,6 +656,13 @@ public static partial class Scenes
         go.AddComponent<AudioSource>();
         Madman madman = go.AddComponent<Madman>();
         madman.anim = go.AddComponent<Animator>();
+        // Its clips: the common enemy's melee, fire and pain clips, whose events strike through MonsterEventReciever,
+        // and a death clip that stays.
+        var clips = new System.Collections.Generic.List<RuntimeAnimatorController.State> { new RuntimeAnimatorController.State { name = "chase" },
+            AnimClip("Death", 1, AiBehavior.AiState.None).Item1 };
+        foreach (var (state, _) in EnemyClips)
+            clips.Add(state);
+        madman.anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "Madman", states = clips.ToArray() };
         madman.laughSource = go.AddComponent<AudioSource>();
         madman.laughSource.playOnAwake = false;
         madman.laughSource.clip = new AudioClip { name = "MadmanLaugh" };

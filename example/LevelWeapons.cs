@@ -174,6 +174,7 @@ public static partial class Scenes
         // Launcher: rockets (projectiles) from the pool; a short alt-fire tap detonates the last one.
         HudWeaponLauncher launcher = Weapon<HudWeaponLauncher>(wm, "Launcher", Inventory.WeaponType.Launcher, Inventory.AmmoType.Rockets, 0.8f);
         launcher.fxMuzzleFlash = Fx(launcher.gameObject, "Muzzle");
+        launcher.fxMuzzleFlash.transform.localPosition = new Vector3(0, -0.2f, 0.9f);   // the barrel's end, clear of the player's body
         launcher.trackDisplay = Part<TextMesh>(launcher.gameObject, "TrackDisplay");
         launcher.audioScanTargetSource = Part<AudioSource>(launcher.gameObject, "Scan");
         launcher.soundFireMulti = launcher.soundTargetAquired = launcher.soundTargetMaxReached = launcher.audioScanTargetError = Clip("launcher_alt");
@@ -212,7 +213,16 @@ public static partial class Scenes
         HudWeaponHandMissile missiles = Weapon<HudWeaponHandMissile>(wm, "MicroMissiles", Inventory.WeaponType.MicroMissileLauncher, Inventory.AmmoType.NotSet, 0.1f);
         missiles.rocketSpawnPoints = new[] { Part<Transform>(missiles.gameObject, "RocketPoint") };
         missiles.rocketVisualDisplays = new Transform[0];
-        missiles.uiTargetDisplays = new MagnumTarget[0];
+        missiles.uiTargetDisplays = new MagnumTarget[missiles.altTargeting.Length];
+        for (int i = 0; i < missiles.uiTargetDisplays.Length; i++)
+        {
+            missiles.uiTargetDisplays[i] = Part<MagnumTarget>(missiles.gameObject, "Target" + i);
+            missiles.uiTargetDisplays[i].gameObject.SetActive(false);
+        }
+        missiles.projectilePrefab = Engine.MakePrefab(new GameObject("MicroMissile")).transform;
+        // After the draw clip, the hand's lowering clip, once its IsActive goes off: its end selects the last weapon again.
+        missiles.anim.runtimeAnimatorController.states = Append(missiles.anim.runtimeAnimatorController.states, new RuntimeAnimatorController.State {
+            name = "Lower", trigger = "IsActive=false", length = 0.8f, events = new[] { At(0.8f, "SelectLastWeapon") } });
         missiles.trackerStartPos = missiles.rocketSpawnPoints[0];
         missiles.trackerLineMaterial = new Material(Shader.Find("Unlit/Color"));
         missiles.soundComplete = missiles.targetingSound = Clip("micromissiles");
@@ -329,10 +339,19 @@ public static partial class Scenes
         foreach (PoolManager.PoolObject fx in new[] { PoolManager.PoolObject.HitWall, PoolManager.PoolObject.HitGore, PoolManager.PoolObject.HitShield,
             PoolManager.PoolObject.FxHit_Concrete, PoolManager.PoolObject.FxHit_Subway, PoolManager.PoolObject.FxHit_Wood, PoolManager.PoolObject.DecalBurn,
             PoolManager.PoolObject.WeaponWasterChargedShot1, PoolManager.PoolObject.WeaponWasterChargedShot2, PoolManager.PoolObject.WeaponWasterChargedShot3,
-            PoolManager.PoolObject.FxLauncherRocketExplode, PoolManager.PoolObject.FxTeleportInstant })
+            PoolManager.PoolObject.FxLauncherRocketExplode, PoolManager.PoolObject.FxTeleportInstant, PoolManager.PoolObject.FxMicroMissileExplosion })
         {
             GameObject go = new GameObject(fx.ToString());
             go.AddComponent<ParticleSystem>();
+            if (fx == PoolManager.PoolObject.FxLauncherRocketExplode)
+            {
+                // The rocket's blast hurts what stands within 3 m of it, the more the nearer.
+                ExplosiveDamage blast = go.AddComponent<ExplosiveDamage>();
+                blast.range = 3;
+                blast.maxDamage = 60;
+                blast.damageApplicationCurve = new AnimationCurve();
+                blast.disableAfterTime = 1;
+            }
             add.Add(new PoolManager.Pool { type = fx, prefab = Engine.MakePrefab(go).transform });
         }
 

@@ -253,18 +253,14 @@ public class EnemyTests : GameTest
         Assert.True(madman.anim.GetBool("WakeUp"));
         Assert.True(madman.laughSource.isPlaying);
 
-        for (int i = 0; i < 20 && !madman.anim.GetBool("Fire"); i++)
-            Engine.RunSeconds(0.5f);
-        madman.SendMessage("EventAttack");   // the fire clip's event
-        Assert.Contains(PoolManager.main.GetComponentsInChildren<Projectile>(), p => p.sender == madman.transform);
+        Assert.True(Until(() => PoolManager.main.GetComponentsInChildren<Projectile>().Any(p => p.sender == madman.transform), 10));   // the fire clip's event
 
         float distance = Vector3.Distance(madman.transform.position, Player.position);
-        for (int i = 0; i < 30 && !madman.anim.GetBool("Melee"); i++)
-            Engine.RunSeconds(0.5f);
+        Assert.True(Until(() => madman.anim.GetBool("Melee"), 15));
         Assert.True(Vector3.Distance(madman.transform.position, Player.position) < distance - 10);
-        int health = PlayerController.main.vitalsComponent.currentHealth;
-        madman.SendMessage("EventMelee");    // the melee clip's event
-        Assert.Equal(health - madman.meleeDamage, PlayerController.main.vitalsComponent.currentHealth);
+        int health = PlayerHealth;
+        Engine.RunSeconds(0.4f);   // the melee clip's event
+        Assert.Equal(health - madman.meleeDamage, PlayerHealth);
 
         madman.TakeDamage(madman.startingHealth, Player);
         Assert.True(madman.isDead);
@@ -545,10 +541,16 @@ public class EnemyTests : GameTest
 
         // Its body can't be hit until both weak points have brought the shield generator down.
         Assert.False(mech.baseCollider.enabled);
+        // The player's magnums shoot each weak point from in front of it.
         SynMechWeakPointShield[] weak = mech.GetComponentsInChildren<SynMechWeakPointShield>();
-        weak[0].TakeDamage(100);
-        Assert.False(mech.baseCollider.enabled);
-        weak[1].TakeDamage(100);
+        foreach (SynMechWeakPointShield w in weak)
+        {
+            Assert.False(mech.baseCollider.enabled);
+            PlayerController.main.SetPosition(w.transform.position + mech.transform.forward * 10 - new Vector3(0, 0.7f, 0), mech.transform.eulerAngles.y + 180, false);
+            Engine.SetMouseButton(0, true);
+            Until(() => w == null, 4);
+            Engine.SetMouseButton(0, false);
+        }
         Assert.True(mech.baseCollider.enabled);
 
         SynMechVitals vitals = (SynMechVitals)mech.vitals;

@@ -399,13 +399,19 @@ public class PlayerAugmentTests : PlayerTest
         Assert.Equal(1, UserPersistentData.upd.upd_core.upd_augments_leftArm[0]);
         Assert.Equal("", Errors());
 
+        // At the shooting range, held, they target the enemy ahead; let go, they kill it and the hand gives way to the magnums.
+        player.SetPosition(Scenes.WeaponRange + new Vector3(0, 1.1f, 0), Scenes.WeaponRangeYaw, true);
+        AiVitals target = GameObject.Find("RangeTarget").GetComponent<AiVitals>();
         Engine.SetKey(KeyCode.R, true);
-        Engine.RunFrames(3);
+        Engine.RunSeconds(0.5f);
         Assert.True(player.microMissileActive);
         Assert.Equal(Inventory.WeaponType.MicroMissileLauncher, player.weaponManager.currentWeaponType);
         Engine.SetKey(KeyCode.R, false);
-        Engine.RunSeconds(1f);
+        Engine.RunSeconds(2f);
         Assert.False(player.microMissileActive);
+        Assert.False(target.isAlive);
+        Assert.Equal(Inventory.WeaponType.Magnums, player.weaponManager.currentWeaponType);
+        Assert.True(player.weaponManager.magnums.activeSelf);
         Assert.Equal("", Errors());
     }
 }
@@ -423,8 +429,7 @@ public class PlayerVehicleTests : PlayerTest
         Engine.RunSeconds(0.2f);
         Tap(KeyCode.F);
         Assert.Same(car, player.currentVehicle);
-        car.carTransY.SendMessage("ActivateAnimComplete");   // the enter clip's event
-        Engine.RunSeconds(0.5f);
+        Engine.RunSeconds(1.2f);   // the enter clip
         Assert.Same(car.cameraTransform, player.cameraTransform.parent);
 
         float x = car.transform.position.x;
@@ -436,6 +441,16 @@ public class PlayerVehicleTests : PlayerTest
         Engine.RunSeconds(1f);
         Engine.SetMouseButton(0, false);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<Projectile>(), p => p.sender == player.transform);
+
+        // The use key gets out over the roof (its clip puts the player on top, the camera back in the head), and in again.
+        Tap(KeyCode.F);
+        Engine.RunSeconds(2f);
+        Assert.Null(player.currentVehicle);
+        Assert.Same(player.cameraParent, player.cameraTransform.parent);
+        Assert.True(Position.y > car.transform.position.y + 1f);
+        Tap(KeyCode.F);
+        Engine.RunSeconds(1.2f);
+        Assert.Same(car.cameraTransform, player.cameraTransform.parent);
 
         car.TakeDamage(300);
         Engine.RunSeconds(2f);
@@ -458,6 +473,8 @@ public class PlayerVehicleTests : PlayerTest
         car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
         Assert.Equal(Scenes.StationRecall.z + 10f, car.transform.position.z, 1);
         Assert.False(car.entryTriggers[0].gameObject.activeSelf);
+        Engine.RunSeconds(2.1f);   // the recall clip
+        Assert.True(car.entryTriggers[0].gameObject.activeSelf);
         Assert.Equal("", Errors());
     }
 

@@ -82,6 +82,7 @@ public class ShopTests : GameTest
         BuyButton("Magnums upgrade").onClick.Invoke();
         Click("ConfirmUpgrade");
         Assert.Equal(150, player.inventory.currentZhen);
+        Assert.Equal(150, save.upd_vitals_zhen);
         Assert.Equal(2, save.upd_weapons_levelState_magnums);
         Assert.Null(UiShopMain.main.buttons.Find(b => b.GetComponent<UiShopMenuButtonAnimation>().attachedItem.title == "Magnums upgrade"));
 

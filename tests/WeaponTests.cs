@@ -98,6 +98,7 @@ public class WeaponTests : LevelWeaponTest
     public void EachWeaponSpendsItsOwnAmmoWhenItsFireKeyIsHeld()
     {
         LoadLevel();
+        player.vitalsComponent.currentHealth = 1000;   // the enemies its shots wake shoot back while it tries each weapon
         KeyCode[] keys = { KeyCode.Alpha2, KeyCode.Alpha3, KeyCode.Alpha4, KeyCode.Alpha5, KeyCode.Alpha6, KeyCode.Alpha7, KeyCode.Alpha8, KeyCode.Alpha9, KeyCode.Alpha0, KeyCode.Alpha1 };
         foreach (KeyCode key in keys)
         {
@@ -157,6 +158,21 @@ public class WeaponTests : LevelWeaponTest
 
         Engine.RunSeconds(0.5f);
         Assert.Equal(30 - 8, crate.currentHealth);
+    }
+
+    [Fact]
+    public void ARocketFliesPastThePlayerAndItsBlastBreaksTheCrate()
+    {
+        LoadLevel();
+        inventory.ammoRockets = 1;
+        Equip(KeyCode.Alpha6);
+        Look(90, 0);
+        Engine.RunSeconds(0.5f);   // a blast in the level's first half second hurts nothing
+        Click(0);
+        Assert.Equal(0, inventory.ammoRockets);
+        Engine.RunSeconds(0.5f);
+        Assert.True(crate.destroyed);
+        Assert.Equal(100, player.vitalsComponent.currentHealth);
     }
 
     [Fact]
