@@ -258,9 +258,11 @@ public class EnemyTests : GameTest
         float distance = Vector3.Distance(madman.transform.position, Player.position);
         Assert.True(Until(() => madman.anim.GetBool("Melee"), 15));
         Assert.True(Vector3.Distance(madman.transform.position, Player.position) < distance - 10);
+        // The melee clip's event (a fire clip may cut a melee clip short): a frame in which the player loses the melee
+        // damage.
         int health = PlayerHealth;
-        Engine.RunSeconds(0.4f);   // the melee clip's event
-        Assert.Equal(health - madman.meleeDamage, PlayerHealth);
+        bool struck = false;
+        Assert.True(Until(() => { struck |= health - PlayerHealth == madman.meleeDamage; health = PlayerHealth; return struck; }, 3));
 
         madman.TakeDamage(madman.startingHealth, Player);
         Assert.True(madman.isDead);
