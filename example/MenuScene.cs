@@ -195,8 +195,7 @@ public static partial class Scenes
             profiles[i].newMenuPrefab = profilePanel.transform;
         }
         // Beside the profiles, the PAX demo's kiosk (its level selector).
-        SlateUiPanel.NewButton pax = SlateEntry("pax demo", SlateUiButton.Type.RegularSpecialUtility);
-        pax.buttonSpecialUtility = SlateUiButton.SpecialUtility.PaxLevelSelect;
+        SlateUiPanel.NewButton pax = SlateUtility("pax demo", SlateUiButton.SpecialUtility.PaxLevelSelect);
         GameObject playCanvas = new GameObject("PlayCanvas");
         SlatePanel("PlayPanel", SlateUiPanel.MenuType.Default, buttonPrefab, playCanvas, profiles[0], profiles[1], profiles[2], pax).canvasReference = playCanvas.AddComponent<Canvas>();
 

@@ -166,8 +166,7 @@ public static partial class Scenes
     {
         GameObject canvas = new GameObject("EndMessageCanvas");
         MenuText("EndMessageText", canvas.transform, "thanks for playing!");
-        SlateUiPanel.NewButton again = SlateEntry("play again", SlateUiButton.Type.RegularSpecialUtility);
-        again.buttonSpecialUtility = SlateUiButton.SpecialUtility.PaxLevelSelect;
+        SlateUiPanel.NewButton again = SlateUtility("play again", SlateUiButton.SpecialUtility.PaxLevelSelect);
         SlatePanel("EndMessagePanel", SlateUiPanel.MenuType.Default, SlateButtonPrefab(), canvas, again).canvasReference = canvas.AddComponent<Canvas>();
     }
 
