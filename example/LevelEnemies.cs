@@ -99,7 +99,7 @@ public static partial class Scenes
 
     // Battle Alley's arenas, each 12 m on from its trigger (the player comes from -z; the enemies face -z): the wave
     // arena ahead of the level's start, the endless arena 24 m to its right; the level's end follows their last wave.
-    static void WaveArenas(Vector3 area)
+    static void WaveArenas(PlayerController pc, Vector3 area)
     {
         EnemySetup();
         // The wave arena: off until its trigger turns it on, then its waves run.
@@ -137,7 +137,7 @@ public static partial class Scenes
         openEndless.setInactive = new GameObject[0];
         EnemyTrigger("Trigger_EndlessArena", area + new Vector3(24, 1, -12), openEndless);
 
-        LevelExitAndTally();
+        LevelExitAndTally(pc);
     }
 
     public static readonly string[] EnemyFamilies = { "Mutton", "Sloth", "Turret", "Drone", "Lassie", "MadmanAi", "Ripper", "RocketJunkie", "Shadow", "StreetCleaner", "Overseer", "SynMech", "BigBoy" };

@@ -53,10 +53,10 @@ public static partial class Scenes
     // the level's spawn, which starts the kiosk's session timer; Battle Alley holds the wave arenas.
     static void OtherLevel(int buildIndex)
     {
-        PlayerLevel();
+        PlayerController pc = PlayerLevel().GetComponent<PlayerController>();
         new GameObject("CheckpointController").AddComponent<CheckpointController>();
         WorldSpawn(0, new Vector3(0, 0.1f, 0));
-        if (buildIndex == ArenaLevel) WaveArenas(new Vector3(0, 0, 20));
+        if (buildIndex == ArenaLevel) WaveArenas(pc, new Vector3(0, 0, 20));
     }
 
     // What the levels other than the small one start with: their LevelInstance, managers and ground, the player with

@@ -280,7 +280,7 @@ public static partial class Scenes
 {
     public static void CassetteLevel(int buildIndex)
     {
-        PlayerLevel();
+        PlayerController pc = PlayerLevel().GetComponent<PlayerController>();
         GameObject level = new GameObject("CassetteLevel");
         CassetteController cassette = level.AddComponent<CassetteController>();
         cassette.introCinematic = false;
@@ -308,22 +308,16 @@ public static partial class Scenes
         intro.title.gameObject.SetActive(false);
         intro.description.gameObject.SetActive(false);
 
-        LevelExitAndTally();
+        LevelExitAndTally(pc);
     }
 
     // The end of a level that CassetteController ends: the exit cinematic, then the end tally.
-    static void LevelExitAndTally()
+    static void LevelExitAndTally(PlayerController pc)
     {
         CinematicsManager manager = new GameObject("CinematicsManager").AddComponent<CinematicsManager>();
         manager.cinematics = new[] { Shot("exit", new Vector3(0, 10, -10)) };
         manager.cinematics[0].cineObject.GetComponent<TriggerCinematicCamera>().endLevelPostCinematic = true;
 
-        UiEndLevelTally tally = Child<UiEndLevelTally>("EndLevelTally", levelHud.transform);
-        tally.header = Off(Child("TallyHeader", tally.transform));
-        tally.textTime = Label("TallyTime", tally.transform);
-        tally.textTime.gameObject.SetActive(false);
-        tally.endButtons = new[] { Off(Child("TallyNext", tally.transform)), Off(Child("TallyMenu", tally.transform)) };
-        tally.gameObject.SetActive(false);
-        levelHud.uiEndLevelTally = tally;
+        EndTally(pc);
     }
 }

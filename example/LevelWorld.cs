@@ -288,12 +288,32 @@ public static partial class Scenes
         spawn.AddComponent<PlayerSpawn>().spawnId = id;
     }
 
-    // Job 6: the level's next level; the end tally, which is the HUD's end-level display; a level exit ahead in lane
+    // Job 6: the level's next level; the end tally; a level exit ahead in lane
     // x = 35 and a purge switch (used with the use key) in lane x = -30.
     static void WorldLevelEnd(PlayerController pc)
     {
         Object.FindObjectOfType<LevelInstance>().nextLevel = LevelData.e1_names[1];
 
+        EndTally(pc);
+
+        Volume<TriggerExitLevel>("LevelExit", new Vector3(35, 1, 5), new Vector3(4, 3, 1));
+
+        PurgeSwitch purge = Volume<PurgeSwitch>("PurgeSwitch", new Vector3(-30, 1, 3), new Vector3(4, 3, 3));
+        purge.gameObject.AddComponent<AudioSource>();
+        purge.interactPrompt = "PURGE";
+        purge.lightToBlink = Child<Light>("PurgeLight", purge.transform);
+        purge.deathSound = new AudioClip { name = "purge" };
+        purge.activateOnDeath = new GameObject[0];
+        purge.destroyOnDeath = new Destructable[0];
+        purge.screenAnimator = Child<MeshRenderer>("PurgeScreen", purge.transform).gameObject.AddComponent<AnimateScreen>();
+        purge.screenAnimator.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "PurgeScreen" };
+        purge.playJukebox = false;
+    }
+
+    // The end tally, which is the HUD's end-level display: its header, badges and time, and the next-level and
+    // main-menu buttons.
+    static void EndTally(PlayerController pc)
+    {
         UiEndLevelTally tally = pc.endLevelDisplay.AddComponent<UiEndLevelTally>();
         Transform t = tally.transform;
         tally.header = Child("TallyHeader", t);
@@ -314,18 +334,5 @@ public static partial class Scenes
         tally.soundHeaderAppear = new AudioClip { name = "tally_header" };
         tally.soundBadgeAppear = new AudioClip { name = "tally_badge" };
         levelHud.uiEndLevelTally = tally;
-
-        Volume<TriggerExitLevel>("LevelExit", new Vector3(35, 1, 5), new Vector3(4, 3, 1));
-
-        PurgeSwitch purge = Volume<PurgeSwitch>("PurgeSwitch", new Vector3(-30, 1, 3), new Vector3(4, 3, 3));
-        purge.gameObject.AddComponent<AudioSource>();
-        purge.interactPrompt = "PURGE";
-        purge.lightToBlink = Child<Light>("PurgeLight", purge.transform);
-        purge.deathSound = new AudioClip { name = "purge" };
-        purge.activateOnDeath = new GameObject[0];
-        purge.destroyOnDeath = new Destructable[0];
-        purge.screenAnimator = Child<MeshRenderer>("PurgeScreen", purge.transform).gameObject.AddComponent<AnimateScreen>();
-        purge.screenAnimator.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "PurgeScreen" };
-        purge.playJukebox = false;
     }
 }

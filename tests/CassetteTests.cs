@@ -38,7 +38,7 @@ public class CassetteTests : GameTest
         Engine.RunSeconds(6f);
         Assert.True(UiController.main.inCinematic);
         Assert.StartsWith("TIME: ", Text("TallyTime"));
-        Assert.NotNull(GameObject.Find("TallyMenu"));
+        Assert.NotNull(GameObject.Find("TallyMainMenu"));
     }
 
     // Running out of time kills the player and stops the clock.
