@@ -156,7 +156,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        // A fixed seed, as a build may set one: each run of the start draws the same numbers.
+        static System.Random rng = new System.Random(0);
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
 
