@@ -110,7 +110,7 @@ public class PlayerMove : MonoBehaviour
         wallRunVelocity = 0;
         isWallRunning = false;
         stuckCheck = 0;
-        explosionVelocityResolveSpeed = 0;
+        explosionVelocityResolveSpeed = 1;
         explosionVelocity = Vector3.zero;
     }
     public void ResetAll()

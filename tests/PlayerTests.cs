@@ -169,6 +169,9 @@ public class PlayerAbilityMoveTests : PlayerTest
         Engine.SetKey(KeyCode.E, false);
         Engine.RunSeconds(0.5f);
         Assert.False(move.IsGrappling());
+        // Let go, the grapple's push dies away, also after a respawn (Place) has reset the movement.
+        Engine.RunSeconds(2f);
+        Assert.True(move.explosionVelocity.magnitude < 0.01f);
         Assert.Equal("", Errors());
     }
 }
