@@ -183,7 +183,9 @@ public static partial class Scenes
         pc.postProcessVolume2.profile.AddSettings<Vignette>();
         pc.audioSourceKillConfirm = cam.AddComponent<AudioSource>();
         // The main camera's image effects, in the order they pass the frame on, and the screenshot key's texture.
-        cam.AddComponent<PP_Blit>();
+        // PP_Blit's material is a private serialized field, which the scene's data sets.
+        typeof(PP_Blit).GetField("postprocessMaterial", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(cam.AddComponent<PP_Blit>(), new Material(Shader.Find("Hidden/PP_Blit")));
         cam.AddComponent<PixelBoy>();
         cam.AddComponent<VhsEffect>().material = new Material(Shader.Find("Hidden/Vhs"));
         cam.AddComponent<Brightness>().shaderDerp = Shader.Find("Hidden/Brightness");

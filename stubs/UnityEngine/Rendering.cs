@@ -389,12 +389,13 @@ namespace UnityEngine
 
     public class Graphics
     {
-        // No pixels move; the material's use is recorded, and as in Unity the source becomes its _MainTex.
+        // No pixels move; the material's use is recorded, and as in Unity the source becomes its _MainTex. As in
+        // Unity, a null material throws.
         public static void Blit(UnityEngine.Texture source, UnityEngine.RenderTexture dest) { }
 
         public static void Blit(UnityEngine.Texture source, UnityEngine.RenderTexture dest, UnityEngine.Material mat)
         {
-            if (mat == null) return;
+            if (mat == null) throw new ArgumentNullException("mat");
             mat.blitCount++;
             mat.mainTexture = source;
         }
