@@ -662,10 +662,12 @@ namespace UnityEngine
         // The cameras render after LateUpdate. Nothing is drawn: each enabled camera on an active GameObject
         // sends OnRenderImage(source, destination) to the live (started) MonoBehaviours of its GameObject that
         // have it, in component order; the first gets a texture standing for the camera's frame, each next one
-        // the previous one's destination, the last writes to the camera's targetTexture (null: the screen).
-        // Graphics.Blit records the material's use (Rendering.cs).
+        // the previous one's destination, the last writes to the camera's targetTexture (null: the screen). The
+        // main camera first runs the post-processing effects (PostProcessing.cs), whose last destination the first
+        // image effect gets. Graphics.Blit records the material's use (Rendering.cs).
         static void RenderCameras()
         {
+            Camera main = Camera.main;
             foreach (GameObject go in s_GameObjects.ToArray())
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
@@ -678,9 +680,10 @@ namespace UnityEngine
                         MethodInfo m = c is MonoBehaviour ? FindMethod(c.GetType(), "OnRenderImage", 2) : null;
                         if (m != null && c.isLive && !c.destroyed && (c.started || MessagesOf(c.GetType()).Start == null)) effects.Add((c, m));
                     }
-                    if (effects.Count == 0) continue;
+                    if (effects.Count == 0 && camera != main) continue;
                     RenderTexture source = new RenderTexture(camera.pixelWidth, camera.pixelHeight, 24);
                     Camera.current = camera;
+                    if (camera == main) source = UnityEngine.Rendering.PostProcessing.PostProcessStack.Render(camera, source);
                     for (int i = 0; i < effects.Count; i++)
                     {
                         RenderTexture dest = i == effects.Count - 1 ? camera.targetTexture : RenderTexture.GetTemporary(source.width, source.height, 0);

@@ -1,7 +1,11 @@
 // Stand-in for the Unity engine: the post-processing stack v2 (plain: volumes, profiles and effect settings keep
-// their values; nothing renders, so no effect renderer is run by the engine).
+// their values; nothing is drawn). Once a frame the main camera, standing for the camera that carries Unity's
+// post-processing layer, runs the renderer that each enabled effect of the active volumes names in its [PostProcess]
+// attribute (the built-in effects have none here, so only the game's own run); their blits are recorded.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Rendering.PostProcessing
 {
@@ -42,6 +46,7 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         public bool active = true;
         public UnityEngine.Rendering.PostProcessing.BoolParameter enabled = new BoolParameter { overrideState = true, value = false };
+        [NonSerialized] internal object renderer;   // made at its first render (PostProcessStack), then kept
     }
 
     public sealed class Bloom : UnityEngine.Rendering.PostProcessing.PostProcessEffectSettings
@@ -147,7 +152,8 @@ namespace UnityEngine.Rendering.PostProcessing
         }
     }
 
-    // Base of the game's own effect renderers. Nothing renders, so the engine never calls Render.
+    // Base of the game's own effect renderers; PostProcessStack makes one for each effect settings object and calls
+    // Render once a frame.
     public abstract class PostProcessEffectRenderer<T> where T : PostProcessEffectSettings
     {
         public T settings;
@@ -191,6 +197,48 @@ namespace UnityEngine.Rendering.PostProcessing
         }
     }
 
+    // The part of Unity's post-processing layer that runs effect renderers, for the camera being rendered (Engine.
+    // RenderCameras), before its image effects. Each camera keeps its context (its property sheets; its command
+    // buffer is cleared each frame). Each renderer gets the previous one's destination as its source.
+    internal static class PostProcessStack
+    {
+        static readonly ConditionalWeakTable<Camera, PostProcessRenderContext> s_Contexts = new ConditionalWeakTable<Camera, PostProcessRenderContext>();
+
+        internal static PostProcessRenderContext ContextOf(Camera camera)
+        {
+            return s_Contexts.GetValue(camera, c => new PostProcessRenderContext());
+        }
+
+        // Returns the frame that the camera's image effects get.
+        internal static RenderTexture Render(Camera camera, RenderTexture source)
+        {
+            PostProcessRenderContext context = ContextOf(camera);
+            context.camera = camera;
+            context.command.Clear();
+            foreach (PostProcessVolume volume in Object.FindObjectsOfType<PostProcessVolume>())
+            {
+                if (!volume.enabled || volume.weight <= 0f) continue;
+                foreach (PostProcessEffectSettings settings in volume.profile.settings.ToArray())
+                {
+                    if (settings == null || !settings.active || !settings.enabled.value) continue;
+                    PostProcessAttribute effect = (PostProcessAttribute)Attribute.GetCustomAttribute(settings.GetType(), typeof(PostProcessAttribute));
+                    if (effect == null) continue;
+                    if (settings.renderer == null)
+                    {
+                        settings.renderer = Activator.CreateInstance(effect.renderer);
+                        effect.renderer.GetField("settings").SetValue(settings.renderer, settings);
+                    }
+                    context.source = source;
+                    context.destination = RenderTexture.GetTemporary(source.width, source.height, 0);
+                    try { effect.renderer.GetMethod("Render").Invoke(settings.renderer, BindingFlags.DoNotWrapExceptions, null, new object[] { context }, null); }
+                    catch (Exception e) { Engine.LogException(e, null, effect.renderer.Name + ".Render"); }
+                    source = context.destination;
+                }
+            }
+            return source;
+        }
+    }
+
     public static class RuntimeUtilities
     {
         // Records the blit on the command buffer; no pixels move.
@@ -206,7 +254,7 @@ namespace UnityEngine.Rendering
     // A list of rendering commands; plain: it only records what was asked.
     public class CommandBuffer
     {
-        private readonly List<string> commands = new List<string>();
+        internal readonly List<string> commands = new List<string>();
 
         public string name { get; set; } = "";
 
