@@ -99,15 +99,16 @@ public class ScreenTests : GameTest
         Engine.RunFrames(3);
         Assert.NotNull(water.swimmingMaterial.mainTexture);
 
-        // The post-processing stack renders the level's outline with the settings' values on its sheet.
+        // Each frame the camera's post-processing renders the level's outline with the settings' values on its sheet.
         PostProcessOutline outline;
         player.postProcessVolume1.profile.TryGetSettings(out outline);
         outline.color.value = Color.red;
-        PostProcessRenderContext context = new PostProcessRenderContext { camera = cam };
-        new PostProcessOutlineRenderer { settings = outline }.Render(context);
+        Engine.Step();
+        PostProcessRenderContext context = PostProcessStack.ContextOf(cam);
         MaterialPropertyBlock sheet = context.propertySheets.Get(Shader.Find("Hidden/PostProcessOutline")).properties;
         Assert.Equal(Color.red, sheet.GetColor("_Color"));
         Assert.Equal(1.5f, sheet.GetFloat("_DepthThreshold"));
         Assert.Equal(cam.projectionMatrix.inverse, sheet.GetMatrix("_ClipToView"));
+        Assert.Contains("BlitFullscreenTriangle Hidden/PostProcessOutline pass 0", context.command.commands);
     }
 }
