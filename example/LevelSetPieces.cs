@@ -1,6 +1,6 @@
 // The test level's set pieces (issue 10, jobs 7-11), as inspector data, each in its own lane beside the player's
 // start (the player stands at the origin looking along +z): the train's phases (x = 50), the rooftops' antennas
-// (x = -50), the open season lockdown and spires (x = 60), the automap's tiles (x = -60); the HUD's voice comms and
+// (x = 97), the open season lockdown and spires (x = 60), the automap's tiles (x = -60); the HUD's voice comms and
 // the level's cinematics.
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     public static readonly Vector3 TrainLane = new Vector3(50, 0, 0);
-    public static readonly Vector3 AntennaLane = new Vector3(-50, 0, 0);
+    public static readonly Vector3 AntennaLane = new Vector3(97, 0, 0);
     public static readonly Vector3 LockdownLane = new Vector3(60, 0, 0);
 
     static partial void AddSetPieces(GameObject player)
@@ -153,9 +153,10 @@ public static partial class Scenes
         return rebound;
     }
 
-    // Job 11, rooftops (lane x = -50): three antennas in the player's line of fire, one behind the other, 5 m apart
-    // (out of reach of the rocket blast that each one's fall spawns); the first two down drop the end area's force
-    // field and bring the ladder (with a call), the last opens the door.
+    // Job 11, rooftops (lane x = 97, past the stations: more than 36 m from every enemy, which a shot nearer would
+    // wake): three antennas in the player's line of fire, one behind the other, 5 m apart (out of reach of the rocket
+    // blast that each one's fall spawns); the first two down drop the end area's force field and bring the ladder
+    // (with a call), the last opens the door.
     static void AntennaSetPiece()
     {
         Vector3 at = AntennaLane;
