@@ -10,14 +10,6 @@ public class MapEditorTests : GameTest
 {
     static MapEditorTile[] Tiles() { return Object.FindObjectsOfType<MapEditorTile>(); }
 
-    static void Click(KeyCode button)
-    {
-        Engine.SetKey(button, true);
-        Engine.Step();
-        Engine.SetKey(button, false);
-        Engine.Step();
-    }
-
     static void ClickButton(string name)
     {
         GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
@@ -33,14 +25,14 @@ public class MapEditorTests : GameTest
         Assert.Equal(6, Tiles().Length);
         Engine.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
 
-        Click(KeyCode.Mouse0);
+        Tap(KeyCode.Mouse0);
         Assert.Equal(2, editor.voxelManager.voxels.Count);
         Assert.Equal(new Vector3(0, 4, 0), editor.voxelManager.voxels[1].position);
         Assert.Equal(10, Tiles().Length);
 
         // The pointer goes up onto the new voxel's front tile; the middle button erases that voxel.
         Engine.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f + 340, 0));
-        Click(KeyCode.Mouse2);
+        Tap(KeyCode.Mouse2);
         Assert.Single(editor.voxelManager.voxels);
         Assert.Equal(6, Tiles().Length);
 
@@ -50,7 +42,7 @@ public class MapEditorTests : GameTest
         Assert.Equal(Color.white, editor.toolGeoPaint.GetComponent<Image>().color);
         Assert.Equal(Color.grey, editor.toolVoxel.GetComponent<Image>().color);
         Object.FindObjectsOfType<MapEditorGeoBrush>().Single(g => g.GetComponentInChildren<Text>().text == "Brick").GetComponent<Button>().onClick.Invoke();
-        Click(KeyCode.Mouse0);
+        Tap(KeyCode.Mouse0);
         Assert.Equal(1, editor.voxelManager.voxels[0].tileIndex[0]);
         Assert.Equal("Brick", Tiles().Single(t => t.transform.position == new Vector3(0, 2, 0)).editorName);
         Assert.Equal(5, Tiles().Count(t => t.editorName == "Floor"));

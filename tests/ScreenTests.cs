@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -9,17 +8,10 @@ using Xunit;
 // main camera and HUD.
 public class ScreenTests : GameTest
 {
-    static PlayerController StartLevel()
-    {
-        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
-        Engine.RunFrames(3);
-        return PlayerController.main;
-    }
-
     [Fact]
     public void TheScreenshotKeyWritesAPngOfTheRenderTextureInTheWorkingDirectory()
     {
-        StartLevel();
+        ShopTests.StartLevel();
         string cwd = Directory.GetCurrentDirectory();
         Directory.CreateDirectory(dataPath);
         Directory.SetCurrentDirectory(dataPath);
@@ -41,7 +33,7 @@ public class ScreenTests : GameTest
     [Fact]
     public void AppliedSettingsSwitchTheVolumeEffectsAndWeaponAnimationsSetTheDepthOfField()
     {
-        PlayerController player = StartLevel();
+        PlayerController player = ShopTests.StartLevel();
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_PP_BLOOM, 0);
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_PP_VIGNETTE, 0);
         PlayerPrefs.SetInt(GameSettings.PREF_VIDEO_GAMMA, 7);
@@ -74,7 +66,7 @@ public class ScreenTests : GameTest
     [Fact]
     public void TheMainCamerasImageEffectsPassTheFrameAlongAndTheHudTakesItsTint()
     {
-        PlayerController player = StartLevel();
+        PlayerController player = ShopTests.StartLevel();
         PlayerPrefs.SetInt(GameSettings.PREF_HUD_TINT, 2);
         GameSettings.main.ReloadAllPrefs();
         Engine.RunFrames(3);

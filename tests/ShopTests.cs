@@ -22,7 +22,7 @@ public class ShopTests : GameTest
         Engine.Step();
     }
 
-    static PlayerController StartLevel()
+    internal static PlayerController StartLevel()
     {
         SceneManager.LoadScene(LevelData.e1_sceneid[0]);
         Engine.RunFrames(3);
