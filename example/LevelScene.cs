@@ -1,7 +1,7 @@
 // The level scenes: one small level, built from the game's own classes, for the level that a new game starts
 // (build index 5); the other levels hold the player at their spawn (Battle Alley holds the wave arenas too). Issues'
 // own files add weapons, enemies and world objects to the small level through the partial methods called at the end
-// of its build.
+// of its build, and ShopScenes.cs its vendor and tech doc (LevelShops).
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Rendering.PostProcessing;
@@ -165,6 +165,8 @@ public static partial class Scenes
         pc.grappleStartPoint = Child("GrappleStart", cam.transform).transform;
         pc.automapCamera = Child("AutomapCamera", p);
         pc.automapCamera.AddComponent<AutomapCamera>();
+        pc.automapCamera.AddComponent<Camera>();
+        pc.automapCamera.tag = "MainCamera";   // the main camera while the map is open
         pc.automapCamera.SetActive(false);
         pc.rainCamera = cam.AddComponent<RainCamera>();
         pc.rainWorldPostProcess = cam.AddComponent<RainWorldPostProcess>();

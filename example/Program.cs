@@ -11,7 +11,7 @@
 //   scroll N                              the mouse wheel turned N notches up (minus: down), for one frame
 //   slide NAME VALUE                      drag the active Slider of that GameObject name, or of that row's label
 //   frames N | seconds S                  run N frames, or frames for S seconds
-//   texts                                 print the active UI texts
+//   texts                                 print the UI texts that are shown (active and enabled)
 //   quit                                  close the window (as does the end of input or Application.Quit)
 // A command's clicks and drags run the game's code as the frame loop does: an exception is logged and play goes on.
 using System;
@@ -69,7 +69,7 @@ public static class Program
             case "seconds": Engine.RunSeconds(Number(arg)); break;
             case "texts":
                 foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-                    if (!string.IsNullOrWhiteSpace(text.text)) Console.WriteLine("[" + text.name + "] " + text.text);
+                    if (text.enabled && text.gameObject.activeInHierarchy && !string.IsNullOrWhiteSpace(text.text)) Console.WriteLine("[" + text.name + "] " + text.text);
                 break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;

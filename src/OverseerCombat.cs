@@ -1,9 +1,9 @@
 /*
  * Runs a boss whose health is a set of destructible tanks. Each fixed step counts the destroyed
- * tanks to set the phase, kills the boss and clears its spawns once all are gone, and drops at
- * most one dead spawn from the tracked list. SpawnEnemy and MissileFire count their own cooldowns
- * down by frame time, so they act only when called repeatedly. Each launches a coroutine that
- * teleports in one enemy or fires a three-missile burst. Phase 2 switches to the end enemy list
+ * tanks to set the phase, kills the boss and clears its spawns once all are gone, drops at most
+ * one dead spawn from the tracked list, and runs SpawnEnemy and MissileFire, which count their own
+ * cooldowns down by frame time. Each launches a coroutine that teleports in one enemy or fires a
+ * three-missile burst. Phase 2 switches to the end enemy list
  * and a faster missile rate.
  */
 using System.Collections;
