@@ -517,7 +517,7 @@ public static partial class Scenes
     public static readonly Vector3 StationSwitch = new Vector3(90, 1, 10);     // a switch 3 m ahead, its gate at 6 m
     public static readonly Vector3 StationPurchase = new Vector3(90, 1, 20);   // a $100 switch 3 m ahead, its gate at 6 m
     public static readonly Vector3 StationLift = new Vector3(90, 1, 35);       // a lift 3 m ahead (up 5 m)
-    public static readonly Vector3 StationPowerups = new Vector3(80, 1, 30);   // god mode 3 m ahead, fury at 9 m
+    public static readonly Vector3 StationPowerups = new Vector3(80, 1, 30);   // god mode 3 m ahead, fury at 9 m, the others from 15 m
     public static readonly Vector3 StationUnlock = new Vector3(70, 1, 40);     // a micro-missile unlock 3 m ahead
     public static readonly Vector3 StationVehicle = new Vector3(90, 1, -62);   // the car 3 m ahead, facing -x (it drives along -x)
     public static readonly Vector3 StationRecall = new Vector3(70, 1, -72);    // the car's recall switch 3 m ahead
@@ -584,6 +584,16 @@ public static partial class Scenes
         god.messageOnPickup = "GOD MODE!";
         PickupPowerup fury = PickupBox<PickupPowerup>("FuryPowerup", StationPowerups + new Vector3(0, 0, 9));
         fury.powerup = PlayerPowerup.PowerupType.Fury;
+        // The others, 3 m apart from 15 m on.
+        PlayerPowerup.PowerupType[] others = { PlayerPowerup.PowerupType.SpreadReduction, PlayerPowerup.PowerupType.PowerFist,
+            PlayerPowerup.PowerupType.TripleDamage, PlayerPowerup.PowerupType.MaxHealth, PlayerPowerup.PowerupType.Automap };
+        string[] messages = { "SPREAD REDUCTION!", "POWER FIST!", "TRIPLE DAMAGE!", "FULL HEALTH!", "AUTOMAP!" };
+        for (int i = 0; i < others.Length; i++)
+        {
+            PickupPowerup other = PickupBox<PickupPowerup>(others[i] + "Powerup", StationPowerups + new Vector3(0, 0, 15 + 3 * i));
+            other.powerup = others[i];
+            other.messageOnPickup = messages[i];
+        }
     }
 
     // Interactables: a switch that opens a gate, a switch that opens one for zhen, a lift with its button.

@@ -2,8 +2,8 @@
 // of the weapon manager, each with the WeaponEventReciever that its animation clips' events call, and a draw clip
 // whose event readies it), the pool prefabs they spawn (projectiles and hit effects on the level's PoolManager), the
 // HUD's parts on the UiController, the weapon wheel, and a shooting range away from the other parts' objects: a
-// target enemy (the enemies' own prefab, asleep: it faces away), a destructable crate, a ladder, a red key and an
-// objective for the compass. The held weapons start hidden but the magnums, as the game's weapon manager expects.
+// target enemy (the enemies' own prefab, asleep: it faces away), a destructable crate, a ladder, a red key, an
+// objective for the compass and four weapons' pickups. The held weapons start hidden but the magnums, as the game's weapon manager expects.
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -12,8 +12,8 @@ public static partial class Scenes
 {
     // The shooting range, away from the other parts' objects: the player stands at WeaponRange facing WeaponRangeYaw
     // (away from the level's start, which the target enemy must not see); offsets are as the player faces there:
-    // the target enemy stands ahead, the crate to the right, the ladder behind, the red key to the left, and the
-    // objective the compass points to far ahead on the left.
+    // the target enemy stands ahead, the crate to the right, the ladder behind, the red key to the left, the
+    // objective the compass points to far ahead on the left, and behind on the left a row of weapon pickups.
     public static readonly Vector3 WeaponRange = new Vector3(-40, 0, -40);
     public const float WeaponRangeYaw = 180;
     public static readonly Vector3 WeaponTargetOffset = new Vector3(0, 0, 10);
@@ -21,6 +21,7 @@ public static partial class Scenes
     public static readonly Vector3 WeaponLadderOffset = new Vector3(0, 0, -4);
     public static readonly Vector3 WeaponKeyOffset = new Vector3(-4, 0, 0);
     public static readonly Vector3 WeaponObjectiveOffset = new Vector3(-30, 0, 30);
+    public static readonly Vector3 WeaponPickupsOffset = new Vector3(-6, 0, -15);   // the nailer's; 3 m apart toward the range
 
     static Vector3 RangePoint(Vector3 offset)
     {
@@ -80,6 +81,17 @@ public static partial class Scenes
         marker.objectiveText = "reach the exit";
         marker.disableOnTrigger = true;
         marker.renderer = objective.AddComponent<MeshRenderer>();
+
+        // Behind on the left, the pickups of the weapons that the console's giveall leaves out, each with some ammo.
+        string[] names = { "Nailer", "Telefragger", "Decimator", "Ion" };
+        Inventory.WeaponType[] types = { Inventory.WeaponType.Nailgun, Inventory.WeaponType.Telefragger, Inventory.WeaponType.Decimator, Inventory.WeaponType.Ion };
+        int[] ammo = { 50, 20, 40, 3 };
+        for (int i = 0; i < names.Length; i++)
+        {
+            PickupWeapon weapon = PickupBox<PickupWeapon>(names[i] + "Pickup", RangePoint(WeaponPickupsOffset + new Vector3(0, 0, 3 * i)) + new Vector3(0, 1, 0));
+            weapon.unlockWeapon = types[i];
+            weapon.giveAmmo = ammo[i];
+        }
     }
 
     // ---------------------------------------------------------------- the held weapons
