@@ -48,6 +48,8 @@ public static partial class Scenes
         interactable.anim = stationObject.AddComponent<Animator>();
         interactable.cameraLockPosition = new GameObject("WeaponStationView").transform;
         interactable.cameraLockPosition.position = new Vector3(0f, 0.5f, 3.5f);
+        // The panel's way back: the station lets go of the camera.
+        ShopChild("StationBack", station.gameObject).AddComponent<Button>().onClick.AddListener(controller.ForceExitCurrent);
     }
 
     // The weapon station's panel (hidden until its 3D object is clicked): the waster's upgrade tree with a button

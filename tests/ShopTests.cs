@@ -183,6 +183,11 @@ public class ShopTests : GameTest
         Assert.Equal("2", GameObject.Find("StationChipCount").GetComponent<Text>().text);
         Assert.False(GameObject.Find("WasterV02").GetComponent<Button>().interactable);
         Assert.Equal(2, PlayerPrefs.GetInt("progression_weaponlevel_waster"));
+        Click("StationBack");
+        Engine.RunSeconds(1f);
+        Assert.Null(GameObject.Find("WeaponStationPanel"));
+        ClickScreen(630f, 355f);   // the radio, seen from the camera back at its origin with the menu's field of view (80)
+        Assert.Equal(0.6f, radio.stations[0].volume);
 
         SceneManager.LoadScene("carmenu");
         Engine.RunFrames(2);
