@@ -584,6 +584,7 @@ public static partial class Scenes
         AiController cont = go.AddComponent<AiController>();
         cont.anim = anim;
         cont.headVector = head;
+        cont.bigHeadModeJoint = head;   // the "Size DOES Matter" chip's big heads
         cont.baseCollider = body;
         cont.mainRenderer = skin;
         cont.cullableRenderers = new[] { skin };

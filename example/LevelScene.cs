@@ -299,6 +299,10 @@ public static partial class Scenes
         ui.automapObject = Child("Automap", c);
         ui.automapObject.SetActive(false);
         ui.uiAutomapStats = Label("AutomapStats", ui.automapObject.transform);
+        ui.uiDebugger = Child<UiDebugger>("Debugger", c);   // the console's "debug" shows it
+        ui.uiDebugger.debugInfoLeft = Label("DebugInfoLeft", ui.uiDebugger.transform);
+        ui.uiDebugger.debugInfoRight = Label("DebugInfoRight", ui.uiDebugger.transform);
+        ui.uiDebugger.gameObject.SetActive(false);
         ui.fader = Child<FadeUi>("Fader", c);
         ui.fader.gameObject.AddComponent<Image>();
         ui.console = Child("Console", c);
@@ -790,7 +794,7 @@ public static partial class Scenes
             car.chaingunFirePoints[i].localPosition = new Vector3(i == 0 ? -1.5f : 1.5f, 0, -3);
             car.chaingunFirePoints[i].localRotation = Quaternion.Euler(0, 180, 0);   // the car's front is its -z
         }
-        car.chaingunBarrelSpin = car.chaingunFirePoints;
+        car.chaingunBarrelSpin = new[] { Child<Transform>("ChaingunBarrel0", model), Child<Transform>("ChaingunBarrel1", model) };
         car.chaingunBarrelSpinAudio = Child<AudioSource>("BarrelSpinAudio", model);
         car.audioSourceChainguns = Child<AudioSource>("ChaingunAudio", model);
         car.audioSourceChaingunBarrels = Child<AudioSource>("ChaingunBarrelAudio", model);

@@ -442,7 +442,7 @@ public class MenuTests : GameTest
         return go.AddComponent<Button>();
     }
     // Job 6: C + ` opens the developer console in the level; a typed command and Enter changes the game and closes
-    // it (noclip, god mode, weapons and keys, the skill); an unknown command says so and the console stays.
+    // it (noclip, the debugger, god mode, weapons and keys, the skill); an unknown command says so and the console stays.
     [Fact]
     public void ConsoleCommandsChangeTheGameAndAnUnknownOneSaysSo()
     {
@@ -453,6 +453,8 @@ public class MenuTests : GameTest
         Assert.Equal(1000000f, player.GetComponent<CharacterController>().center.y);
         Assert.False(UiController.main.console.activeSelf);
         Assert.False(player.uiLocked);
+        Command("debug");
+        Assert.StartsWith("Level time", UiController.main.uiDebugger.debugInfoLeft.text);
         Command("tornado");
         Assert.True(player.vitalsComponent.godMode);
         Command("givekeys");

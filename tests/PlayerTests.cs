@@ -443,7 +443,9 @@ public class PlayerVehicleTests : PlayerTest
         Engine.SetMouseButton(0, true);
         Engine.RunSeconds(1f);
         Engine.SetMouseButton(0, false);
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Projectile>(), p => p.sender == player.transform);
+        Projectile[] shots = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<Projectile>(), p => p.sender == player.transform);
+        Assert.NotEmpty(shots);
+        Assert.All(shots, p => Assert.True(p.transform.forward.x < -0.99f));   // ahead, along the car's way (-x)
 
         // The use key gets out over the roof (its clip puts the player on top, the camera back in the head), and in again.
         Tap(KeyCode.F);

@@ -129,7 +129,7 @@ public class ShopTests : GameTest
 
     // Job 3: in the main menu's chip screen (its tech chips button) an unlocked chip toggles on and off in the save (a locked one does
     // not), and the game reads it: with unlimited ammo the level starts with full ammo, the HUD shows no count and
-    // a shot spends none.
+    // a shot spends none; with Size DOES Matter the enemies' heads are twice as big.
     [Fact]
     public void UnlockedTechChipTogglesInTheSaveAndUnlimitedAmmoSpendsNone()
     {
@@ -137,8 +137,10 @@ public class ShopTests : GameTest
         Engine.RunSeconds(1.2f);
         Tap(KeyCode.Space);
         for (int i = 0; i < 3; i++)
-            UserPersistentData.upd.Collectable_SetChipCollected(i, 0, LevelData.GetLevelNumberFromName(TechChipData.tchip_level[6]));
+            foreach (int chip in new[] { 0, 6 })
+                UserPersistentData.upd.Collectable_SetChipCollected(i, 0, LevelData.GetLevelNumberFromName(TechChipData.tchip_level[chip]));
         Click("TechChipsButton");
+        Click("TechChip0");
         Click("TechChip1");
         Assert.False(UserPersistentData.upd.TechChip_IsActive(1));
         Click("TechChip6");
@@ -153,6 +155,7 @@ public class ShopTests : GameTest
         Assert.Equal("--", GameObject.Find("AmmoAmount").GetComponent<Text>().text);
         Assert.True(player.inventory.ConsumeAmmo(Inventory.AmmoType.HeavyBullets, 10));
         Assert.Equal(Inventory.maxAmmoHeavyBullets, player.inventory.ammoHeavyBullets);
+        Assert.Equal(2f, Object.FindObjectOfType<AiController>().bigHeadModeJoint.localScale.x);   // Size DOES Matter
     }
 
     // Job 4: clicking the radio changes station; clicking the weapon station focuses the camera on it and
