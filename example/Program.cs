@@ -24,6 +24,13 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.RegisterAll();
+        if (args.Length > 0 && args[0] != "carmenu" && args[0] != "mapeditor")
+        {
+            // A scene of the game begun by name gets what the boot would have left it: the main loader's managers,
+            // which live across scenes (the car menu and the map editor are builds of their own).
+            UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+            Engine.Step();
+        }
         if (args.Length > 0) UnityEngine.SceneManagement.SceneManager.LoadScene(args[0]);
         else UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         Engine.Step();

@@ -26,7 +26,7 @@ public class StartTests : GameTest
         Play("frames 5");
     }
 
-    // Begun in the level its argument names, the console opens with C held and BackQuote and takes the typed
+    // Begun in the level its argument names (after the main loader, as from the boot), the console opens with C held and BackQuote and takes the typed
     // command, which Return runs (noclip).
     [Fact]
     public void TheConsoleRunsACommandTypedIntoIt()
@@ -35,6 +35,7 @@ public class StartTests : GameTest
         Program.Main(new[] { "syn" });
         Assert.Equal(5, ActiveScene());
         Assert.Equal(1000000f, PlayerController.main.GetComponent<CharacterController>().center.y);
+        Assert.True(LoadingScreenManager.main != null);   // the boot's managers, which the way back to the menu needs
     }
 
     // At the default sensitivity 6 pixels of mouse turn the player one degree.
