@@ -249,13 +249,16 @@ public static partial class Scenes
         drone.muzzleFlash = new ParticleSystem[0];
         wm.specialDrone = drone.gameObject;
 
-        // The power fist (a powerup's melee weapon): punches land by the clips' events, 2.8 units ahead at most.
+        // The power fist (a powerup's melee weapon): punches land by its punch clips' events, 2.8 units ahead at most.
         HudWeaponPowerfist fist = Weapon<HudWeaponPowerfist>(wm, "PowerFist", Inventory.WeaponType.PowerFist, Inventory.AmmoType.NotSet, 0.4f);
         fist.thrustLeftFx = Fx(fist.gameObject, "ThrustL");
         fist.thrustRightFx = Fx(fist.gameObject, "ThrustR");
         fist.thrustMegaFx = Fx(fist.gameObject, "ThrustMega");
         fist.megaPunchSound = Clip("megapunch");
         fist.powerFistPunch = new[] { Clip("punch") };
+        fist.anim.runtimeAnimatorController.states = Append(fist.anim.runtimeAnimatorController.states,
+            new RuntimeAnimatorController.State { name = "Punch1", trigger = "Punch1", length = 0.4f, events = new[] { At(0.2f, "EventPowerPunch") } },
+            new RuntimeAnimatorController.State { name = "Punch2", trigger = "Punch2", length = 0.4f, events = new[] { At(0.2f, "EventPowerPunch") } });
         wm.specialPowerFist = fist.gameObject;
 
     }

@@ -235,15 +235,15 @@ public class WeaponTests : LevelWeaponTest
         Ready();
         Look(90, 0);
         Click(0);
-        Assert.True(weapons.specialPowerFist.GetComponent<Animator>().GetBool("Punch1") || weapons.specialPowerFist.GetComponent<Animator>().GetBool("Punch2"));
-        weapons.specialPowerFist.SendMessage("EventPowerPunch");   // the punch clip's event
+        Engine.RunSeconds(0.5f);   // the punch clip, whose event lands the punch
         Assert.False(crate.destroyed);
 
         Engine.SetKey(KeyCode.W, true);
-        for (int i = 0; i < 300 && Vector3.Distance(player.transform.position, crate.transform.position) > 3f; i++)
+        for (int i = 0; i < 300 && Vector3.Distance(player.transform.position, crate.transform.position) > 4.5f; i++)
             Engine.Step();
         Engine.SetKey(KeyCode.W, false);
-        weapons.specialPowerFist.SendMessage("EventPowerPunch");
+        Click(0);
+        Engine.RunSeconds(0.5f);
         Assert.True(crate.destroyed);
     }
 }
