@@ -3,7 +3,8 @@
 // whose event readies it), the pool prefabs they spawn (projectiles and hit effects on the level's PoolManager), the
 // HUD's parts on the UiController, the weapon wheel, and a shooting range away from the other parts' objects: a
 // target enemy (the enemies' own prefab, asleep: it faces away), a destructable crate, a ladder, a red key, an
-// objective for the compass and four weapons' pickups. The held weapons start hidden but the magnums, as the game's weapon manager expects.
+// objective for the compass and four weapons' pickups. The held weapons start hidden but the magnums, as the game's
+// weapon manager expects.
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;

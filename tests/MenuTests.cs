@@ -442,7 +442,8 @@ public class MenuTests : GameTest
         return go.AddComponent<Button>();
     }
     // Job 6: C + ` opens the developer console in the level; a typed command and Enter changes the game and closes
-    // it (noclip, the debugger, god mode, weapons and keys, the skill); an unknown command says so and the console stays.
+    // it (noclip, the debugger, god mode, weapons and keys, the skill); an unknown command says so and the console
+    // stays.
     [Fact]
     public void ConsoleCommandsChangeTheGameAndAnUnknownOneSaysSo()
     {

@@ -26,8 +26,8 @@ public class StartTests : GameTest
         Play("frames 5");
     }
 
-    // Begun in the level its argument names (after the main loader, as from the boot), the console opens with C held and BackQuote and takes the typed
-    // command, which Return runs (noclip).
+    // Begun in the level its argument names (after the main loader, as from the boot), the console opens with C held
+    // and BackQuote and takes the typed command, which Return runs (noclip).
     [Fact]
     public void TheConsoleRunsACommandTypedIntoIt()
     {
