@@ -114,6 +114,13 @@ public static partial class Scenes
         door.audioSource = door.gameObject.AddComponent<AudioSource>();
         door.leftSlider = Child(name + "Left", door.transform).transform;
         door.rightSlider = Child(name + "Right", door.transform).transform;
+        // Each slider's panel fills its half of the doorway and blocks it until the slider has moved aside.
+        BoxCollider panel = door.leftSlider.gameObject.AddComponent<BoxCollider>();
+        panel.center = new Vector3(1, 0, 0);
+        panel.size = new Vector3(2, 3, 0.5f);
+        panel = door.rightSlider.gameObject.AddComponent<BoxCollider>();
+        panel.center = new Vector3(-1, 0, 0);
+        panel.size = new Vector3(2, 3, 0.5f);
         door.baseRenderers = new Renderer[0];
         door.automapDoor = Child<MeshRenderer>(name + "Automap", door.transform);
         door.keyIndicatorRed = Child(name + "KeyRed", door.transform);
@@ -249,8 +256,21 @@ public static partial class Scenes
         TriggerSetActive hatch = new GameObject("HatchControl").AddComponent<TriggerSetActive>();
         hatch.setActive = new GameObject[0];
         hatch.setInactive = new[] { Box("Hatch", new Vector3(-20, 1, 12), new Vector3(3, 3, 0.2f)) };
+
+        // In the car's way, 30 m ahead of it, a barricade that only the car's chainguns break; a message says so.
+        Destructable barricade = Box("CarBarricade", StationVehicle + new Vector3(-30, 1, 3), new Vector3(1, 3, 4)).AddComponent<Destructable>();
+        barricade.tag = "Destructable";
+        barricade.currentHealth = 100;
+        barricade.onlyTakesDamageFromCar = true;
+        barricade.takeDamageFromEnemyProjecitles = false;
+        barricade.setActiveOnSmash = barricade.setInactiveOnSmash = new GameObject[0];
+        barricade.useDestructableSequence = "barricade";
+        TriggerMessageActivated down = new GameObject("BarricadeDown").AddComponent<TriggerMessageActivated>();
+        down.message = "barricade down";
+
         DestructableSequencer sequencer = new GameObject("DestructableSequencer").AddComponent<DestructableSequencer>();
-        sequencer.seq = new[] { new DestructableSequencer.Sequence { seqName = "crates", triggerActions = new TriggerAction[] { hatch } } };
+        sequencer.seq = new[] { new DestructableSequencer.Sequence { seqName = "crates", triggerActions = new TriggerAction[] { hatch } },
+            new DestructableSequencer.Sequence { seqName = "barricade", triggerActions = new TriggerAction[] { down } } };
     }
 
     // Job 5, lane x = 30: the level's spawns (0 at the start, 1 at the checkpoint), the checkpoint volume and a crate

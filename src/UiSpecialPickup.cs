@@ -45,6 +45,7 @@ public class UiSpecialPickup : MonoBehaviour
         iconImage.sprite = setIcon;
         baseText.text = text;
         gameObject.SetActive(true);
+        currentTransition = Transition.On;
         animateTime = 0;
     }
 }

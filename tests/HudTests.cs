@@ -34,6 +34,13 @@ public class HudTests : LevelWeaponTest
         Assert.True(ui.uiSpecialPickup.gameObject.activeSelf);
         Assert.Equal("red keycard", ui.uiSpecialPickup.baseText.text);
         Assert.Contains("red key", ui.uiPrompt.upperDisplay.text);
+
+        // A second banner while the first one fades out shows in its place.
+        Engine.RunSeconds(1.5f);
+        ui.ShowSpecialPickup("tape", null, null);
+        Engine.RunFrames(2);
+        Assert.True(ui.uiSpecialPickup.gameObject.activeSelf);
+        Assert.Equal("tape", ui.uiSpecialPickup.baseText.text);
     }
 
     [Fact]

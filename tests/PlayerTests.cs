@@ -427,6 +427,9 @@ public class PlayerVehicleTests : PlayerTest
         PlayerVehicle car = GameObject.FindGameObjectWithTag("PlayerCar").GetComponent<PlayerVehicle>();
         foreach (AiController ai in UnityEngine.Object.FindObjectsOfType<AiController>())
             ai.gameObject.SetActive(false);   // the car's shots would wake them, and their shots would hit the shield
+        Destructable barricade = GameObject.Find("CarBarricade").GetComponent<Destructable>();
+        barricade.TakeDamage(100, player.transform);
+        Assert.False(barricade.destroyed);   // not on foot
         Place(Scenes.StationVehicle);
         Hold(KeyCode.W, 0.15f);
         Engine.RunSeconds(0.2f);
@@ -453,6 +456,8 @@ public class PlayerVehicleTests : PlayerTest
         Assert.Null(player.currentVehicle);
         Assert.Same(player.cameraParent, player.cameraTransform.parent);
         Assert.True(Position.y > car.transform.position.y + 1f);
+        Assert.True(barricade.destroyed);   // the car's shots
+        Assert.Equal("barricade down", UiController.main.uiPrompt.centerPrompt.text);
         Tap(KeyCode.F);
         Engine.RunSeconds(1.2f);
         Assert.Same(car.cameraTransform, player.cameraTransform.parent);

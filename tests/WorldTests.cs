@@ -102,12 +102,16 @@ public class WorldTests : GameTest
         Engine.RunSeconds(1f);
         Assert.Equal("Needs BLUE Key", CenterPrompt());
         Assert.Equal(0f, blueDoor.localPosition.x, 2);
+        Walk(1f);
+        Assert.True(player.transform.position.z < 11.5f);   // the shut door's panels stop the player
 
         PlayerController.main.inventory.UnlockKey(Inventory.KeyType.Blue);
         WalkTo(new Vector3(-10, 1.1f, 8.5f), 1f);
         Engine.RunSeconds(2f);
         Assert.Equal(1.5f, blueDoor.localPosition.x, 1);
         Assert.False(blue.keyIndicatorBlue.activeSelf);
+        Walk(0.5f);
+        Assert.True(player.transform.position.z > 13f);
 
         // The big door that needs the green key blocks the way and names its key; held, it lets the player through and
         // shuts behind.
