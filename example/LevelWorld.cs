@@ -239,7 +239,8 @@ public static partial class Scenes
     }
 
     // Job 4, lane x = -20: a crate in the player's line of fire; broken, it shows its broken state and opens a
-    // hatch through its destructable sequence.
+    // hatch through its destructable sequence. The car's barricade stands here too, as the level's one sequencer
+    // holds its sequence.
     static void WorldDestructible()
     {
         Destructable crate = Box("Crate", new Vector3(-20, 1.8f, 6), new Vector3(1, 1, 1)).AddComponent<Destructable>();
