@@ -33,7 +33,10 @@ public class AdBot : MonoBehaviour
             // -0.1 up to -0.9, then wrap back to 0.
             frameTic = 0.055f;
             frame++; if (frame > 9) { frame = 0; }
-            mrend.sharedMaterial.SetFloat("_UvOffsetA", -frame / 10f);
+            if (mrend != null)
+            {
+                mrend.sharedMaterial.SetFloat("_UvOffsetA", -frame / 10f);
+            }
         }
     }
 }
