@@ -64,7 +64,7 @@ public class AiCombat : AiModule {
 
         int rand = Random.Range(0, fireTriggers.Length);
 
-        if(Random.Range(0.0f, 1.0f) > attackTriggerChance[rand])
+        if(Random.Range(0.0f, 1.0f) <= attackTriggerChance[rand])
             return rand;
 
         return 0;
