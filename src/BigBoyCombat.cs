@@ -19,7 +19,7 @@ public class BigBoyCombat : AiCombat
     {
         Vector3 vector = cont.awareness.currentTarget.position - cont.headVector.position;
         float magnitude = vector.magnitude;
-        return !Physics.SphereCast(new Ray(cont.headVector.position, vector / magnitude), 0.5f, magnitude, maskBlockedByEnemies);
+        return Physics.SphereCast(new Ray(cont.headVector.position, vector / magnitude), 0.5f, magnitude, maskBlockedByEnemies);
     }
 
     public override bool StartFire()
