@@ -9,6 +9,7 @@ public class CameraCopyMain : MonoBehaviour
     Camera cam;
     public Material[] renderToTexture;
     public Vector3 offset;
+    RenderTexture createdTexture;
     void Awake()
     {
         cam = GetComponent<Camera>();
@@ -24,11 +25,26 @@ public class CameraCopyMain : MonoBehaviour
 
         // Sized to the screen at start with a 24-bit depth buffer; any earlier target is released
         // first.
-        cam.targetTexture = new RenderTexture(Screen.width, Screen.height, 24);
+        createdTexture = new RenderTexture(Screen.width, Screen.height, 24);
+        cam.targetTexture = createdTexture;
 
         foreach (Material m in renderToTexture)
         {
             m.mainTexture = cam.targetTexture;
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (createdTexture != null)
+        {
+            if (cam != null && cam.targetTexture == createdTexture)
+            {
+                cam.targetTexture = null;
+            }
+            createdTexture.Release();
+            Destroy(createdTexture);
+            createdTexture = null;
         }
     }
 
