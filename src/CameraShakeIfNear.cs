@@ -21,7 +21,7 @@ public class CameraShakeIfNear : MonoBehaviour
     }
     private void OnEnable()
     {
-        if (PlayerController.main != null)
+        if (onEnable && PlayerController.main != null)
         {
             float magnitude = (PlayerController.main.transform.position - transform.position).magnitude;
             if (magnitude < range)
