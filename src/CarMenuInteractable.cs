@@ -62,7 +62,10 @@ public class CarMenuInteractable : MonoBehaviour
 	private IEnumerator DelayActivateUi()
 	{
 		yield return new WaitForSeconds(0.3f);
-		uiToggle.SetActive(value: true);
+		if (CarMenuController.main.currentInteractive == this)
+		{
+			uiToggle.SetActive(value: true);
+		}
 	}
 
 	public virtual void ForceExit()
