@@ -103,7 +103,7 @@ public class CinematicTests : GameTest
         pc.SetPosition(Scenes.StoryLane + new Vector3(0, 1.1f, 86), 0f, false);
         Engine.Step();
         Transform sawCamera = GameObject.Find("ChainsawCamera").transform;
-        for (int i = 0; i < 4 && pc.cameraTransform.parent != sawCamera; i++)   // the key is read in the volume's physics step
+        for (int i = 0; i < 4 && pc.cameraTransform.parent != sawCamera; i++)
         {
             Engine.SetKey(KeyCode.C, true);
             Engine.Step();
