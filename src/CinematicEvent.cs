@@ -21,6 +21,7 @@ public class CinematicEvent : MonoBehaviour
         }
         
         isPlayingCinematic = true;
+        currentTime = 0f;
         foreach (Animation oneAnim in anims)
         {
             oneAnim.Play();
