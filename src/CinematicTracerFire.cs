@@ -63,7 +63,7 @@ public class CinematicTracerFire : MonoBehaviour
             bool didHit = Physics.SphereCast(spawnPos, 0.2f, (transform.forward) + spreadVector, out hit, 1000, PlayerController.main.layerMaskTracers);
 
             // fx stuff
-            Vector3 endPos = didHit ? hit.point : transform.forward * 1000 + spreadVector;
+            Vector3 endPos = didHit ? hit.point : spawnPos + ((transform.forward) + spreadVector).normalized * 1000;
             Debug.DrawLine(transform.position, endPos, Color.white, 0.1f);
 
             // shoot objects
@@ -126,7 +126,8 @@ public class CinematicTracerFire : MonoBehaviour
     {
         // Reads _SurfaceType only from materials that use the named surface shader; otherwise
         // surfaceType stays -1 and the hit object's tag decides.
-        Material hitWall = hit.transform.GetComponent<MeshRenderer>().material;
+        MeshRenderer hitRenderer = hit.transform.GetComponent<MeshRenderer>();
+        Material hitWall = hitRenderer ? hitRenderer.material : null;
         float surfaceType = -1;
         if (hitWall && hitWall.shader.name == "Turbo Overkill/Surface")
             surfaceType = hitWall.GetFloat("_SurfaceType");
