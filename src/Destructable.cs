@@ -13,6 +13,8 @@ public class Destructable : Actor
     private MeshCollider meshCollider;
     public MeshRenderer meshRenderer;
     private Material originalMaterial;
+    private Texture originalTexture;
+    private Color originalEmission;
     private Mesh originalMesh;
     public Animation animationRef;
     public bool onlyTakesDamageFromCar;
@@ -69,6 +71,14 @@ public class Destructable : Actor
         if (audioSource == null)
         {
             audioSource = GetComponent<AudioSource>();
+        }
+        if (replaceTextureOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        {
+            originalTexture = meshRenderer.materials[0].GetTexture("_MainTex");
+        }
+        if (disableEmissionOnSmash && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        {
+            originalEmission = meshRenderer.materials[0].GetColor("_EmissionColor");
         }
         PostAwake();
     }
@@ -145,6 +155,10 @@ public class Destructable : Actor
 
     public virtual void PlayHitSound()
     {
+        if (!(bool)audioSource)
+        {
+            return;
+        }
         if (stopSoundOnHit)
         {
             audioSource.Stop();
@@ -222,6 +236,14 @@ public class Destructable : Actor
         {
             meshRenderer.GetComponent<MeshFilter>().mesh = originalMesh;
         }
+        if (replaceTextureOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        {
+            meshRenderer.materials[0].SetTexture("_MainTex", originalTexture);
+        }
+        if (disableEmissionOnSmash && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        {
+            meshRenderer.materials[0].SetColor("_EmissionColor", originalEmission);
+        }
     }
 
     public virtual void DestroyDestructable()
@@ -280,7 +302,7 @@ public class Destructable : Actor
         {
             meshCollider.enabled = !disableColliderOnDestruction;
         }
-        if (disableColliderOnDestruction)
+        if (disableColliderOnDestruction && (bool)GetComponent<Collider>())
         {
             GetComponent<Collider>().enabled = false;
         }
