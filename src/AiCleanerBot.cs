@@ -28,7 +28,7 @@ public class AiCleanerBot : Destructable
 	public AudioSource audioBase;
 	public AudioSource audioBlood;
 
-	void Awake()
+	public override void PostAwake()
 	{
 		startPos = transform.position;
 	}

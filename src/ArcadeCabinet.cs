@@ -12,7 +12,7 @@ public class ArcadeCabinet : Destructable
     private float    cooldown = 0.2f;
     private float    screenCooldown = 0.1f;
 
-    void Awake()
+    public override void PostAwake()
     {
 
         rend = GetComponent("MeshRenderer") as MeshRenderer;

@@ -15,7 +15,7 @@ public class DestructableHexAd : Destructable
         isVisible = true;
     }
 
-    private void Awake()
+    public override void PostAwake()
     {
         r = GetComponent<Renderer>();
     }

@@ -22,7 +22,7 @@ public class StretchBillboardComponent : Destructable
 
     }
 
-    private void Awake()
+    public override void PostAwake()
     {
         mrend = GetComponent<MeshRenderer>();
     }

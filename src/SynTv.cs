@@ -27,7 +27,7 @@ public class SynTv : Destructable
 
     public Light attachedLight;
 
-    private void Awake()
+    public override void PostAwake()
     {
         rend = GetComponent<MeshRenderer>();
         mats = rend.materials;
