@@ -42,6 +42,9 @@ public class DestructableLightFlasher : Destructable
     public override void SetDestroyed()
     {
         base.SetDestroyed();
-        lightSource.enabled = false;
+        if ((bool)lightSource)
+        {
+            lightSource.enabled = false;
+        }
     }
 }
