@@ -93,7 +93,7 @@ public class DestructableNeonSign : Destructable
 
     private void FixedUpdate()
     {
-        if(masterNeonSign && masterNeonSign.visibleComponents <= 0)
+        if(!masterNeonSign || masterNeonSign.visibleComponents <= 0)
         {
             return;
         }
