@@ -104,6 +104,12 @@ public class DestructableVertGenerator : MonoBehaviour
     {
         MeshFilter mf = GetComponent<MeshFilter>();
         Color[] colors = mf.sharedMesh.colors;
+        if (colors.Length == 0)
+        {
+            colors = new Color[mf.sharedMesh.vertexCount];
+            for (int i = 0; i < colors.Length; i++)
+                colors[i] = Color.white;
+        }
         // The colour array is indexed like the vertices, so a receiver's parentVert blackens its
         // own vertex.
         colors[vert] = Color.black;

@@ -279,6 +279,7 @@ namespace UnityEngine
 
         // As in Unity, the arrays are copies in both directions.
         public UnityEngine.Vector3[] vertices { get { return PlainCopy.Copy(_vertices); } set { _vertices = value == null ? new Vector3[0] : PlainCopy.Copy(value); } }
+        public int vertexCount { get { return _vertices.Length; } }
         public UnityEngine.Color[] colors { get { return PlainCopy.Copy(_colors); } set { _colors = value == null ? new Color[0] : PlainCopy.Copy(value); } }
 
         internal Mesh CopyNamed(string newName)
