@@ -49,8 +49,8 @@ public class DontGoThroughThings : MonoBehaviour
                 if (!hitInfo.collider)
                     return;
 
-                if (myCollider && hitInfo.collider.isTrigger)
-                    hitInfo.collider.SendMessage("OnCollisionEnter", myCollider);
+                if (sendTriggerMessage && myCollider && hitInfo.collider.isTrigger)
+                    hitInfo.collider.SendMessage("OnTriggerEnter", myCollider);
 
                 if (!hitInfo.collider.isTrigger)
                     myRigidbody.position = hitInfo.point - (movementThisStep / movementMagnitude) * partialExtent;
