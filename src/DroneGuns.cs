@@ -64,7 +64,7 @@ public class DroneGuns : MonoBehaviour
     {
         yield return new WaitForSeconds(1.0f);
 
-        if ((transform.position - controller.awareness.currentTarget.position).magnitude < 4)
+        if (controller.awareness.currentTarget && (transform.position - controller.awareness.currentTarget.position).magnitude < 4)
         {
             empPrepare.Play(true);
             empSoundSource.PlayOneShot(soundEmpPrepare);
