@@ -70,6 +70,8 @@ public class FadeText : MonoBehaviour
 
                 state = FadeState.None;
             }
+            else
+                yield break;
         }
 
         if (destroyOnFadeComplete)

@@ -52,6 +52,10 @@ public class FadeUi : MonoBehaviour
                 getImage.color = new Color(baseColor.r, baseColor.g, baseColor.b, 0);
                 state = FadeState.None;
             }
+            else
+            {
+                yield break;
+            }
         }
 
         if (destroyOnFadeComplete) {
