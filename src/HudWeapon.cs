@@ -376,12 +376,9 @@ public class HudWeapon : MonoBehaviour
         }
         else if (fireHeld)
         {
-            // When ammo has run out, CheckFireWeaponFailure has already called PrimaryFireStop, so
-            // it is called here only while ammo remains.
-            if (HasAmmo())
-            {
-                PrimaryFireStop();
-            }
+            // A dry fire has already called PrimaryFireStop and cleared fireHeld in
+            // CheckFireWeaponFailure, so this runs only for a hold that has not been stopped yet.
+            PrimaryFireStop();
             fireHeld = false;
         }
         else if (InputController.main.GetAltFire() && !PlayerController.main.automapActive)
@@ -508,9 +505,10 @@ public class HudWeapon : MonoBehaviour
         {
             audioSource.PlayOneShot(fireDrySounds[Random.Range(0, fireDrySounds.Length)], 2f);
         }
-        if (fireHeld && HasAmmo())
+        if (fireHeld)
         {
             PrimaryFireStop();
+            fireHeld = false;
         }
         switchWeaponNextRefire = true;
         UiController.main.uiPrompt.PromptNoAmmo();

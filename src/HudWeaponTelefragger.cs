@@ -186,6 +186,7 @@ public class HudWeaponTelefragger : HudWeaponTracer
         if (fireHeld)
         {
             PrimaryFireStop();
+            fireHeld = false;
         }
         audioSource.PlayOneShot(fireDrySounds[Random.Range(0, fireDrySounds.Length)]);
     }

@@ -37,6 +37,7 @@ public class HudWeaponRaptor : HudWeapon
 			if (fireHeld)
 			{
 				PrimaryFireStop();
+				fireHeld = false;
 			}
 			audioSource.PlayOneShot(fireDrySounds[Random.Range(0, fireDrySounds.Length)]);
 		}
