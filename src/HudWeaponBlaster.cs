@@ -69,7 +69,6 @@ public class HudWeaponBlaster : HudWeaponTracer
     {
         currentFireCooldown = isPistolForm ? fireCooldown : 0.08f;
         currentFireCooldown = !PlayerController.main.playerPowerupComponent.powerupFury ? currentFireCooldown : currentFireCooldown / 2;
-        currentFireCooldown = !PlayerController.main.playerPowerupComponent.powerupFury ? currentFireCooldown : currentFireCooldown / 2;
     }
 
     private void OnDisable()
