@@ -300,7 +300,7 @@ public class HudWeaponHandMissile : HudWeapon
 			{
 				if (array[k].tag == "Enemy" && (bool)array[k] && (bool)array[k].GetComponent<AiController>())
 				{
-					array[k].GetComponent<AiController>().vitals.TakeExplosiveDamage((array[k].transform == target.transform) ? damage : (damage / 2), PlayerController.main.transform, points[points.Length - 1], false);
+					array[k].GetComponent<AiController>().vitals.TakeExplosiveDamage((array[k].transform == target) ? damage : (damage / 2), PlayerController.main.transform, points[points.Length - 1], false);
 				}
 			}
 			if (PlayerAugmentController.main.AugmentActive("micromissiles_targettedtrack"))
@@ -313,7 +313,7 @@ public class HudWeaponHandMissile : HudWeapon
 			}
 			if (PlayerAugmentController.main.AugmentActive("micromissiles_cluster"))
 			{
-				PoolManager.main.Spawn(PoolManager.PoolObject.FxFlusterCuckProjectileGrenades, target.position, Quaternion.identity);
+				PoolManager.main.Spawn(PoolManager.PoolObject.FxFlusterCuckProjectileGrenades, (target != null) ? target.position : points[points.Length - 1], Quaternion.identity);
 			}
 			Object.Destroy(miss.gameObject);
 		}
