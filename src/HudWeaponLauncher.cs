@@ -114,13 +114,14 @@ public class HudWeaponLauncher : HudWeapon
 		fxMuzzleFlash.Play(withChildren: true);
 		audioSource.PlayOneShot(soundFireMulti);
 		anim.SetTrigger("Fire");
-		StartCoroutine(FireRocketsMulti());
+		StartCoroutine(FireRocketsMulti(targets.Count));
+		targets.Clear();
 	}
 
 	private IEnumerator FireRocketsMulti(int shots = 0)
 	{
 		SetCooldown();
-		float[] firePattern = new float[0];
+		float[] firePattern = new float[shots];
 		if (shots == 2)
 		{
 			firePattern = new float[2] { -5f, 5f };
