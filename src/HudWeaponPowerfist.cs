@@ -79,7 +79,7 @@ public class HudWeaponPowerfist : HudWeapon
 			if (raycastHit.transform.tag == "Enemy")
 			{
 				audioSource.PlayOneShot(powerFistPunch[UnityEngine.Random.Range(0, powerFistPunch.Length)]);
-				raycastHit.transform.GetComponent<AiVitals>().TakeDamage(200 , PlayerController.main.transform, raycastHit.point);
+				raycastHit.transform.GetComponent<AiVitals>().TakeDamage(Mathf.RoundToInt(200 * damageMultiplier), PlayerController.main.transform, raycastHit.point);
 				PlayerController.main.CameraShake(4.7f, 0.02f);
 				if (damageMultiplier == 1f)
 				{
