@@ -153,7 +153,7 @@ public class HudWeaponTracer : HudWeapon
             Vector3 spread = GetSpread();
             RaycastHit hitInfo = default(RaycastHit);
             bool flag = Physics.SphereCast(position, tracerSpherecastSize, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
-            Vector3 end = (flag ? hitInfo.point : (PlayerController.main.cameraTransform.forward * 1000f + spread));
+            Vector3 end = (flag ? hitInfo.point : (position + PlayerController.main.cameraTransform.forward * 1000f + spread));
             PlayerController.main.weaponManager.FireTracer(0, position2 + PlayerController.main.cameraTransform.forward * 0.5f, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
             if ((bool)hitInfo.transform && PlayerController.main.weaponManager.debugPrintHitInfo)
             {

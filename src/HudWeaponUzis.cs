@@ -157,7 +157,7 @@ public class HudWeaponUzis : HudWeaponTracer
             Vector3 spread = GetSpread();
             RaycastHit hitInfo = default(RaycastHit);
             bool flag = Physics.SphereCast(position, GetTracerSpherecastSize(), PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
-            Vector3 end = (flag ? hitInfo.point : (PlayerController.main.cameraTransform.forward * 1000f + spread));
+            Vector3 end = (flag ? hitInfo.point : (position + PlayerController.main.cameraTransform.forward * 1000f + spread));
             PlayerController.main.weaponManager.FireTracer(0, position2, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
             if (flag && hitInfo.transform.tag == "Shield")
             {
