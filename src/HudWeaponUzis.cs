@@ -173,7 +173,10 @@ public class HudWeaponUzis : HudWeaponTracer
             }
             else if (flag && hitInfo.transform.tag == "Interactive")
             {
-                hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
+                if ((bool)hitInfo.transform.GetComponent<TriggerGenericSwitch>())
+                {
+                    hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
+                }
             }
             else if (flag && hitInfo.transform.tag == "Destructable")
             {

@@ -230,7 +230,10 @@ public class HudWeaponRaptor : HudWeapon
 		fxTracer.SetPosition(1, position3);
 		if (flag && hitInfo.transform.tag == "Interactive")
 		{
-			hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
+			if ((bool)hitInfo.transform.GetComponent<TriggerGenericSwitch>())
+			{
+				hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
+			}
 		}
 		else if (flag && hitInfo.transform.tag == "Destructable")
 		{
