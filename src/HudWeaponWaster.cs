@@ -38,7 +38,7 @@ public class HudWeaponWaster : HudWeaponTracer
             return;
         }
 
-        if (!anim.GetBool("HoldingAltFire") && loadedShells < 3 && (PlayerController.main.inventory.ammoShells > 3))
+        if (!anim.GetBool("HoldingAltFire") && loadedShells < 3 && (PlayerController.main.inventory.ammoShells >= 3))
         {
             anim.SetBool("HoldingAltFire", true);
 
@@ -454,7 +454,7 @@ public class HudWeaponWaster : HudWeaponTracer
     void OnDisable()
     {
         if (loadedShells > 0)
-            PlayerController.main.inventory.ammoShells += loadedShells;
+            PlayerController.main.inventory.ammoShells += loadedShells * 3;
         loadedShells = 0;
         anim.SetLayerWeight(2, 0f);
         anim.SetFloat("Charge", 0f);

@@ -210,6 +210,22 @@ public class WeaponTests : LevelWeaponTest
         Assert.Equal(0, weapons.waster.GetComponent<HudWeaponWaster>().loadedShells);
     }
 
+    // The last three shells still load a shell, and a loaded shell goes back whole when the waster is put away.
+    [Fact]
+    public void TheWasterLoadsItsLastThreeShellsAndGivesThemBackWhenPutAway()
+    {
+        LoadLevel(2);
+        inventory.ammoShells = 3;
+        Equip(KeyCode.Alpha3);
+        Engine.SetMouseButton(1, true);
+        Engine.Step();
+        Assert.True(weapons.waster.GetComponent<Animator>().GetBool("HoldingAltFire"));
+        weapons.waster.SendMessage("LoadShell");
+        Assert.Equal(0, inventory.ammoShells);
+        weapons.waster.SetActive(false);
+        Assert.Equal(3, inventory.ammoShells);
+    }
+
     [Fact]
     public void TheMagnumsLockOnWhileAltFireIsHeldAndHitTheLockedTargetOnRelease()
     {
