@@ -49,7 +49,7 @@ public class InteractiveLaserGrid : TriggerAction
         if (!constantUpdate)
             return;
         
-        SetPositions(false);
+        SetPositions(true);
     }
 
 
