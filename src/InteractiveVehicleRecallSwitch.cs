@@ -18,21 +18,10 @@ public class InteractiveVehicleRecallSwitch : InteractiveSwitch
         base.UseInteractive();
 
         anim.Play("Rig|press");
-        GetComponent<AudioSource>().Play();
 
         RecallVehicle();
 
         lightObject.gameObject.SetActive(false);
-
-        foreach (TriggerAction actionSpawnOnUse in triggerOnUse)
-        {
-            actionSpawnOnUse.Activate();
-        }
-
-        if (shakeCameraOnUse)
-        {
-            PlayerController.main.CameraShake(shakeAmount, shakeTime);
-        }
 
         StartCoroutine(ResetTimed());
     }
