@@ -87,10 +87,10 @@ public class JackedBruteMiniMissile : Projectile
 			switch (currentDirection)
 			{
 				case Dir.Left:
-					transform.Translate(transform.right * -initVelocity * Time.deltaTime);
+					transform.Translate(Vector3.right * -initVelocity * Time.deltaTime);
 					break;
 				case Dir.Right:
-					transform.Translate(transform.right * initVelocity * Time.deltaTime);
+					transform.Translate(Vector3.right * initVelocity * Time.deltaTime);
 					break;
 			}
 			transform.LookAt(currentTarget);
