@@ -62,19 +62,46 @@ public class JukeboxEditor : MonoBehaviour
           UnityWebRequest req = UnityWebRequestMultimedia.GetAudioClip("file:///" + inputTrackIntro.text, AudioType.OGGVORBIS);
           yield return req.SendWebRequest();
 
+          if (req.error != null)
+          {
+               req.Dispose();
+               yield break;
+          }
           intro = DownloadHandlerAudioClip.GetContent(req);
+          req.Dispose();
 
           UnityWebRequest req2 = UnityWebRequestMultimedia.GetAudioClip("file:///" + inputTrackLoop.text, AudioType.OGGVORBIS);
           yield return req2.SendWebRequest();
 
+          if (req2.error != null)
+          {
+               req2.Dispose();
+               yield break;
+          }
           loop = DownloadHandlerAudioClip.GetContent(req2);
+          req2.Dispose();
 
           UnityWebRequest req3 = UnityWebRequestMultimedia.GetAudioClip("file:///" + inputTrackOutro.text, AudioType.OGGVORBIS);
           yield return req3.SendWebRequest();
 
+          if (req3.error != null)
+          {
+               req3.Dispose();
+               yield break;
+          }
           outro = DownloadHandlerAudioClip.GetContent(req3);
+          req3.Dispose();
 
 
+
+          float outroCutoff, loopFadeOff, outroFadeOff, fadeLoopTrack;
+          if (!float.TryParse(inputProperties_OutroCutoff.text, out outroCutoff)
+              || !float.TryParse(inputProperties_LoopFadeOff.text, out loopFadeOff)
+              || !float.TryParse(inputProperties_OutroFadeOff.text, out outroFadeOff)
+              || !float.TryParse(inputProperties_FadeLoopTrack.text, out fadeLoopTrack))
+          {
+               yield break;
+          }
 
           GameObject obj = new GameObject();
           obj.AddComponent<JukeboxChunk>();
@@ -84,10 +111,10 @@ public class JukeboxEditor : MonoBehaviour
           obj.GetComponent<JukeboxChunk>().clipOutro = outro;
           // Each timing field is read from its own input field; the OutroFadeOff field feeds
           // outroFadeInSpeed.
-          obj.GetComponent<JukeboxChunk>().outroCutoffTime = float.Parse(inputProperties_OutroCutoff.text);
-          obj.GetComponent<JukeboxChunk>().loopFadeOffSpeed = float.Parse(inputProperties_LoopFadeOff.text);
-          obj.GetComponent<JukeboxChunk>().outroFadeInSpeed = float.Parse(inputProperties_OutroFadeOff.text);
-          obj.GetComponent<JukeboxChunk>().fadeLoopTrackOnSpeed = float.Parse(inputProperties_FadeLoopTrack.text);
+          obj.GetComponent<JukeboxChunk>().outroCutoffTime = outroCutoff;
+          obj.GetComponent<JukeboxChunk>().loopFadeOffSpeed = loopFadeOff;
+          obj.GetComponent<JukeboxChunk>().outroFadeInSpeed = outroFadeOff;
+          obj.GetComponent<JukeboxChunk>().fadeLoopTrackOnSpeed = fadeLoopTrack;
 
 
      }

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result
         {
@@ -29,6 +29,9 @@ namespace UnityEngine.Networking
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
         public bool isDone { get; private set; }
+
+        // The download's clip is let go; a clip GetContent already gave stays usable, as in Unity.
+        public void Dispose() { audioClip = null; }
 
         public UnityEngine.Networking.UnityWebRequestAsyncOperation SendWebRequest()
         {
