@@ -33,7 +33,8 @@ public class LightBlinking : MonoBehaviour
             source.enabled = !source.enabled;
         if(switchRenderer && !toggleVisibilty)
         {
-            switchRenderer.materials[switchRendererIndex].SetColor("_Color", source.enabled ? Color.white : Color.black);
+            if(source)
+                switchRenderer.materials[switchRendererIndex].SetColor("_Color", source.enabled ? Color.white : Color.black);
         } else if(switchRenderer)
         {
             switchRenderer.enabled = !switchRenderer.enabled;
