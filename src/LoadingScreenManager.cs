@@ -99,9 +99,9 @@ public class LoadingScreenManager : MonoBehaviour
 
         int randomTip = Random.Range(0, tooltips.Length);
 
-        // The shown number is the zero-based index: with 5 tips it ranges from "Tip 0/5" to "Tip
-        // 4/5".
-        tooltip.text = "Tip " + randomTip.ToString() + "/" + tooltips.Length.ToString() + ": " + tooltips[randomTip];
+        // The shown number is one-based: with 5 tips it ranges from "Tip 1/5" to "Tip
+        // 5/5".
+        tooltip.text = "Tip " + (randomTip + 1).ToString() + "/" + tooltips.Length.ToString() + ": " + tooltips[randomTip];
 
         // The image name completes a Resources path; if no sprite is found there, the background
         // gets null.
