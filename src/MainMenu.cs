@@ -161,7 +161,7 @@ public class MainMenu : MonoBehaviour
 
     public void ButtonGotoProfileSelect()
     {
-        currentMenu = MenuType.MissionSelect;
+        currentMenu = MenuType.ProfileSelect;
         mainMenu.SetActive(false);
         episodeSelectMenu.SetActive(false);
         levelSelectMenu.SetActive(false);
