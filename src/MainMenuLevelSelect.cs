@@ -23,6 +23,7 @@ public class MainMenuLevelSelect : MonoBehaviour
     public void PopulateLevelSelectButtons() {
         for (int i = 0; i < levelSelectButtons.Length; ++i) {
             levelSelectButtons[i].enabled = true;
+            levelSelectButtons[i].GetComponent<Image>().enabled = true;
         }
 
         switch (MainMenu.main.currentEpisode) {
