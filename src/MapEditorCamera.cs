@@ -44,7 +44,7 @@ public class MapEditorCamera : MonoBehaviour
 
 			if (Input.GetKeyDown(KeyCode.End))
 			{
-				Cursor.lockState = Cursor.lockState == CursorLockMode.Locked ? CursorLockMode.Locked : CursorLockMode.None;
+				Cursor.lockState = Cursor.lockState == CursorLockMode.Locked ? CursorLockMode.None : CursorLockMode.Locked;
 			}
 		}
 	}
