@@ -139,7 +139,7 @@ public class MasterNeonSign : MonoBehaviour
 		components.Remove(sign);
 		destroyed++;
 
-		if (destroyed > (float)components.Count / 2f)
+		if (destroyed > (float)(components.Count + destroyed) / 2f)
 		{
 			stopAnimating = true;
 			sourceLight.enabled = false;
