@@ -23,12 +23,17 @@ public class Mover : TriggerAction
     Vector3 startPos;
     Vector3 startRot;
     Vector3 lastPosition;
+    Vector3 loopStartPos;
+    Vector3 loopStartRot;
+    float defaultVolume;
 
     public Vector3 calculatedVelocity;
 
     private void Awake()
     {
         audioSource = GetComponent<AudioSource>();
+        if (audioSource)
+            defaultVolume = audioSource.volume;
     }
 
     public override void ActorReloaded()
@@ -138,11 +143,14 @@ public class Mover : TriggerAction
             currentPhase = 0;
 
             if (phases[currentPhase].isLocalCoordinates)
-                phases[currentPhase].setTransform.localPosition = startPos;
+                phases[currentPhase].setTransform.localPosition = loopStartPos;
             else
-                phases[currentPhase].setTransform.position = startPos;
+                phases[currentPhase].setTransform.position = loopStartPos;
 
-            phases[currentPhase].setTransform.localEulerAngles = startRot;
+            if (phases[currentPhase].isLocalCoordinates)
+                phases[currentPhase].setTransform.localEulerAngles = loopStartRot;
+            else
+                phases[currentPhase].setTransform.eulerAngles = loopStartRot;
         }
 
         if (currentPhase > phases.Length - 1)
@@ -181,6 +189,7 @@ public class Mover : TriggerAction
             startPos = phases[phase].setTransform.position;
             startRot = phases[phase].setTransform.eulerAngles;
         }
+        lastPosition = phases[phase].setTransform.position;
     }
 
     void PlayPhaseSound(int phase)
@@ -210,12 +219,15 @@ public class Mover : TriggerAction
         SetState(1);
         PlayPhaseSound(0);
         SetStartTransforms(0);
+        loopStartPos = startPos;
+        loopStartRot = startRot;
         SetInUse(true);
     }
 
     public void ActivateSilent()
     {
-        audioSource.volume = 0f;
+        if (audioSource)
+            audioSource.volume = 0f;
         if (startDelay == 0f)
         {
             BeginPhases();
@@ -228,6 +240,8 @@ public class Mover : TriggerAction
 
     public override void Activate()
     {
+        if (audioSource)
+            audioSource.volume = defaultVolume;
         if (startDelay == 0f)
         {
             BeginPhases();
