@@ -42,7 +42,7 @@ public class ObjectiveMarker : TriggerAction
                 renderer.enabled = false;
                 if (disableOtherMarkerOnUse != null)
                 {
-                    disableOtherMarkerOnUse.SetOffManual();
+                    SetOffManual();
                 }
             }
         }
@@ -105,6 +105,11 @@ public class ObjectiveMarker : TriggerAction
         else
         {
             DisableMarker();
+            if (useNewSystem)
+            {
+                renderer.enabled = false;
+                PlayerController.main.RemoveObjectiveMarker(this);
+            }
         }
     }
 
