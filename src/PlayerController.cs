@@ -450,7 +450,7 @@ public class PlayerController : MonoBehaviour {
             if (debugQuickMicroMissiles) microMissileLoadAmount += Time.deltaTime * 20;
 
             UiController.main.uiMicroMissileLoad.fillAmount = microMissileLoadAmount;
-        } else {
+        } else if (microMissileLoadAmount >= 1) {
             if (!microMissilesReady) {
                 microMissilesReady = true;
                 UiController.main.FlashMicroMissle();
