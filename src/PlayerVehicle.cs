@@ -343,7 +343,7 @@ public class PlayerVehicle : MonoBehaviour
             }
         }
 
-        uiDisplay_Speed.text = Mathf.RoundToInt((rb.velocity.magnitude / 3.6f)).ToString() + " /MPH";
+        uiDisplay_Speed.text = Mathf.RoundToInt((rb.velocity.magnitude * 2.23694f)).ToString() + " /MPH";
 
     }
 
