@@ -200,16 +200,16 @@ public class Projectile : MonoBehaviour
             if (sender != null)
             {
                 if (dealsFireDamage)
-                    hitObject.GetComponent<AiVitals>().TakeDamageFire(sender.tag == "Enemy" ? Mathf.RoundToInt(GetProjectileDamage() / damageDivider) : GetProjectileDamage(), sender, transform.position);
+                    hitObject.GetComponent<AiVitals>().TakeDamageFire(sender.tag == "Enemy" ? Mathf.RoundToInt(GetProjectileDamage() / (float)damageDivider) : GetProjectileDamage(), sender, transform.position);
                 else
-                    hitObject.GetComponent<AiVitals>().TakeDamage(sender.tag == "Enemy" ? Mathf.RoundToInt(GetProjectileDamage() / damageDivider) : GetProjectileDamage(), sender, transform.position);
+                    hitObject.GetComponent<AiVitals>().TakeDamage(sender.tag == "Enemy" ? Mathf.RoundToInt(GetProjectileDamage() / (float)damageDivider) : GetProjectileDamage(), sender, transform.position);
             }
             HitEnemy(hitObject.GetComponent<AiController>());
             doKillProjectile = true;
         }
         else if (hitObject.tag == "Destructable")
         {
-            if (sender.tag != "Enemy" || (sender.tag == "Enemy" && hitObject.GetComponent<Destructable>().takeDamageFromEnemyProjecitles))
+            if (sender != null && (sender.tag != "Enemy" || (sender.tag == "Enemy" && hitObject.GetComponent<Destructable>().takeDamageFromEnemyProjecitles)))
                 hitObject.GetComponent<Destructable>().TakeDamage(projectileDamage, sender);
         }
         else if (hitObject.tag == "Player" && sender != PlayerController.main.transform)
