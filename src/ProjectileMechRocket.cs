@@ -25,7 +25,7 @@ public class ProjectileMechRocket : Projectile
         transform.Translate((new Vector3(x, y, z) * offsetAmount + Vector3.forward * speed) * Time.deltaTime);
         if (currentTime > 2.5f)
         {
-            PoolManager.main.Spawn(PoolManager.PoolObject.FxBigBoyMissileHit, transform.position, Quaternion.identity);
+            PoolManager.main.Spawn(spawnOnHit, transform.position, Quaternion.identity);
             gameObject.SetActive(false);
         }
         if (homingTrackSpeed != 0f)
