@@ -56,7 +56,7 @@ public class PurgedClimberMotion : AiMotion
             restepCooldown = num;
             AddNewMovePoint(headTransform.position);
             restepLerp = 0f;
-            for (int i = 0; i < spineTransforms.Length; i++)
+            for (int i = 0; i < Mathf.Min(spineTransforms.Length, startPosTail.Length); i++)
             {
                 startPosTail[i] = spineTransforms[i].position;
             }
@@ -70,7 +70,7 @@ public class PurgedClimberMotion : AiMotion
             // then rests at the point.
             base.transform.position = Vector3.Lerp(startPos, lastValidPath, lerpAmount);
             float num2 = 6f * Time.deltaTime;
-            for (int j = 0; j < spineTransforms.Length; j++)
+            for (int j = 0; j < Mathf.Min(spineTransforms.Length, Mathf.Min(startPosTail.Length, spinePoints.Length - 1)); j++)
             {
                 spineTransforms[j].position = Vector3.Lerp(startPosTail[j], spinePoints[j + 1], restepLerp);
                 // Each segment turns toward its trail point by at most 6·dt radians per frame.
@@ -185,6 +185,10 @@ public class PurgedClimberMotion : AiMotion
             return list3[index];
         }
         // If no hit brings the creature closer, any surface hit is taken at random.
+        if (list.Count == 0)
+        {
+            return Vector3.zero;
+        }
         int index2 = Random.Range(0, list.Count);
         targetRot = list2[index2];
         return list[index2] + list2[index2] * 0.3f;
