@@ -59,7 +59,7 @@ public class RainController : MonoBehaviour
         if (PlayerController.main)
             target = PlayerController.main.transform.position;
 
-        if (Physics.Raycast(target + new Vector3(Random.Range(-6, 6), heightTest, Random.Range(-6, 6)), Vector3.down, out hit, 30f) && !Physics.Linecast(hit.point, hit.point + new Vector3(0f, heightTest, 0f)))
+        if (Physics.Raycast(target + new Vector3(Random.Range(-6, 6), heightTest, Random.Range(-6, 6)), Vector3.down, out hit, heightTest + 30f) && !Physics.Linecast(hit.point, hit.point + new Vector3(0f, heightTest, 0f)))
         {
             rainSystems[currentSystem].transform.position = hit.point + new Vector3(0f, 0.2f, 0f);
             rainSystems[currentSystem].Stop();
