@@ -161,6 +161,7 @@ public static partial class Scenes
     {
         Vector3 at = AntennaLane;
         RooftopsAntennaController rooftops = Piece<RooftopsAntennaController>("RooftopsAntennaController", at);
+        rooftops.actorWorldIndex = 42;
         rooftops.antennaParty = Antenna("AntennaParty", RooftopsAntennaController.Antenna.Party, at + new Vector3(0, 1.8f, 8));
         rooftops.antennaIndustrial = Antenna("AntennaIndustrial", RooftopsAntennaController.Antenna.Industrial, at + new Vector3(0, 1.8f, 13));
         rooftops.antennaFinal = Antenna("AntennaFinal", RooftopsAntennaController.Antenna.Final, at + new Vector3(0, 1.8f, 18));

@@ -80,6 +80,8 @@ public class RooftopsAntennaController : Actor
                 antennaIndustrial.SetActive(false);
                 return;
             case 30:
+                endAreaForceField.SetActive(false);
+                activateFinalLadder.SetActive(true);
                 antennaParty.SetActive(false);
                 antennaIndustrial.SetActive(false);
                 antennaFinal.SetActive(false);

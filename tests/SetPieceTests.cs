@@ -67,6 +67,14 @@ public class SetPieceTests : GameTest
         Engine.RunSeconds(6.5f);
         Assert.Null(Find("DoorCollider"));
         Assert.Equal(1, door.GetActorState());
+
+        // Reloaded at the checkpoint after the last antenna, the end area stays open.
+        PlayerController.main.SetPosition(new Vector3(30, 1.1f, 3), 0f, false);
+        Walk(0.3f);
+        SceneManager.LoadScene(LevelData.e1_sceneid[0]);
+        Engine.RunFrames(5);
+        Assert.Null(Find("EndAreaForceField"));
+        Assert.NotNull(Find("FinalLadder"));
     }
 
     // Job 11: the lockdown raises the laser grid and ~30 s on brings out the spires; a shot spire cuts its tether,
