@@ -24,12 +24,15 @@ public class Screenshotter : MonoBehaviour
 
         // Create a Texture2D and read pixels
         RenderTexture.active = renderTexture;
-        Texture2D screenshot = new Texture2D(renderTexture.width, renderTexture.height);
-        screenshot.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
+        int width = renderTexture != null ? renderTexture.width : Screen.width;
+        int height = renderTexture != null ? renderTexture.height : Screen.height;
+        Texture2D screenshot = new Texture2D(width, height);
+        screenshot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         screenshot.Apply();
 
         // Save the screenshot as a PNG
         File.WriteAllBytes("screenshot.png", screenshot.EncodeToPNG());
+        Destroy(screenshot);
 
         // Unset render texture and restore previous one
         Camera.main.targetTexture = null;
