@@ -66,6 +66,8 @@ public class SequencerMovingBrush : MonoBehaviour
                 yield return null;
             }
 
+            moveChild.localPosition = phases[currentPhase].pos;
+
             float postTime = phases[currentPhase].postTime;
             if(postTime > 0)
             {
