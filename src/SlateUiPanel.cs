@@ -580,7 +580,7 @@ public class SlateUiPanel : MonoBehaviour
                     controllerPositionX = 0;
 
                     SlateUiButton s = allButtons[controllerPosition].GetComponent<SlateUiButton>();
-                    for (int f = 0; f < s.toggleSelections.Length - 1; f++)
+                    for (int f = 0; f < s.toggleSelections.Length; f++)
                     {
                         s.toggleButtons[f].GetComponent<SlateUiAnimToggle>().Unhover();
                     }
@@ -598,7 +598,7 @@ public class SlateUiPanel : MonoBehaviour
                     controllerPositionX = 0;
 
                     SlateUiButton s = allButtons[controllerPosition].GetComponent<SlateUiButton>();
-                    for (int f = 0; f < s.toggleSelections.Length - 1; f++)
+                    for (int f = 0; f < s.toggleSelections.Length; f++)
                     {
                         s.toggleButtons[f].GetComponent<SlateUiAnimToggle>().Unhover();
                     }
