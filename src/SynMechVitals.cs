@@ -20,7 +20,7 @@ public class SynMechVitals : AiVitals
 
     public override void PostDamage()
     {
-        if (health < 600 && cont.combat.GetComponent<SynMechCombat>().shieldObject.activeSelf)
+        if (health < healthWeakThreshold && cont.combat.GetComponent<SynMechCombat>().shieldObject.activeSelf)
         {
             cont.combat.GetComponent<SynMechCombat>().shieldObject.SetActive(false);
         }
@@ -30,7 +30,7 @@ public class SynMechVitals : AiVitals
             halfWayFire.SetActive(true);
         }
 
-        if (health < 600 && !halfWayDead)
+        if (health < healthWeakThreshold && !halfWayDead)
         {
             foreach (var trigger in cont.combat.fireTriggers)
             {
