@@ -8,7 +8,7 @@ public class TempGrappleArc : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        t = Mathf.Sin(180f);
+        t = Mathf.Sin(Time.time);
         transform.RotateAround(grapplePoint.position, transform.forward, t * Time.deltaTime);
         Debug.DrawLine(transform.position, grapplePoint.position, Color.blue);
     }
