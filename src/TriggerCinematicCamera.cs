@@ -213,15 +213,16 @@ public class TriggerCinematicCamera : TriggerAction
 			if (JukeboxChunk.lastChunk != null && playJukeboxPostCinematic.GetComponent<JukeboxChunk>().chunkName == JukeboxChunk.lastChunk.chunkName)
 			{
 				// do not trigger if chunk is the same
-				return;
 			}
-
-			if (JukeboxChunk.lastChunk != null)
+			else
 			{
-				JukeboxChunk.lastChunk.EndChunk();
-			}
+				if (JukeboxChunk.lastChunk != null)
+				{
+					JukeboxChunk.lastChunk.EndChunk();
+				}
 
-			Instantiate(playJukeboxPostCinematic, Vector3.zero, Quaternion.identity);
+				Instantiate(playJukeboxPostCinematic, Vector3.zero, Quaternion.identity);
+			}
 		}
 
 		if (skipRequested && triggerOnSkip.Length > 0)
@@ -418,6 +419,7 @@ public class TriggerCinematicCamera : TriggerAction
 			{
 				nextShot.gameObject.SetActive(true);
 				nextShot.ActivateCinematic();
+				nextShot.preWeaponFov = preWeaponFov;
 			}
 
 			if (endLevelPostCinematic)
