@@ -57,7 +57,11 @@ public class TriggerMessageActivated : TriggerAction
 
 		PlaySound();
 
-		if (!isQuiet)
+		if (isSpecialMessage)
+		{
+			UiController.main.ShowSpecialPickup(message, specialMessageIcon, playSound);
+		}
+		else if (!isQuiet)
 		{
 			UiController.main.uiPrompt.DisplayCenterPrompt(message, displayTime);
 		}
