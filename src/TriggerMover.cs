@@ -101,7 +101,7 @@ public class TriggerMover : TriggerAction
 
     IEnumerator Move()
     {
-        audioSource.pitch = Random.Range(0.95f, 1.05f);
+        GetAudioSource().pitch = Random.Range(0.95f, 1.05f);
 
         float delayTime = startDelay;
         isDelaying = true;
