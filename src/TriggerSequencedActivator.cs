@@ -20,6 +20,7 @@ public class TriggerSequencedActivator : TriggerAction
     public SequenceEvent[] events;
 
     bool eventTimedIsOn;
+    int eventTimedToken;
 
     public override void Activate()
     {
@@ -45,6 +46,7 @@ public class TriggerSequencedActivator : TriggerAction
     IEnumerator DelayedTriggerEvent(int eventIndex)
     {
         eventTimedIsOn = true;
+        int token = ++eventTimedToken;
         yield return new WaitForSeconds(events[eventIndex].eventDelay);
 
         if (eventTimedIsOn)
@@ -62,7 +64,8 @@ public class TriggerSequencedActivator : TriggerAction
                 t.Activate();
         }
 
-        eventTimedIsOn = false;
+        if (token == eventTimedToken)
+            eventTimedIsOn = false;
     }
 
     void TriggerEvent()
