@@ -67,6 +67,9 @@ public class TriggerTrap : MonoBehaviour
         if (!shootableTrigger)
             return;
 
+        if (triggered && singleUse)
+            return;
+
         Trigger();
     }
 }
