@@ -49,7 +49,7 @@ public class TurboUi_AnimateOn : MonoBehaviour
 
     public void OnDisable()
     {
-        if (animateText)
+        if (animateText && textInitString != null)
             animateText.text = textInitString;
     }
 
