@@ -11,6 +11,7 @@ public class UiAmmoCounter : MonoBehaviour
         if (PlayerController.main.weaponManager.currentWeaponType == Inventory.WeaponType.None)
         {
             counter.text = "";
+            counterAmount.text = "";
             return;
         }
 
