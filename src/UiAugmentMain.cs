@@ -222,7 +222,14 @@ public class UiAugmentMain : MonoBehaviour
         }
         //Major RightLeg category.
         //Populate major slots.
-        slotMajorRightLeg.AssignAugment(PlayerAugmentController.main.augmentsRightLeg[0]);
+        if (UserPersistentData.upd.Augments_GetAugment(Augment.Category.RightLeg, 0) == 1)
+        {
+            slotMajorRightLeg.AssignAugment(PlayerAugmentController.main.augmentsRightLeg[0]);
+        }
+        else
+        {
+            slotMajorRightLeg.DisableSlot();
+        }
         //Populate minor slots.
         for (int i = 0; i < slotsRightLeg.Length; i++)
         {
