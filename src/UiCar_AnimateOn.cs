@@ -43,6 +43,20 @@ public class UiCar_AnimateOn : MonoBehaviour
 		}
 	}
 
+	private void OnDisable()
+	{
+		if ((bool)animateText && textInitString != null)
+		{
+			animateText.text = textInitString;
+			textInitString = null;
+		}
+		if ((bool)GetComponent<Button>())
+		{
+			GetComponent<Button>().enabled = true;
+		}
+		fluttering = false;
+	}
+
 	private void Configure()
 	{
 		if (!cached)
@@ -125,6 +139,7 @@ public class UiCar_AnimateOn : MonoBehaviour
 			animateText.color = textInitColour;
 			yield return new WaitForSecondsRealtime(Random.Range(0.04f, 0.1f));
 			animateText.text = textInitString;
+			textInitString = null;
 		}
 		fluttering = false;
 		yield return new WaitForSecondsRealtime(0.2f);
