@@ -54,6 +54,7 @@ public class UiConsole : MonoBehaviour {
         if (input.Contains("cine ") || input.Contains("spawnai ") || input.Split(' ').Length == 0 || input.Split(' ').Length == 1) {
             if (!RunCommand(input)) {
                 Log("Invalid command...");
+                Focus();
             } else {
                 UiController.main.ToggleConsole();
             }
@@ -118,6 +119,7 @@ public class UiConsole : MonoBehaviour {
     public bool RunCommand(string query) {
         if (query == "debug") {
             UiController.main.ToggleDebugger();
+            return true;
         }
         if (query == "reload") {
             if (JukeboxChunk.lastChunk) { JukeboxChunk.lastChunk.EndChunk(); }
@@ -225,8 +227,11 @@ public class UiConsole : MonoBehaviour {
             string[] Arr = query.Split(' ');
             if (Arr.Length != 0) {
                 var typeToLoad = typeof(Transform);
-                Instantiate((Transform)Resources.Load("GamePlacement/Enemies/" + Arr[1], typeToLoad), PlayerController.main.transform.position + (PlayerController.main.transform.forward * 2f) , PlayerController.main.transform.rotation);
-                return true;
+                Transform prefab = (Transform)Resources.Load("GamePlacement/Enemies/" + Arr[1], typeToLoad);
+                if (prefab) {
+                    Instantiate(prefab, PlayerController.main.transform.position + (PlayerController.main.transform.forward * 2f) , PlayerController.main.transform.rotation);
+                    return true;
+                }
             }
         }
         // Special case

@@ -456,6 +456,7 @@ public class MenuTests : GameTest
         Assert.False(player.uiLocked);
         Command("debug");
         Assert.StartsWith("Level time", UiController.main.uiDebugger.debugInfoLeft.text);
+        Assert.False(UiController.main.console.activeSelf);
         Command("tornado");
         Assert.True(player.vitalsComponent.godMode);
         Command("givekeys");
