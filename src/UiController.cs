@@ -198,7 +198,7 @@ public class UiController : MonoBehaviour
             float s = Mathf.Lerp(0.5f, 2.5f, t);
 
             uiMicroMissileLoadFlash.transform.localScale = new Vector3(s, s, s);
-            uiMicroMissileLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(255f, 0f, t));
+            uiMicroMissileLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(1f, 0f, t));
 
             t += (Time.deltaTime / 0.3f);
             yield return null;
@@ -219,7 +219,7 @@ public class UiController : MonoBehaviour
             float s = Mathf.Lerp(0.5f, 2.5f, t);
 
             uiHeroTimeLoadFlash.transform.localScale = new Vector3(s, s, s);
-            uiHeroTimeLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(255f, 0f, t));
+            uiHeroTimeLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(1f, 0f, t));
 
             t += (Time.deltaTime / 0.3f);
             yield return null;
@@ -240,7 +240,7 @@ public class UiController : MonoBehaviour
             float s = Mathf.Lerp(0.5f, 2.5f, t);
 
             uiGrappleHookLoadFlash.transform.localScale = new Vector3(s, s, s);
-            uiGrappleHookLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(255f, 0f, t));
+            uiGrappleHookLoadFlash.color = new Color(255f, 255f, 255f, Mathf.Lerp(1f, 0f, t));
 
             t += (Time.deltaTime / 0.3f);
             yield return null;
@@ -396,7 +396,7 @@ public class UiController : MonoBehaviour
 
         int maxEnemies = LevelInstance.main.totalEnemies;
         int killedEnemies = LevelInstance.main.killedEnemies;
-        int enemyPercent = Mathf.RoundToInt(((float)killedEnemies / (float)maxEnemies) * 100.0f);
+        int enemyPercent = maxEnemies > 0 ? Mathf.RoundToInt(((float)killedEnemies / (float)maxEnemies) * 100.0f) : 0;
 
         uiAutomapStats.text = LevelInstance.GetLevelTimeAsString(LevelInstance.main.GetLevelTimeInSeconds()) + "\n" +
                               killedEnemies.ToString() + "/" + maxEnemies.ToString() + " - " + enemyPercent.ToString() + "%" +
