@@ -77,7 +77,7 @@ public class UiCrosshair : MonoBehaviour
         }
         else
         {
-            crosshairImage.enabled = true;
+            crosshairImage.enabled = isHidden == false;
         }
 
         if (GameSettings.main.HudGetCrosshairStyle() == 1)
