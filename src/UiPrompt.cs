@@ -136,6 +136,7 @@ public class UiPrompt : MonoBehaviour
 
     public void DisplayCenterPrompt(string message, float displayTime)
     {
+        UiController.main.audioSource.PlayOneShot(centerPromptSound);
         centerPrompt.text = message;
         centerPrompt.gameObject.SetActive(true);
         centerMessageDisplayTime = displayTime;
