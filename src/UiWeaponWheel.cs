@@ -169,7 +169,7 @@ public class UiWeaponWheel : MonoBehaviour
         }
 
         // check wheel level
-        if (angle < 111 && angle > 61 && PlayerController.main.inventory.weaponUnlocked_Magnums)
+        if (angle < 111 && angle > 68 && PlayerController.main.inventory.weaponUnlocked_Magnums)
         {
             textDisplay.text = "Magnums";
             setToOnRelease = Inventory.WeaponType.Magnums;

@@ -83,5 +83,13 @@ public class WeaponSwitchTests : LevelWeaponTest
         Engine.Step();
         Assert.Equal(1f, Time.timeScale);
         AssertHeld(Inventory.WeaponType.Waster, weapons.waster);
+
+        Engine.SetKey(KeyCode.Tab, true);
+        Engine.RunSeconds(0.6f);
+        Engine.SetMousePosition(new Vector3(500 + 42, 320 + 91, 0));   // 65 degrees: the uzis' sector, beside the magnums'
+        Engine.Step();
+        Engine.SetKey(KeyCode.Tab, false);
+        Engine.Step();
+        AssertHeld(Inventory.WeaponType.Uzis, weapons.uzis);
     }
 }
