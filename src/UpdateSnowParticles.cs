@@ -6,7 +6,7 @@ public class UpdateSnowParticles : MonoBehaviour
 
     void FixedUpdate()
     {
-        if(PlayerController.main.playerLookComponent.headUnderwater && ps.gameObject.activeSelf) {
+        if(PlayerController.main.playerLookComponent.headUnderwater) {
             ps.gameObject.SetActive(false);
             return;
         }else{
