@@ -8,6 +8,9 @@ public class UtilityRandomRotate : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
+        if (hasRotated)
+            return;
         transform.Rotate(transform.up * Random.Range(0f, 360f));
+        hasRotated = true;
     }
 }
