@@ -225,7 +225,7 @@ public class HudWeaponRaptor : HudWeapon
 		Vector3 spread = GetSpread();
 		RaycastHit hitInfo = default(RaycastHit);
 		bool flag = Physics.Raycast(position2, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, (int)PlayerController.main.layerMaskTracers);
-		Vector3 position3 = flag ? hitInfo.point : (PlayerController.main.cameraTransform.forward * 1000f + spread);
+		Vector3 position3 = flag ? hitInfo.point : (position2 + PlayerController.main.cameraTransform.forward * 1000f + spread);
 		fxTracer.SetPosition(0, fxMuzzleFlash.transform.position);
 		fxTracer.SetPosition(1, position3);
 		if (flag && hitInfo.transform.tag == "Interactive")
