@@ -81,6 +81,7 @@ public class HudWeaponReaper : HudWeaponTracer
 				}
 				WeaponFireFeedback();
 				FireWeapon();
+				repeatedFireCount++;
 				AnimateFireWeapon();
 				anim.SetBool("Firing", value: true);
 				if (fireCasingSounds.Length != 0 && !flameMode)
