@@ -45,7 +45,7 @@ public class HudWeaponSsg : HudWeaponTracer
 	public override void AltFireReleased()
 	{
 		base.AltFireReleased();
-		if (GameSettings.main.GetBoomerReleaseGrenadeFire() && grenadeLoaded)
+		if (GameSettings.main.GetBoomerReleaseGrenadeFire() && grenadeLoaded && PlayerController.main.inventory.ConsumeAmmo(useAmmo, 5))
 		{
 			SetCooldown();
 			PlayerController.main.zoomTarget = 0f;
