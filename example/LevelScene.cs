@@ -1,6 +1,6 @@
 // The level scenes: one small level, built from the game's own classes, for the level that a new game starts
-// (build index 5); the other levels hold the player at their spawn (Battle Alley holds the wave arenas too). Issues'
-// own files add weapons, enemies and world objects to the small level through the partial methods called at the end
+// (build index 5); the other levels hold the player at their spawn (Battle Alley holds the wave arenas too). Other
+// files add weapons, enemies and world objects to the small level through the partial methods called at the end
 // of its build, and ShopScenes.cs its vendor and tech doc (LevelShops).
 using UnityEngine;
 using UnityEngine.Audio;
@@ -511,7 +511,7 @@ public static partial class Scenes
         return target;
     }
 
-    // The level's objects for the player's jobs (issue 7), in their own part of the level (x 50 to 95, z -75 to
+    // The level's objects for the player's jobs, in their own part of the level (x 50 to 95, z -75 to
     // -15 and x 70 to 95, z 0 to 60), each at its own station, in front (+z) of where the tests put the player, as
     // a teleport does.
     public static readonly Vector3 StationWallRun = new Vector3(50, 1, -40);

@@ -1,4 +1,4 @@
-// The test level's set pieces (issue 10, jobs 7-11), as inspector data, each in its own lane beside the player's
+// The test level's set pieces, as inspector data, each in its own lane beside the player's
 // start (the player stands at the origin looking along +z): the train's phases (x = 50), the rooftops' antennas
 // (x = 97), the open season lockdown and spires (x = 60), the automap's tiles (x = -60); the HUD's voice comms and
 // the level's cinematics.
@@ -23,7 +23,7 @@ public static partial class Scenes
 
     public static readonly Vector3 AutomapLane = new Vector3(-60, 0, 0);
 
-    // Job 9, lane x = -60: the automap's camera and sound, and its tiles and geometry (which lie 5000 up, over the
+    // Lane x = -60: the automap's camera and sound, and its tiles and geometry (which lie 5000 up, over the
     // level): a tile at the lane's z = 0, one far ahead at z = 80.
     static void Automap(PlayerController pc)
     {
@@ -119,7 +119,7 @@ public static partial class Scenes
         return new CinematicsManager.Cinematic { cineName = name, cineObject = shot.gameObject };
     }
 
-    // Job 11, train (lane x = 50): a trigger advances the train's phase (tunnel geometry off, highway on, the
+    // Train (lane x = 50): a trigger advances the train's phase (tunnel geometry off, highway on, the
     // highway's sound up); the next trigger opens the tunnel section and, 13 seconds on, the sections after it.
     static void TrainSetPiece()
     {
@@ -153,7 +153,7 @@ public static partial class Scenes
         return rebound;
     }
 
-    // Job 11, rooftops (lane x = 97, past the stations: more than 36 m from every enemy, which a shot nearer would
+    // Rooftops (lane x = 97, past the stations: more than 36 m from every enemy, which a shot nearer would
     // wake): three antennas in the player's line of fire, one behind the other, 5 m apart (out of reach of the rocket
     // blast that each one's fall spawns); the first two down drop the end area's force field and bring the ladder
     // (with a call), the last opens the door.
@@ -191,7 +191,7 @@ public static partial class Scenes
         return antenna;
     }
 
-    // Job 11, open season (lane x = 60): the lockdown trigger flashes the lights, raises the laser grid, and ~30
+    // Open season (lane x = 60): the lockdown trigger flashes the lights, raises the laser grid, and ~30
     // seconds on drops it and brings out the spires; a shot spire plays its tentacle cinematic and marks the next.
     static void LockdownSetPiece()
     {
@@ -275,7 +275,7 @@ public static partial class Scenes
     }
 }
 
-// Job 10: a cassette (secret) level, as the game's cassette scenes have it: the player and HUD, the level's
+// A cassette (secret) level, as the game's cassette scenes have it: the player and HUD, the level's
 // CassetteController with its countdown and waves, a car ring ahead of the player, the intro card, the exit
 // cinematic and the end tally. The level select's secret toggle leads here once a level's three tapes are found.
 public static partial class Scenes

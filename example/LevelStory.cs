@@ -1,4 +1,4 @@
-// The test level's story and music (issue 10, jobs 7 and 8), as inspector data, each in its own lane beside the
+// The test level's story and music, as inspector data, each in its own lane beside the
 // player's start (the player stands at the origin looking along +z): the music triggers and jukebox chunks
 // (x = 40), a cinematic shot, a call and a tutorial prompt (x = -40), the main camera's post-processing manager and
 // the jukebox editor's panel.
@@ -34,7 +34,7 @@ public static partial class Scenes
         return new AudioClip { name = name, length = length };
     }
 
-    // Job 8, lane x = 40: a music section starts, then ends into its ambience; two jukebox chunks, the second
+    // Lane x = 40: a music section starts, then ends into its ambience; two jukebox chunks, the second
     // crossfading the first out.
     static void Music()
     {
@@ -82,7 +82,7 @@ public static partial class Scenes
         return field;
     }
 
-    // Job 7, lane x = -40: walking in plays a camera shot that moves past a statue (depth of field on it); further
+    // Lane x = -40: walking in plays a camera shot that moves past a statue (depth of field on it); further
     // on a call comes in, and when it ends a tutorial prompt pauses the game until its button is clicked.
     static void Story()
     {
@@ -116,7 +116,7 @@ public static partial class Scenes
         LevelCinematics(shot.lookAtTarget);
     }
 
-    // Job 7's level cinematic scripts, lane x = -40, z = 40..70, each switched on by a walk-in's TriggerSetActive as
+    // The level cinematic scripts, lane x = -40, z = 40..70, each switched on by a walk-in's TriggerSetActive as
     // the levels' scripting does: a locked-camera cinematic (z = 40); the first level's intro panel, whose texts
     // come up in turn before it starts its lift shot (z = 55); the episode's end camera and the outro (z = 70).
     static void LevelCinematics(Transform statue)

@@ -1,4 +1,4 @@
-// The test level's world (issue 10): trigger volumes with their TriggerActions, doors and a keyed door, hazards,
+// The test level's world: trigger volumes with their TriggerActions, doors and a keyed door, hazards,
 // a destructible, a checkpoint, a level exit, ... as inspector data, each job in its own lane beside the player's
 // start (the player stands at the origin looking along +z).
 using UnityEngine;
@@ -18,7 +18,7 @@ public static partial class Scenes
         WorldLevelEnd(player.GetComponent<PlayerController>());
     }
 
-    // Job 1, lane x = 10: walking into a one-shot trigger raises a lift, closes a gate and shows a message; a switch
+    // Lane x = 10: walking into a one-shot trigger raises a lift, closes a gate and shows a message; a switch
     // further on teleports the player ahead, where a last trigger loads the next level.
     static void WorldScripting()
     {
@@ -63,7 +63,7 @@ public static partial class Scenes
         WorldScriptingWalkIns();
     }
 
-    // Job 1's walk-ins, lane x = 4, z = 20..40: a message trigger; a multi-use trigger that drops a trap door and
+    // Walk-ins, lane x = 4, z = 20..40: a message trigger; a multi-use trigger that drops a trap door and
     // raises a pillar (twice at most); a teleporter pad sending the player to z = 55.
     static void WorldScriptingWalkIns()
     {
@@ -89,7 +89,7 @@ public static partial class Scenes
         pad.teleportSound = new AudioClip { name = "teleport" };
     }
 
-    // Job 2, lane x = -10: a plain door, then a door that needs the blue key.
+    // Lane x = -10: a plain door, then a door that needs the blue key.
     static void WorldDoors()
     {
         WorldDoor("Door", new Vector3(-10, 1, 5), Inventory.KeyType.NotSet);
@@ -131,7 +131,7 @@ public static partial class Scenes
         return door;
     }
 
-    // Job 3, lane x = 20: a pain zone, a fire and an electric zone, then a kill wall with an enemy standing in it.
+    // Lane x = 20: a pain zone, a fire and an electric zone, then a kill wall with an enemy standing in it.
     // Beside it (x = 26) a barrel that the player can shoot: its explosion reaches the player and an enemy near it,
     // not one further off.
     static void WorldHazards(GameObject player)
@@ -176,7 +176,7 @@ public static partial class Scenes
         WorldCrusher();
     }
 
-    // Job 3's crusher, lane x = 20, z = 28..32: walking under it starts its music section and lowers it (a mover);
+    // The crusher, lane x = 20, z = 28..32: walking under it starts its music section and lowers it (a mover);
     // its moving block is a Rigidbody (the engine sends collision messages only with one), so coming down on the
     // grounded player ends it into its cinematic actor; a taller crate beside the player, met first, bursts.
     static void WorldCrusher()
@@ -203,7 +203,7 @@ public static partial class Scenes
         crate.spawnFx = Engine.MakePrefab(new GameObject("CrateBurst")).transform;
     }
 
-    // Job 3's scripted hazards, in the free space at x = -15..-25, z = 20..40: a trigger at x = -25 sets off a
+    // The scripted hazards, in the free space at x = -15..-25, z = 20..40: a trigger at x = -25 sets off a
     // sequence of explosions around an enemy further on; at x = -15 a highway trap whose red wall gives way to a
     // passing car while the player stands in it, and the car's trigger kills the player.
     static void WorldScriptedHazards()
@@ -238,7 +238,7 @@ public static partial class Scenes
         car.triggerTraps = new Trap[0];
     }
 
-    // Job 4, lane x = -20: a crate in the player's line of fire; broken, it shows its broken state and opens a
+    // Lane x = -20: a crate in the player's line of fire; broken, it shows its broken state and opens a
     // hatch through its destructable sequence. The car's barricade stands here too, as the level's one sequencer
     // holds its sequence.
     static void WorldDestructible()
@@ -274,7 +274,7 @@ public static partial class Scenes
             new DestructableSequencer.Sequence { seqName = "barricade", triggerActions = new TriggerAction[] { down } } };
     }
 
-    // Job 5, lane x = 30: the level's spawns (0 at the start, 1 at the checkpoint), the checkpoint volume and a crate
+    // Lane x = 30: the level's spawns (0 at the start, 1 at the checkpoint), the checkpoint volume and a crate
     // beyond it (an actor whose state the checkpoint keeps).
     static void WorldCheckpoints()
     {
@@ -309,7 +309,7 @@ public static partial class Scenes
         spawn.AddComponent<PlayerSpawn>().spawnId = id;
     }
 
-    // Job 6: the level's next level; the end tally; a level exit ahead in lane
+    // The level's next level; the end tally; a level exit ahead in lane
     // x = 35 and a purge switch (used with the use key) in lane x = -30.
     static void WorldLevelEnd(PlayerController pc)
     {

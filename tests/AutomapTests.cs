@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 10, job 9: the automap of the test level (example/LevelSetPieces.cs).
+// The automap of the test level (example/LevelSetPieces.cs).
 public class AutomapTests : GameTest
 {
     // Walking reveals the map's tiles and geometry near the player (far ones stay hidden); the map key shows and

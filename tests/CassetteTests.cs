@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10, job 10: a cassette (secret) level, the first level's, run from its scene load.
+// A cassette (secret) level, the first level's, run from its scene load.
 public class CassetteTests : GameTest
 {
     public CassetteTests()

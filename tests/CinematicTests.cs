@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10, job 7: the story lane of the test level (example/LevelStory.cs, lane x = -40).
+// The story lane of the test level (example/LevelStory.cs, lane x = -40).
 public class CinematicTests : GameTest
 {
     // Walking in plays the shot: the camera moves along it with the player locked and the depth of field on the

@@ -27,7 +27,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job1_LevelStartAndTriggerSpawnEnemies_ClearedTagGroupFiresItsTrigger()
+    public void LevelStartAndTriggerSpawnEnemies_ClearedTagGroupFiresItsTrigger()
     {
         StartLevel();
         AiController thug = Spawned("Spawner_Thug");
@@ -58,7 +58,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job1_WaveEndsWhenItsEnemiesAreDead_ThenTheNextBegins_ThenTheLevelEnds()
+    public void WaveEndsWhenItsEnemiesAreDead_ThenTheNextBegins_ThenTheLevelEnds()
     {
         StartArenaLevel();
         StepTo(GameObject.Find("Trigger_WaveArena").transform.position);
@@ -88,7 +88,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job1_EndlessArenaSpawnsUntilItsTimedEvent_ThenTheLevelEndsWhenAllAreDead()
+    public void EndlessArenaSpawnsUntilItsTimedEvent_ThenTheLevelEndsWhenAllAreDead()
     {
         StartArenaLevel();
         StepTo(GameObject.Find("Trigger_EndlessArena").transform.position);
@@ -109,7 +109,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job2_EnemyWakesOnSight_ChasesWithItsAgent_MeleeHurtsThePlayer()
+    public void EnemyWakesOnSight_ChasesWithItsAgent_MeleeHurtsThePlayer()
     {
         StartLevel();
         Spawned("Spawner_Thug").gameObject.SetActive(false);   // its shots would hurt the player too
@@ -136,7 +136,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job2_EnemyWakesOnHearingAShot_RangedAttackSpawnsItsProjectileFromThePool()
+    public void EnemyWakesOnHearingAShot_RangedAttackSpawnsItsProjectileFromThePool()
     {
         StartLevel();
         AiController thug = Spawned("Spawner_Thug");
@@ -163,7 +163,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job3_DamageLowersHealthWithMultipliers_DeathRagdollsCountsTheKill_CorpseGibs()
+    public void DamageLowersHealthWithMultipliers_DeathRagdollsCountsTheKill_CorpseGibs()
     {
         StartLevel();
         AiController thug = Spawned("Spawner_Thug");
@@ -207,7 +207,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job3_FireBurnsTheEnemyUntilItDies()
+    public void FireBurnsTheEnemyUntilItDies()
     {
         StartLevel();
         AiController thug = Spawned("Spawner_Thug");
@@ -222,7 +222,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job3_ElectricBlastElectrocutesTheEnemy_DamageOverTimeUntilTheClipEnds()
+    public void ElectricBlastElectrocutesTheEnemy_DamageOverTimeUntilTheClipEnds()
     {
         StartLevel();
         AiController thug = Spawned("Spawner_Thug");
@@ -241,7 +241,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job4_LegacyMonsterSeesChasesShootsAndHits_TakesDamageDiesAndGibs()
+    public void LegacyMonsterSeesChasesShootsAndHits_TakesDamageDiesAndGibs()
     {
         StartLevel();
         Madman madman = Object.FindObjectOfType<Madman>();
@@ -275,7 +275,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job5_ArtifactZeroSpawnsAndAttacks_EyesFillTheBossBar_PhaseTwo_EndSequence()
+    public void ArtifactZeroSpawnsAndAttacks_EyesFillTheBossBar_PhaseTwo_EndSequence()
     {
         StartLevel();
         StepTo(GameObject.Find("Trigger_Boss").transform.position, 1);
@@ -316,7 +316,7 @@ public class EnemyTests : GameTest
         Assert.Contains(PoolManager.main.GetComponentsInChildren<Transform>(true), t => t.name == "FxLauncherRocketExplode(Clone)");
     }
 
-    // ---------------------------------------------------------------- the enemy families (job 2's modules, job 3's deaths)
+    // ---------------------------------------------------------------- the enemy families
 
     // The family's enemy, woken by the player stepping into its view at that distance; the log is kept from here on.
     // stands: it does not walk (as a static one), so it keeps that distance.
@@ -505,7 +505,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job5_BigBoy_ShootsShieldsItsEscort_DeadItsDeathClipBlowsItUp()
+    public void BigBoy_ShootsShieldsItsEscort_DeadItsDeathClipBlowsItUp()
     {
         AiController bigBoy = WakeFamily("BigBoy", 12);
         Assert.True(Until(() => Spawns("ProjectileGangsterShot", bigBoy.transform) == 1, 10));   // its fire clip's event
@@ -533,7 +533,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job5_SynMech_WeakPointsBreakItsShield_AttacksAndBots_HalfWayPhase_Dies()
+    public void SynMech_WeakPointsBreakItsShield_AttacksAndBots_HalfWayPhase_Dies()
     {
         AiController mech = WakeFamily("SynMech", 35, stands: true);   // far off it calls its bots most
         Assert.True(Until(() => mech.GetComponent<SynMechCombat>().aliveBots.Count > 0, 30));   // its spawn clip's event

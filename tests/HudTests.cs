@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 4: the HUD (UiController's parts) as the player's state changes.
+// The HUD (UiController's parts) as the player's state changes.
 public class HudTests : LevelWeaponTest
 {
     [Fact]

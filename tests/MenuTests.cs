@@ -209,7 +209,7 @@ public class MenuTests : GameTest
         Assert.Equal(KeyCode.K, GameSettings.main.GetBinding("jump"));
     }
 
-    // Issue 4: the core save outlives the object that wrote it; a fresh one reads it back.
+    // The core save outlives the object that wrote it; a fresh one reads it back.
     [Fact]
     public void ACoreSaveIsReadBackByAFreshUserPersistentData()
     {
@@ -232,7 +232,7 @@ public class MenuTests : GameTest
         Assert.Equal(-1, fresh.Collectable_GetPartime(0, 3));
     }
 
-    // Issue 4: LevelInstance counts game time (not while paused) and the kill percentage from its counters.
+    // LevelInstance counts game time (not while paused) and the kill percentage from its counters.
     [Fact]
     public void LevelInstanceCountsItsTimeAndKillPercentage()
     {
@@ -253,7 +253,7 @@ public class MenuTests : GameTest
         Assert.Equal(67, level.GetKillPercentage());
     }
 
-    // Job 7: the profile is written as JSON in persistentDataPath and read back; a missing file loads nothing.
+    // The profile is written as JSON in persistentDataPath and read back; a missing file loads nothing.
     [Fact]
     public void AProfileIsSavedAndLoadedBackAndAMissingOneLoadsNothing()
     {
@@ -268,7 +268,7 @@ public class MenuTests : GameTest
         Assert.False(profile.LoadProfileData());
         Assert.Equal(3, profile.pd.levelCurrent_ep1);
     }
-    // Job 4: the level started from the menu; reaching its checkpoint, then the slate pause menu (Escape).
+    // The level started from the menu; reaching its checkpoint, then the slate pause menu (Escape).
     static void ReachCheckpointFromNewGame()
     {
         OpenMenu();
@@ -314,7 +314,7 @@ public class MenuTests : GameTest
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 4: the older pause menu's restart prompt and the death screen's main menu button clear the checkpoint
+    // The older pause menu's restart prompt and the death screen's main menu button clear the checkpoint
     // through CheckpointController.ClearCheckpoints: the level restarts at its start, resume starts it afresh.
     [Fact]
     public void TheOlderRestartPromptAndTheDeathScreensMainMenuClearTheCheckpoint()
@@ -347,7 +347,7 @@ public class MenuTests : GameTest
         window.activateOnDeactivate = new GameObject[0];
         return window;
     }
-    // Job 5: the older menus. A key leaves the splash; UiMenu switches windows and Escape goes back; the exit
+    // The older menus. A key leaves the splash; UiMenu switches windows and Escape goes back; the exit
     // message quits on Y and any other key puts back what it replaced; a level start loads the level, where the
     // skill screen (a UIC_Window) goes to settings and back and sets the player's skill.
     [Fact]
@@ -441,7 +441,7 @@ public class MenuTests : GameTest
         go.transform.SetParent(parent, false);
         return go.AddComponent<Button>();
     }
-    // Job 6: C + ` opens the developer console in the level; a typed command and Enter changes the game and closes
+    // C + ` opens the developer console in the level; a typed command and Enter changes the game and closes
     // it (noclip, the debugger, god mode, weapons and keys, the skill); an unknown command says so and the console
     // stays.
     [Fact]
@@ -487,7 +487,7 @@ public class MenuTests : GameTest
         UiConsole.main.consoleInput.text = text;
         Tap(KeyCode.Return);
     }
-    // Job 3's older settings screens in the level: UIC_OptionsMenu shows the saved values, asks before leaving
+    // The older settings screens in the level: UIC_OptionsMenu shows the saved values, asks before leaving
     // changed ones, applies them for GameSettings (and the player's camera) and restores the defaults; MenuOptions
     // applies what is saved.
     [Fact]

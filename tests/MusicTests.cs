@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10, job 8: the music of the test level (example/LevelStory.cs, lane x = 40).
+// The music of the test level (example/LevelStory.cs, lane x = 40).
 public class MusicTests : GameTest
 {
     public MusicTests()

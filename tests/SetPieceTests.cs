@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10, jobs 7-11: the test level's set pieces, cinematics and calls (example/LevelSetPieces.cs), run from the
+// The test level's set pieces, cinematics and calls (example/LevelSetPieces.cs), run from the
 // player in the level.
 public class SetPieceTests : GameTest
 {
@@ -25,7 +25,7 @@ public class SetPieceTests : GameTest
 
     static GameObject Find(string name) { return GameObject.Find(name); }
 
-    // Job 11: walking through the train's triggers advances its phase (geometry and sound follow) and loads the
+    // Walking through the train's triggers advances its phase (geometry and sound follow) and loads the
     // tunnel section, then 13 s on the next one.
     [Fact]
     public void TrainTriggersAdvanceThePhaseAndLoadTheSections()
@@ -44,7 +44,7 @@ public class SetPieceTests : GameTest
         Assert.NotNull(Find("TrainLaterSection"));
     }
 
-    // Job 11: shooting the rooftops' antennas one by one drops the force field and brings the ladder with a call;
+    // Shooting the rooftops' antennas one by one drops the force field and brings the ladder with a call;
     // the last one opens the final door.
     [Fact]
     public void ShootingTheAntennasOpensTheEndAreaAndTheFinalDoor()
@@ -77,7 +77,7 @@ public class SetPieceTests : GameTest
         Assert.NotNull(Find("FinalLadder"));
     }
 
-    // Job 11: the lockdown raises the laser grid and ~30 s on brings out the spires; a shot spire cuts its tether,
+    // The lockdown raises the laser grid and ~30 s on brings out the spires; a shot spire cuts its tether,
     // plays its tentacle cinematic and marks the other spire.
     [Fact]
     public void TheLockdownBringsOutTheSpiresAndAShotSpireMarksTheNext()

@@ -42,7 +42,7 @@ public class ShopTests : GameTest
         return UiShopMain.main.buttons.Find(b => b.GetComponent<UiShopMenuButtonAnimation>().attachedItem.title == title).GetComponent<Button>();
     }
 
-    // Job 1: left of the start, the player picks up the zhen stash and reaches the vendor; the use key opens the
+    // Left of the start, the player picks up the zhen stash and reaches the vendor; the use key opens the
     // shop; affordable items take their zhen and go into the inventory and the save (a held key is kept); one that
     // costs more than the player has shows so on hover and is refused; escape leaves.
     [Fact]
@@ -97,7 +97,7 @@ public class ShopTests : GameTest
         return JsonUtility.FromJson<UserPersistentData.UpdCore>(System.IO.File.ReadAllText(Application.persistentDataPath + "/gamesave_core0.dat"));
     }
 
-    // Job 2: behind the vendor, at the tech doc, a bought augment is put in a slot and the slot emptied again; each
+    // Behind the vendor, at the tech doc, a bought augment is put in a slot and the slot emptied again; each
     // is saved and PlayerAugmentController switches the augment on and off.
     [Fact]
     public void TechDocPutsABoughtAugmentInASlotAndEmptiesIt()
@@ -127,7 +127,7 @@ public class ShopTests : GameTest
         Assert.Null(player.usingInteractive);
     }
 
-    // Job 3: in the main menu's chip screen (its tech chips button) an unlocked chip toggles on and off in the save (a locked one does
+    // In the main menu's chip screen (its tech chips button) an unlocked chip toggles on and off in the save (a locked one does
     // not), and the game reads it: with unlimited ammo the level starts with full ammo, the HUD shows no count and
     // a shot spends none; with Size DOES Matter the enemies' heads are twice as big.
     [Fact]
@@ -158,7 +158,7 @@ public class ShopTests : GameTest
         Assert.Equal(2f, Object.FindObjectOfType<AiController>().bigHeadModeJoint.localScale.x);   // Size DOES Matter
     }
 
-    // Job 4: clicking the radio changes station; clicking the weapon station focuses the camera on it and
+    // Clicking the radio changes station; clicking the weapon station focuses the camera on it and
     // opens its panel; an upgrade bought with chips is saved to PlayerPrefs and loaded back with the menu.
     [Fact]
     public void CarMenuRadioAndWeaponStationUpgradeSavedAndLoadedBack()
@@ -198,7 +198,7 @@ public class ShopTests : GameTest
         Assert.Equal(2, PlayerProgression.main.weaponLevel_Waster);
     }
 
-    // Job 5: the play panel's PAX demo entry leads to the kiosk, where a level choice writes its loadout to the save
+    // The play panel's PAX demo entry leads to the kiosk, where a level choice writes its loadout to the save
     // and starts that level through the loading screen; the session timer, started by the level's spawn, shows its
     // warnings (the test skips ahead); once it has run out, the checkpoint reload resets it, clears the saves and
     // loads the end message.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 and 3: switching weapons by the number keys, the mouse wheel, the ladder, and the weapon wheel.
+// Switching weapons by the number keys, the mouse wheel, the ladder, and the weapon wheel.
 public class WeaponSwitchTests : LevelWeaponTest
 {
     void Scroll(float y)

@@ -74,7 +74,7 @@ public abstract class LevelWeaponTest : GameTest
     }
 }
 
-// Job 1: firing each weapon family, and the rule each family rests on.
+// Firing each weapon family, and the rule each family rests on.
 public class WeaponTests : LevelWeaponTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10: the world of the test level (example/LevelWorld.cs), run from the player in the level.
+// The world of the test level (example/LevelWorld.cs), run from the player in the level.
 public class WorldTests : GameTest
 {
     readonly GameObject player;
@@ -23,7 +23,7 @@ public class WorldTests : GameTest
         return GameObject.Find("CenterPrompt").GetComponent<Text>().text;
     }
 
-    // Job 1: walking in fires the one-shot trigger's actions (lift moved, gate shown, message) once; a switch
+    // Walking in fires the one-shot trigger's actions (lift moved, gate shown, message) once; a switch
     // teleports the player; the last trigger loads the next level.
     [Fact]
     public void WalkingIntoTriggersFiresTheirActionsOnceTeleportsAndLoadsTheNextLevel()
@@ -55,7 +55,7 @@ public class WorldTests : GameTest
         Assert.Equal(LevelData.e1_sceneid[1], ActiveScene());
     }
 
-    // Job 1: a message trigger shows its message once; a multi-use trigger drops its trap door and raises its pillar
+    // A message trigger shows its message once; a multi-use trigger drops its trap door and raises its pillar
     // on each entry, the pillar only to its two heights; a teleporter pad moves the player to its destination.
     [Fact]
     public void WalkInsShowAMessageOnceSpringTrapsAndTeleport()
@@ -82,7 +82,7 @@ public class WorldTests : GameTest
         Assert.True(player.transform.position.z >= 55f);
     }
 
-    // Job 2: a plain door slides open while the player stands in it and shuts after; the blue door says which key
+    // A plain door slides open while the player stands in it and shuts after; the blue door says which key
     // it needs and stays shut until the key is held, then opens for good.
     [Fact]
     public void ADoorOpensForThePlayerAndAKeyDoorNamesItsKeyUntilTheKeyIsHeld()
@@ -126,7 +126,7 @@ public class WorldTests : GameTest
         Assert.False(big.anim.GetBool("IsOpen"));
     }
 
-    // Job 3: the pain zone and the fire hurt the player while inside, the fire sets the enemy in it alight, the
+    // The pain zone and the fire hurt the player while inside, the fire sets the enemy in it alight, the
     // electric zone electrocutes the enemy in it and wears its health down; the kill wall kills the player and the
     // enemy standing in it.
     [Fact]
@@ -149,7 +149,7 @@ public class WorldTests : GameTest
         Assert.False(vitals.IsAlive());
     }
 
-    // Job 3: a trigger's sequence of explosions hurts the enemy near them; standing in the highway trap turns its red
+    // A trigger's sequence of explosions hurts the enemy near them; standing in the highway trap turns its red
     // wall green and sends the car, whose trigger kills the player.
     [Fact]
     public void ABlastSequenceHurtsWhatIsNearAndTheHighwayCarKillsThePlayerInItsTrap()
@@ -169,7 +169,7 @@ public class WorldTests : GameTest
         Assert.False(vitals.IsAlive());
     }
 
-    // Job 3: walking under the crusher lowers it; on the grounded player it ends the section, locks the player and puts
+    // Walking under the crusher lowers it; on the grounded player it ends the section, locks the player and puts
     // its cinematic actor on the floor under them in its place, and the crate it lands on bursts.
     [Fact]
     public void TheCrusherCrushesTheGroundedPlayerAndBreaksACrate()
@@ -185,7 +185,7 @@ public class WorldTests : GameTest
         Assert.NotNull(GameObject.Find("CrateBurst(Clone)"));
     }
 
-    // Job 3: a shot barrel explodes; the explosion hurts the player and the enemy near it, not the enemy out of range.
+    // A shot barrel explodes; the explosion hurts the player and the enemy near it, not the enemy out of range.
     [Fact]
     public void AnExplosionDamagesWhatIsNearIt()
     {
@@ -208,7 +208,7 @@ public class WorldTests : GameTest
         Assert.Equal(40, far.health);
     }
 
-    // Job 4: the fire key's shots lower the crate's health; at zero it shows its broken state, plays its effect and its
+    // The fire key's shots lower the crate's health; at zero it shows its broken state, plays its effect and its
     // sequence opens the hatch.
     [Fact]
     public void ShootingACrateBreaksItAndFiresItsSequence()
@@ -235,7 +235,7 @@ public class WorldTests : GameTest
         Assert.Null(GameObject.Find("Hatch"));
     }
 
-    // Job 5: reaching the checkpoint saves health, inventory, time and the actors' states; the death screen's reload
+    // Reaching the checkpoint saves health, inventory, time and the actors' states; the death screen's reload
     // button restores them there.
     [Fact]
     public void ACheckpointSavesThePlayerAndDyingReloadsThere()
@@ -272,7 +272,7 @@ public class WorldTests : GameTest
         Assert.Equal(Inventory.WeaponType.Uzis, PlayerController.main.weaponManager.currentWeaponType);
     }
 
-    // Job 5: walking in, a developer respawn point sets the player's respawn point and says so; a trigger's manual
+    // Walking in, a developer respawn point sets the player's respawn point and says so; a trigger's manual
     // checkpoint saves at its spawn, closes, and a reload puts the player there.
     [Fact]
     public void ARespawnPointAndAManualCheckpointAreSetByWalkingIn()
@@ -290,7 +290,7 @@ public class WorldTests : GameTest
     }
 }
 
-// Job 6: the level's end, in a new game started from the main menu (the level's next level and the menu load through
+// The level's end, in a new game started from the main menu (the level's next level and the menu load through
 // the main loader's loading screen).
 public class LevelEndTests : GameTest
 {
