@@ -132,103 +132,85 @@ public class HudWeapon : MonoBehaviour
                 return;
             case 1:
                 {
-                    SkinnedMeshRenderer[] array = upgradeRenderers_level1;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer2 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level1)
                     {
-                        skinnedMeshRenderer2.enabled = true;
+                        skinnedMeshRenderer.enabled = true;
                     }
-                    array = upgradeRenderers_level2;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer3 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level2)
                     {
-                        skinnedMeshRenderer3.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    array = upgradeRenderers_level3;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer4 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level3)
                     {
-                        skinnedMeshRenderer4.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    MeshRenderer[] array2 = upgradeRenderers_level1_meshRenderer;
-                    foreach (MeshRenderer meshRenderer2 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level1_meshRenderer)
                     {
-                        meshRenderer2.enabled = true;
+                        meshRenderer.enabled = true;
                     }
-                    array2 = upgradeRenderers_level2_meshRenderer;
-                    foreach (MeshRenderer meshRenderer3 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level2_meshRenderer)
                     {
-                        meshRenderer3.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    array2 = upgradeRenderers_level3_meshRenderer;
-                    foreach (MeshRenderer meshRenderer4 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level3_meshRenderer)
                     {
-                        meshRenderer4.enabled = false;
+                        meshRenderer.enabled = false;
                     }
                     return;
                 }
             case 2:
                 {
-                    SkinnedMeshRenderer[] array = upgradeRenderers_level1;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer5 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level1)
                     {
-                        skinnedMeshRenderer5.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    array = upgradeRenderers_level2;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer6 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level2)
                     {
-                        skinnedMeshRenderer6.enabled = true;
+                        skinnedMeshRenderer.enabled = true;
                     }
-                    array = upgradeRenderers_level3;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer7 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level3)
                     {
-                        skinnedMeshRenderer7.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    MeshRenderer[] array2 = upgradeRenderers_level1_meshRenderer;
-                    foreach (MeshRenderer meshRenderer5 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level1_meshRenderer)
                     {
-                        meshRenderer5.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    array2 = upgradeRenderers_level2_meshRenderer;
-                    foreach (MeshRenderer meshRenderer6 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level2_meshRenderer)
                     {
-                        meshRenderer6.enabled = true;
+                        meshRenderer.enabled = true;
                     }
-                    array2 = upgradeRenderers_level3_meshRenderer;
-                    foreach (MeshRenderer meshRenderer7 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level3_meshRenderer)
                     {
-                        meshRenderer7.enabled = false;
+                        meshRenderer.enabled = false;
                     }
                     return;
                 }
             case 3:
                 {
-                    SkinnedMeshRenderer[] array = upgradeRenderers_level1;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer8 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level1)
                     {
-                        skinnedMeshRenderer8.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    array = upgradeRenderers_level2;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer9 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level2)
                     {
-                        skinnedMeshRenderer9.enabled = false;
+                        skinnedMeshRenderer.enabled = false;
                     }
-                    array = upgradeRenderers_level3;
-                    foreach (SkinnedMeshRenderer skinnedMeshRenderer10 in array)
+                    foreach (SkinnedMeshRenderer skinnedMeshRenderer in upgradeRenderers_level3)
                     {
-                        skinnedMeshRenderer10.enabled = true;
+                        skinnedMeshRenderer.enabled = true;
                     }
-                    MeshRenderer[] array2 = upgradeRenderers_level1_meshRenderer;
-                    foreach (MeshRenderer meshRenderer8 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level1_meshRenderer)
                     {
-                        meshRenderer8.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    array2 = upgradeRenderers_level2_meshRenderer;
-                    foreach (MeshRenderer meshRenderer9 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level2_meshRenderer)
                     {
-                        meshRenderer9.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    array2 = upgradeRenderers_level3_meshRenderer;
-                    foreach (MeshRenderer meshRenderer10 in array2)
+                    foreach (MeshRenderer meshRenderer in upgradeRenderers_level3_meshRenderer)
                     {
-                        meshRenderer10.enabled = true;
+                        meshRenderer.enabled = true;
                     }
                     return;
                 }
@@ -237,8 +219,7 @@ public class HudWeapon : MonoBehaviour
 
     public void SetBloodAmount(float amount)
     {
-        SkinnedMeshRenderer[] array = meshRenderers;
-        foreach (SkinnedMeshRenderer skinnedMeshRenderer in array)
+        foreach (SkinnedMeshRenderer skinnedMeshRenderer in meshRenderers)
         {
             skinnedMeshRenderer.material.SetFloat("_Blood", amount);
         }
@@ -247,14 +228,14 @@ public class HudWeapon : MonoBehaviour
     public virtual void PlayFidgetAnimation()
     {
         // Picks a random fidget index; the sound plays only when that index also has a clip.
-        int num = Random.Range(0, idleFidgetAnims.Length);
-        if (num < idleFidgetSounds.Length)
+        int fidgetIndex = Random.Range(0, idleFidgetAnims.Length);
+        if (fidgetIndex < idleFidgetSounds.Length)
         {
-            audioSource.PlayOneShot(idleFidgetSounds[num]);
+            audioSource.PlayOneShot(idleFidgetSounds[fidgetIndex]);
         }
-        if (num < idleFidgetAnims.Length)
+        if (fidgetIndex < idleFidgetAnims.Length)
         {
-            anim.SetTrigger(idleFidgetAnims[num]);
+            anim.SetTrigger(idleFidgetAnims[fidgetIndex]);
         }
     }
 
@@ -274,10 +255,10 @@ public class HudWeapon : MonoBehaviour
         }
         // Hero time counts the cooldown down twice as fast, so a 0.1 second cooldown clears in
         // 0.05 seconds.
-        float num = (PlayerController.main.heroTimeIsActive ? 2f : 1f);
+        float cooldownRate = (PlayerController.main.heroTimeIsActive ? 2f : 1f);
         if (currentFireCooldown > 0f)
         {
-            currentFireCooldown -= Time.deltaTime * num;
+            currentFireCooldown -= Time.deltaTime * cooldownRate;
         }
         UpdatePowerupStatus();
         // Any other setting value leaves the weapon where it is.
@@ -309,11 +290,11 @@ public class HudWeapon : MonoBehaviour
 
     public virtual void UpdateWalkSpeed()
     {
-        if ((bool)PlayerController.main.playerMoveComponent.control.isGrounded)
+        if (PlayerController.main.playerMoveComponent.control.isGrounded)
         {
             // Speed divided by 20 maps to 0 to 1, so a velocity of 10 gives 0.5, and crouching
             // clamps it to 0. While airborne the last value is kept.
-            anim.SetFloat("WalkSpeed", Mathf.Clamp((float)PlayerController.main.playerMoveComponent.currentVelocity / 20f, 0f, PlayerController.main.playerMoveComponent.isCrouching ? 0f : 1f));
+            anim.SetFloat("WalkSpeed", Mathf.Clamp(PlayerController.main.playerMoveComponent.currentVelocity / 20f, 0f, PlayerController.main.playerMoveComponent.isCrouching ? 0f : 1f));
         }
         anim.SetBool("IsMoving", PlayerController.main.playerMoveComponent.isWalking);
     }
@@ -322,7 +303,7 @@ public class HudWeapon : MonoBehaviour
     {
         // For example, 0.1 becomes 0.05; combined with hero time's doubled countdown, a 0.1
         // cooldown then clears in 0.025 seconds.
-        if ((bool)PlayerController.main.playerPowerupComponent.powerupFury || (bool)PlayerController.main.overdriveActive)
+        if (PlayerController.main.playerPowerupComponent.powerupFury || PlayerController.main.overdriveActive)
         {
             return fireCooldown / 2f;
         }
@@ -413,7 +394,7 @@ public class HudWeapon : MonoBehaviour
         {
             return 0;
         }
-        if ((bool)PlayerController.main && PlayerController.main.cheatUnlockedAllSecondaryFiringModes)
+        if (PlayerController.main && PlayerController.main.cheatUnlockedAllSecondaryFiringModes)
         {
             return 3;
         }
@@ -459,7 +440,7 @@ public class HudWeapon : MonoBehaviour
 
     public virtual void EventCleanWeapon()
     {
-        if ((bool)cleanBloodSound)
+        if (cleanBloodSound)
         {
             audioSource.PlayOneShot(cleanBloodSound);
         }
@@ -535,7 +516,7 @@ public class HudWeapon : MonoBehaviour
 
     public virtual void WeaponFireFeedback()
     {
-        if ((bool)PlayerController.main.playerPowerupComponent.powerupTripleDamage)
+        if (PlayerController.main.playerPowerupComponent.powerupTripleDamage)
         {
             PlayerController.main.HitResponseTripleDamage();
         }
@@ -602,12 +583,12 @@ public class HudWeapon : MonoBehaviour
     {
         // Finds colliders within 120 units of the player on AiMaster's wake mask and calls
         // PlayerFiredNearby on those that carry AiAwareness.
-        Collider[] array = Physics.OverlapSphere(PlayerController.main.transform.position, 120f, AiMaster.main.maskWakeEnemyOnFire);
-        for (int i = 0; i < array.Length; i++)
+        Collider[] colliders = Physics.OverlapSphere(PlayerController.main.transform.position, 120f, AiMaster.main.maskWakeEnemyOnFire);
+        for (int i = 0; i < colliders.Length; i++)
         {
-            if ((bool)array[i].GetComponent<AiAwareness>())
+            if (colliders[i].GetComponent<AiAwareness>())
             {
-                array[i].GetComponent<AiAwareness>().PlayerFiredNearby();
+                colliders[i].GetComponent<AiAwareness>().PlayerFiredNearby();
             }
         }
     }

@@ -33,12 +33,11 @@ public class HudWeaponHandMissile : HudWeapon
 		base.PostOnEnable();
 		weaponActive = true;
 		anim.SetBool("IsActive", true);
-		Transform[] array = rocketVisualDisplays;
-		foreach (Transform transform in array)
+		foreach (Transform display in rocketVisualDisplays)
 		{
-			if ((bool)transform && (bool)transform.gameObject)
+			if (display && display.gameObject)
 			{
-				transform.gameObject.SetActive(value: true);
+				display.gameObject.SetActive(value: true);
 			}
 		}
 		weaponIsLocked = true;
@@ -50,8 +49,7 @@ public class HudWeaponHandMissile : HudWeapon
 		StartCoroutine(FireAll());
 		altTargeting = new AiController[8];
 		ClearTargetRenderers();
-		MagnumTarget[] array = uiTargetDisplays;
-		foreach (MagnumTarget magnumTarget in array)
+		foreach (MagnumTarget magnumTarget in uiTargetDisplays)
 		{
 			magnumTarget.gameObject.SetActive(value: false);
 		}
@@ -63,33 +61,31 @@ public class HudWeaponHandMissile : HudWeapon
 		{
 			yield return null;
 		}
-		int num = 0;
-		AiController[] array = altTargeting;
-		foreach (AiController aiController in array)
+		int targetCount = 0;
+		foreach (AiController target in altTargeting)
 		{
-			if (!(aiController == null))
+			if (!(target == null))
 			{
-				num++;
+				targetCount++;
 			}
 		}
-		if (num > 0)
+		if (targetCount > 0)
 		{
 			PlayerController.main.microMissileLoadAmount = 0f;
 			PlayerController.main.microMissilesReady = false;
 		}
-		AiController[] array2 = altTargeting;
-		foreach (AiController aiController2 in array2)
+		foreach (AiController target in altTargeting)
 		{
-			if (!(aiController2 == null))
+			if (!(target == null))
 			{
 				anim.SetTrigger("Fire");
 				audioSource.PlayOneShot(fireSounds[Random.Range(0, fireSounds.Length)], 3f);
 				PlayerController.main.CameraShake(0.3f, 0.2f);
-				StartCoroutine(FireSingleMissile(aiController2.transform, Mathf.RoundToInt((float)GetMissileMaxDamage() / (float)num)));
+				StartCoroutine(FireSingleMissile(target.transform, Mathf.RoundToInt((float)GetMissileMaxDamage() / (float)targetCount)));
 				yield return new WaitForSeconds(0.04f);
 			}
 		}
-		if (num > 0)
+		if (targetCount > 0)
 		{
 			yield return new WaitForSeconds(0.4f);
 		}
@@ -121,10 +117,10 @@ public class HudWeaponHandMissile : HudWeapon
 	private void Awake()
 	{
 		int i = 0;
-		for (int num = trackerLineRenderer.Length; i < num; i++)
+		for (int count = trackerLineRenderer.Length; i < count; i++)
 		{
-			GameObject gameObject = new GameObject("magnumTrackerLine");
-			LineRenderer lineRenderer = gameObject.AddComponent<LineRenderer>();
+			GameObject lineObject = new GameObject("magnumTrackerLine");
+			LineRenderer lineRenderer = lineObject.AddComponent<LineRenderer>();
 			lineRenderer.textureMode = LineTextureMode.Tile;
 			lineRenderer.SetPosition(0, Vector3.zero);
 			lineRenderer.SetPosition(1, Vector3.zero);
@@ -188,7 +184,7 @@ public class HudWeaponHandMissile : HudWeapon
 	{
 		for (int i = 0; i < 8; i++)
 		{
-			if ((bool)trackerLineRenderer[i])
+			if (trackerLineRenderer[i])
 			{
 				for (int j = 0; j < trackerLineRenderer[i].positionCount; j++)
 				{
@@ -204,19 +200,19 @@ public class HudWeaponHandMissile : HudWeapon
 		{
 			if (altTargeting[i] != null)
 			{
-				Vector3 vector = trackerStartPos.position - trackerStartPos.up * 0.2f;
-				Vector3 position = uiTargetDisplays[i].transform.position;
-				float num = Mathf.PerlinNoise(vector.x / 3f + (float)i * 3.53234f, position.x / 3f + (float)i * 3.53234f);
-				float num2 = Mathf.PerlinNoise(vector.y / 3f + (float)i * 3.53234f, position.y / 3f + (float)i * 3.53234f);
-				_ = Mathf.PerlinNoise(vector.z / 3f + (float)i * 3.53234f, position.z / 3f + (float)i * 3.53234f);
-				Vector3 a = new Vector3(0f, 0f, 0f);
-				a += PlayerController.main.cameraTransform.right * num;
-				a += PlayerController.main.cameraTransform.up * num2;
+				Vector3 startPosition = trackerStartPos.position - trackerStartPos.up * 0.2f;
+				Vector3 targetPosition = uiTargetDisplays[i].transform.position;
+				float offsetX = Mathf.PerlinNoise(startPosition.x / 3f + (float)i * 3.53234f, targetPosition.x / 3f + (float)i * 3.53234f);
+				float offsetY = Mathf.PerlinNoise(startPosition.y / 3f + (float)i * 3.53234f, targetPosition.y / 3f + (float)i * 3.53234f);
+				_ = Mathf.PerlinNoise(startPosition.z / 3f + (float)i * 3.53234f, targetPosition.z / 3f + (float)i * 3.53234f);
+				Vector3 offset = new Vector3(0f, 0f, 0f);
+				offset += PlayerController.main.cameraTransform.right * offsetX;
+				offset += PlayerController.main.cameraTransform.up * offsetY;
 				trackerLineRenderer[i].positionCount = 30;
 				for (int j = 0; j < 30; j++)
 				{
-					Vector3 vector2 = Vector3.Lerp(vector, position, (float)j / 30f);
-					trackerLineRenderer[i].SetPosition(j, vector2 + a * offsetCurve.Evaluate((float)j / 30f));
+					Vector3 linePoint = Vector3.Lerp(startPosition, targetPosition, (float)j / 30f);
+					trackerLineRenderer[i].SetPosition(j, linePoint + offset * offsetCurve.Evaluate((float)j / 30f));
 				}
 			}
 		}
@@ -235,24 +231,24 @@ public class HudWeaponHandMissile : HudWeapon
 	{
 		Vector3[] points = new Vector3[30];
 		float x = Mathf.PerlinNoise(Random.Range(-55f, 55f), Random.Range(-55f, 55f));
-		float num = Mathf.PerlinNoise(Random.Range(-55f, 55f), Random.Range(-55f, 55f));
+		float y = Mathf.PerlinNoise(Random.Range(-55f, 55f), Random.Range(-55f, 55f));
 		float z = Mathf.PerlinNoise(Random.Range(-55f, 55f), Random.Range(-55f, 55f));
-		num = Mathf.Abs(num);
-		Vector3 oldVector = new Vector3(x, num, z);
+		y = Mathf.Abs(y);
+		Vector3 oldVector = new Vector3(x, y, z);
 		if (Random.Range(0f, 1f) > 0.5f)
 		{
 			oldVector = new Vector3(oldVector.x * -1f, oldVector.y, oldVector.z);
 		}
-		Vector3 vector2 = trackerStartPos.position - trackerStartPos.up * 0.2f;
+		Vector3 startPosition = trackerStartPos.position - trackerStartPos.up * 0.2f;
 		if (target != null)
 		{
-			Vector3 position = target.position;
+			Vector3 targetPosition = target.position;
 			for (int i = 0; i < 30; i++)
 			{
-				Vector3 vector3 = Vector3.Lerp(vector2, position, (float)i / 30f);
-				Vector3 vector4 = oldVector * offsetCurve.Evaluate((float)i / 30f) * 1f;
-				points[i] = vector3 + PlayerController.main.cameraTransform.right * vector4.x;
-				points[i] += PlayerController.main.cameraTransform.up * vector4.y;
+				Vector3 linePoint = Vector3.Lerp(startPosition, targetPosition, (float)i / 30f);
+				Vector3 offset = oldVector * offsetCurve.Evaluate((float)i / 30f) * 1f;
+				points[i] = linePoint + PlayerController.main.cameraTransform.right * offset.x;
+				points[i] += PlayerController.main.cameraTransform.up * offset.y;
 			}
 			Transform miss = Object.Instantiate(projectilePrefab, points[0], Quaternion.identity);
 			int cp = 1;
@@ -269,14 +265,14 @@ public class HudWeaponHandMissile : HudWeapon
 						miss = null;
 						break;
 					}
-					vector2 = trackerStartPos.position - trackerStartPos.up * 0.2f;
-					position = target.position;
+					startPosition = trackerStartPos.position - trackerStartPos.up * 0.2f;
+					targetPosition = target.position;
 					for (int j = 0; j < 30; j++)
 					{
-						Vector3 vector5 = Vector3.Lerp(vector2, position, (float)j / 30f);
-						Vector3 vector6 = oldVector * offsetCurve.Evaluate((float)j / 30f) * 1f;
-						points[j] = vector5 + PlayerController.main.cameraTransform.right * vector6.x;
-						points[j] += PlayerController.main.cameraTransform.up * vector6.y;
+						Vector3 linePoint = Vector3.Lerp(startPosition, targetPosition, (float)j / 30f);
+						Vector3 offset = oldVector * offsetCurve.Evaluate((float)j / 30f) * 1f;
+						points[j] = linePoint + PlayerController.main.cameraTransform.right * offset.x;
+						points[j] += PlayerController.main.cameraTransform.up * offset.y;
 					}
 					miss.transform.position = Vector3.Lerp(points[cp - 1], points[cp], t);
 					miss.transform.LookAt(points[cp]);
@@ -295,12 +291,12 @@ public class HudWeaponHandMissile : HudWeapon
 			{
 				yield break;
 			}
-			Collider[] array = Physics.OverlapSphere(points[points.Length - 1], 4f, AiMaster.main.maskExplosiveDamage);
-			for (int k = 0; k < array.Length; k++)
+			Collider[] hits = Physics.OverlapSphere(points[points.Length - 1], 4f, AiMaster.main.maskExplosiveDamage);
+			for (int k = 0; k < hits.Length; k++)
 			{
-				if (array[k].tag == "Enemy" && (bool)array[k] && (bool)array[k].GetComponent<AiController>())
+				if (hits[k].tag == "Enemy" && hits[k] && hits[k].GetComponent<AiController>())
 				{
-					array[k].GetComponent<AiController>().vitals.TakeExplosiveDamage((array[k].transform == target) ? damage : (damage / 2), PlayerController.main.transform, points[points.Length - 1], false);
+					hits[k].GetComponent<AiController>().vitals.TakeExplosiveDamage((hits[k].transform == target) ? damage : (damage / 2), PlayerController.main.transform, points[points.Length - 1], false);
 				}
 			}
 			if (PlayerAugmentController.main.AugmentActive("micromissiles_targettedtrack"))

@@ -220,7 +220,7 @@ public class HudWeaponManager : MonoBehaviour
 				currentWeapon = decimator.GetComponent<HudWeapon>();
 				break;
 			case Inventory.WeaponType.Ion:
-				if ((bool)ion)
+				if (ion)
 				{
 					ion.SetActive(true);
 					currentWeapon = ion.GetComponent<HudWeapon>();
@@ -247,7 +247,7 @@ public class HudWeaponManager : MonoBehaviour
 	{
 		if (UserPersistentData.upd.TechChip_IsActive(TechChip.TechChips.Gunslinger))
 			return;
-		if ((bool)currentWeapon && currentWeapon.weaponIsLocked)
+		if (currentWeapon && currentWeapon.weaponIsLocked)
 			return;
 		if (currentWeaponType == Inventory.WeaponType.PowerFist)
 			return;
@@ -317,7 +317,7 @@ public class HudWeaponManager : MonoBehaviour
 		{
 			specialPowerFist.GetComponent<HudWeapon>().PutAway();
 		}
-		if ((bool)ion)
+		if (ion)
 		{
 			ion.SetActive(false);
 		}
@@ -336,7 +336,7 @@ public class HudWeaponManager : MonoBehaviour
 		{
 			lastIndex = index;
 		}
-		if ((bool)currentWeapon)
+		if (currentWeapon)
 		{
 			currentWeapon.SetBloodAmount(fxBloodBuildup);
 		}
@@ -363,69 +363,69 @@ public class HudWeaponManager : MonoBehaviour
 			return;
 		if (currentWeapon.weaponIsLocked || PlayerController.main.gamePaused || currentWeaponType == Inventory.WeaponType.PowerFist)
 			return;
-		int num = GetIntFromWeaponType(currentWeaponType);
-		num++;
+		int index = GetIntFromWeaponType(currentWeaponType);
+		index++;
 		while (true)
 		{
-			if (num > 9)
+			if (index > 9)
 			{
-				num = 0;
+				index = 0;
 			}
-			if (num == 0 && PlayerController.main.inventory.weaponUnlocked_Magnums)
+			if (index == 0 && PlayerController.main.inventory.weaponUnlocked_Magnums)
 			{
 				EquipWeapon(Inventory.WeaponType.Magnums);
 				break;
 			}
-			if (num == 1 && PlayerController.main.inventory.weaponUnlocked_Uzis)
+			if (index == 1 && PlayerController.main.inventory.weaponUnlocked_Uzis)
 			{
 				EquipWeapon(Inventory.WeaponType.Uzis);
 				break;
 			}
-			if (num == 2 && PlayerController.main.inventory.weaponUnlocked_Waster)
+			if (index == 2 && PlayerController.main.inventory.weaponUnlocked_Waster)
 			{
 				EquipWeapon(Inventory.WeaponType.Waster);
 				break;
 			}
-			if (num == 3 && PlayerController.main.inventory.weaponUnlocked_Boomer)
+			if (index == 3 && PlayerController.main.inventory.weaponUnlocked_Boomer)
 			{
 				EquipWeapon(Inventory.WeaponType.Boomer);
 				break;
 			}
-			if (num == 4 && PlayerController.main.inventory.weaponUnlocked_Reaper)
+			if (index == 4 && PlayerController.main.inventory.weaponUnlocked_Reaper)
 			{
 				EquipWeapon(Inventory.WeaponType.Reaper);
 				break;
 			}
-			if (num == 5 && PlayerController.main.inventory.weaponUnlocked_Launcher)
+			if (index == 5 && PlayerController.main.inventory.weaponUnlocked_Launcher)
 			{
 				EquipWeapon(Inventory.WeaponType.Launcher);
 				break;
 			}
-			if (num == 6 && PlayerController.main.inventory.weaponUnlocked_Nailgun)
+			if (index == 6 && PlayerController.main.inventory.weaponUnlocked_Nailgun)
 			{
 				EquipWeapon(Inventory.WeaponType.Nailgun);
 				break;
 			}
-			if (num == 7 && PlayerController.main.inventory.weaponUnlocked_Telefragger)
+			if (index == 7 && PlayerController.main.inventory.weaponUnlocked_Telefragger)
 			{
 				EquipWeapon(Inventory.WeaponType.Telefragger);
 				break;
 			}
-			if (num == 8 && PlayerController.main.inventory.weaponUnlocked_Decimator)
+			if (index == 8 && PlayerController.main.inventory.weaponUnlocked_Decimator)
 			{
 				EquipWeapon(Inventory.WeaponType.Decimator);
 				break;
 			}
-			if (num == 9 && PlayerController.main.inventory.weaponUnlocked_Ion)
+			if (index == 9 && PlayerController.main.inventory.weaponUnlocked_Ion)
 			{
 				EquipWeapon(Inventory.WeaponType.Ion);
 				break;
 			}
-			if (GetWeaponTypeFromInt(num) == currentWeaponType)
+			if (GetWeaponTypeFromInt(index) == currentWeaponType)
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -435,69 +435,69 @@ public class HudWeaponManager : MonoBehaviour
 			return;
 		if (currentWeapon.weaponIsLocked || PlayerController.main.gamePaused || currentWeaponType == Inventory.WeaponType.PowerFist)
 			return;
-		int num = GetIntFromWeaponType(currentWeaponType);
-		num--;
+		int index = GetIntFromWeaponType(currentWeaponType);
+		index--;
 		while (true)
 		{
-			if (num < 0)
+			if (index < 0)
 			{
-				num = 9;
+				index = 9;
 			}
-			if (num == 0 && PlayerController.main.inventory.weaponUnlocked_Magnums)
+			if (index == 0 && PlayerController.main.inventory.weaponUnlocked_Magnums)
 			{
 				EquipWeapon(Inventory.WeaponType.Magnums);
 				break;
 			}
-			if (num == 1 && PlayerController.main.inventory.weaponUnlocked_Uzis)
+			if (index == 1 && PlayerController.main.inventory.weaponUnlocked_Uzis)
 			{
 				EquipWeapon(Inventory.WeaponType.Uzis);
 				break;
 			}
-			if (num == 2 && PlayerController.main.inventory.weaponUnlocked_Waster)
+			if (index == 2 && PlayerController.main.inventory.weaponUnlocked_Waster)
 			{
 				EquipWeapon(Inventory.WeaponType.Waster);
 				break;
 			}
-			if (num == 3 && PlayerController.main.inventory.weaponUnlocked_Boomer)
+			if (index == 3 && PlayerController.main.inventory.weaponUnlocked_Boomer)
 			{
 				EquipWeapon(Inventory.WeaponType.Boomer);
 				break;
 			}
-			if (num == 4 && PlayerController.main.inventory.weaponUnlocked_Reaper)
+			if (index == 4 && PlayerController.main.inventory.weaponUnlocked_Reaper)
 			{
 				EquipWeapon(Inventory.WeaponType.Reaper);
 				break;
 			}
-			if (num == 5 && PlayerController.main.inventory.weaponUnlocked_Launcher)
+			if (index == 5 && PlayerController.main.inventory.weaponUnlocked_Launcher)
 			{
 				EquipWeapon(Inventory.WeaponType.Launcher);
 				break;
 			}
-			if (num == 6 && PlayerController.main.inventory.weaponUnlocked_Nailgun)
+			if (index == 6 && PlayerController.main.inventory.weaponUnlocked_Nailgun)
 			{
 				EquipWeapon(Inventory.WeaponType.Nailgun);
 				break;
 			}
-			if (num == 7 && PlayerController.main.inventory.weaponUnlocked_Telefragger)
+			if (index == 7 && PlayerController.main.inventory.weaponUnlocked_Telefragger)
 			{
 				EquipWeapon(Inventory.WeaponType.Telefragger);
 				break;
 			}
-			if (num == 8 && PlayerController.main.inventory.weaponUnlocked_Decimator)
+			if (index == 8 && PlayerController.main.inventory.weaponUnlocked_Decimator)
 			{
 				EquipWeapon(Inventory.WeaponType.Decimator);
 				break;
 			}
-			if (num == 9 && PlayerController.main.inventory.weaponUnlocked_Ion)
+			if (index == 9 && PlayerController.main.inventory.weaponUnlocked_Ion)
 			{
 				EquipWeapon(Inventory.WeaponType.Ion);
 				break;
 			}
-			if (GetWeaponTypeFromInt(num) == currentWeaponType)
+			if (GetWeaponTypeFromInt(index) == currentWeaponType)
 			{
 				break;
 			}
-			num--;
+			index--;
 		}
 	}
 
@@ -591,8 +591,8 @@ public class HudWeaponManager : MonoBehaviour
 				tracersBullets[i].trans.GetComponent<TrailRenderer>().Clear();		
 				tracersBullets[i].trans.GetComponent<TrailRenderer>().time = UnityEngine.Random.Range(0.15f, 0.25f);
 				tracersBullets[i].trans.gameObject.SetActive(true);
-				Quaternion quaternion = Quaternion.LookRotation(end - start, Vector3.up);
-				tracersBullets[i].trans.rotation = quaternion;
+				Quaternion rotation = Quaternion.LookRotation(end - start, Vector3.up);
+				tracersBullets[i].trans.rotation = rotation;
 				break;
 			}
 		}

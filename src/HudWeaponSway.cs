@@ -39,15 +39,15 @@ public class HudWeaponSway : MonoBehaviour
 		swayX -= swayX * 15f * Time.deltaTime;
 		swayY -= swayY * 15f * Time.deltaTime;
 		base.transform.localEulerAngles = new Vector3(swayY, 0f - swayX, 0f);
-		var num = PlayerController.main.playerMoveComponent.jumpForce / 260f;
+		var jumpOffset = PlayerController.main.playerMoveComponent.jumpForce / 260f;
 		if (PlayerController.main.playerMoveComponent.jumpCount == 2)
 		{
-			num *= 3f;
+			jumpOffset *= 3f;
 		}
-		float num2 = PlayerController.main.playerMoveComponent.fallAccell / 200f;
-		num = Mathf.Clamp(num, -100f, 600f);
-		num2 = Mathf.Clamp(num2, -0.06f, 0.06f);
+		float fallOffset = PlayerController.main.playerMoveComponent.fallAccell / 200f;
+		jumpOffset = Mathf.Clamp(jumpOffset, -100f, 600f);
+		fallOffset = Mathf.Clamp(fallOffset, -0.06f, 0.06f);
 		horizontalMoveSway = Mathf.Lerp(horizontalMoveSway, (PlayerController.main.playerMoveComponent.isCrouching) ? 0f : ((0f - PlayerController.main.playerMoveComponent.lerpSway) / 1024f), 6f * Time.deltaTime);
-		base.transform.localPosition = new Vector3(startPos.x + horizontalMoveSway, Mathf.Lerp(base.transform.localPosition.y, startPos.y - num + num2, 6f * Time.deltaTime) - PlayerController.main.playerMoveComponent.groundImpact * 1.8f * Time.deltaTime, startPos.z);
+		base.transform.localPosition = new Vector3(startPos.x + horizontalMoveSway, Mathf.Lerp(base.transform.localPosition.y, startPos.y - jumpOffset + fallOffset, 6f * Time.deltaTime) - PlayerController.main.playerMoveComponent.groundImpact * 1.8f * Time.deltaTime, startPos.z);
 	}
 }

@@ -116,27 +116,27 @@ public class HudWeaponTelefragger : HudWeaponTracer
 
     private void Teleport()
     {
-        Vector3 position = PlayerController.main.cameraTransform.position;
+        Vector3 cameraPosition = PlayerController.main.cameraTransform.position;
         RaycastHit hitInfo = default(RaycastHit);
-        Physics.SphereCast(position, 0.04f, PlayerController.main.cameraTransform.forward, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
-        AiController aiController = null;
+        Physics.SphereCast(cameraPosition, 0.04f, PlayerController.main.cameraTransform.forward, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
+        AiController victim = null;
         if (hitInfo.transform != null && hitInfo.transform.tag == "Enemy")
         {
-            AiController component = hitInfo.transform.GetComponent<AiController>();
-            int health = component.vitals.health;
+            AiController hitAi = hitInfo.transform.GetComponent<AiController>();
+            int health = hitAi.vitals.health;
             if (health < 300)
             {
-                aiController = component;
+                victim = hitAi;
             }
         }
-        if (!aiController)
+        if (!victim)
         {
             chargeTime = 0f;
             audioSource.PlayOneShot(soundTelefragFail);
         }
         else
         {
-            StartCoroutine(TeleportMove(hitInfo.point, aiController));
+            StartCoroutine(TeleportMove(hitInfo.point, victim));
         }
     }
 

@@ -31,14 +31,14 @@ public class HudWeaponTracer : HudWeapon
 
     private void OnDisable()
     {
-        LineRenderer[] array = fxTracers;
-        for (int i = 0; i < array.Length; i++)
+        LineRenderer[] tracers = fxTracers;
+        for (int i = 0; i < tracers.Length; i++)
         {
-            LineRenderer obj = array[i];
-            obj.SetPosition(0, Vector3.zero);
-            obj.SetPosition(1, Vector3.zero);
+            LineRenderer tracer = tracers[i];
+            tracer.SetPosition(0, Vector3.zero);
+            tracer.SetPosition(1, Vector3.zero);
         }
-        if ((bool)fxMuzzleLight)
+        if (fxMuzzleLight)
         {
             fxMuzzleLight.enabled = false;
         }
@@ -71,10 +71,10 @@ public class HudWeaponTracer : HudWeapon
 
     public virtual Vector3 GetSpread()
     {
-        float num = Random.Range(0f - tracerSpread, tracerSpread);
-        float num2 = Random.Range(0f - tracerSpread, tracerSpread);
-        float num3 = Random.Range(0f - tracerSpread, tracerSpread);
-        return new Vector3(num, num2, num3) * ((!PlayerController.main.playerPowerupComponent.powerupSpreadReduction) ? 1 : 0);
+        float x = Random.Range(0f - tracerSpread, tracerSpread);
+        float y = Random.Range(0f - tracerSpread, tracerSpread);
+        float z = Random.Range(0f - tracerSpread, tracerSpread);
+        return new Vector3(x, y, z) * ((!PlayerController.main.playerPowerupComponent.powerupSpreadReduction) ? 1 : 0);
     }
 
     public virtual int GetFireCount()
@@ -84,48 +84,48 @@ public class HudWeaponTracer : HudWeapon
 
     public virtual void SpawnWallHit(RaycastHit hit)
     {
-        float num = -1f;
-        if ((bool)hit.transform && (bool)hit.transform.GetComponent<MeshRenderer>())
+        float surfaceType = -1f;
+        if (hit.transform && hit.transform.GetComponent<MeshRenderer>())
         {
             Material material = hit.transform.GetComponent<MeshRenderer>().material;
-            if ((bool)material && material.shader.name == "Turbo Overkill/Surface")
+            if (material && material.shader.name == "Turbo Overkill/Surface")
             {
-                num = material.GetFloat("_SurfaceType");
+                surfaceType = material.GetFloat("_SurfaceType");
             }
         }
-        Transform transform = null;
-        if ((num != -1f && num == 1f) || hit.transform.tag == "World_Concrete")
+        Transform hitFx = null;
+        if ((surfaceType != -1f && surfaceType == 1f) || hit.transform.tag == "World_Concrete")
         {
-            transform = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Concrete, hit.point, Quaternion.identity);
+            hitFx = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Concrete, hit.point, Quaternion.identity);
         }
-        else if ((num != -1f && num == 2f) || hit.transform.tag == "World_Subway")
+        else if ((surfaceType != -1f && surfaceType == 2f) || hit.transform.tag == "World_Subway")
         {
-            transform = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Subway, hit.point, Quaternion.identity);
+            hitFx = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Subway, hit.point, Quaternion.identity);
         }
-        else if ((num != -1f && num == 3f) || hit.transform.tag == "World_Wood")
+        else if ((surfaceType != -1f && surfaceType == 3f) || hit.transform.tag == "World_Wood")
         {
-            transform = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Wood, hit.point, Quaternion.identity);
+            hitFx = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Wood, hit.point, Quaternion.identity);
         }
-        else if ((num != -1f && num == 4f) || hit.transform.tag == "World_Brick")
+        else if ((surfaceType != -1f && surfaceType == 4f) || hit.transform.tag == "World_Brick")
         {
-            transform = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Concrete, hit.point, Quaternion.identity);
+            hitFx = PoolManager.main.Spawn(PoolManager.PoolObject.FxHit_Concrete, hit.point, Quaternion.identity);
         }
         else
         {
-            transform = PoolManager.main.Spawn(tempSpawnFx, hit.point, Quaternion.identity);
+            hitFx = PoolManager.main.Spawn(tempSpawnFx, hit.point, Quaternion.identity);
         }
-        if ((bool)transform)
+        if (hitFx)
         {
-            transform.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
+            hitFx.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
         }
     }
 
     public virtual void SpawnBloodHit(RaycastHit hit, AiController getEnemy)
     {
-        Transform transform = PoolManager.main.Spawn(getEnemy.vitals.GetHitFxObject(), hit.point, Quaternion.identity);
-        if (transform != null)
+        Transform hitFx = PoolManager.main.Spawn(getEnemy.vitals.GetHitFxObject(), hit.point, Quaternion.identity);
+        if (hitFx != null)
         {
-            transform.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
+            hitFx.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
         }
     }
 
@@ -137,7 +137,7 @@ public class HudWeaponTracer : HudWeapon
     public virtual void TracerHitShield(RaycastHit hit, Transform hitTrans)
     {
         PoolManager.main.Spawn(PoolManager.PoolObject.HitShield, hit.point, Quaternion.identity).eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
-        if ((bool)hitTrans.GetComponent<ThugShotgunnerShield>())
+        if (hitTrans.GetComponent<ThugShotgunnerShield>())
         {
             hitTrans.GetComponent<ThugShotgunnerShield>().TakeDamage(tracerDamage);
         }
@@ -145,54 +145,54 @@ public class HudWeaponTracer : HudWeapon
 
     public virtual void FireTracer()
     {
-        Vector3 position = PlayerController.main.cameraTransform.position;
-        Vector3 position2 = fxMuzzleFlash[blasterPrimary ? 0 : 1].transform.position;
+        Vector3 cameraPosition = PlayerController.main.cameraTransform.position;
+        Vector3 muzzlePosition = fxMuzzleFlash[blasterPrimary ? 0 : 1].transform.position;
         blasterPrimary = !blasterPrimary;
         for (int i = 0; i < GetFireCount(); i++)
         {
             Vector3 spread = GetSpread();
             RaycastHit hitInfo = default(RaycastHit);
-            bool flag = Physics.SphereCast(position, tracerSpherecastSize, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
-            Vector3 end = (flag ? hitInfo.point : (position + PlayerController.main.cameraTransform.forward * 1000f + spread));
-            PlayerController.main.weaponManager.FireTracer(0, position2 + PlayerController.main.cameraTransform.forward * 0.5f, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
-            if ((bool)hitInfo.transform && PlayerController.main.weaponManager.debugPrintHitInfo)
+            bool hit = Physics.SphereCast(cameraPosition, tracerSpherecastSize, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
+            Vector3 end = (hit ? hitInfo.point : (cameraPosition + PlayerController.main.cameraTransform.forward * 1000f + spread));
+            PlayerController.main.weaponManager.FireTracer(0, muzzlePosition + PlayerController.main.cameraTransform.forward * 0.5f, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
+            if (hitInfo.transform && PlayerController.main.weaponManager.debugPrintHitInfo)
             {
                 UiController.main.uiPrompt.AddToUpperStackWithDisplayTime("HIT INFO: " + hitInfo.transform.name, 3f);
             }
-            if (flag && hitInfo.transform.tag == "Shield")
+            if (hit && hitInfo.transform.tag == "Shield")
             {
                 TracerHitShield(hitInfo, hitInfo.transform);
             }
-            else if (flag && hitInfo.transform.tag == "EnemyWeakPoint")
+            else if (hit && hitInfo.transform.tag == "EnemyWeakPoint")
             {
                 hitInfo.transform.GetComponent<AiWeakPoint>().TakeDamage(GetTracerDamage());
             }
-            else if (flag && hitInfo.transform.tag == "Interactive")
+            else if (hit && hitInfo.transform.tag == "Interactive")
             {
-                if ((bool)hitInfo.transform.GetComponent<TriggerGenericSwitch>())
+                if (hitInfo.transform.GetComponent<TriggerGenericSwitch>())
                 {
                     hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
                 }
             }
-            else if (flag && hitInfo.transform.tag == "Destructable")
+            else if (hit && hitInfo.transform.tag == "Destructable")
             {
                 hitInfo.transform.GetComponent<Destructable>().TakeDamage(GetTracerDamage(), PlayerController.main.transform);
-                if ((bool)hitInfo.transform && (bool)hitInfo.transform.GetComponent<Destructable>() && hitInfo.transform.GetComponent<Destructable>().canSpawnDecals)
+                if (hitInfo.transform && hitInfo.transform.GetComponent<Destructable>() && hitInfo.transform.GetComponent<Destructable>().canSpawnDecals)
                 {
                     SpawnWallHit(hitInfo);
                 }
             }
-            else if (flag && hitInfo.transform.tag == "EnemyRagdoll")
+            else if (hit && hitInfo.transform.tag == "EnemyRagdoll")
             {
-                AiCorpseResponse component = hitInfo.transform.GetComponent<AiCorpseResponse>();
-                component.HitResponse(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
-                SpawnBloodHit(hitInfo, component.cont);
+                AiCorpseResponse corpse = hitInfo.transform.GetComponent<AiCorpseResponse>();
+                corpse.HitResponse(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
+                SpawnBloodHit(hitInfo, corpse.cont);
             }
-            else if (flag && hitInfo.transform.tag != "Enemy")
+            else if (hit && hitInfo.transform.tag != "Enemy")
             {
                 SpawnWallHit(hitInfo);
             }
-            else if (flag && hitInfo.transform.tag == "Enemy")
+            else if (hit && hitInfo.transform.tag == "Enemy")
             {
                 EnemyHit(hitInfo);
             }
@@ -202,15 +202,15 @@ public class HudWeaponTracer : HudWeapon
 
     public virtual void EnemyHit(RaycastHit hit)
     {
-        AiController component = hit.transform.GetComponent<AiController>();
-        component.vitals.TakeDamage(GetTracerDamage(), PlayerController.main.transform, hit.point);
-        SpawnBloodHit(hit, component);
+        AiController enemy = hit.transform.GetComponent<AiController>();
+        enemy.vitals.TakeDamage(GetTracerDamage(), PlayerController.main.transform, hit.point);
+        SpawnBloodHit(hit, enemy);
     }
 
     public IEnumerator ToggleTracerFx()
     {
         yield return null;
-        if ((bool)fxMuzzleLight)
+        if (fxMuzzleLight)
         {
             fxMuzzleLight.enabled = true;
             yield return null;

@@ -44,7 +44,7 @@ public class HudWeaponUzis : HudWeaponTracer
 
     public ParticleSystem GetCurrentFlash(bool increase)
     {
-        int num = currentFlash;
+        int flashIndex = currentFlash;
         if (increase)
         {
             currentFlash++;
@@ -56,15 +56,14 @@ public class HudWeaponUzis : HudWeaponTracer
             {
                 currentFlash = 0;
             }
-            StartCoroutine(FlashLightSingle(fxMuzzleLights[num]));
+            StartCoroutine(FlashLightSingle(fxMuzzleLights[flashIndex]));
         }
-        return fxMuzzleFlash[num];
+        return fxMuzzleFlash[flashIndex];
     }
 
     public override void PostOnEnable()
     {
-        Light[] array = fxMuzzleLights;
-        foreach (Light light in array)
+        foreach (Light light in fxMuzzleLights)
         {
             light.enabled = false;
         }
@@ -121,17 +120,17 @@ public class HudWeaponUzis : HudWeaponTracer
 
     public override float GetFireCooldown()
     {
-        bool flag = PlayerController.main.playerPowerupComponent.powerupFury || PlayerController.main.overdriveActive;
-        float num = fireCooldown;
+        bool fastFire = PlayerController.main.playerPowerupComponent.powerupFury || PlayerController.main.overdriveActive;
+        float cooldown = fireCooldown;
         if (isAlting)
         {
-            num *= 1.6f;
+            cooldown *= 1.6f;
         }
-        if (flag)
+        if (fastFire)
         {
-            return num / 2f;
+            return cooldown / 2f;
         }
-        return num;
+        return cooldown;
     }
 
     public override int GetTracerDamage()
@@ -149,54 +148,54 @@ public class HudWeaponUzis : HudWeaponTracer
         {
             rotateSpeed -= altFirePulser_ChargeDownOnFire * Time.deltaTime;
         }
-        Vector3 position = PlayerController.main.cameraTransform.position;
-        Vector3 position2 = GetCurrentFlash(increase: true).transform.position;
+        Vector3 cameraPosition = PlayerController.main.cameraTransform.position;
+        Vector3 muzzlePosition = GetCurrentFlash(increase: true).transform.position;
         blasterPrimary = !blasterPrimary;
         for (int i = 0; i < GetFireCount(); i++)
         {
             Vector3 spread = GetSpread();
             RaycastHit hitInfo = default(RaycastHit);
-            bool flag = Physics.SphereCast(position, GetTracerSpherecastSize(), PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
-            Vector3 end = (flag ? hitInfo.point : (position + PlayerController.main.cameraTransform.forward * 1000f + spread));
-            PlayerController.main.weaponManager.FireTracer(0, position2, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
-            if (flag && hitInfo.transform.tag == "Shield")
+            bool hit = Physics.SphereCast(cameraPosition, GetTracerSpherecastSize(), PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, PlayerController.main.layerMaskTracers);
+            Vector3 end = (hit ? hitInfo.point : (cameraPosition + PlayerController.main.cameraTransform.forward * 1000f + spread));
+            PlayerController.main.weaponManager.FireTracer(0, muzzlePosition, end, 0.4f, PlayerController.main.cameraTransform.eulerAngles);
+            if (hit && hitInfo.transform.tag == "Shield")
             {
                 PoolManager.main.Spawn(PoolManager.PoolObject.HitShield, hitInfo.point, Quaternion.identity).eulerAngles = Quaternion.LookRotation(hitInfo.normal).eulerAngles;
-                if ((bool)hitInfo.transform.GetComponent<ThugShotgunnerShield>())
+                if (hitInfo.transform.GetComponent<ThugShotgunnerShield>())
                 {
                     hitInfo.transform.GetComponent<ThugShotgunnerShield>().TakeDamage(tracerDamage);
                 }
             }
-            else if (flag && hitInfo.transform.tag == "EnemyWeakPoint")
+            else if (hit && hitInfo.transform.tag == "EnemyWeakPoint")
             {
                 hitInfo.transform.GetComponent<AiWeakPoint>().TakeDamage(GetTracerDamage());
             }
-            else if (flag && hitInfo.transform.tag == "Interactive")
+            else if (hit && hitInfo.transform.tag == "Interactive")
             {
-                if ((bool)hitInfo.transform.GetComponent<TriggerGenericSwitch>())
+                if (hitInfo.transform.GetComponent<TriggerGenericSwitch>())
                 {
                     hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
                 }
             }
-            else if (flag && hitInfo.transform.tag == "Destructable")
+            else if (hit && hitInfo.transform.tag == "Destructable")
             {
                 hitInfo.transform.GetComponent<Destructable>().TakeDamage(GetTracerDamage(), PlayerController.main.transform);
             }
-            else if (flag && hitInfo.transform.tag == "EnemyRagdoll")
+            else if (hit && hitInfo.transform.tag == "EnemyRagdoll")
             {
-                AiCorpseResponse component = hitInfo.transform.GetComponent<AiCorpseResponse>();
-                component.HitResponse(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
-                SpawnBloodHit(hitInfo, component.cont);
+                AiCorpseResponse corpse = hitInfo.transform.GetComponent<AiCorpseResponse>();
+                corpse.HitResponse(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
+                SpawnBloodHit(hitInfo, corpse.cont);
             }
-            else if (flag && hitInfo.transform.tag != "Enemy")
+            else if (hit && hitInfo.transform.tag != "Enemy")
             {
                 SpawnWallHit(hitInfo);
             }
-            else if (flag && hitInfo.transform.tag == "Enemy")
+            else if (hit && hitInfo.transform.tag == "Enemy")
             {
-                AiController component2 = hitInfo.transform.GetComponent<AiController>();
-                component2.vitals.TakeDamage(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
-                SpawnBloodHit(hitInfo, component2);
+                AiController enemy = hitInfo.transform.GetComponent<AiController>();
+                enemy.vitals.TakeDamage(GetTracerDamage(), PlayerController.main.transform, hitInfo.point);
+                SpawnBloodHit(hitInfo, enemy);
             }
         }
         StartCoroutine(ToggleTracerFx());
@@ -213,27 +212,27 @@ public class HudWeaponUzis : HudWeaponTracer
             rotateSpeed -= 1500f * Time.deltaTime;
         }
         rotateSpeed = Mathf.Clamp(rotateSpeed, 0f, 2000f);
-        float num = rotateSpeed / 2000f;
-        uziSpoolAudio.volume = num;
-        uziSpoolAudio.pitch = num;
+        float spoolLevel = rotateSpeed / 2000f;
+        uziSpoolAudio.volume = spoolLevel;
+        uziSpoolAudio.pitch = spoolLevel;
         rotAmount += rotateSpeed * Time.deltaTime;
-        Transform[] array = uziRotatorJoints;
-        for (int i = 0; i < array.Length; i++)
+        Transform[] joints = uziRotatorJoints;
+        for (int i = 0; i < joints.Length; i++)
         {
-            array[i].localEulerAngles = new Vector3(rotAmount, 0f, 0f);
+            joints[i].localEulerAngles = new Vector3(rotAmount, 0f, 0f);
         }
     }
 
     public override Vector3 GetSpread()
     {
-        float num = Random.Range(0f - tracerSpread, tracerSpread);
-        float num2 = Random.Range(0f - tracerSpread, tracerSpread);
-        float num3 = Random.Range(0f - tracerSpread, tracerSpread);
-        Vector3 vector = new Vector3(num, num2, num3);
+        float x = Random.Range(0f - tracerSpread, tracerSpread);
+        float y = Random.Range(0f - tracerSpread, tracerSpread);
+        float z = Random.Range(0f - tracerSpread, tracerSpread);
+        Vector3 spread = new Vector3(x, y, z);
         if (isAlting)
         {
-            vector *= 0.2f;
+            spread *= 0.2f;
         }
-        return vector * ((!PlayerController.main.playerPowerupComponent.powerupSpreadReduction) ? 1 : 0);
+        return spread * ((!PlayerController.main.playerPowerupComponent.powerupSpreadReduction) ? 1 : 0);
     }
 }

@@ -193,23 +193,23 @@ public class HudWeaponRaptor : HudWeapon
 
 	public virtual Vector3 GetSpread()
 	{
-		float num = 0.015f;
-		float x = Random.Range(-0f - num, num);
-		float y = Random.Range(-0f - num, num);
-		float z = Random.Range(-0f - num, num);
+		float spread = 0.015f;
+		float x = Random.Range(-0f - spread, spread);
+		float y = Random.Range(-0f - spread, spread);
+		float z = Random.Range(-0f - spread, spread);
 		return new Vector3(x, y, z);
 	}
 
 	public virtual void SpawnWallHit(RaycastHit hit)
 	{
-		Transform transform = PoolManager.main.Spawn(PoolManager.PoolObject.HitWall, hit.point, Quaternion.identity);
-		transform.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
+		Transform hitFx = PoolManager.main.Spawn(PoolManager.PoolObject.HitWall, hit.point, Quaternion.identity);
+		hitFx.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
 	}
 
 	public virtual void SpawnBloodHit(RaycastHit hit, AiController getEnemy)
 	{
-		Transform transform = PoolManager.main.Spawn(getEnemy.vitals.GetHitFxObject(), hit.point, Quaternion.identity);
-		transform.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
+		Transform hitFx = PoolManager.main.Spawn(getEnemy.vitals.GetHitFxObject(), hit.point, Quaternion.identity);
+		hitFx.eulerAngles = Quaternion.LookRotation(hit.normal).eulerAngles;
 	}
 
 	public override void PrimaryFireStop()
@@ -220,30 +220,30 @@ public class HudWeaponRaptor : HudWeapon
 
 	public virtual void FireTracer()
 	{
-		Vector3 position = fxMuzzleFlash.transform.position;
-		Vector3 position2 = PlayerController.main.cameraTransform.position;
+		Vector3 muzzlePosition = fxMuzzleFlash.transform.position;
+		Vector3 cameraPosition = PlayerController.main.cameraTransform.position;
 		Vector3 spread = GetSpread();
 		RaycastHit hitInfo = default(RaycastHit);
-		bool flag = Physics.Raycast(position2, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, (int)PlayerController.main.layerMaskTracers);
-		Vector3 position3 = flag ? hitInfo.point : (position2 + PlayerController.main.cameraTransform.forward * 1000f + spread);
+		bool hit = Physics.Raycast(cameraPosition, PlayerController.main.cameraTransform.forward + spread, out hitInfo, 1000f, (int)PlayerController.main.layerMaskTracers);
+		Vector3 end = hit ? hitInfo.point : (cameraPosition + PlayerController.main.cameraTransform.forward * 1000f + spread);
 		fxTracer.SetPosition(0, fxMuzzleFlash.transform.position);
-		fxTracer.SetPosition(1, position3);
-		if (flag && hitInfo.transform.tag == "Interactive")
+		fxTracer.SetPosition(1, end);
+		if (hit && hitInfo.transform.tag == "Interactive")
 		{
-			if ((bool)hitInfo.transform.GetComponent<TriggerGenericSwitch>())
+			if (hitInfo.transform.GetComponent<TriggerGenericSwitch>())
 			{
 				hitInfo.transform.GetComponent<TriggerGenericSwitch>().ActivateFromDamage();
 			}
 		}
-		else if (flag && hitInfo.transform.tag == "Destructable")
+		else if (hit && hitInfo.transform.tag == "Destructable")
 		{
 			hitInfo.transform.GetComponent<Destructable>().TakeDamage(5, PlayerController.main.transform);
 		}
-		else if (flag && hitInfo.transform.tag != "Enemy")
+		else if (hit && hitInfo.transform.tag != "Enemy")
 		{
 			SpawnWallHit(hitInfo);
 		}
-		else if (flag && hitInfo.transform.tag == "Enemy")
+		else if (hit && hitInfo.transform.tag == "Enemy")
 		{
 			AiController getEnemy = hitInfo.transform.GetComponent<AiController>();
 			getEnemy.vitals.TakeDamage(10, PlayerController.main.transform, hitInfo.point);

@@ -58,16 +58,16 @@ public class HudWeaponReaper : HudWeaponTracer
 			}
 			return;
 		}
-		int num = 0;
+		int fireState = 0;
 		if (repeatedFireCount > repeatFirePhaseThreshold3)
 		{
-			num = 2;
+			fireState = 2;
 		}
 		else if (repeatedFireCount > repeatFirePhaseThreshold2)
 		{
-			num = 1;
+			fireState = 1;
 		}
-		anim.SetInteger("FireState", num);
+		anim.SetInteger("FireState", fireState);
 		if (spoolAmount > 0.95f || flameMode)
 		{
 			spoolAmount = Mathf.Clamp(spoolAmount + 3f * Time.deltaTime, 0f, 1f);
@@ -178,17 +178,16 @@ public class HudWeaponReaper : HudWeaponTracer
 
 	public override void FixedUpdatePre()
 	{
-		bool flag = PlayerController.main.inventory.ammoHeavyBullets > 0;
-		MeshRenderer[] array = bulletFeeds;
-		foreach (MeshRenderer meshRenderer in array)
+		bool hasAmmo = PlayerController.main.inventory.ammoHeavyBullets > 0;
+		foreach (MeshRenderer meshRenderer in bulletFeeds)
 		{
-			if ((meshRenderer.enabled && !flag) || (!meshRenderer.enabled && flag))
+			if ((meshRenderer.enabled && !hasAmmo) || (!meshRenderer.enabled && hasAmmo))
 			{
-				meshRenderer.enabled = flag;
+				meshRenderer.enabled = hasAmmo;
 			}
 		}
-		anim.SetBool("HasAmmo", flag);
-		if (anim.GetBool("Firing") && !flag)
+		anim.SetBool("HasAmmo", hasAmmo);
+		if (anim.GetBool("Firing") && !hasAmmo)
 		{
 			anim.SetBool("Firing", value: false);
 		}
@@ -197,8 +196,8 @@ public class HudWeaponReaper : HudWeaponTracer
 	public override void PreUpdate()
 	{
 		base.PreUpdate();
-		bool flag = PlayerController.main.inventory.ammoHeavyBullets > 0;
-		noAmmoLayerBlend = Mathf.Lerp(noAmmoLayerBlend, flag ? 0f : 1f, 5f * Time.deltaTime);
+		bool hasAmmo = PlayerController.main.inventory.ammoHeavyBullets > 0;
+		noAmmoLayerBlend = Mathf.Lerp(noAmmoLayerBlend, hasAmmo ? 0f : 1f, 5f * Time.deltaTime);
 		anim.SetLayerWeight(2, noAmmoLayerBlend);
 		if (spoolAmount > 0f)
 		{
@@ -336,7 +335,7 @@ public class HudWeaponReaper : HudWeaponTracer
 	{
 		flameFxMesh.SetActive(true);
 		flameFx.Play(true);
-		ProjectileFlame component = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileFlamer, fxMuzzleFlash[0].transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<ProjectileFlame>();
-		component.sender = PlayerController.main.transform;
+		ProjectileFlame flame = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileFlamer, fxMuzzleFlash[0].transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<ProjectileFlame>();
+		flame.sender = PlayerController.main.transform;
 	}
 }

@@ -36,7 +36,7 @@ public class HudWeaponSonicRepeater : HudWeapon
 
 	public override void FireWeapon()
 	{
-		Projectile component = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileSonicRepeater, (fireAltPos ? muzzleFlashes[1] : muzzleFlashes[0]).transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<Projectile>();
-		component.sender = PlayerController.main.transform;
+		Projectile projectile = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileSonicRepeater, (fireAltPos ? muzzleFlashes[1] : muzzleFlashes[0]).transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<Projectile>();
+		projectile.sender = PlayerController.main.transform;
 	}
 }
