@@ -197,11 +197,11 @@ public class AiController : MonoBehaviour
     // Token: 0x0600154E RID: 5454 RVA: 0x000BA4F0 File Offset: 0x000B86F0
     public void PlaySoundGroup(AiController.AiSoundGroupType type)
     {
-        foreach (AiController.AiSoundGroup aisoundGroup in this.soundGroups)
+        foreach (AiController.AiSoundGroup soundGroup in this.soundGroups)
         {
-            if (aisoundGroup.type == type)
+            if (soundGroup.type == type)
             {
-                this.lastSoundGroup = aisoundGroup;
+                this.lastSoundGroup = soundGroup;
                 switch (type)
                 {
                     case AiController.AiSoundGroupType.Walking:
@@ -215,22 +215,22 @@ public class AiController : MonoBehaviour
                             {
                                 this.audioSource.Stop();
                             }
-                            foreach (AiController.AiSoundGroup aisoundGroup2 in this.soundGroups)
+                            foreach (AiController.AiSoundGroup otherGroup in this.soundGroups)
                             {
-                                if (aisoundGroup2.overrideAudioSource != null)
+                                if (otherGroup.overrideAudioSource != null)
                                 {
-                                    aisoundGroup2.overrideAudioSource.Stop();
+                                    otherGroup.overrideAudioSource.Stop();
                                 }
                             }
                         }
                         break;
                 }
-                if (aisoundGroup.overrideAudioSource == null)
+                if (soundGroup.overrideAudioSource == null)
                 {
-                    this.audioSource.PlayOneShot(aisoundGroup.clips[UnityEngine.Random.Range(0, aisoundGroup.clips.Length)]);
+                    this.audioSource.PlayOneShot(soundGroup.clips[UnityEngine.Random.Range(0, soundGroup.clips.Length)]);
                     return;
                 }
-                aisoundGroup.overrideAudioSource.PlayOneShot(aisoundGroup.clips[UnityEngine.Random.Range(0, aisoundGroup.clips.Length)]);
+                soundGroup.overrideAudioSource.PlayOneShot(soundGroup.clips[UnityEngine.Random.Range(0, soundGroup.clips.Length)]);
                 return;
             }
         }
@@ -239,9 +239,9 @@ public class AiController : MonoBehaviour
     // Token: 0x0600154F RID: 5455 RVA: 0x000BA64C File Offset: 0x000B884C
     public void PlaySoundGroupLoop(AiController.AiSoundGroupType type)
     {
-        foreach (AiController.AiSoundGroup aisoundGroup in this.soundGroups)
+        foreach (AiController.AiSoundGroup soundGroup in this.soundGroups)
         {
-            if (aisoundGroup.type == type)
+            if (soundGroup.type == type)
             {
                 switch (type)
                 {
@@ -256,7 +256,7 @@ public class AiController : MonoBehaviour
                         }
                         break;
                 }
-                this.audioSource.clip = aisoundGroup.clips[UnityEngine.Random.Range(0, aisoundGroup.clips.Length)];
+                this.audioSource.clip = soundGroup.clips[UnityEngine.Random.Range(0, soundGroup.clips.Length)];
                 this.audioSource.loop = true;
                 this.audioSource.Play();
                 return;

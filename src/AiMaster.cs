@@ -27,33 +27,33 @@ public class AiMaster : MonoBehaviour
     // Token: 0x060016DB RID: 5851 RVA: 0x000C4CD0 File Offset: 0x000C2ED0
     public int GetControllerCountByTag(int specialTag)
     {
-        int num = 0;
+        int count = 0;
         using (List<AiController>.Enumerator enumerator = this.allAi.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
                 if (enumerator.Current.specialTag == specialTag && enumerator.Current.vitals.isAlive)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        Debug.Log("AiMaster: Checking tag " + specialTag.ToString() + " -- count is " + num.ToString());
-        return num;
+        Debug.Log("AiMaster: Checking tag " + specialTag.ToString() + " -- count is " + count.ToString());
+        return count;
     }
 
     // Token: 0x060016DC RID: 5852 RVA: 0x000C4D4C File Offset: 0x000C2F4C
     public int GetAliveAi()
     {
-        int num = 0;
+        int aliveCount = 0;
         foreach (AiController aiController in this.allAi)
         {
             if (aiController.vitals.isAlive)
             {
-                num++;
+                aliveCount++;
             }
         }
-        return num;
+        return aliveCount;
     }
 
     // Token: 0x060016DD RID: 5853 RVA: 0x000C4DA4 File Offset: 0x000C2FA4
@@ -80,16 +80,16 @@ public class AiMaster : MonoBehaviour
     // Token: 0x060016DF RID: 5855 RVA: 0x000C4E20 File Offset: 0x000C3020
     public Transform ApplyElectrocution(SkinnedMeshRenderer meshRenderer, Transform appliedTransform)
     {
-        Transform transform = UnityEngine.Object.Instantiate<Transform>(this.fxModifierElectrocute, Vector3.zero, Quaternion.identity);
-        ParticleSystem.ShapeModule shape = transform.GetComponent<ParticleSystem>().shape;
+        Transform fx = UnityEngine.Object.Instantiate<Transform>(this.fxModifierElectrocute, Vector3.zero, Quaternion.identity);
+        ParticleSystem.ShapeModule shape = fx.GetComponent<ParticleSystem>().shape;
         shape.enabled = true;
         shape.shapeType = ParticleSystemShapeType.SkinnedMeshRenderer;
         shape.skinnedMeshRenderer = meshRenderer;
-        transform.parent = appliedTransform;
-        transform.localPosition = Vector3.zero;
-        transform.localEulerAngles = Vector3.zero;
-        transform.localScale = appliedTransform.localScale;
-        return transform;
+        fx.parent = appliedTransform;
+        fx.localPosition = Vector3.zero;
+        fx.localEulerAngles = Vector3.zero;
+        fx.localScale = appliedTransform.localScale;
+        return fx;
     }
 
     // Token: 0x060016E0 RID: 5856 RVA: 0x00002B3F File Offset: 0x00000D3F

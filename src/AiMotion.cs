@@ -204,8 +204,8 @@ public class AiMotion : AiModule {
     public Vector3 RandomPointOnCircleEdge(float radius) {
         float x = Random.Range(0f, 2f) - 1f;
         float y = Random.Range(0f, 2f) - 1f;
-        var vector2 = new Vector2(x, y).normalized * radius;
-        return new Vector3(vector2.x, 0, vector2.y);
+        var offset = new Vector2(x, y).normalized * radius;
+        return new Vector3(offset.x, 0, offset.y);
     }
 
 

@@ -34,12 +34,12 @@ public class AiSpawner : TriggerAction
 	private IEnumerator SpawnDelayed(float spawnDelay)
 	{
 		spawnRequested = true;
-		float num = 0f;
+		float extraDelay = 0f;
 		if (rndStartDelay != 0f)
 		{
-			num = UnityEngine.Random.Range(0f, rndStartDelay);
+			extraDelay = UnityEngine.Random.Range(0f, rndStartDelay);
 		}
-		yield return new WaitForSeconds(spawnDelay + num);
+		yield return new WaitForSeconds(spawnDelay + extraDelay);
 		SpawnProceed();
 		yield break;
 	}
@@ -106,8 +106,8 @@ public class AiSpawner : TriggerAction
 	private void SpawnFinalized()
 	{
 		hasSpawned = true;
-		Transform transform = ResourceController.main.GetAi(spawnType);
-		if(transform == null)
+		Transform aiPrefab = ResourceController.main.GetAi(spawnType);
+		if(aiPrefab == null)
 		{
 			Debug.LogError("ERROR: Could not spawn " + spawnType.ToString());
 			return;
@@ -116,33 +116,33 @@ public class AiSpawner : TriggerAction
 		{
 			return;
 		}
-		ai = Instantiate(transform, this.transform.position, this.transform.rotation);
+		ai = Instantiate(aiPrefab, this.transform.position, this.transform.rotation);
 		ai.GetComponent<AiController>().parentSpawner = this;
 		ai.GetComponent<AiController>().spawnId = GetSpawnId();
 		if (ai.GetComponent<AiController>().usePredictiveFiringAllowOverride)
 		{
 			ai.GetComponent<AiController>().usePredictiveFiring = usePredictiveFiring;
 		}
-		AiController component = ai.GetComponent<AiController>();
-		component.awareness.wakeUpOnPlayerFire = wakeOnPlayerFire;
-		component.specialTag = specialTag;
+		AiController controller = ai.GetComponent<AiController>();
+		controller.awareness.wakeUpOnPlayerFire = wakeOnPlayerFire;
+		controller.specialTag = specialTag;
 		spawnRequested = false;
 		if (overrideAlertDistance != 0f)
 		{
-			component.awareness.alertDistance = overrideAlertDistance;
+			controller.awareness.alertDistance = overrideAlertDistance;
 		}
 		if (overrideSightAlertDistance != 0f)
 		{
-			component.awareness.alertDistanceSightOverride = overrideSightAlertDistance;
+			controller.awareness.alertDistanceSightOverride = overrideSightAlertDistance;
 		}
 		if (activator != null && !huntPlayerOnSpawn)
 		{
-			base.StartCoroutine(DelayedTargetSet(component));
+			base.StartCoroutine(DelayedTargetSet(controller));
 			return;
 		}
 		if (huntPlayerOnSpawn)
 		{
-			base.StartCoroutine(DelayedTargetSetPlayer(component));
+			base.StartCoroutine(DelayedTargetSetPlayer(controller));
 		}
 	}
 

@@ -32,15 +32,14 @@ public class AutoRagdoll : MonoBehaviour
 	// Token: 0x06001465 RID: 5221 RVA: 0x0009B098 File Offset: 0x00099298
 	private void OnDrawGizmos()
 	{
-		Transform[] bones = skr.bones;
-		foreach (Transform transform in bones)
+		foreach (Transform bone in skr.bones)
 		{
 			AutoRagdoll.Limb limb = null;
-			foreach (AutoRagdoll.Limb limb2 in limbs)
+			foreach (AutoRagdoll.Limb candidate in limbs)
 			{
-				if (limb2.jointName == transform.name && limb2.debugDraw)
+				if (candidate.jointName == bone.name && candidate.debugDraw)
 				{
-					limb = FixScale(limb2, false);
+					limb = FixScale(candidate, false);
 				}
 			}
 			if (limb != null)
@@ -48,32 +47,31 @@ public class AutoRagdoll : MonoBehaviour
 				Gizmos.color = new Color(1f, 0f, 0f, 0.5f);
 				if (limb.direction == 0)
 				{
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) + transform.right * (limb.height / 2f - limb.radius), limb.radius);
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) - transform.right * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) + bone.right * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) - bone.right * (limb.height / 2f - limb.radius), limb.radius);
 				}
 				else if (limb.direction == 1)
 				{
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) + transform.up * (limb.height / 2f - limb.radius), limb.radius);
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) - transform.up * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) + bone.up * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) - bone.up * (limb.height / 2f - limb.radius), limb.radius);
 				}
 				else if (limb.direction == 2)
 				{
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) + transform.forward * (limb.height / 2f - limb.radius), limb.radius);
-					Gizmos.DrawSphere(transform.TransformPoint(limb.center) - transform.forward * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) + bone.forward * (limb.height / 2f - limb.radius), limb.radius);
+					Gizmos.DrawSphere(bone.TransformPoint(limb.center) - bone.forward * (limb.height / 2f - limb.radius), limb.radius);
 				}
-				Gizmos.DrawLine(transform.TransformPoint(limb.center) + transform.right * (limb.height / 2f - limb.radius), transform.TransformPoint(limb.center) - transform.right * (limb.height / 2f - limb.radius));
+				Gizmos.DrawLine(bone.TransformPoint(limb.center) + bone.right * (limb.height / 2f - limb.radius), bone.TransformPoint(limb.center) - bone.right * (limb.height / 2f - limb.radius));
 				if (!drawConnections)
 				{
 					continue;
 				}
-				Transform[] bones2 = skr.bones;
-				foreach (Transform transform2 in bones2)
+				foreach (Transform parentBone in skr.bones)
 				{
-					if (!(transform2.name != limb.jointParent))
+					if (!(parentBone.name != limb.jointParent))
 					{
 						Gizmos.color = Color.green;
-						Gizmos.DrawSphere(transform2.position, 0.05f);
-						Gizmos.DrawLine(transform.TransformPoint(limb.center), transform2.transform.position);
+						Gizmos.DrawSphere(parentBone.position, 0.05f);
+						Gizmos.DrawLine(bone.TransformPoint(limb.center), parentBone.transform.position);
 					}
 				}
 			}
@@ -84,59 +82,57 @@ public class AutoRagdoll : MonoBehaviour
 	public void Activate(AiVitals sender)
 	{
 		AudioMixer audioMixer = Resources.Load("AM_Master") as AudioMixer;
-		Transform[] bones = skr.bones;
-		foreach (Transform transform in bones)
+		foreach (Transform bone in skr.bones)
 		{
 			AutoRagdoll.Limb limb = null;
-			foreach (AutoRagdoll.Limb limb2 in limbs)
+			foreach (AutoRagdoll.Limb candidate in limbs)
 			{
-				if (limb2.jointName == transform.name && !limb2.disabled)
+				if (candidate.jointName == bone.name && !candidate.disabled)
 				{
-					limb = FixScale(limb2, true);
+					limb = FixScale(candidate, true);
 				}
 			}
 			if (limb != null)
 			{
-				if (transform.gameObject.GetComponent<Rigidbody>())
+				if (bone.gameObject.GetComponent<Rigidbody>())
 				{
-					transform.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+					bone.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 				}
 				else
 				{
-					transform.gameObject.AddComponent<Rigidbody>();
-					transform.gameObject.AddComponent<AutoRagdollResponse>();
-					transform.gameObject.GetComponent<AutoRagdollResponse>().connectedVitals = sender;
-					transform.gameObject.GetComponent<AutoRagdollResponse>().ragdollReference = this;
-					transform.gameObject.GetComponent<AutoRagdollResponse>().spawnBloodDecalOnHit = limb.spawnBloodDecalOnHit;
-					transform.gameObject.tag = "EnemyRagdoll";
-					transform.gameObject.layer = 18;
+					bone.gameObject.AddComponent<Rigidbody>();
+					bone.gameObject.AddComponent<AutoRagdollResponse>();
+					bone.gameObject.GetComponent<AutoRagdollResponse>().connectedVitals = sender;
+					bone.gameObject.GetComponent<AutoRagdollResponse>().ragdollReference = this;
+					bone.gameObject.GetComponent<AutoRagdollResponse>().spawnBloodDecalOnHit = limb.spawnBloodDecalOnHit;
+					bone.gameObject.tag = "EnemyRagdoll";
+					bone.gameObject.layer = 18;
 				}
-				Rigidbody component = transform.gameObject.GetComponent<Rigidbody>();
-				CapsuleCollider capsuleCollider = transform.gameObject.AddComponent<CapsuleCollider>();
+				Rigidbody rb = bone.gameObject.GetComponent<Rigidbody>();
+				CapsuleCollider capsuleCollider = bone.gameObject.AddComponent<CapsuleCollider>();
 				capsuleCollider.direction = limb.direction;
 				capsuleCollider.radius = limb.radius;
 				capsuleCollider.height = limb.height;
 				capsuleCollider.center = limb.center;
-				AudioSource audioSource = transform.gameObject.AddComponent<AudioSource>();
+				AudioSource audioSource = bone.gameObject.AddComponent<AudioSource>();
 				audioSource.outputAudioMixerGroup = audioMixer.FindMatchingGroups("Enemies")[0];
 				audioSource.spatialBlend = 1f;
-				component.angularDrag = 20f;
-				component.mass = limbMass;
+				rb.angularDrag = 20f;
+				rb.mass = limbMass;
 				if (!limb.isRoot && !string.IsNullOrEmpty(limb.jointParent))
 				{
-					CharacterJoint characterJoint = transform.gameObject.AddComponent<CharacterJoint>();
+					CharacterJoint characterJoint = bone.gameObject.AddComponent<CharacterJoint>();
 					characterJoint.enableProjection = true;
-					Transform[] bones2 = skr.bones;
-					foreach (Transform transform2 in bones2)
+					foreach (Transform parentBone in skr.bones)
 					{
-						if (!(transform2.name != limb.jointParent))
+						if (!(parentBone.name != limb.jointParent))
 						{
-							if (transform2.GetComponent<Rigidbody>() == null)
+							if (parentBone.GetComponent<Rigidbody>() == null)
 							{
-								transform2.gameObject.AddComponent<Rigidbody>();
-								transform2.GetComponent<Rigidbody>().isKinematic = true;
+								parentBone.gameObject.AddComponent<Rigidbody>();
+								parentBone.GetComponent<Rigidbody>().isKinematic = true;
 							}
-							characterJoint.connectedBody = transform2.GetComponent<Rigidbody>();
+							characterJoint.connectedBody = parentBone.GetComponent<Rigidbody>();
 							characterJoint.enableProjection = true;
 							characterJoint.enablePreprocessing = false;
 							characterJoint.swingAxis = new Vector3(0f, 1f, 0f);
@@ -166,13 +162,12 @@ public class AutoRagdoll : MonoBehaviour
 	// Token: 0x06001467 RID: 5223 RVA: 0x0009B828 File Offset: 0x00099A28
 	public void ApplyExplosionToRagdoll(float force, Vector3 pos, float radius)
 	{
-		Transform[] bones = skr.bones;
-		foreach (Transform transform in bones)
+		foreach (Transform bone in skr.bones)
 		{
-			Rigidbody component = transform.GetComponent<Rigidbody>();
-			if (component)
+			Rigidbody rb = bone.GetComponent<Rigidbody>();
+			if (rb)
 			{
-				component.AddExplosionForce(force, pos, radius);
+				rb.AddExplosionForce(force, pos, radius);
 			}
 		}
 	}
@@ -180,14 +175,13 @@ public class AutoRagdoll : MonoBehaviour
 	// Token: 0x06001468 RID: 5224 RVA: 0x0009B88C File Offset: 0x00099A8C
 	public Vector3 GetRootPosition()
 	{
-		Transform[] bones = skr.bones;
-		foreach (Transform transform in bones)
+		foreach (Transform bone in skr.bones)
 		{
 			foreach (AutoRagdoll.Limb limb in limbs)
 			{
-				if (limb.jointName == transform.name && limb.isRoot)
+				if (limb.jointName == bone.name && limb.isRoot)
 				{
-					return transform.transform.position;
+					return bone.transform.position;
 				}
 			}
 		}

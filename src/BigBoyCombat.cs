@@ -17,9 +17,9 @@ public class BigBoyCombat : AiCombat
 
     public bool FiringObstructedByMonsters()
     {
-        Vector3 vector = cont.awareness.currentTarget.position - cont.headVector.position;
-        float magnitude = vector.magnitude;
-        return Physics.SphereCast(new Ray(cont.headVector.position, vector / magnitude), 0.5f, magnitude, maskBlockedByEnemies);
+        Vector3 toTarget = cont.awareness.currentTarget.position - cont.headVector.position;
+        float magnitude = toTarget.magnitude;
+        return Physics.SphereCast(new Ray(cont.headVector.position, toTarget / magnitude), 0.5f, magnitude, maskBlockedByEnemies);
     }
 
     public override bool StartFire()
@@ -81,15 +81,14 @@ public class BigBoyCombat : AiCombat
     {
         for (int i = 0; i < fireCount; i++)
         {
-            Transform[] array = projectileFirePoints;
-            foreach (Transform transform in array)
+            foreach (Transform firePoint in projectileFirePoints)
             {
-                Transform transform2 = PoolManager.main.Spawn(projectilePrefab, transform.position, transform.rotation);
-                transform2.GetComponent<Projectile>().sender = sender;
-                if ((bool)target && trackTargetOnUse && (bool)target && trackTargetOnUse)
+                Transform projectile = PoolManager.main.Spawn(projectilePrefab, firePoint.position, firePoint.rotation);
+                projectile.GetComponent<Projectile>().sender = sender;
+                if (target && trackTargetOnUse && target && trackTargetOnUse)
                 {
                     Vector3 velocity = PlayerController.main.playerMoveComponent.control.velocity;
-                    transform2.LookAt(target.position + velocity * predictionAmount);
+                    projectile.LookAt(target.position + velocity * predictionAmount);
                 }
 
                 if (spread != 0f)
@@ -97,7 +96,7 @@ public class BigBoyCombat : AiCombat
                     float x = Random.Range(0f - spread, spread);
                     float y = Random.Range(0f - spread, spread);
                     float z = Random.Range(0f - spread, spread);
-                    transform2.eulerAngles += new Vector3(x, y, z);
+                    projectile.eulerAngles += new Vector3(x, y, z);
                 }
             }
         }
@@ -109,9 +108,9 @@ public class BigBoyCombat : AiCombat
         {
             float x = Random.Range(-1f, 1f);
             float z = Random.Range(-1f, 1f);
-            Transform transform = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, base.transform.position + new Vector3(x, 1f, z), Quaternion.identity);
-            transform.GetComponent<Projectile>().sender = sender;
-            transform.GetComponent<JackedBruteMiniMissile>().SetTarget(cont.awareness.currentTarget);
+            Transform missile = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, base.transform.position + new Vector3(x, 1f, z), Quaternion.identity);
+            missile.GetComponent<Projectile>().sender = sender;
+            missile.GetComponent<JackedBruteMiniMissile>().SetTarget(cont.awareness.currentTarget);
         }
     }
 
@@ -136,23 +135,23 @@ public class BigBoyCombat : AiCombat
             }
         }
 
-        Collider[] array = Physics.OverlapSphere(base.transform.position, supportAbilityRange);
-        int num = 0;
-        int num2 = 0;
-        while (num < array.Length)
+        Collider[] colliders = Physics.OverlapSphere(base.transform.position, supportAbilityRange);
+        int index = 0;
+        int supportableCount = 0;
+        while (index < colliders.Length)
         {
-            AiController component = array[num].GetComponent<AiController>();
-            if (!component || !component.vitals.isAlive || component == cont || (bool)component.combat.GetComponent<BigBoyCombat>())
+            AiController ai = colliders[index].GetComponent<AiController>();
+            if (!ai || !ai.vitals.isAlive || ai == cont || ai.combat.GetComponent<BigBoyCombat>())
             {
-                num++;
+                index++;
                 continue;
             }
 
-            num2++;
-            num++;
+            supportableCount++;
+            index++;
         }
 
-        return num2 > 2;
+        return supportableCount > 2;
     }
 
     public void ActivateSupportAbility()
@@ -170,14 +169,14 @@ public class BigBoyCombat : AiCombat
             }
         }
 
-        Collider[] array = Physics.OverlapSphere(base.transform.position, supportAbilityRange);
-        int num = 0;
-        while (num < array.Length)
+        Collider[] colliders = Physics.OverlapSphere(base.transform.position, supportAbilityRange);
+        int index = 0;
+        while (index < colliders.Length)
         {
-            AiController component = array[num].GetComponent<AiController>();
-            if (!component || !component.vitals.isAlive || component == cont || (bool)component.combat.GetComponent<BigBoyCombat>())
+            AiController ai = colliders[index].GetComponent<AiController>();
+            if (!ai || !ai.vitals.isAlive || ai == cont || ai.combat.GetComponent<BigBoyCombat>())
             {
-                num++;
+                index++;
                 continue;
             }
 
@@ -185,14 +184,14 @@ public class BigBoyCombat : AiCombat
             {
                 if (supportedAi[j] == null)
                 {
-                    AiController component2 = array[num].GetComponent<AiController>();
-                    supportedAi[j] = component2;
-                    component2.vitals.SetProtected(cont);
+                    AiController ally = colliders[index].GetComponent<AiController>();
+                    supportedAi[j] = ally;
+                    ally.vitals.SetProtected(cont);
                     break;
                 }
             }
 
-            num++;
+            index++;
         }
     }
 
@@ -210,7 +209,7 @@ public class BigBoyCombat : AiCombat
 
     private void UpdateTrails()
     {
-        bool flag = false;
+        bool anySupported = false;
         for (int i = 0; i < supportedAi.Length; i++)
         {
             if (supportedAi[i] != null && Vector3.Distance(base.transform.position, supportedAi[i].transform.position) > supportAbilityRange)
@@ -221,7 +220,7 @@ public class BigBoyCombat : AiCombat
 
             if (supportedAi[i] != null)
             {
-                flag = true;
+                anySupported = true;
                 supportedAiTrails[i].SetPosition(0, shieldBotPosition.position);
                 supportedAiTrails[i].SetPosition(1, supportedAi[i].headVector.position);
             }
@@ -232,8 +231,8 @@ public class BigBoyCombat : AiCombat
             }
         }
 
-        shieldBotPosition.localPosition = Vector3.Lerp(shieldBotPosition.localPosition, new Vector3(0f, flag ? 3.757f : 2f, 0f), 2f * Time.deltaTime);
-        float num = (flag ? 1f : 0f);
-        shieldBotPosition.localScale = Vector3.Lerp(shieldBotPosition.localScale, new Vector3(num, num, num), 2f * Time.deltaTime);
+        shieldBotPosition.localPosition = Vector3.Lerp(shieldBotPosition.localPosition, new Vector3(0f, anySupported ? 3.757f : 2f, 0f), 2f * Time.deltaTime);
+        float scale = (anySupported ? 1f : 0f);
+        shieldBotPosition.localScale = Vector3.Lerp(shieldBotPosition.localScale, new Vector3(scale, scale, scale), 2f * Time.deltaTime);
     }
 }

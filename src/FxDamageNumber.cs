@@ -31,10 +31,10 @@ public class FxDamageNumber : MonoBehaviour
         // Time advances 1.2 per second, so a curve whose last key is at 1.2 lasts one second.
         while (t < scaleCurve.keys[scaleCurve.keys.Length - 1].time)
         {
-            float num = scaleCurve.Evaluate(t) * 0.2f;
+            float scale = scaleCurve.Evaluate(t) * 0.2f;
             // The negative x flips the text, because LookAt turns the object's forward axis toward
             // the camera.
-            base.transform.localScale = new Vector3(-num, num, num);
+            base.transform.localScale = new Vector3(-scale, scale, scale);
             t += 1.2f * Time.deltaTime;
             yield return null;
         }

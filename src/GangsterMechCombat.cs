@@ -46,20 +46,19 @@ public class GangsterMechCombat : AiCombat
                 fireFx[j].Play(true);
             }
 
-            Transform[] array = ((attackInt == 1) ? topGangsterFirePoints : projectileFirePoints);
+            Transform[] firePoints = ((attackInt == 1) ? topGangsterFirePoints : projectileFirePoints);
             if (attackInt == 2)
             {
-                array = new Transform[1] { array[0] };
+                firePoints = new Transform[1] { firePoints[0] };
             }
 
-            Transform[] array2 = array;
-            foreach (Transform transform in array2)
+            foreach (Transform firePoint in firePoints)
             {
-                Transform transform2 = PoolManager.main.Spawn((attackInt == 1) ? topGangsterProjectile : projectilePrefab, transform.position, transform.rotation);
-                transform2.GetComponent<Projectile>().sender = sender;
-                if ((bool)target && trackTargetOnUse)
+                Transform projectile = PoolManager.main.Spawn((attackInt == 1) ? topGangsterProjectile : projectilePrefab, firePoint.position, firePoint.rotation);
+                projectile.GetComponent<Projectile>().sender = sender;
+                if (target && trackTargetOnUse)
                 {
-                    transform2.LookAt(target);
+                    projectile.LookAt(target);
                 }
 
                 float x = Random.Range(0f - spread, spread);
@@ -67,7 +66,7 @@ public class GangsterMechCombat : AiCombat
                 float z = Random.Range(0f - spread, spread);
                 if (spread != 0f)
                 {
-                    transform2.eulerAngles += new Vector3(x, y, z);
+                    projectile.eulerAngles += new Vector3(x, y, z);
                 }
             }
         }

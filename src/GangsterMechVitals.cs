@@ -12,7 +12,7 @@ public class GangsterMechVitals : AiVitals
             return;
         }
 
-        if ((bool)cont.audioSource)
+        if (cont.audioSource)
         {
             cont.audioSource.Stop();
         }

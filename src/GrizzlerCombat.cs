@@ -26,7 +26,7 @@ public class GrizzlerCombat : AiCombat
 
     public void ActivateFlamethrower()
     {
-        if ((bool)flameMeshFx)
+        if (flameMeshFx)
         {
             flameMeshFx.SetActive(true);
         }
@@ -89,32 +89,32 @@ public class GrizzlerCombat : AiCombat
             poolObject = projectilePrefabTriggerOverride[lastFireTrigger];
         }
 
-        Transform transform = null;
+        Transform projectile = null;
         for (int i = 0; i < 3; i++)
         {
-            transform = PoolManager.main.Spawn(poolObject, firePoint.position, firePoint.rotation);
-            transform.GetComponent<Projectile>().sender = sender;
-            if ((bool)target && trackTargetOnUse)
+            projectile = PoolManager.main.Spawn(poolObject, firePoint.position, firePoint.rotation);
+            projectile.GetComponent<Projectile>().sender = sender;
+            if (target && trackTargetOnUse)
             {
-                transform.LookAt(target);
+                projectile.LookAt(target);
             }
 
-            float num = Random.Range(0f - spread, spread);
+            float x = Random.Range(0f - spread, spread);
             float y = Random.Range(0f - spread, spread);
             float z = Random.Range(0f - spread, spread);
-            num = 0f - Mathf.Abs(num);
+            x = 0f - Mathf.Abs(x);
             if (spread != 0f)
             {
-                transform.eulerAngles += new Vector3(num, y, z);
+                projectile.eulerAngles += new Vector3(x, y, z);
             }
 
             if (i == 1)
             {
-                transform.eulerAngles += new Vector3(0f, 12f, 0f);
+                projectile.eulerAngles += new Vector3(0f, 12f, 0f);
             }
             else if (i == 2)
             {
-                transform.eulerAngles += new Vector3(0f, -12f, 0f);
+                projectile.eulerAngles += new Vector3(0f, -12f, 0f);
             }
         }
     }

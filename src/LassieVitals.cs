@@ -37,10 +37,10 @@ public class LassieVitals : AiVitals
         
         cont.PlaySoundGroup(AiController.AiSoundGroupType.Death);
 
-        foreach (var t in gameObject.GetComponentsInChildren<Transform>(true))
+        foreach (var child in gameObject.GetComponentsInChildren<Transform>(true))
         {
             // Layer 18 is set on every child, inactive ones included.
-            t.gameObject.layer = 18;
+            child.gameObject.layer = 18;
         }
     
         if (cont.behavior != null && cont.behavior.currentModule != null)

@@ -201,11 +201,11 @@ public class Monster : MonoBehaviour
         }
         else
         {
-            Vector3 position = base.transform.position;
-            Vector3 position2 = currentTarget.position;
-            if ((position - position2).sqrMagnitude > 450f || headStraightToPlayer)
+            Vector3 ownPosition = base.transform.position;
+            Vector3 targetPosition = currentTarget.position;
+            if ((ownPosition - targetPosition).sqrMagnitude > 450f || headStraightToPlayer)
             {
-                agent.SetDestination(position2);
+                agent.SetDestination(targetPosition);
                 return;
             }
 
@@ -215,9 +215,9 @@ public class Monster : MonoBehaviour
             }
 
             pathToTargetCooldown = 1f;
-            Vector3 vector = Vector3.Lerp(position, position2, 0.5f);
-            vector += new Vector3(Random.Range(-3.5f, 3.5f), 0f, Random.Range(-3.5f, 3.5f));
-            agent.SetDestination(vector);
+            Vector3 destination = Vector3.Lerp(ownPosition, targetPosition, 0.5f);
+            destination += new Vector3(Random.Range(-3.5f, 3.5f), 0f, Random.Range(-3.5f, 3.5f));
+            agent.SetDestination(destination);
         }
     }
 
@@ -300,9 +300,9 @@ public class Monster : MonoBehaviour
             searchForTarget = currentTarget;
         }
 
-        Vector3 vector = searchForTarget.position - headVector.position;
-        float magnitude = vector.magnitude;
-        return !Physics.SphereCast(new Ray(headVector.position, vector / magnitude), 1f, magnitude, attackTraceMask);
+        Vector3 toTarget = searchForTarget.position - headVector.position;
+        float distance = toTarget.magnitude;
+        return !Physics.SphereCast(new Ray(headVector.position, toTarget / distance), 1f, distance, attackTraceMask);
     }
 
     public virtual void Attack()

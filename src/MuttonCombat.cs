@@ -48,11 +48,11 @@ public class MuttonCombat : AiCombat
         // Moves the aim 8·dt of the remaining gap each frame, about 13% at 60 fps, so the beam
         // sweeps after a moving target instead of snapping onto it.
         targetLerp = Vector3.Lerp(targetLerp, cont.awareness.currentTarget.position, 8f * Time.deltaTime);
-        Vector3 vector = targetLerp - projectileFirePoints[0].position;
-        float magnitude = vector.magnitude;
-        Vector3 vector2 = vector / magnitude;
+        Vector3 toAim = targetLerp - projectileFirePoints[0].position;
+        float distance = toAim.magnitude;
+        Vector3 direction = toAim / distance;
         RaycastHit hitInfo = default(RaycastHit);
-        if (Physics.Raycast(projectileFirePoints[0].position, vector2, out hitInfo, 800f))
+        if (Physics.Raycast(projectileFirePoints[0].position, direction, out hitInfo, 800f))
         {
             beamRenderer.SetPosition(0, projectileFirePoints[0].position);
             beamRenderer.SetPosition(1, hitInfo.point);
@@ -81,8 +81,8 @@ public class MuttonCombat : AiCombat
         else
         {
             beamRenderer.SetPosition(0, projectileFirePoints[0].position);
-            beamRenderer.SetPosition(1, projectileFirePoints[0].position + vector2 * 800f);
-            beamEndFx.transform.position = projectileFirePoints[0].position + vector2 * 800f;
+            beamRenderer.SetPosition(1, projectileFirePoints[0].position + direction * 800f);
+            beamEndFx.transform.position = projectileFirePoints[0].position + direction * 800f;
         }
     }
 

@@ -60,29 +60,28 @@ public class OverseerCombat : AiCombat
         {
             return;
         }
-        int num = 0;
-        Destructable[] array = tanks;
-        foreach (Destructable destructable in array)
+        int destroyedCount = 0;
+        foreach (Destructable tank in tanks)
         {
-            if (destructable.destroyed)
+            if (tank.destroyed)
             {
-                num++;
+                destroyedCount++;
             }
         }
         // The phase follows the destroyed count. With six tanks, two or three gone gives phase 1,
         // four or five gives phase 2, and all six kills the boss. The dead flag stops any later
         // checks.
-        if (num == tanks.Length)
+        if (destroyedCount == tanks.Length)
         {
             dead = true;
             GetComponent<OverseerVitals>().Death();
             ClearEnemies();
         }
-        else if (num > 3)
+        else if (destroyedCount > 3)
         {
             phase = 2;
         }
-        else if (num > 1)
+        else if (destroyedCount > 1)
         {
             phase = 1;
         }
@@ -98,10 +97,10 @@ public class OverseerCombat : AiCombat
             if (spawnEnemyCooldown <= 0f)
             {
                 spawnEnemyCooldown = Random.Range(0.4f, 2f);
-                float num = 6f;
+                float spawnRange = 6f;
                 // The spawn point is a random spot within 6 m of the boss on x and z, at the
                 // boss's height.
-                Vector3 pos = base.transform.position + new Vector3(Random.Range(0f - num, num), 0f, Random.Range(0f - num, num));
+                Vector3 pos = base.transform.position + new Vector3(Random.Range(0f - spawnRange, spawnRange), 0f, Random.Range(0f - spawnRange, spawnRange));
                 StartCoroutine(DelayedTargetSet(pos));
             }
         }
@@ -116,13 +115,13 @@ public class OverseerCombat : AiCombat
         // the end list in phase 2.
         if (GetComponent<AiController>().vitals.isAlive)
         {
-            Transform transform = null;
-            transform = ((phase != 2) ? ((Transform)Object.Instantiate(Resources.Load("GamePlacement/Enemies/" + spawnableEnemies[Random.Range(0, spawnableEnemies.Length)], typeof(Transform)), pos, base.transform.rotation)) : ((Transform)Object.Instantiate(Resources.Load("GamePlacement/Enemies/" + spawnableEnemiesEnd[Random.Range(0, spawnableEnemiesEnd.Length)], typeof(Transform)), pos, base.transform.rotation)));
-            AiController cont = transform.GetComponent<AiController>();
-            spawnedEnemies.Add(cont);
+            Transform enemyTransform = null;
+            enemyTransform = ((phase != 2) ? ((Transform)Object.Instantiate(Resources.Load("GamePlacement/Enemies/" + spawnableEnemies[Random.Range(0, spawnableEnemies.Length)], typeof(Transform)), pos, base.transform.rotation)) : ((Transform)Object.Instantiate(Resources.Load("GamePlacement/Enemies/" + spawnableEnemiesEnd[Random.Range(0, spawnableEnemiesEnd.Length)], typeof(Transform)), pos, base.transform.rotation)));
+            AiController enemy = enemyTransform.GetComponent<AiController>();
+            spawnedEnemies.Add(enemy);
             // One frame passes before targeting, so the new enemy's own start-up has run.
             yield return null;
-            cont.awareness.SetTarget(PlayerController.main.transform);
+            enemy.awareness.SetTarget(PlayerController.main.transform);
         }
     }
 
@@ -150,12 +149,12 @@ public class OverseerCombat : AiCombat
         {
             Object.Destroy(spawnedEnemy.gameObject);
         }
-        GameObject[] array = GameObject.FindGameObjectsWithTag("Projectile");
-        foreach (GameObject gameObject in array)
+        GameObject[] projectiles = GameObject.FindGameObjectsWithTag("Projectile");
+        foreach (GameObject projectile in projectiles)
         {
             // Removes every Projectile-tagged object in the scene, not only
             // this boss's missiles.
-            gameObject.GetComponent<Projectile>().Kill(false);
+            projectile.GetComponent<Projectile>().Kill(false);
         }
         spawnedEnemies.Clear();
     }
@@ -168,11 +167,11 @@ public class OverseerCombat : AiCombat
             // random x and z offset. A burst stops spawning if the boss dies midway.
             if (GetComponent<AiController>().vitals.isAlive)
             {
-                float num = Random.Range(-1f, 1f);
-                float num2 = Random.Range(-1f, 1f);
-                Transform tmp = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, projectileFirePoints[0].position + new Vector3(num, 1f, num2), Quaternion.identity);
-                tmp.GetComponent<Projectile>().sender = sender;
-                tmp.GetComponent<JackedBruteMiniMissile>().SetTarget(cont.awareness.currentTarget);
+                float offsetX = Random.Range(-1f, 1f);
+                float offsetZ = Random.Range(-1f, 1f);
+                Transform missile = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileJackedBruteMiniMissile, projectileFirePoints[0].position + new Vector3(offsetX, 1f, offsetZ), Quaternion.identity);
+                missile.GetComponent<Projectile>().sender = sender;
+                missile.GetComponent<JackedBruteMiniMissile>().SetTarget(cont.awareness.currentTarget);
             }
             yield return new WaitForSeconds(0.2f);
         }

@@ -19,14 +19,14 @@ public class OverseerVitals : AiVitals
         UiController.main.uiVitals.Flash(UiVitals.FlashType.Red);
         PlayerController.main.CameraShake(3f, 6f);
         deathParticles.Play(withChildren: true);
-        if ((bool)cont.audioSource)
+        if (cont.audioSource)
         {
             cont.audioSource.Stop();
         }
         PlayerController.main.CameraShake(3.5f, 0.01f);
         ScreenGore();
         cont.PlaySoundGroup(AiController.AiSoundGroupType.Death);
-        if ((bool)cont.agent)
+        if (cont.agent)
         {
             cont.agent.enabled = false;
         }
@@ -44,7 +44,7 @@ public class OverseerVitals : AiVitals
     private IEnumerator OverseerDeath()
     {
         yield return new WaitForSeconds(3f);
-        if ((bool)setActivePostDeath)
+        if (setActivePostDeath)
         {
             setActivePostDeath.SetActive(value: true);
         }

@@ -92,29 +92,29 @@ public class Projectile : MonoBehaviour
     }
     public float GetMultipliedSpeed()
     {
-        float num = instanceSpeed;
+        float multipliedSpeed = instanceSpeed;
         if (affectedByDifficulty)
         {
             switch (GameSkill.currentSkill)
             {
                 case 0:
-                    num *= 0.8f;
+                    multipliedSpeed *= 0.8f;
                     break;
                 case 1:
-                    num *= 1f;
+                    multipliedSpeed *= 1f;
                     break;
                 case 2:
-                    num *= 1.3f;
+                    multipliedSpeed *= 1.3f;
                     break;
                 case 3:
-                    num *= 1.8f;
+                    multipliedSpeed *= 1.8f;
                     break;
                 case 4:
-                    num *= 2f;
+                    multipliedSpeed *= 2f;
                     break;
             }
         }
-        return num;
+        return multipliedSpeed;
     }
     public virtual void Fly()
     {
@@ -153,35 +153,35 @@ public class Projectile : MonoBehaviour
     }
     public virtual int GetProjectileDamage()
     {
-        float num = projectileDamage;
+        float damage = projectileDamage;
         if (affectedByDifficulty)
         {
             switch (GameSkill.currentSkill)
             {
                 case 0:
-                    num *= 0.8f;
+                    damage *= 0.8f;
                     break;
                 case 1:
-                    num *= 1f;
+                    damage *= 1f;
                     break;
                 case 2:
-                    num *= 1.5f;
+                    damage *= 1.5f;
                     break;
                 case 3:
-                    num *= 2.3f;
+                    damage *= 2.3f;
                     break;
                 case 4:
-                    num *= 6.66f;
+                    damage *= 6.66f;
                     break;
             }
         }
-        int b = Mathf.RoundToInt(num);
-        if (b < 1)
+        int roundedDamage = Mathf.RoundToInt(damage);
+        if (roundedDamage < 1)
         {
-            b = 1;
+            roundedDamage = 1;
         }
 
-        return b;
+        return roundedDamage;
     }
     public virtual void ConfirmHit(Transform hitObject, Vector3 hitPoint, Vector3 hitNormal)
     {
@@ -231,10 +231,10 @@ public class Projectile : MonoBehaviour
         else if (hitObject.gameObject.layer != 18)
         {
             doKillProjectile = currentDeflects >= deflectCount;
-            var t = PoolManager.main.Spawn(wallHitFx, hitPoint, Quaternion.identity);
-            if (t)
-                t.eulerAngles = Quaternion.LookRotation(hitNormal).eulerAngles;
-            PostCreateHit(t, hitNormal);
+            var hitFx = PoolManager.main.Spawn(wallHitFx, hitPoint, Quaternion.identity);
+            if (hitFx)
+                hitFx.eulerAngles = Quaternion.LookRotation(hitNormal).eulerAngles;
+            PostCreateHit(hitFx, hitNormal);
             if (!doKillProjectile)
             {
                 transform.rotation = Quaternion.LookRotation(Vector3.Reflect(transform.forward, hitNormal));

@@ -54,44 +54,44 @@ public class ProjectileGrenade : Projectile
         }
         var overlapSphere = Physics.OverlapSphere(transform.position, 6f);
         var i = 0;
-        var aiController = null as AiController;
+        var target = null as AiController;
         while (i < overlapSphere.Length)
         {
-            var aiController2 = overlapSphere[i].GetComponent<AiController>();
-            if (aiController2 && aiController2.vitals.isAlive && !aiController2.isSsgStuck && aiController2.vitals.takesExplosiveDamage && aiController2.vitals.damageMultiplierExplosive >= 0.5f)
+            var candidate = overlapSphere[i].GetComponent<AiController>();
+            if (candidate && candidate.vitals.isAlive && !candidate.isSsgStuck && candidate.vitals.takesExplosiveDamage && candidate.vitals.damageMultiplierExplosive >= 0.5f)
             {
                 stickStartPos = transform.position;
-                aiController = aiController2;
-                aiController2.awareness.SetTarget(PlayerController.main.transform);
+                target = candidate;
+                candidate.awareness.SetTarget(PlayerController.main.transform);
                 GetComponent<Collider>().enabled = false;
-                aiController2.isSsgStuck = true;
+                candidate.isSsgStuck = true;
                 break;
             }
             i++;
         }
-        if (!aiController)
+        if (!target)
         {
             for (i = 0; i < overlapSphere.Length; i++)
             {
-                var aiController2 = overlapSphere[i].GetComponent<AiController>();
-                if (!aiController2 || !aiController2.vitals.isAlive || !aiController2.vitals.takesExplosiveDamage)
+                var candidate = overlapSphere[i].GetComponent<AiController>();
+                if (!candidate || !candidate.vitals.isAlive || !candidate.vitals.takesExplosiveDamage)
                 {
                     continue;
                 }
                 stickStartPos = transform.position;
-                aiController = aiController2;
-                aiController2.awareness.SetTarget(PlayerController.main.transform);
+                target = candidate;
+                candidate.awareness.SetTarget(PlayerController.main.transform);
                 GetComponent<Collider>().enabled = false;
-                aiController2.isSsgStuck = true;
+                candidate.isSsgStuck = true;
                 break;
             }
-            if (!aiController)
+            if (!target)
             {
                 return false;
             }
         }
         sourceStickySound.Play();
-        stickingToAi = aiController;
+        stickingToAi = target;
         attachedGrenadeMover.StopFlying();
         return true;
     }

@@ -42,18 +42,18 @@ public class PurgedClimberMotion : AiMotion
 
     public override bool Move()
     {
-        float num = 0.2f;
+        float restepInterval = 0.2f;
         // When the restep countdown falls below zero, the head position enters the trail and the
         // spine's current positions become the start of the next 0.2 s ease. restepLerp climbs
         // from 0 to about 1 over that time.
         if (restepCooldown > 0f)
         {
-            restepLerp += Time.deltaTime / num;
+            restepLerp += Time.deltaTime / restepInterval;
             restepCooldown -= Time.deltaTime;
         }
         else if (restepCooldown < 0f)
         {
-            restepCooldown = num;
+            restepCooldown = restepInterval;
             AddNewMovePoint(headTransform.position);
             restepLerp = 0f;
             for (int i = 0; i < Mathf.Min(spineTransforms.Length, startPosTail.Length); i++)
@@ -69,12 +69,12 @@ public class PurgedClimberMotion : AiMotion
             // lerpAmount passes 1 when the hop outlasts lerpTime. Vector3.Lerp clamps, so the body
             // then rests at the point.
             base.transform.position = Vector3.Lerp(startPos, lastValidPath, lerpAmount);
-            float num2 = 6f * Time.deltaTime;
+            float maxTurn = 6f * Time.deltaTime;
             for (int j = 0; j < Mathf.Min(spineTransforms.Length, Mathf.Min(startPosTail.Length, spinePoints.Length - 1)); j++)
             {
                 spineTransforms[j].position = Vector3.Lerp(startPosTail[j], spinePoints[j + 1], restepLerp);
                 // Each segment turns toward its trail point by at most 6·dt radians per frame.
-                spineTransforms[j].rotation = Quaternion.LookRotation(Vector3.RotateTowards(spineTransforms[j].forward, spinePoints[j + 1] - spineTransforms[j].position, num2, 0f));
+                spineTransforms[j].rotation = Quaternion.LookRotation(Vector3.RotateTowards(spineTransforms[j].forward, spinePoints[j + 1] - spineTransforms[j].position, maxTurn, 0f));
             }
             lerpAmount += Time.deltaTime / lerpTime;
         }
@@ -83,16 +83,16 @@ public class PurgedClimberMotion : AiMotion
             moveCooldown -= Time.deltaTime;
             return true;
         }
-        Vector3 vector = DeterminePathNew();
+        Vector3 nextPath = DeterminePathNew();
         startPos = base.transform.position;
         lerpAmount = 0f;
         // Hop time is distance over a random 10 to 18 units per second, so a 4 m hop takes 0.22 to
         // 0.4 s. The next path is chosen only after that long.
-        lerpTime = (startPos - vector).magnitude / Random.Range(10f, 18f);
+        lerpTime = (startPos - nextPath).magnitude / Random.Range(10f, 18f);
         // A zero result keeps the previous destination.
-        if (vector != Vector3.zero)
+        if (nextPath != Vector3.zero)
         {
-            lastValidPath = vector;
+            lastValidPath = nextPath;
         }
         moveCooldown = lerpTime;
         return true;
@@ -101,18 +101,18 @@ public class PurgedClimberMotion : AiMotion
     private void AddNewMovePoint(Vector3 point)
     {
         // Shifts the trail back one slot with the new point first, dropping the oldest point.
-        Vector3[] array = new Vector3[4];
-        array[0] = point;
-        array[1] = spinePoints[0];
-        array[2] = spinePoints[1];
-        array[3] = spinePoints[2];
-        spinePoints = array;
+        Vector3[] newPoints = new Vector3[4];
+        newPoints[0] = point;
+        newPoints[1] = spinePoints[0];
+        newPoints[2] = spinePoints[1];
+        newPoints[3] = spinePoints[2];
+        spinePoints = newPoints;
     }
 
     public Vector3 DeterminePathNew()
     {
         // Every combination of -1, 0 and 1 per axis, each probed up to 5 m against moveMask.
-        Vector3[] array = new Vector3[27]
+        Vector3[] directions = new Vector3[27]
         {
             new Vector3(-1f, -1f, -1f),
             new Vector3(-1f, -1f, 0f),
@@ -143,54 +143,54 @@ public class PurgedClimberMotion : AiMotion
             new Vector3(1f, 1f, 1f)
         };
         Vector3 position = base.transform.position;
-        List<Vector3> list = new List<Vector3>();
-        List<Vector3> list2 = new List<Vector3>();
+        List<Vector3> hitPoints = new List<Vector3>();
+        List<Vector3> hitNormals = new List<Vector3>();
         float maxDistance = 5f;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < directions.Length; i++)
         {
             RaycastHit hitInfo = default(RaycastHit);
-            if (Physics.Raycast(position, array[i], out hitInfo, maxDistance, moveMask))
+            if (Physics.Raycast(position, directions[i], out hitInfo, maxDistance, moveMask))
             {
                 Debug.DrawLine(position, hitInfo.point, Color.magenta, 0.2f);
-                list.Add(hitInfo.point);
-                list2.Add(hitInfo.normal);
+                hitPoints.Add(hitInfo.point);
+                hitNormals.Add(hitInfo.normal);
             }
             else
             {
-                Debug.DrawLine(position, position + array[i] * 2f, Color.red, 0.2f);
+                Debug.DrawLine(position, position + directions[i] * 2f, Color.red, 0.2f);
             }
         }
-        float magnitude = (base.transform.position - cont.awareness.currentTarget.position).magnitude;
-        List<Vector3> list3 = new List<Vector3>();
-        List<Vector3> list4 = new List<Vector3>();
-        for (int j = 0; j < list.Count; j++)
+        float targetDistance = (base.transform.position - cont.awareness.currentTarget.position).magnitude;
+        List<Vector3> closerPoints = new List<Vector3>();
+        List<Vector3> closerNormals = new List<Vector3>();
+        for (int j = 0; j < hitPoints.Count; j++)
         {
             Vector3 to = cont.awareness.currentTarget.position - base.transform.position;
             // Keeps hits nearer the target than the climber is and within 160° of the direction to
             // it. With the target 10 m away, for example, a hit 12 m from the target is dropped.
-            if (!((list[j] - cont.awareness.currentTarget.position).magnitude >= magnitude) && !(Vector3.Angle(list[j] - base.transform.position, to / to.magnitude) >= 160f))
+            if (!((hitPoints[j] - cont.awareness.currentTarget.position).magnitude >= targetDistance) && !(Vector3.Angle(hitPoints[j] - base.transform.position, to / to.magnitude) >= 160f))
             {
-                Debug.DrawLine(base.transform.position, list[j], Color.green, 0.02f);
+                Debug.DrawLine(base.transform.position, hitPoints[j], Color.green, 0.02f);
                 // Destinations sit 0.3 m off the surface along its normal, and that normal becomes
                 // the wanted up direction.
-                list3.Add(list[j] + list2[j] * 0.3f);
-                list4.Add(list2[j]);
+                closerPoints.Add(hitPoints[j] + hitNormals[j] * 0.3f);
+                closerNormals.Add(hitNormals[j]);
             }
         }
-        if (list3.Count > 0)
+        if (closerPoints.Count > 0)
         {
-            int index = Random.Range(0, list3.Count);
-            Debug.DrawLine(list3[index], list3[index] + new Vector3(0f, 1f, 0f), Color.blue, 0.2f);
-            targetRot = list4[index];
-            return list3[index];
+            int index = Random.Range(0, closerPoints.Count);
+            Debug.DrawLine(closerPoints[index], closerPoints[index] + new Vector3(0f, 1f, 0f), Color.blue, 0.2f);
+            targetRot = closerNormals[index];
+            return closerPoints[index];
         }
         // If no hit brings the creature closer, any surface hit is taken at random.
-        if (list.Count == 0)
+        if (hitPoints.Count == 0)
         {
             return Vector3.zero;
         }
-        int index2 = Random.Range(0, list.Count);
-        targetRot = list2[index2];
-        return list[index2] + list2[index2] * 0.3f;
+        int anyIndex = Random.Range(0, hitPoints.Count);
+        targetRot = hitNormals[anyIndex];
+        return hitPoints[anyIndex] + hitNormals[anyIndex] * 0.3f;
     }
 }

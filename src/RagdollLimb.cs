@@ -57,49 +57,49 @@ public class RagdollLimb : MonoBehaviour
         {
             audioSource.PlayOneShot(collisionSound[Random.Range(0, collisionSound.Length)]);
         }
-        Transform transform = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood, collision.contacts[0].point, Quaternion.LookRotation(collision.contacts[0].normal));
+        Transform decal = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood, collision.contacts[0].point, Quaternion.LookRotation(collision.contacts[0].normal));
         // LookRotation points the decal's forward along the normal, and the 90° turn on x then
         // lays it against the surface.
-        transform.eulerAngles += new Vector3(90f, 0f, 0f);
+        decal.eulerAngles += new Vector3(90f, 0f, 0f);
         DecalSpray();
     }
 
     public void DecalSpray()
     {
         // The integer Random.Range excludes its upper bound, so the defaults give 3 to 8 rays.
-        int num = Random.Range(splatRayCastRndLow, splatRayCastRndHigh);
-        float num2 = splatRayCastRange;
-        for (int i = 0; i < num; i++)
+        int rayCount = Random.Range(splatRayCastRndLow, splatRayCastRndHigh);
+        float range = splatRayCastRange;
+        for (int i = 0; i < rayCount; i++)
         {
-            Vector3 normalized = Random.insideUnitSphere.normalized;
+            Vector3 direction = Random.insideUnitSphere.normalized;
             Ray ray = default(Ray);
             // Rays start 1 m above the limb and run up to splatRayCastRange in random directions,
             // against the gore mask.
             ray.origin = base.transform.position + new Vector3(0f, 1f, 0f);
-            ray.direction = normalized * num2;
-            Debug.DrawRay(ray.origin, ray.direction * num2, Color.white, 30f);
+            ray.direction = direction * range;
+            Debug.DrawRay(ray.origin, ray.direction * range, Color.white, 30f);
             RaycastHit hitInfo = default(RaycastHit);
-            if (!Physics.Raycast(ray, out hitInfo, num2, AiMaster.main.maskGoreSprayPoints))
+            if (!Physics.Raycast(ray, out hitInfo, range, AiMaster.main.maskGoreSprayPoints))
             {
                 continue;
             }
-            Transform transform = null;
+            Transform decal = null;
             // The normal picks the decal: y above 0.7 gives a floor splat with random yaw, y below
             // -0.7 a ceiling splat, and x or z beyond 0.5 either way a wall splat.
             if (hitInfo.normal.y > 0.7f)
             {
-                transform = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayFloor, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
-                transform.eulerAngles += new Vector3(0f, Random.Range(0, 360), 0f);
+                decal = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayFloor, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
+                decal.eulerAngles += new Vector3(0f, Random.Range(0, 360), 0f);
             }
             else if (hitInfo.normal.y < -0.7f)
             {
-                transform = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayCeiling, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
+                decal = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayCeiling, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
             }
             else if (hitInfo.normal.x > 0.5f || hitInfo.normal.x < -0.5f || hitInfo.normal.z > 0.5f || hitInfo.normal.z < -0.5f)
             {
-                transform = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayWall, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
+                decal = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood_SprayWall, hitInfo.point, Quaternion.LookRotation(hitInfo.normal));
             }
-            transform.eulerAngles += new Vector3(90f, 0f, 0f);
+            decal.eulerAngles += new Vector3(90f, 0f, 0f);
         }
     }
 }

@@ -26,9 +26,9 @@ public class RipperCombat : AiCombat
 
     public override void SpawnProjectile(Transform sender, Transform target, Transform firePoint, int firePointIndex)
     {
-        Transform transform = PoolManager.main.Spawn(projectilePrefab, firePoint.position, firePoint.rotation);
-        transform.GetComponent<Projectile>().sender = sender;
-        transform.GetComponent<ProjectileTrackShot>().StartTrack(target);
+        Transform projectile = PoolManager.main.Spawn(projectilePrefab, firePoint.position, firePoint.rotation);
+        projectile.GetComponent<Projectile>().sender = sender;
+        projectile.GetComponent<ProjectileTrackShot>().StartTrack(target);
     }
 
     private void FixedUpdate()
@@ -40,11 +40,11 @@ public class RipperCombat : AiCombat
         // Time.deltaTime here is the fixed step, so the aim closes 3·dt of the gap per step, 6% at
         // a 0.02 s step.
         targetLerp = Vector3.Lerp(targetLerp, cont.awareness.currentTarget.position, 3f * Time.deltaTime);
-        Vector3 vector = targetLerp - projectileFirePoints[0].position;
-        float magnitude = vector.magnitude;
-        Vector3 vector2 = vector / magnitude;
+        Vector3 toTarget = targetLerp - projectileFirePoints[0].position;
+        float distance = toTarget.magnitude;
+        Vector3 direction = toTarget / distance;
         RaycastHit hitInfo = default(RaycastHit);
-        if (Physics.Raycast(projectileFirePoints[0].position, vector2, out hitInfo, 800f))
+        if (Physics.Raycast(projectileFirePoints[0].position, direction, out hitInfo, 800f))
         {
             beamRenderer.SetPosition(0, projectileFirePoints[0].position);
             beamRenderer.SetPosition(1, hitInfo.point);
@@ -63,8 +63,8 @@ public class RipperCombat : AiCombat
         else
         {
             beamRenderer.SetPosition(0, projectileFirePoints[0].position);
-            beamRenderer.SetPosition(1, projectileFirePoints[0].position + vector2 * 800f);
-            beamEndFx.transform.position = projectileFirePoints[0].position + vector2 * 800f;
+            beamRenderer.SetPosition(1, projectileFirePoints[0].position + direction * 800f);
+            beamEndFx.transform.position = projectileFirePoints[0].position + direction * 800f;
         }
     }
 

@@ -46,7 +46,7 @@ public class RocketJunkieCombat : AiCombat
 			return;
 		}
 		isThrusting = true;
-		if ((bool)fxThrust)
+		if (fxThrust)
 		{
 			fxThrust.Play(withChildren: true);
 		}

@@ -15,8 +15,8 @@ public class RocketJunkieGibThruster : MonoBehaviour
 		{
 			return;
 		}
-		float num = 1500f;
+		float maxTorque = 1500f;
 		rb.AddForce(base.transform.right * 900f * Time.deltaTime);
-		rb.AddTorque(new Vector3(Random.Range(0f - num, num), Random.Range(0f - num, num), Random.Range(0f - num, num)) * Time.deltaTime);
+		rb.AddTorque(new Vector3(Random.Range(0f - maxTorque, maxTorque), Random.Range(0f - maxTorque, maxTorque), Random.Range(0f - maxTorque, maxTorque)) * Time.deltaTime);
 	}
 }

@@ -12,22 +12,22 @@ public class ShadowStarAttack : MonoBehaviour
 	public void Fire()
 	{
 		Transform currentTarget = cont.awareness.currentTarget;
-		Transform transform = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
-		transform.GetComponent<Projectile>().sender = base.transform;
-		transform.LookAt(currentTarget);
+		Transform centerStar = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
+		centerStar.GetComponent<Projectile>().sender = base.transform;
+		centerStar.LookAt(currentTarget);
 		for (int i = 1; i < 4; i++)
 		{
-			Transform transform2 = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
-			transform2.GetComponent<Projectile>().sender = base.transform;
-			transform2.rotation = transform.rotation;
-			transform2.localEulerAngles += new Vector3(0f, 10 * i, 0f);
+			Transform star = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
+			star.GetComponent<Projectile>().sender = base.transform;
+			star.rotation = centerStar.rotation;
+			star.localEulerAngles += new Vector3(0f, 10 * i, 0f);
 		}
 		for (int j = 1; j < 4; j++)
 		{
-			Transform transform3 = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
-			transform3.GetComponent<Projectile>().sender = base.transform;
-			transform3.rotation = transform.rotation;
-			transform3.localEulerAngles -= new Vector3(0f, 10 * j, 0f);
+			Transform star = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileNinjaStar, cont.combat.projectileFirePoints[0].position, Quaternion.identity);
+			star.GetComponent<Projectile>().sender = base.transform;
+			star.rotation = centerStar.rotation;
+			star.localEulerAngles -= new Vector3(0f, 10 * j, 0f);
 		}
 	}
 }

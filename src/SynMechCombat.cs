@@ -27,8 +27,8 @@ public class SynMechCombat : AiCombat
 
         var rXMin = rX - 1;
         var rZMin = rZ - 1;
-        var vector2 = new Vector2(rXMin, rZMin).normalized * radius;
-        return new Vector3(vector2.x, 0f, vector2.y);
+        var offset = new Vector2(rXMin, rZMin).normalized * radius;
+        return new Vector3(offset.x, 0f, offset.y);
 
     }
 
@@ -157,14 +157,14 @@ public class SynMechCombat : AiCombat
     public void FireLaser()
     {
         lasersActive = true;
-        foreach (var item in laserRenderers)
+        foreach (var laser in laserRenderers)
         {
-            item.gameObject.SetActive(true);
+            laser.gameObject.SetActive(true);
         }
 
-        foreach (var t in laserHit)
+        foreach (var hitFx in laserHit)
         {
-            t.SetActive(true);
+            hitFx.SetActive(true);
         }
 
         laserTime = 2f;
@@ -234,14 +234,14 @@ public class SynMechCombat : AiCombat
             if (lasersActive)
             {
                 lasersActive = false;
-                foreach (var item in laserRenderers)
+                foreach (var laser in laserRenderers)
                 {
-                    item.gameObject.SetActive(false);
+                    laser.gameObject.SetActive(false);
                 }
 
-                foreach (var t in laserHit)
+                foreach (var hitFx in laserHit)
                 {
-                    t.SetActive(false);
+                    hitFx.SetActive(false);
                 }
             }
         }

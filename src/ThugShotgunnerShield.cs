@@ -27,7 +27,7 @@ public class ThugShotgunnerShield : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if ((bool)cont && cont.vitals.isAlive)
+		if (cont && cont.vitals.isAlive)
 		{
 			return;
 		}

@@ -113,10 +113,9 @@ public class WaveController : MonoBehaviour
     private IEnumerator SpawnWave()
     {
         waveIsActive = true;
-        GameObject[] array = waves[currentWave].setActiveOnStart;
-        foreach (GameObject gameObject in array)
+        foreach (GameObject target in waves[currentWave].setActiveOnStart)
         {
-            gameObject.SetActive(true);
+            target.SetActive(true);
         }
         foreach (AiSpawner spawner in waves[currentWave].phase1)
         {
@@ -125,10 +124,10 @@ public class WaveController : MonoBehaviour
             spawner.Activate();
         }
         yield return new WaitForSeconds(waves[currentWave].delayToPhase2);
-        foreach (AiSpawner spawner2 in waves[currentWave].phase2)
+        foreach (AiSpawner spawner in waves[currentWave].phase2)
         {
             yield return new WaitForSeconds(0.03f);
-            spawner2.Activate();
+            spawner.Activate();
         }
         yield return new WaitForSeconds(waves[currentWave].delayToPhase3);
         if (waves[currentWave].requireAllAiDeadPhase3)
@@ -138,10 +137,10 @@ public class WaveController : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
         }
-        foreach (AiSpawner spawner3 in waves[currentWave].phase3)
+        foreach (AiSpawner spawner in waves[currentWave].phase3)
         {
             yield return new WaitForSeconds(0.03f);
-            spawner3.Activate();
+            spawner.Activate();
         }
         // Keeps the wave counted as active for 3 seconds after the last activation, even if no AI
         // is alive yet.
