@@ -27,17 +27,17 @@ public class CarMainMenuCamera : MonoBehaviour
 
 	private void SetCamToLockedPosition()
 	{
-		float num = 15f;
+		float lerpSpeed = 15f;
 		CarMenuInteractable currentInteractive = CarMenuController.main.currentInteractive;
 		if (currentInteractive == null)
 		{
-			cameraTransform.GetComponent<Camera>().fieldOfView = Mathf.Lerp(cameraTransform.GetComponent<Camera>().fieldOfView, 80f, num * Time.deltaTime);
-			cameraTransform.position = Vector3.Lerp(cameraTransform.position, cameraOrigin.position, num * Time.deltaTime);
-			cameraTransform.eulerAngles = new Vector3(Mathf.LerpAngle(cameraTransform.eulerAngles.x, cameraOrigin.eulerAngles.x, num * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.y, cameraOrigin.eulerAngles.y, num * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.z, cameraOrigin.eulerAngles.z, num * Time.deltaTime));
+			cameraTransform.GetComponent<Camera>().fieldOfView = Mathf.Lerp(cameraTransform.GetComponent<Camera>().fieldOfView, 80f, lerpSpeed * Time.deltaTime);
+			cameraTransform.position = Vector3.Lerp(cameraTransform.position, cameraOrigin.position, lerpSpeed * Time.deltaTime);
+			cameraTransform.eulerAngles = new Vector3(Mathf.LerpAngle(cameraTransform.eulerAngles.x, cameraOrigin.eulerAngles.x, lerpSpeed * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.y, cameraOrigin.eulerAngles.y, lerpSpeed * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.z, cameraOrigin.eulerAngles.z, lerpSpeed * Time.deltaTime));
 			return;
 		}
-		cameraTransform.GetComponent<Camera>().fieldOfView = Mathf.Lerp(cameraTransform.GetComponent<Camera>().fieldOfView, 60f, num * Time.deltaTime);
-		cameraTransform.position = Vector3.Lerp(cameraTransform.position, currentInteractive.cameraLockPosition.position, num * Time.deltaTime);
-		cameraTransform.eulerAngles = new Vector3(Mathf.LerpAngle(cameraTransform.eulerAngles.x, currentInteractive.cameraLockPosition.eulerAngles.x, num * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.y, currentInteractive.cameraLockPosition.eulerAngles.y, num * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.z, currentInteractive.cameraLockPosition.eulerAngles.z, num * Time.deltaTime));
+		cameraTransform.GetComponent<Camera>().fieldOfView = Mathf.Lerp(cameraTransform.GetComponent<Camera>().fieldOfView, 60f, lerpSpeed * Time.deltaTime);
+		cameraTransform.position = Vector3.Lerp(cameraTransform.position, currentInteractive.cameraLockPosition.position, lerpSpeed * Time.deltaTime);
+		cameraTransform.eulerAngles = new Vector3(Mathf.LerpAngle(cameraTransform.eulerAngles.x, currentInteractive.cameraLockPosition.eulerAngles.x, lerpSpeed * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.y, currentInteractive.cameraLockPosition.eulerAngles.y, lerpSpeed * Time.deltaTime), Mathf.LerpAngle(cameraTransform.eulerAngles.z, currentInteractive.cameraLockPosition.eulerAngles.z, lerpSpeed * Time.deltaTime));
 	}
 }

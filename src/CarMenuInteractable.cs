@@ -37,7 +37,7 @@ public class CarMenuInteractable : MonoBehaviour
 
 	public virtual void SetTo(bool setTo)
 	{
-		if ((bool)anim)
+		if (anim)
 		{
 			anim.SetBool("Active", setTo);
 		}
@@ -49,11 +49,11 @@ public class CarMenuInteractable : MonoBehaviour
 		{
 			CarMenuController.main.currentInteractive = null;
 		}
-		if ((bool)uiToggle && setTo)
+		if (uiToggle && setTo)
 		{
 			StartCoroutine(DelayActivateUi());
 		}
-		else if ((bool)uiToggle)
+		else if (uiToggle)
 		{
 			uiToggle.SetActive(value: false);
 		}

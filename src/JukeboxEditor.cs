@@ -103,18 +103,18 @@ public class JukeboxEditor : MonoBehaviour
                yield break;
           }
 
-          GameObject obj = new GameObject();
-          obj.AddComponent<JukeboxChunk>();
+          GameObject chunkObject = new GameObject();
+          chunkObject.AddComponent<JukeboxChunk>();
 
-          obj.GetComponent<JukeboxChunk>().clipIntro = intro;
-          obj.GetComponent<JukeboxChunk>().clipLoop = loop;
-          obj.GetComponent<JukeboxChunk>().clipOutro = outro;
+          chunkObject.GetComponent<JukeboxChunk>().clipIntro = intro;
+          chunkObject.GetComponent<JukeboxChunk>().clipLoop = loop;
+          chunkObject.GetComponent<JukeboxChunk>().clipOutro = outro;
           // Each timing field is read from its own input field; the OutroFadeOff field feeds
           // outroFadeInSpeed.
-          obj.GetComponent<JukeboxChunk>().outroCutoffTime = outroCutoff;
-          obj.GetComponent<JukeboxChunk>().loopFadeOffSpeed = loopFadeOff;
-          obj.GetComponent<JukeboxChunk>().outroFadeInSpeed = outroFadeOff;
-          obj.GetComponent<JukeboxChunk>().fadeLoopTrackOnSpeed = fadeLoopTrack;
+          chunkObject.GetComponent<JukeboxChunk>().outroCutoffTime = outroCutoff;
+          chunkObject.GetComponent<JukeboxChunk>().loopFadeOffSpeed = loopFadeOff;
+          chunkObject.GetComponent<JukeboxChunk>().outroFadeInSpeed = outroFadeOff;
+          chunkObject.GetComponent<JukeboxChunk>().fadeLoopTrackOnSpeed = fadeLoopTrack;
 
 
      }

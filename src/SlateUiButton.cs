@@ -149,7 +149,7 @@ public class SlateUiButton : MonoBehaviour
 	private void ConfigureRegular()
 	{
 		extentionRange = -2048f;
-		if ((bool)settingText)
+		if (settingText)
 		{
 			settingText.enabled = false;
 		}
@@ -183,23 +183,23 @@ public class SlateUiButton : MonoBehaviour
 		{
 			extentionRange = -4048f;
 		}
-		bool flag = buttonIndexInParent == 0 || UserPersistentData.upd.Collectable_GetPartime(LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent - 1) != -1;
+		bool levelUnlocked = buttonIndexInParent == 0 || UserPersistentData.upd.Collectable_GetPartime(LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent - 1) != -1;
 		if (MainMenuController.main.allLevelsUnlocked)
 		{
-			flag = true;
+			levelUnlocked = true;
 		}
-		bool flag2 = UserPersistentData.upd.Collectable_GetTapeCollected(0, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent) && UserPersistentData.upd.Collectable_GetTapeCollected(1, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent) && UserPersistentData.upd.Collectable_GetTapeCollected(2, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent);
+		bool secretUnlocked = UserPersistentData.upd.Collectable_GetTapeCollected(0, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent) && UserPersistentData.upd.Collectable_GetTapeCollected(1, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent) && UserPersistentData.upd.Collectable_GetTapeCollected(2, LevelData.GetEpisodeIndexFromName(attachedLevelName), buttonIndexInParent);
 		if (MainMenuController.main.allLevelsUnlocked)
 		{
-			flag2 = true;
+			secretUnlocked = true;
 		}
-		if (!flag)
+		if (!levelUnlocked)
 		{
 			buttonText.text = "NULL";
 			base.transform.localPosition += new Vector3(-10000f, 0f, 0f);
 			return;
 		}
-		if (flag2)
+		if (secretUnlocked)
 		{
 			extentionRange += 280f;
 			toggleSecretButton.gameObject.SetActive(value: true);
@@ -219,7 +219,7 @@ public class SlateUiButton : MonoBehaviour
 			toggleSecretButton.gameObject.SetActive(value: false);
 		}
 		extentionRange += 280f;
-		if ((bool)settingText)
+		if (settingText)
 		{
 			settingText.enabled = false;
 		}
@@ -233,7 +233,7 @@ public class SlateUiButton : MonoBehaviour
 	private void ConfigureSkill()
 	{
 		extentionRange = -2048f;
-		if ((bool)settingText)
+		if (settingText)
 		{
 			settingText.enabled = false;
 		}
@@ -317,19 +317,19 @@ public class SlateUiButton : MonoBehaviour
 	}
 	private void SetToggleMultiSettingText()
 	{
-		string text = "none";
+		string selectionText = "none";
 		for (int i = 0; i < toggleMultiValues.Length; i++)
 		{
-			if (toggleMultiValues[i] > 0 && text == "none")
+			if (toggleMultiValues[i] > 0 && selectionText == "none")
 			{
-				text = toggleButtons[i].textDisplay.text;
+				selectionText = toggleButtons[i].textDisplay.text;
 			}
-			else if (toggleMultiValues[i] > 0 && text != "none")
+			else if (toggleMultiValues[i] > 0 && selectionText != "none")
 			{
-				text = text + ", " + toggleButtons[i].textDisplay.text;
+				selectionText = selectionText + ", " + toggleButtons[i].textDisplay.text;
 			}
 		}
-		settingText.text = text;
+		settingText.text = selectionText;
 	}
 	private void OnEnable()
 	{
@@ -378,7 +378,7 @@ public class SlateUiButton : MonoBehaviour
 			switch (buttonSpecialUtility)
 			{
 			case SpecialUtility.PaxBegin:
-				if ((bool)PaxController.main)
+				if (PaxController.main)
 				{
 					PaxController.main.ResetCountdown();
 				}
@@ -464,7 +464,7 @@ public class SlateUiButton : MonoBehaviour
 				LoadingScreenManager.main.ReloadLastScene();
 				break;
 			case SpecialUtility.ReturnToMainMenu:
-				if ((bool)PaxController.main)
+				if (PaxController.main)
 				{
 					PaxController.main.StopCountdown();
 				}
@@ -489,8 +489,8 @@ public class SlateUiButton : MonoBehaviour
 		}
 		if (buttonType == Type.LevelSelectResume)
 		{
-			int num = LevelData.GetLevelNumber(UserPersistentData.upd.upd_core.upd_lastLevelName);
-			LoadingScreenManager.main.LoadScene(num, UserPersistentData.upd.upd_core.upd_lastLevelName, LevelData.GetLevelNiceNameFromIndex(num), false);
+			int levelNumber = LevelData.GetLevelNumber(UserPersistentData.upd.upd_core.upd_lastLevelName);
+			LoadingScreenManager.main.LoadScene(levelNumber, UserPersistentData.upd.upd_core.upd_lastLevelName, LevelData.GetLevelNiceNameFromIndex(levelNumber), false);
 		}
 		if (buttonType == Type.RegularApplySettings)
 		{
@@ -545,24 +545,24 @@ public class SlateUiButton : MonoBehaviour
 		{
 			buttonText.enabled = true;
 		}
-		if ((bool)iconDisplay)
+		if (iconDisplay)
 		{
 			iconDisplay.color = new Color(1f, 1f, 1f, 1f);
 		}
-		if ((bool)parentPanel)
+		if (parentPanel)
 		{
 			parentPanel.PlayHoverSound();
 		}
-		if (buttonType == Type.LevelSelect && (bool)parentPanel && buttonText.text != "new game")
+		if (buttonType == Type.LevelSelect && parentPanel && buttonText.text != "new game")
 		{
 			parentPanel.SetLevelHintPanel(attachedLevelName);
 		}
-		else if (buttonType == Type.RebindPcControl && (bool)parentPanel)
+		else if (buttonType == Type.RebindPcControl && parentPanel)
 		{
 			rebindPrompt.text = "click to rebind";
 			rebindPrompt.enabled = true;
 		}
-		else if ((bool)parentPanel)
+		else if (parentPanel)
 		{
 			parentPanel.SetHintText(settingDescription);
 		}
@@ -578,15 +578,15 @@ public class SlateUiButton : MonoBehaviour
 		{
 			buttonText.enabled = false;
 		}
-		if ((bool)iconDisplay)
+		if (iconDisplay)
 		{
 			iconDisplay.color = new Color(1f, 1f, 1f, 0.25f);
 		}
-		if ((bool)rebindPrompt)
+		if (rebindPrompt)
 		{
 			rebindPrompt.enabled = false;
 		}
-		if ((bool)parentPanel)
+		if (parentPanel)
 		{
 			parentPanel.SetHintText("");
 			parentPanel.SetLevelHintPanel("");
@@ -604,7 +604,7 @@ public class SlateUiButton : MonoBehaviour
 	{
 		lastValueSlider = Mathf.RoundToInt(settingSlider.value);
 		sliderSoundCooldown = 0.06f;
-		if ((bool)parentPanel)
+		if (parentPanel)
 		{
 			parentPanel.PlayScrollSound();
 		}
@@ -621,8 +621,8 @@ public class SlateUiButton : MonoBehaviour
 		{
 			return;
 		}
-		KeyCode[] array = (KeyCode[])global::System.Enum.GetValues(typeof(KeyCode));
-		foreach (KeyCode keyCode in array)
+		KeyCode[] keyCodes = (KeyCode[])global::System.Enum.GetValues(typeof(KeyCode));
+		foreach (KeyCode keyCode in keyCodes)
 		{
 			if (Input.GetKeyDown(keyCode))
 			{

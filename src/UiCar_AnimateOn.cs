@@ -24,11 +24,11 @@ public class UiCar_AnimateOn : MonoBehaviour
 
 	private void Awake()
 	{
-		if (animateImage == null && (bool)GetComponent<Image>())
+		if (animateImage == null && GetComponent<Image>())
 		{
 			animateImage = GetComponent<Image>();
 		}
-		if (animateText == null && (bool)GetComponent<Text>())
+		if (animateText == null && GetComponent<Text>())
 		{
 			animateText = GetComponent<Text>();
 		}
@@ -45,12 +45,12 @@ public class UiCar_AnimateOn : MonoBehaviour
 
 	private void OnDisable()
 	{
-		if ((bool)animateText && textInitString != null)
+		if (animateText && textInitString != null)
 		{
 			animateText.text = textInitString;
 			textInitString = null;
 		}
-		if ((bool)GetComponent<Button>())
+		if (GetComponent<Button>())
 		{
 			GetComponent<Button>().enabled = true;
 		}
@@ -62,21 +62,21 @@ public class UiCar_AnimateOn : MonoBehaviour
 		if (!cached)
 		{
 			cached = true;
-			if ((bool)animateImage)
+			if (animateImage)
 			{
 				imageInitSprite = animateImage.sprite;
 				imageInitColour = animateImage.color;
 			}
-			if ((bool)animateText)
+			if (animateText)
 			{
 				textInitColour = animateText.color;
 			}
 		}
-		if ((bool)animateImage)
+		if (animateImage)
 		{
 			animateImage.color = new Color(1f, 1f, 1f, 0f);
 		}
-		if ((bool)animateText)
+		if (animateText)
 		{
 			animateText.color = new Color(1f, 1f, 1f, 0f);
 		}
@@ -93,7 +93,7 @@ public class UiCar_AnimateOn : MonoBehaviour
 
 	private IEnumerator Flutter(bool doPause)
 	{
-		if ((bool)GetComponent<Button>())
+		if (GetComponent<Button>())
 		{
 			GetComponent<Button>().enabled = false;
 		}
@@ -102,39 +102,38 @@ public class UiCar_AnimateOn : MonoBehaviour
 		{
 			yield return new WaitForSecondsRealtime(Random.Range(0.1f, 0.3f));
 		}
-		if ((bool)animateText)
+		if (animateText)
 		{
 			textInitString = animateText.text;
-			string text = "";
+			string scrambled = "";
 			for (int i = 0; i < animateText.text.Length; i++)
 			{
-				text += ((Random.Range(0f, 1f) > 0.5f) ? "@" : "#");
+				scrambled += ((Random.Range(0f, 1f) > 0.5f) ? "@" : "#");
 			}
-			animateText.text = text;
+			animateText.text = scrambled;
 		}
 		int fc = Random.Range(1, flutterRangeMax);
 		while (fc > 0)
 		{
 			CarMenuController.main.Flutter();
-			if ((bool)animateImage)
+			if (animateImage)
 			{
 				animateImage.overrideSprite = CarMenuController.main.flutterSprites[Random.Range(0, CarMenuController.main.flutterSprites.Length)];
 				animateImage.color = ((Random.Range(0f, 1f) > 0.5f) ? new Color(1f, 1f, 1f, 1f) : new Color(0f, 0f, 0f, 1f));
 			}
-			if ((bool)animateText)
+			if (animateText)
 			{
 				animateText.color = ((Random.Range(0f, 1f) > 0.5f) ? new Color(1f, 1f, 1f, 1f) : new Color(0f, 0f, 0f, 0f));
 			}
-			int num = fc - 1;
-			fc = num;
+			fc--;
 			yield return new WaitForSecondsRealtime(0.04f);
 		}
-		if ((bool)animateImage)
+		if (animateImage)
 		{
 			animateImage.overrideSprite = null;
 			animateImage.color = imageInitColour;
 		}
-		if ((bool)animateText)
+		if (animateText)
 		{
 			animateText.color = textInitColour;
 			yield return new WaitForSecondsRealtime(Random.Range(0.04f, 0.1f));
@@ -143,7 +142,7 @@ public class UiCar_AnimateOn : MonoBehaviour
 		}
 		fluttering = false;
 		yield return new WaitForSecondsRealtime(0.2f);
-		if ((bool)GetComponent<Button>())
+		if (GetComponent<Button>())
 		{
 			GetComponent<Button>().enabled = true;
 		}

@@ -8,7 +8,7 @@ public class UiCar_Button : MonoBehaviour
 
 	public void ButtonHighlight()
 	{
-		if ((bool)soundHighlight && (bool)CarMenuController.main)
+		if (soundHighlight && CarMenuController.main)
 		{
 			CarMenuController.main.PlaySoundOnMain(soundHighlight);
 		}
@@ -16,7 +16,7 @@ public class UiCar_Button : MonoBehaviour
 
 	public void ButtonClick()
 	{
-		if ((bool)soundClick && (bool)CarMenuController.main)
+		if (soundClick && CarMenuController.main)
 		{
 			CarMenuController.main.PlaySoundOnMain(soundClick);
 		}
