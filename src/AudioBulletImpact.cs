@@ -17,7 +17,7 @@ public class AudioBulletImpact : MonoBehaviour
 
 	private void PlaySound()
 	{
-		if ((bool)PlayerController.main && PlayerController.main.BulletImpactSound())
+		if (PlayerController.main && PlayerController.main.BulletImpactSound())
 		{
 			source.PlayOneShot(impactSounds[Random.Range(0, impactSounds.Length)]);
 		}

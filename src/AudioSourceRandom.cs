@@ -31,11 +31,11 @@ public class AudioSourceRandom : MonoBehaviour
 			yield return new WaitForSeconds(delayStartGlobal);
 		}
 		yield return new WaitForSeconds(Random.Range(0f, delayStartTimeRandom));
-		if ((bool)source)
+		if (source)
 		{
 			source.Stop();
 		}
-		if (clips.Length != 0 && (bool)source)
+		if (clips.Length != 0 && source)
 		{
 			source.PlayOneShot(clips[Random.Range(0, clips.Length)], volumeMultiplier);
 		}
@@ -47,7 +47,7 @@ public class AudioSourceRandom : MonoBehaviour
 		{
 			StartCoroutine(StartDelay());
 		}
-		else if (clips.Length != 0 && (bool)source)
+		else if (clips.Length != 0 && source)
 		{
 			source.PlayOneShot(clips[Random.Range(0, clips.Length)], volumeMultiplier);
 		}

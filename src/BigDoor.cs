@@ -137,7 +137,7 @@ public class BigDoor : TriggerAction
             keyIndicatorRed.SetActive(false);
             keyIndicatorGreen.SetActive(false);
             keyIndicatorBlue.SetActive(false);
-            if ((UnityEngine.Object)openSound != (UnityEngine.Object)null)
+            if (openSound != null)
             {
                 audioSource.PlayOneShot(openSound);
             }

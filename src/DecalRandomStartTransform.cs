@@ -15,8 +15,8 @@ public class DecalRandomStartTransform : MonoBehaviour
 
     private void OnEnable()
     {
-        float num = Random.Range(0.8f, 1.2f);
-        base.transform.localScale = startScale * num;
+        float scaleFactor = Random.Range(0.8f, 1.2f);
+        base.transform.localScale = startScale * scaleFactor;
         base.transform.Rotate(Vector3.up * (float)Random.Range(0, 360));
         base.transform.Translate(Vector3.up * Random.Range(-0.01f, 0.01f));
     }

@@ -72,11 +72,11 @@ public class Destructable : Actor
         {
             audioSource = GetComponent<AudioSource>();
         }
-        if (replaceTextureOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (replaceTextureOnSmash != null && meshRenderer && meshRenderer.materials.Length != 0)
         {
             originalTexture = meshRenderer.materials[0].GetTexture("_MainTex");
         }
-        if (disableEmissionOnSmash && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (disableEmissionOnSmash && meshRenderer && meshRenderer.materials.Length != 0)
         {
             originalEmission = meshRenderer.materials[0].GetColor("_EmissionColor");
         }
@@ -155,7 +155,7 @@ public class Destructable : Actor
 
     public virtual void PlayHitSound()
     {
-        if (!(bool)audioSource)
+        if (!audioSource)
         {
             return;
         }
@@ -168,11 +168,11 @@ public class Destructable : Actor
 
     public virtual void PlaySmashSound()
     {
-        if ((bool)audioSource)
+        if (audioSource)
         {
             audioSource.Stop();
         }
-        if ((bool)audioSource && playOnSmash.Length != 0)
+        if (audioSource && playOnSmash.Length != 0)
         {
             audioSource.PlayOneShot(playOnSmash[Random.Range(0, playOnSmash.Length)]);
         }
@@ -201,27 +201,27 @@ public class Destructable : Actor
         currentHealth = startingHealth;
         destroyed = false;
         gameObject.SetActive(true);
-        if ((bool)meshRenderer)
+        if (meshRenderer)
         {
             meshRenderer.enabled = true;
         }
-        if ((bool)meshCollider)
+        if (meshCollider)
         {
             meshCollider.enabled = true;
         }
-        if ((bool)GetComponent<Collider>())
+        if (GetComponent<Collider>())
         {
             GetComponent<Collider>().enabled = true;
         }
-        foreach (GameObject gameObject in setActiveOnSmash)
+        foreach (GameObject smashObject in setActiveOnSmash)
         {
-            gameObject.SetActive(false);
+            smashObject.SetActive(false);
         }
-        foreach (GameObject gameObject in setInactiveOnSmash)
+        foreach (GameObject smashObject in setInactiveOnSmash)
         {
-            gameObject.SetActive(true);
+            smashObject.SetActive(true);
         }
-        if (replaceMaterialOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (replaceMaterialOnSmash != null && meshRenderer && meshRenderer.materials.Length != 0)
         {
             if (replaceMaterialOnSmashIndex == 0)
             {
@@ -232,15 +232,15 @@ public class Destructable : Actor
                 meshRenderer.materials = originalMaterials;
             }
         }
-        if (replaceMeshOnSmash != null && (bool)meshRenderer)
+        if (replaceMeshOnSmash != null && meshRenderer)
         {
             meshRenderer.GetComponent<MeshFilter>().mesh = originalMesh;
         }
-        if (replaceTextureOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (replaceTextureOnSmash != null && meshRenderer && meshRenderer.materials.Length != 0)
         {
             meshRenderer.materials[0].SetTexture("_MainTex", originalTexture);
         }
-        if (disableEmissionOnSmash && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (disableEmissionOnSmash && meshRenderer && meshRenderer.materials.Length != 0)
         {
             meshRenderer.materials[0].SetColor("_EmissionColor", originalEmission);
         }
@@ -277,13 +277,13 @@ public class Destructable : Actor
         {
             PlayerController.main.CameraShake(shakeAmount, shakeTime);
         }
-        foreach (GameObject gameObject in setActiveOnSmash)
+        foreach (GameObject smashObject in setActiveOnSmash)
         {
-            gameObject.SetActive(true);
+            smashObject.SetActive(true);
         }
-        foreach (GameObject gameObject in setInactiveOnSmash)
+        foreach (GameObject smashObject in setInactiveOnSmash)
         {
-            gameObject.SetActive(false);
+            smashObject.SetActive(false);
         }
         if (destroyOnDeath)
         {
@@ -294,23 +294,23 @@ public class Destructable : Actor
         {
             fxOnSmash.Play(true);
         }
-        if ((bool)meshRenderer)
+        if (meshRenderer)
         {
             meshRenderer.enabled = !hideBaseMeshOnDestruction;
         }
-        if ((bool)meshCollider)
+        if (meshCollider)
         {
             meshCollider.enabled = !disableColliderOnDestruction;
         }
-        if (disableColliderOnDestruction && (bool)GetComponent<Collider>())
+        if (disableColliderOnDestruction && GetComponent<Collider>())
         {
             GetComponent<Collider>().enabled = false;
         }
-        if (replaceTextureOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (replaceTextureOnSmash != null && meshRenderer && meshRenderer.materials.Length != 0)
         {
             meshRenderer.materials[0].SetTexture("_MainTex", replaceTextureOnSmash);
         }
-        if (replaceMaterialOnSmash != null && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (replaceMaterialOnSmash != null && meshRenderer && meshRenderer.materials.Length != 0)
         {
             if (replaceMaterialOnSmashIndex == 0)
             {
@@ -318,17 +318,17 @@ public class Destructable : Actor
             }
             else
             {
-                Material[] array = new Material[meshRenderer.materials.Length];
-                array = meshRenderer.materials;
-                array[replaceMaterialOnSmashIndex] = replaceMaterialOnSmash;
-                meshRenderer.materials = array;
+                Material[] materials = new Material[meshRenderer.materials.Length];
+                materials = meshRenderer.materials;
+                materials[replaceMaterialOnSmashIndex] = replaceMaterialOnSmash;
+                meshRenderer.materials = materials;
             }
         }
-        if (replaceMeshOnSmash != null && (bool)meshRenderer)
+        if (replaceMeshOnSmash != null && meshRenderer)
         {
             meshRenderer.GetComponent<MeshFilter>().mesh = replaceMeshOnSmash;
         }
-        if (disableEmissionOnSmash && (bool)meshRenderer && meshRenderer.materials.Length != 0)
+        if (disableEmissionOnSmash && meshRenderer && meshRenderer.materials.Length != 0)
         {
             meshRenderer.materials[0].SetColor("_EmissionColor", Color.black);
         }

@@ -27,12 +27,12 @@ public class DestructableLightFlasher : Destructable
         {
             currentPhaseTime = 0f;
             isPhase2 = !isPhase2;
-            if ((bool)flasherMeshRenderer)
+            if (flasherMeshRenderer)
             {
                 flasherMeshRenderer.materials[swapMaterialIndex1].SetColor("_EmissionColor", isPhase2 ? materialLightColour1 : materialLightColour2);
                 flasherMeshRenderer.materials[swapMaterialIndex2].SetColor("_EmissionColor", isPhase2 ? materialLightColour2 : materialLightColour1);
             }
-            if ((bool)lightSource)
+            if (lightSource)
             {
                 lightSource.color = (isPhase2 ? secondaryColour : primaryColour);
             }
@@ -42,7 +42,7 @@ public class DestructableLightFlasher : Destructable
     public override void SetDestroyed()
     {
         base.SetDestroyed();
-        if ((bool)lightSource)
+        if (lightSource)
         {
             lightSource.enabled = false;
         }

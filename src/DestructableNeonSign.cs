@@ -37,7 +37,7 @@ public class DestructableNeonSign : Destructable
     {
         PlayerController.main.CameraShake(2f, 0.2f);
         StartCoroutine(Flicker());
-        if ((bool)masterNeonSign)
+        if (masterNeonSign)
         {
             masterNeonSign.SignDestroyed(this);
         }
@@ -47,7 +47,7 @@ public class DestructableNeonSign : Destructable
     public override void PostAwake()
     {
         rend = GetComponent<Renderer>();
-        if ((bool)masterNeonSign)
+        if (masterNeonSign)
         {
             masterNeonSign.components.Add(this);
         }

@@ -14,16 +14,16 @@ public class DestructableSpire : Destructable
     public override void SetDestroyed()
     {
         base.SetDestroyed();
-        if ((bool)hintObject)
+        if (hintObject)
         {
             hintObject.GetComponent<ObjectiveMarker>().DisableMarker();
             hintObject.SetActive(false);
         }
-        if ((bool)Level_OpenSeason_Spires.main)
+        if (Level_OpenSeason_Spires.main)
         {
             Level_OpenSeason_Spires.main.SpireDeathSound();
         }
-        if ((bool)spireDestroyedTrigger)
+        if (spireDestroyedTrigger)
         {
             spireDestroyedTrigger.Activate();
         }
@@ -33,11 +33,11 @@ public class DestructableSpire : Destructable
     private IEnumerator DelayedMessage()
     {
         yield return new WaitForSeconds(1f);
-        if ((bool)Level_OpenSeason_Spires.main)
+        if (Level_OpenSeason_Spires.main)
         {
             Level_OpenSeason_Spires.main.SpireDestroyed(location);
         }
-        if ((bool)CheckpointController.main)
+        if (CheckpointController.main)
         {
             CheckpointController.main.CheckpointReached(false, checkpointIndex);
         }
@@ -75,7 +75,7 @@ public class DestructableSpire : Destructable
         {
             return;
         }
-        if((bool)hintObject && !hintActive)
+        if(hintObject && !hintActive)
         {
             if ((transform.position - PlayerController.main.transform.position).magnitude < 16f)
             {

@@ -28,10 +28,10 @@ public class ParticleSpawnOnHit : MonoBehaviour
         {
             // Each decal faces along the surface normal and is then tilted a further 90 degrees
             // about x; the pool may return nothing, hence the check.
-            Transform transform = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood, cevents[i].intersection, Quaternion.LookRotation(cevents[i].normal));
-            if ((bool)transform)
+            Transform decal = PoolManager.main.Spawn(PoolManager.PoolObject.DecalBlood, cevents[i].intersection, Quaternion.LookRotation(cevents[i].normal));
+            if (decal)
             {
-                transform.eulerAngles += new Vector3(90f, 0f, 0f);
+                decal.eulerAngles += new Vector3(90f, 0f, 0f);
             }
         }
     }

@@ -934,8 +934,8 @@ public class PlayerController : MonoBehaviour {
     public void AddObjectiveMarker(ObjectiveMarker om) {
 
         // If already has the marker, return
-        foreach (ObjectiveMarker obj in currentObjectiveMarker) {
-            if (obj == om) return;
+        foreach (ObjectiveMarker marker in currentObjectiveMarker) {
+            if (marker == om) return;
         }
 
         currentObjectiveMarker.Add(om);

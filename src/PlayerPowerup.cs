@@ -112,7 +112,7 @@ public class PlayerPowerup : MonoBehaviour
 		{
 			EndPowerup(quiet: false);
 		}
-		if ((bool)UiController.main)
+		if (UiController.main)
 		{
 			UiController.main.uiPowerupTime.text = "";
 		}

@@ -26,40 +26,36 @@ public class PlayerSpawn : MonoBehaviour
 
 	public void UseSpawn()
 	{
-		if ((bool)PaxController.main)
+		if (PaxController.main)
 		{
 			PaxController.main.StartCountdown();
 		}
 		UiController.main.uiPrompt.AddToUpperStack("Reloading Checkpoint...");
 		if (spawnVehicleAtPosition != null)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("PlayerCar");
-			foreach (GameObject obj in array)
+			foreach (GameObject playerCar in GameObject.FindGameObjectsWithTag("PlayerCar"))
 			{
-				Object.Destroy(obj);
+				Object.Destroy(playerCar);
 			}
 			Object.Instantiate(spawnVehiclePrefab, spawnVehicleAtPosition.position, spawnVehicleAtPosition.rotation);
 		}
-		TriggerAction[] array2 = triggerOnSpawn;
-		foreach (TriggerAction triggerAction in array2)
+		foreach (TriggerAction triggerAction in triggerOnSpawn)
 		{
 			triggerAction.Activate();
 		}
-		GameObject[] array3 = setActiveOnSpawn;
-		foreach (GameObject gameObject in array3)
+		foreach (GameObject activeObject in setActiveOnSpawn)
 		{
-			gameObject.SetActive(value: true);
+			activeObject.SetActive(value: true);
 		}
-		GameObject[] array4 = setInactiveOnSpawn;
-		foreach (GameObject gameObject2 in array4)
+		foreach (GameObject inactiveObject in setInactiveOnSpawn)
 		{
-			gameObject2.SetActive(value: false);
+			inactiveObject.SetActive(value: false);
 		}
 		if (useSpecial != null)
 		{
 			useSpecial.UseSpecial();
 		}
-		if ((bool)setJukebox)
+		if (setJukebox)
 		{
 			Object.Instantiate(setJukebox, Vector3.zero, Quaternion.identity);
 		}

@@ -44,10 +44,10 @@ public class PurgeSwitch : Interactive
     // Token: 0x06001DEA RID: 7658 RVA: 0x000E9ADD File Offset: 0x000E7CDD
     private IEnumerator RandomDestroy()
     {
-        Destructable[] array = this.destroyOnDeath;
-        for (int i = 0; i < array.Length; i++)
+        Destructable[] targets = this.destroyOnDeath;
+        for (int i = 0; i < targets.Length; i++)
         {
-            array[i].TakeDamage(999, base.transform);
+            targets[i].TakeDamage(999, base.transform);
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.02f, 0.1f));
         }
         yield break;
@@ -62,10 +62,10 @@ public class PurgeSwitch : Interactive
         }
         PlayerController.main.CameraShake(5f, 0.1f);
         PlayerController.main.playerPowerupComponent.EndPowerup(false);
-        GameObject[] array = this.activateOnDeath;
-        for (int i = 0; i < array.Length; i++)
+        GameObject[] toActivate = this.activateOnDeath;
+        for (int i = 0; i < toActivate.Length; i++)
         {
-            array[i].SetActive(true);
+            toActivate[i].SetActive(true);
         }
         if (JukeboxChunk.lastChunk != null)
         {

@@ -136,18 +136,18 @@ public class TriggerGenericSwitch : TriggerMaster {
     {
         
         yield return null;
-        foreach (TriggerAction t in triggerActions)
+        foreach (TriggerAction action in triggerActions)
         {
-            t.Trigger(this.activator);
+            action.Trigger(this.activator);
             yield return new WaitForSeconds(staggerTime);
         }
     }
 
     public void SpringTrap()
     {
-        foreach (TriggerAction t in triggerActions)
+        foreach (TriggerAction action in triggerActions)
         {
-            t.Trigger(this.activator);
+            action.Trigger(this.activator);
         }
     }
 
@@ -265,9 +265,9 @@ public class TriggerGenericSwitch : TriggerMaster {
             case SwitchAction.DisableTriggerAction:
                 //Disable each TriggerAction
 
-                foreach (TriggerAction t in triggerActions)
+                foreach (TriggerAction action in triggerActions)
                 {
-                    t.Disable();
+                    action.Disable();
                 }
                 break;
 
@@ -350,9 +350,9 @@ public class TriggerGenericSwitch : TriggerMaster {
     public void CheckForReactivation()
     {
         bool chainInUse = false;
-        foreach (TriggerAction t in triggerActions)
+        foreach (TriggerAction action in triggerActions)
         {
-            if(t.InUse())
+            if(action.InUse())
             {
                 chainInUse = true;
             }
@@ -413,9 +413,9 @@ public class TriggerGenericSwitch : TriggerMaster {
     private void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.yellow;
-        foreach (TriggerAction t in triggerActions)
+        foreach (TriggerAction action in triggerActions)
         {
-            Gizmos.DrawLine(this.transform.position, t.transform.position);
+            Gizmos.DrawLine(this.transform.position, action.transform.position);
         }
     }
 }
