@@ -63,7 +63,7 @@ public class CinematicTracerFire : MonoBehaviour
             bool didHit = Physics.SphereCast(spawnPos, 0.2f, (transform.forward) + spreadVector, out hit, 1000, PlayerController.main.layerMaskTracers);
 
             // fx stuff
-            Vector3 endPos = didHit ? hit.point : spawnPos + ((transform.forward) + spreadVector).normalized * 1000;
+            Vector3 endPos = didHit ? hit.point : spawnPos + (transform.forward + spreadVector).normalized * 1000;
             Debug.DrawLine(transform.position, endPos, Color.white, 0.1f);
 
             // shoot objects

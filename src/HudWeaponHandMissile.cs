@@ -283,8 +283,7 @@ public class HudWeaponHandMissile : HudWeapon
 				{
 					break;
 				}
-				int num2 = cp;
-				cp = num2 + 1;
+				cp++;
 				yield return null;
 			}
 			if (!(miss != null))
