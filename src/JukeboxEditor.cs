@@ -3,7 +3,8 @@
  * input fields, then builds a new object carrying a JukeboxChunk set up with those clips and with
  * four timing values parsed from other fields. PlayJukebox first destroys every existing
  * JukeboxChunk and clears the static lastChunk, so EndChunk can only reach the chunk built
- * afterwards. The chunk is created only after all three loads have finished.
+ * afterwards. The chunk is created only after all three loads have finished, and not at all when a
+ * load fails or a timing field holds no number.
  */
 using System.Collections;
 using System.Collections.Generic;
