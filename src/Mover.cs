@@ -143,14 +143,15 @@ public class Mover : TriggerAction
             currentPhase = 0;
 
             if (phases[currentPhase].isLocalCoordinates)
+            {
                 phases[currentPhase].setTransform.localPosition = loopStartPos;
-            else
-                phases[currentPhase].setTransform.position = loopStartPos;
-
-            if (phases[currentPhase].isLocalCoordinates)
                 phases[currentPhase].setTransform.localEulerAngles = loopStartRot;
+            }
             else
+            {
+                phases[currentPhase].setTransform.position = loopStartPos;
                 phases[currentPhase].setTransform.eulerAngles = loopStartRot;
+            }
         }
 
         if (currentPhase > phases.Length - 1)
