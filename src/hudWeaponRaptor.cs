@@ -177,18 +177,11 @@ public class HudWeaponRaptor : HudWeapon
 
 	public void FireTracker()
 	{
-		if (PlayerController.main.inventory.ConsumeAmmo(useAmmo, 1))
-		{
-			fxMuzzleFlash.Play();
-			Projectile comp = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileRaptorTracker, fxMuzzleFlash.transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<Projectile>();
-			comp.sender = PlayerController.main.transform;
-			DropCasing();
-			WeaponFireFeedback();
-		}
-		else
-		{
-			audioSource.PlayOneShot(fireDrySounds[Random.Range(0, fireDrySounds.Length)]);
-		}
+		fxMuzzleFlash.Play();
+		Projectile comp = PoolManager.main.Spawn(PoolManager.PoolObject.ProjectileRaptorTracker, fxMuzzleFlash.transform.position, PlayerController.main.cameraTransform.rotation).GetComponent<Projectile>();
+		comp.sender = PlayerController.main.transform;
+		DropCasing();
+		WeaponFireFeedback();
 	}
 
 	public virtual Vector3 GetSpread()
