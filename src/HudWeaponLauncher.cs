@@ -72,6 +72,11 @@ public class HudWeaponLauncher : HudWeapon
 			else
 			{
 				loadTime += Time.deltaTime;
+				if (loadTime > 0.3f && PlayerController.main.inventory.ConsumeAmmo(useAmmo, consumeAmmoOnUse))
+				{
+					loadedShots++;
+					loadTime = 0f;
+				}
 			}
 		}
 	}
