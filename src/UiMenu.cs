@@ -78,6 +78,7 @@ public class UiMenu : MonoBehaviour
 
     public void ButtonStartGame(int skill)
     {
+        GameSkill.currentSkill = skill;
         SceneManager.LoadScene(1);
         UiMenuController.main.SetLoading();
         gameObject.SetActive(false);
