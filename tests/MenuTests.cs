@@ -348,8 +348,9 @@ public class MenuTests : GameTest
         return window;
     }
     // The older menus. A key leaves the splash; UiMenu switches windows and Escape goes back; the exit
-    // message quits on Y and any other key puts back what it replaced; a level start loads the level, where the
-    // skill screen (a UIC_Window) goes to settings and back and sets the player's skill.
+    // message quits on Y and any other key puts back what it replaced; a game started at a skill keeps that skill
+    // into the level it loads, where the skill screen (a UIC_Window) goes to settings and back and sets the
+    // player's skill.
     [Fact]
     public void TheOlderMenusSwitchWindowsAskBeforeQuittingStartALevelAndSetTheSkill()
     {
@@ -396,10 +397,12 @@ public class MenuTests : GameTest
         Tap(KeyCode.Y);
         Assert.True(Engine.QuitRequested);
 
+        first.ButtonStartGame(3);
         first.ButtonLoadLevel(5);
         Assert.True(UiMenuController.main.loadingUi.activeSelf);
         Engine.RunFrames(3);
         Assert.Equal(5, ActiveScene());
+        Assert.Equal(3, PlayerController.main.currentSkill);
 
         UIC_SkillScreen skills = new GameObject("SkillScreen").AddComponent<UIC_SkillScreen>();
         skills.baseWindow = new GameObject("SkillWindow");

@@ -242,6 +242,31 @@ public class WeaponTests : LevelWeaponTest
         Assert.False(target.isAlive);
     }
 
+    // The decimator's tracker and each rocket the launcher loads while alt-fire is held cost one round apiece; the
+    // launcher's release fires what it loaded as one volley.
+    [Fact]
+    public void HeldAltFireShotsCostOneRoundEachAndTheLauncherFiresItsLoadedVolleyOnRelease()
+    {
+        LoadLevel(2);
+        inventory.ammoPlasma = 1;
+        Equip(KeyCode.Alpha9);
+        Engine.SetMouseButton(1, true);
+        Engine.Step();
+        Click(0);
+        Engine.SetMouseButton(1, false);
+        Assert.Equal(1, Spawned(PoolManager.PoolObject.ProjectileRaptorTracker));
+        Assert.Equal(0, inventory.ammoPlasma);
+
+        inventory.ammoRockets = 3;
+        Equip(KeyCode.Alpha6);
+        Engine.SetMouseButton(1, true);
+        Engine.RunSeconds(0.7f);
+        Engine.SetMouseButton(1, false);
+        Engine.RunSeconds(0.2f);
+        Assert.Equal(3, Spawned(PoolManager.PoolObject.ProjectileLauncherRocket));
+        Assert.Equal(1, inventory.ammoRockets);
+    }
+
     [Fact]
     public void ThePowerFistsPunchReachesOnlyWhatIsCloseAhead()
     {
