@@ -242,10 +242,10 @@ public class WeaponTests : LevelWeaponTest
         Assert.False(target.isAlive);
     }
 
-    // The decimator's tracker and each rocket the launcher loads while alt-fire is held cost one round apiece; the
-    // launcher's release fires what it loaded as one volley.
+    // The decimator's tracker costs one cell, not two. The launcher, alt-fire held, loads a rocket beyond its first
+    // every 0.3 s for one round each, and its release fires all it loaded as one volley.
     [Fact]
-    public void HeldAltFireShotsCostOneRoundEachAndTheLauncherFiresItsLoadedVolleyOnRelease()
+    public void TheDecimatorsTrackerCostsOneCellAndTheLauncherFiresItsLoadedVolleyOnRelease()
     {
         LoadLevel(2);
         inventory.ammoPlasma = 1;
